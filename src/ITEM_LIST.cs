@@ -1,0 +1,20 @@
+/// <summary>
+/// Names item pools, separate from ITEM. NONE is the default 0.
+/// </summary>
+public enum ITEM_LIST
+{
+    NONE,
+    ORGAN_GENERAL,
+    GRIMOIRE_GENERAL,
+    EQUIPMENT_GENERAL,
+    ENDLESS_BOSS,
+    WEAPONS_COMMON,
+    WEAPONS_TRIBLADES,
+    WEAPONS_CROSSBLADES,
+    ELITE_QUEEN_UMVORAX,
+    ELITE_STARCHILD_EYES,
+    ELITE_BARON_GREK,
+    ELITE_GREY_GUG,
+    ELITE_UNIQUE_BEHOLDER,
+    ELITE_UNIQUE_DEEP_ONE
+}

@@ -1,0 +1,17 @@
+using UnityEngine; using System.Collections;
+
+/// <summary>
+/// Main quest screen 8. The key suffix matches the class number.
+/// </summary>
+public class InterstitialMain8 : InterstitialData {
+	public InterstitialMain8() : base( INTERSTITIAL_ID.QUEST_MAIN_8, SPRITE.sprite_entities_player_professor_01, true ) {
+	}
+
+	public override string getLocalizedString() {
+		return SolterexCloud.instance.localization.getLocalizationString( "quest_QUEST_MAIN_8" );
+	}
+
+	public override int priority {
+		get { return 1; }
+	}
+}

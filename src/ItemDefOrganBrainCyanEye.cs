@@ -1,0 +1,13 @@
+public class ItemDefOrganBrainCyanEye : ItemDef {
+
+	public ItemDefOrganBrainCyanEye() {
+		_addStat(CHARACTER_STAT.DAMAGE_PERCENT,		1);
+	}
+
+	public override ITEM id() { return ITEM.ORGAN_BRAIN_CYAN_EYE; }
+	public override SPRITE sprite() { return SPRITE.sprite_pickups_organ_15; }
+	public override double weight() { return 3; }
+	public override CHARACTER_SLOT slot() { return CHARACTER_SLOT.BRAIN; }
+	public override bool isEye() { return true; }
+
+}

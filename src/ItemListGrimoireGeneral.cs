@@ -1,0 +1,38 @@
+/// <summary>
+/// 18 spell-book entries. Names mix the GRIMIORE and GRIMOIRE spellings. These are separate ITEM
+/// identifiers, so copy each one exactly as it stands.
+/// </summary>
+public class ItemListGrimoireGeneral : ItemList
+{
+    public ItemListGrimoireGeneral() : base(
+        ITEM.EQUIP_GRIMIORE_BLOODSTONE_BIBLE_OLD_TESTAMENT,
+        ITEM.EQUIP_GRIMOIRE_BLOODSTONE_BIBLE_ORANGE_TESTAMENT,
+        ITEM.EQUIP_GRIMIORE_DREAM_WEB_MINOR,
+        ITEM.EQUIP_GRIMOIRE_DREAM_WEB_MAJOR,
+        ITEM.EQUIP_GRIMIORE_GRUNDYS_LESSER_TOME_OF_THE_EYE,
+        ITEM.EQUIP_GRIMIORE_WRIGHTS_GREATER_TOME_OF_THE_EYE,
+        ITEM.EQUIP_GRIMIORE_HELIX_INVECTUS_MINOR,
+        ITEM.EQUIP_GRIMOIRE_HELIX_INVECTUS_MAJOR,
+        ITEM.EQUIP_GRIMIORE_MEPHISTANENS_LESSER_INFERNUM,
+        ITEM.EQUIP_GRIMOIRE_MEPHISTANENS_GREATER_INFERNUM,
+        ITEM.EQUIP_GRIMIORE_OCTILLION,
+        ITEM.EQUIP_GRIMOIRE_OCTILLION_2,
+        ITEM.EQUIP_GRIMIORE_SATHARENS_LESSER_MIDNIGHT_ANCHOR,
+        ITEM.EQUIP_GRIMOIRE_SATHARENS_GREATER_MIDNIGHT_ANCHOR,
+        ITEM.EQUIP_GRIMIORE_YELLOW_KING_VOLUME_1,
+        ITEM.EQUIP_GRIMIORE_YELLOW_KING_VOLUME_2,
+        ITEM.EQUIP_GRIMIORE_FEAR_LESSER,
+        ITEM.EQUIP_GRIMIORE_ICE_SLOW_LESSER)
+    {
+    }
+
+
+    /// <summary>
+    /// TableDefBasicBoss and TableDefEliteChest pass GRIMOIRE_GENERAL, the value returned here.
+    /// </summary>
+    public override ITEM_LIST id()
+    {
+        return ITEM_LIST.GRIMOIRE_GENERAL;
+    }
+    
+}

@@ -1,0 +1,22 @@
+using UnityEngine;
+
+/// <summary>
+/// NONE is 0 and is the default. METEORS is 13; inserting above it renumbers every later blessing.
+/// </summary>
+public enum SACRED_TYPE
+{
+  NONE,
+  INCREASE_HEALTH_DROP,
+  INCREASE_MERCHANT_APPEAR,
+  FIRST_HIT_ON_WORLD_IGNORED,
+  INCREASE_EYE_POTION_LENGTH,
+  HEALTH_DROP_DECREASE,
+  INCREASE_POTION_DROP,
+  RAY_ON_NEXT_LEVEL,
+  EXTRA_ELITE_IN_LEVEL,
+  INCREASE_CHEST_ON_LEVEL,
+  INCREASE_MONEY_DROP,
+  INCREASE_SLIGHT_ALL_DROP,
+  MAGIC_REGEN_FAST,
+  METEORS
+}

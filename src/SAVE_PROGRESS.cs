@@ -1,0 +1,126 @@
+using UnityEngine;
+
+/// <summary>
+/// Numbers follow declaration order, so inserting, removing or moving a member renumbers everything
+/// after it. The trailing number comments would then no longer match.
+/// </summary>
+public enum SAVE_PROGRESS
+{
+    NONE, //0
+    HAS_PLAYED, //1
+    MONEY_TOTAL, //2
+    MONEY_MAX, //3
+    DEPTH_MAX, //4
+    RUNS, //5
+    DESECRATION_RUNS, //6
+    DESECRATION_WINS, //7
+    DESECRATION_MAX, //8
+    DESECRATION_WIN_MAX, //9
+    CONSECUTIVE_WINS, //10
+    MERCY_COUNT, //11
+    KILL_COUNT, //12
+    KILL_COUNT_ELITE, //13
+    KILL_COUNT_BOSS, //14
+    POTION_COUNT, //15
+    POTION_COUNT_MAX, //16
+    HEALTH_PIP_TOTAL, //17
+    HEALTH_PIP_MAX, //18
+    ITEM_COUNT, //19
+    ORGAN_COUNT, //20
+    MUTATION_COUNT, //21
+    BRAIN_EQUIP, //22
+    HEART_EQUIP, //23
+    GUT_EQUIP, //24
+    ENEMIES_FEARED_COUNT, //25
+    WINS, //26
+    LOSSES, //27
+    BRANCHES_UNLOCKED, //28
+    W5_PORTAL, //29
+    W4_PORTAL, //30
+    RANDOM_UNLOCKS, //31
+    BLACK_LIGHT_COUNT, //32
+    SCORE_MAX, //33
+    SCORE_LAST, //34
+    SCORE_AVERAGE, //35
+    HARDMODE_ACTIVE, //36
+    ENDLESS_ACTIVE, //37
+    MAX_INSANITY_DEPTH, //38
+    MAX_ENDLESS_DEPTH, //39
+    INSANITY_WINS, //40
+    VETERAN_104, //41
+    UNLOCK_CROSSBLADE_FORGE, //42
+    UNLOCK_TRIBLADE_FORGE, //43
+    UNLOCK_SAMHAIN, //44
+    YELLOW_KING_UNLOCKED, //45
+
+    /// <summary>
+    /// The item block starts at 46, right after YELLOW_KING_UNLOCKED (45).
+    /// </summary>
+    ITEM_BRAIN_SHADOW_HOUND_FANG, //46
+    ITEM_HEART_BRUISED_TISSUE_MASS, //47
+    ITEM_HEART_MANDIRAS_HEART, //48
+    ITEM_HEART_NAUTILOID_HEART, //49
+    ITEM_HEART_SPICE_FED_HEART, //50
+    ITEM_HEART_VEMBRAXS_LUNGS, //51
+    ITEM_HEART_YELLOW_FATTY_HEART, //52
+    ITEM_HEART_TWIN_HEART, //53
+    ITEM_GUT_BRUTAL_GUG_STOMACH, //54
+    ITEM_GUT_FETAL_THING_STARCHILD, //55
+    ITEM_GUT_OPTIC_GUT, //56
+    ITEM_RELIC_BLOODSTONE_CANOPIC_JAR, //57
+    ITEM_RELIC_EMERALD_WARDING_STONE, //58
+    ITEM_RELIC_MANDIRAS_DIADEM, //59
+    ITEM_RELIC_ACHAMIANS_MASK, //60
+    ITEM_RELIC_ANUBIS_MASK, //61
+    ITEM_RELIC_GREMULKE_MASK, //62
+    ITEM_RELIC_JADE_ANKH, //63
+    ITEM_RELIC_OBLATE_MYSTERY_BOX, //64
+    ITEM_GRIMOIRE_BLOODSTONE_BIBLE_ORANGE, //65
+    ITEM_GRIMOIRE_DREAM_WEB_MAJOR, //66
+    ITEM_GRIMOIRE_MEPHISTANENS_LESSER_INFERNUM, //67
+
+    /// <summary>
+    /// These run in their own order, not PLAYER_TYPE's. For example, STARCREEP is 10 there but
+    /// ITEM_GUT_CHAR_STARCREEP_1 is 68, so neither value can be computed from the other.
+    /// </summary>
+    ITEM_GUT_CHAR_STARCREEP_1, //68
+    ITEM_GUT_CHAR_SKELETON_KING_1, //69
+    ITEM_GUT_CHAR_SEEKER_1, //70
+    ITEM_GUT_CHAR_SCIENTIST_1, //71
+    ITEM_GUT_CHAR_SCAR_1, //72
+    ITEM_GUT_CHAR_PRIEST_1, //73
+    ITEM_GUT_CHAR_BRAWLER_1, //74
+    ITEM_GUT_CHAR_EMBALMER_1, //75
+    ITEM_GUT_CHAR_EYE_1, //76
+
+    /// <summary>
+    /// ID_ANGER_LEVEL is 77. Everything below it has no number comment.
+    /// </summary>
+    ID_ANGER_LEVEL, //77
+
+    /// <summary>
+    /// Quest entries carry on counting: QUEST_MAIN is 78 and QUEST_DESECRATION_HINT is 99.
+    /// </summary>
+    QUEST_MAIN,
+    QUEST_MAIN_COUNTER,
+    QUEST_DESECRATE,
+    QUEST_DESECRATE_COUNTER,
+    QUEST_MOCK,
+    QUEST_DIE,
+    QUEST_SCAR,
+    QUEST_SEEKER,
+    QUEST_SCIENTIST,
+    QUEST_PRIEST,
+    QUEST_STARCREEP,
+    QUEST_BRAWLER,
+    QUEST_EYE,
+    QUEST_HORROR,
+    QUEST_SKELE_KING,
+    QUEST_EMBALMER,
+    QUEST_SUCCUBUS,
+    QUEST_SLIME,
+    QUEST_PUMPKIN,
+    QUEST_CHATTER,
+    QUEST_CHATTER_EXPO,
+    QUEST_DESECRATION_HINT,
+}

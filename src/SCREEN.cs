@@ -1,0 +1,36 @@
+using UnityEngine;
+
+/// <summary>
+/// There is no NONE here. GAMEPLAY is 0, so an unassigned SCREEN value reads as GAMEPLAY.
+/// </summary>
+public enum SCREEN
+{
+  GAMEPLAY,
+  SPLASH,
+  GAMEPLAY_MENU,
+  CHARACTER,
+  TRANSITION,
+  QUIT_CONFIRM,
+  DELETE_CONFIRM,
+  OPTIONS,
+  STAT_SCREEN,
+  END_GAME,
+  CONTROLS,
+  OPTIONS_GRAPHICS,
+  SAVE_SELECT,
+  BUMP,
+  CREDITS,
+  BESTIARY,
+  UNLOCKS,
+  ITEMS,
+  FORFEIT,
+  TUTORIAL,
+  CUTSCENE,
+  PRIVACY,
+  LOADING,
+  WHATSNEW,
+  GAME_MODE,
+  CHAR_INFO_SELECT,
+  CHAR_INFO,
+  DESECRATION_HINT
+}

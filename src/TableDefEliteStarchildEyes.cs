@@ -1,0 +1,19 @@
+public class TableDefEliteStarchildEyes : TableDef
+{
+
+    public TableDefEliteStarchildEyes() : base()
+    {
+    }
+
+    public override DROP_TABLE id()
+    {
+        return DROP_TABLE.ELITE_STARCHILD_EYES;
+    }
+
+    protected override void _initWeights()
+    {
+        // Its own list weighs 3 against 1 for the nested BASIC_ELITE table.
+        _addWeight(TABLE_WEIGHT_TYPE.DROP_TABLE, 1, DROP_TABLE.BASIC_ELITE);
+        _addWeight(TABLE_WEIGHT_TYPE.ITEM_LIST, 3, ITEM_LIST.ELITE_STARCHILD_EYES);
+    }
+}
