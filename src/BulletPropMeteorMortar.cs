@@ -39,7 +39,7 @@ public class BulletPropMeteorMortar : BulletProp
             num3 += num2;
             // The jitter is added to the running angle, so it builds up; by the fifth bullet the
             // drift can reach ±12.5 degrees.
-            num3 += WorkinCloud.instance.random.getRandomFloat(-2.5f, 2.5f, string.Empty);
+            num3 += SolterexCloud.instance.random.getRandomFloat(-2.5f, 2.5f, string.Empty);
             _fireBulletAngle(pBullet, playerFireCrash, num3, 0f, -36f, pBullet.info.target, pBullet.info.damageMod, -1f, null);
         }
         // Shakes the screen once after the ring, not once per bullet.

@@ -36,7 +36,7 @@ public class BulletPropMeteorMortarBounce : BulletProp
         {
             num3 += num2;
             // The jitter adds up across the ring, up to ±10 degrees by the last bullet.
-            num3 += WorkinCloud.instance.random.getRandomFloat(-2.5f, 2.5f, string.Empty);
+            num3 += SolterexCloud.instance.random.getRandomFloat(-2.5f, 2.5f, string.Empty);
             _fireBulletAngle(pBullet, playerFireCrash, num3, 0f, -36f, pBullet.info.target, pBullet.info.damageMod, -1f, null);
         }
         // One shake per landing, after all bullets are fired.

@@ -37,7 +37,7 @@ public class BulletPropPlayerMortarToxicJar : BulletProp
         PARTICLE_TYPE pParticleType = PARTICLE_TYPE.GROUNDTARGET_CIRCLE_ORANGE;
         bool pDoParticleEvent = false;
         bool pPreEmptive = false;
-        ParticleParams b = new ParticleParams(float.NegativeInfinity, WorkinCloud.instance.random.getRandomInt(1, 3, string.Empty), 0f, 0f, 0f, 0f);
+        ParticleParams b = new ParticleParams(float.NegativeInfinity, SolterexCloud.instance.random.getRandomInt(1, 3, string.Empty), 0f, 0f, 0f, 0f);
         instance.spawnEnemyUnsafe(pEnemyType, pX, pY, pParticleType, pDoParticleEvent, pPreEmptive, b, string.Empty);
         float num = 360f;
         float num2 = 0f;

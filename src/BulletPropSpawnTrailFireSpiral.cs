@@ -37,7 +37,7 @@ public class BulletPropSpawnTrailFireSpiral : BulletProp
         bool pDoParticleEvent = false;
         bool pPreEmptive = false;
         // The second value is rolled fresh for every drop.
-        ParticleParams b = new ParticleParams(float.NegativeInfinity, WorkinCloud.instance.random.getRandomInt(1, 3, string.Empty), 0f, 0f, 0f, 0f);
+        ParticleParams b = new ParticleParams(float.NegativeInfinity, SolterexCloud.instance.random.getRandomInt(1, 3, string.Empty), 0f, 0f, 0f, 0f);
         instance.spawnEnemyUnsafe(pEnemyType, pX, pY, pParticleType, pDoParticleEvent, pPreEmptive, b, string.Empty);
     }
 }

@@ -29,7 +29,7 @@ public class BulletPropSpawnTrailSlimePool : BulletProp
         PARTICLE_TYPE pParticleType = PARTICLE_TYPE.GREEN_SLIME_SPLAT;
         bool pDoParticleEvent = false;
         bool pPreEmptive = false;
-        ParticleParams b = new ParticleParams(float.NegativeInfinity, WorkinCloud.instance.random.getRandomInt(1, 3, string.Empty), 0f, 0f, 0f, 0f);
+        ParticleParams b = new ParticleParams(float.NegativeInfinity, SolterexCloud.instance.random.getRandomInt(1, 3, string.Empty), 0f, 0f, 0f, 0f);
         instance.spawnEnemyUnsafe(pEnemyType, pX, pY, pParticleType, pDoParticleEvent, pPreEmptive, b, string.Empty);
     }
 }

@@ -314,7 +314,7 @@ public class BulletProp
     /// has to read those exact keys.
     /// </summary>
     private void _fireBulletManual(BulletProp pProp, BulletInfo pInfo) {
-        WorkinCloud.instance.dispatcher.dispatchEvent(WMEvent.EventWithKeysAndObjects(EVENT.SPAWN_BULLET, "prop", pProp, "info", pInfo));
+        SolterexCloud.instance.dispatcher.dispatchEvent(WMEvent.EventWithKeysAndObjects(EVENT.SPAWN_BULLET, "prop", pProp, "info", pInfo));
     }
 }
 
@@ -568,7 +568,7 @@ public class BulletPropEnemyFireball : BulletProp
     {
         // The value from getRandomInt(1, 3) is passed to the spawned enemy as the second
         // ParticleParams value. The spawn props below repeat this pattern.
-        int rndType = WorkinCloud.instance.random.getRandomInt(1, 3, string.Empty);
+        int rndType = SolterexCloud.instance.random.getRandomInt(1, 3, string.Empty);
         ConstantsEvent.instance.spawnEnemyUnsafe(ENEMY_TYPE.ENEMY_WX_HAZARD_FIRE_FIRE_DEATH, pBullet.pos.x, pBullet.pos.y, PARTICLE_TYPE.NONE, false, false, new ParticleParams(float.NegativeInfinity, rndType, 0f, 0f, 0f, 0f), string.Empty);
     }
 }
@@ -789,7 +789,7 @@ public class BulletPropSpawnGug : BulletProp
 
     public override void runDeathTrigger(Bullet pBullet)
     {
-        int rndType = WorkinCloud.instance.random.getRandomInt(1, 3, string.Empty);
+        int rndType = SolterexCloud.instance.random.getRandomInt(1, 3, string.Empty);
         ConstantsEvent.instance.spawnEnemyUnsafe(ENEMY_TYPE.ENEMY_WX_GOBLIN_BIG_DEATH, pBullet.pos.x, pBullet.pos.y, PARTICLE_TYPE.SPAWN, false, false, new ParticleParams(float.NegativeInfinity, rndType, 0f, 0f, 0f, 0f), string.Empty);
     }
 }
@@ -812,7 +812,7 @@ public class BulletPropSpawnInstantSlimePool : BulletProp
 
     public override void runDeathTrigger(Bullet pBullet)
     {
-        int rndType = WorkinCloud.instance.random.getRandomInt(1, 3, string.Empty);
+        int rndType = SolterexCloud.instance.random.getRandomInt(1, 3, string.Empty);
         ConstantsEvent.instance.spawnEnemyUnsafe(ENEMY_TYPE.ENEMY_WX_GOO_PURPLE_SMALL, pBullet.pos.x, pBullet.pos.y, PARTICLE_TYPE.SPAWN, false, false, new ParticleParams(float.NegativeInfinity, rndType, 0f, 0f, 0f, 0f), string.Empty);
     }
 }
@@ -851,7 +851,7 @@ public class BulletPropSpawnSlimeRed : BulletProp
 
     public override void runDeathTrigger(Bullet pBullet)
     {
-        int rndType = WorkinCloud.instance.random.getRandomInt(1, 3, string.Empty);
+        int rndType = SolterexCloud.instance.random.getRandomInt(1, 3, string.Empty);
         ConstantsEvent.instance.spawnEnemyUnsafe(ENEMY_TYPE.ENEMY_WX_GOBLIN_BIG_ORANGE, pBullet.pos.x, pBullet.pos.y, PARTICLE_TYPE.SPAWN, false, false, new ParticleParams(float.NegativeInfinity, rndType, 0f, 0f, 0f, 0f), string.Empty);
     }
 }
@@ -879,7 +879,7 @@ public class BulletPropSpawnTrailFire : BulletProp
 
     public override void runDistanceTrigger(Bullet pBullet)
     {
-        int rndType = WorkinCloud.instance.random.getRandomInt(1, 3, string.Empty);
+        int rndType = SolterexCloud.instance.random.getRandomInt(1, 3, string.Empty);
         ConstantsEvent.instance.spawnEnemyUnsafe(ENEMY_TYPE.ENEMY_WX_EXPLOSION_FIRE_HAZARD_DEATH_GREEN, pBullet.pos.x, pBullet.pos.y, PARTICLE_TYPE.NONE, false, false, new ParticleParams(float.NegativeInfinity, rndType, 0f, 0f, 0f, 0f), string.Empty);
     }
 }
@@ -938,7 +938,7 @@ public class BulletPropSpawnTrailFireSlow : BulletProp
 
     public override void runDistanceTrigger(Bullet pBullet)
     {
-        int rndType = WorkinCloud.instance.random.getRandomInt(1, 3, string.Empty);
+        int rndType = SolterexCloud.instance.random.getRandomInt(1, 3, string.Empty);
         ConstantsEvent.instance.spawnEnemyUnsafe(ENEMY_TYPE.ENEMY_WX_HAZARD_FIRE_FIRE_DEATH, pBullet.pos.x, pBullet.pos.y, PARTICLE_TYPE.NONE, false, false, new ParticleParams(float.NegativeInfinity, rndType, 0f, 0f, 0f, 0f), string.Empty);
     }
 }

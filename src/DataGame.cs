@@ -715,7 +715,7 @@ public class DataGame
         returnValue.addValue(CHARACTER_STAT.HP_MAX, false);
         returnValue.addValue(CHARACTER_STAT.MAGIC_MAX, false);
         returnValue.addValue(CHARACTER_STAT.MAGIC_REGEN, false);
-        returnValue.addValueCustom();        
+        returnValue.addValueCustom(string.Empty, string.Empty);
         returnValue.addValue(CHARACTER_STAT.DAMAGE, false);
         returnValue.addValue(CHARACTER_STAT.FIRE_SPEED, false);
         returnValue.addValue(CHARACTER_STAT.BOOST_ICE, true);
@@ -723,7 +723,7 @@ public class DataGame
         returnValue.addValue(CHARACTER_STAT.BOOST_PLAGUE, true);
         returnValue.addValue(CHARACTER_STAT.BOOST_ENTROPY, true);
         returnValue.addValue(CHARACTER_STAT.BOOST_LASER, true);
-        returnValue.addValueCustom();
+        returnValue.addValueCustom(string.Empty, string.Empty);
         returnValue.addValue(CHARACTER_STAT.LUCK, false);
         returnValue.addValue(CHARACTER_STAT.MOVE_SPEED, false);
         return returnValue;
@@ -894,7 +894,7 @@ public class DataGame
         return ITEM.NONE;
     }
 
-    public void addDropToInventory(ItemDef pDrop, bool pSpawnExtra, bool pLogAnalytics = true)
+    public void addDropToInventory(ItemDef pDrop, bool pSpawnExtra = true, bool pLogAnalytics = true)
     {
         // The per-slot equip counters and _equippedItems count each item id only the first time it
         // is equipped this game. Picking up the same id again does not raise

@@ -624,9 +624,9 @@ public class DataSlot {
         string[] lReturn = new string[2];
         // This builds two columns, labels and values, with one line per row. The rows in both
         // strings must stay in the same order.
-        lReturn[0] = RalnoTec.instance.localization.getLocalizationString("save_wins") + "\n" +
-                        RalnoTec.instance.localization.getLocalizationString("save_losses") + "\n" +
-                        RalnoTec.instance.localization.getLocalizationString("save_max_depth") + "\n";
+        lReturn[0] = SolterexCloud.instance.localization.getLocalizationString("save_wins") + "\n" +
+                        SolterexCloud.instance.localization.getLocalizationString("save_losses") + "\n" +
+                        SolterexCloud.instance.localization.getLocalizationString("save_max_depth") + "\n";
         lReturn[1] = getProgress(SAVE_PROGRESS.WINS).ToString() + "\n" +
                         getProgress(SAVE_PROGRESS.LOSSES).ToString() + "\n" +
                         getProgress(SAVE_PROGRESS.DEPTH_MAX).ToString() + "\n";
@@ -657,22 +657,22 @@ public class DataSlot {
         int lCount = 0;
         pLoc.Clear();
         pData.Clear();
-        pLoc.Add(RalnoTec.instance.localization.getLocalizationString("stats_game_length"));
-        pLoc.Add(RalnoTec.instance.localization.getLocalizationString("stats_win_length"));
-        pLoc.Add(RalnoTec.instance.localization.getLocalizationString("stats_best_win"));
-        pLoc.Add(RalnoTec.instance.localization.getLocalizationString("stats_total_time_played"));
-        pLoc.Add(RalnoTec.instance.localization.getLocalizationString("stats_max_score"));
-        pLoc.Add(RalnoTec.instance.localization.getLocalizationString("stats_wins"));
-        pLoc.Add(RalnoTec.instance.localization.getLocalizationString("stats_losses"));
-        pLoc.Add(RalnoTec.instance.localization.getLocalizationString("stats_max_desecration"));
-        pLoc.Add(RalnoTec.instance.localization.getLocalizationString("stats_monsters_killed"));
-        pLoc.Add(RalnoTec.instance.localization.getLocalizationString("stats_elites_killed"));
-        pLoc.Add(RalnoTec.instance.localization.getLocalizationString("stats_bosses_killed"));
-        pLoc.Add(RalnoTec.instance.localization.getLocalizationString("stats_endless_depth"));
-        pLoc.Add(RalnoTec.instance.localization.getLocalizationString("stats_world_visited"));
-        pLoc.Add(RalnoTec.instance.localization.getLocalizationString("stats_characters"));
-        pLoc.Add(RalnoTec.instance.localization.getLocalizationString("stats_potions_drank"));
-        pLoc.Add(RalnoTec.instance.localization.getLocalizationString("stats_items_found"));
+        pLoc.Add(SolterexCloud.instance.localization.getLocalizationString("stats_game_length"));
+        pLoc.Add(SolterexCloud.instance.localization.getLocalizationString("stats_win_length"));
+        pLoc.Add(SolterexCloud.instance.localization.getLocalizationString("stats_best_win"));
+        pLoc.Add(SolterexCloud.instance.localization.getLocalizationString("stats_total_time_played"));
+        pLoc.Add(SolterexCloud.instance.localization.getLocalizationString("stats_max_score"));
+        pLoc.Add(SolterexCloud.instance.localization.getLocalizationString("stats_wins"));
+        pLoc.Add(SolterexCloud.instance.localization.getLocalizationString("stats_losses"));
+        pLoc.Add(SolterexCloud.instance.localization.getLocalizationString("stats_max_desecration"));
+        pLoc.Add(SolterexCloud.instance.localization.getLocalizationString("stats_monsters_killed"));
+        pLoc.Add(SolterexCloud.instance.localization.getLocalizationString("stats_elites_killed"));
+        pLoc.Add(SolterexCloud.instance.localization.getLocalizationString("stats_bosses_killed"));
+        pLoc.Add(SolterexCloud.instance.localization.getLocalizationString("stats_endless_depth"));
+        pLoc.Add(SolterexCloud.instance.localization.getLocalizationString("stats_world_visited"));
+        pLoc.Add(SolterexCloud.instance.localization.getLocalizationString("stats_characters"));
+        pLoc.Add(SolterexCloud.instance.localization.getLocalizationString("stats_potions_drank"));
+        pLoc.Add(SolterexCloud.instance.localization.getLocalizationString("stats_items_found"));
         pData.Add(WMUtils.timeString(averageGameLength));
         pData.Add(WMUtils.timeString(averageWinLength));
         pData.Add(WMUtils.timeString(bestWinLength));

@@ -44,13 +44,13 @@ public class DisplayBase : Element
 	protected override void _addEventListeners()
 	{
 		base._addEventListeners();
-		RalnoTec.instance.dispatcher.addEventListener(EVENT.UPDATE_DISPLAY, _onEventUpdateDisplay);
+		SolterexCloud.instance.dispatcher.addEventListener(EVENT.UPDATE_DISPLAY, _onEventUpdateDisplay);
 	}
 	
 	protected override void _removeEventListeners()
 	{
 		base._removeEventListeners();
-		RalnoTec.instance.dispatcher.removeEventListener(EVENT.UPDATE_DISPLAY, _onEventUpdateDisplay);
+		SolterexCloud.instance.dispatcher.removeEventListener(EVENT.UPDATE_DISPLAY, _onEventUpdateDisplay);
 	}
 	
 	protected void _onEventUpdateDisplay(WMEvent pEvent)

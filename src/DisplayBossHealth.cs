@@ -88,13 +88,13 @@ public class DisplayBossHealth : Element
 	protected override void _addEventListeners()
 	{
 		base._addEventListeners();
-		RalnoTec.instance.dispatcher.addEventListener(EVENT.REGISTER_BOSS, _onRegisterBoss);
+		SolterexCloud.instance.dispatcher.addEventListener(EVENT.REGISTER_BOSS, _onRegisterBoss);
 	}
 	
 	protected override void _removeEventListeners()
 	{
 		base._removeEventListeners();
-		RalnoTec.instance.dispatcher.removeEventListener(EVENT.REGISTER_BOSS, _onRegisterBoss);
+		SolterexCloud.instance.dispatcher.removeEventListener(EVENT.REGISTER_BOSS, _onRegisterBoss);
 	}
 	#endregion events
 

@@ -15,6 +15,35 @@ public class EnemyBase : TileEntity
 	protected const double _BASE_ITEM_DROP = 0.5;
 	protected const double _SUB_ITEM_DROP = 0.25;
 
+	private enum _ENEMY_STATE { IDLE, DEAD, RES, FLEE, KNOCKBACK, ATTACHED }
+
+	protected List<WMPoint> _path;
+
+	/// <summary>
+	/// Starts idle at (pX, pY), which is also its tether origin, with full health: the initial
+	/// health plus the desecration multiplier per desecration level.
+	/// </summary>
+	public EnemyBase(float pX, float pY) : base(ENTITY_TYPE.ENEMY, ASSET.NONE, string.Empty, pX, pY)
+	{
+		_eState = _ENEMY_STATE.IDLE;
+		_statusEffectInfos = new List<StatusBase>();
+		_path = new List<WMPoint>();
+		_origin = new WMPoint(pX, pY);
+		_walkTarget = new WMPoint(pX, pY);
+		_lastTargetTilePos = new WMIntPoint(-1, -1);
+		_batchId = string.Empty;
+		_movementSpeedMod = 1f;
+		_baseScale = 1f;
+		_aStarTimer = -1f;
+		_flagUnpauseComponentsOnAggro = true;
+		_tintTemporary = new Color(1f, 1f, 1f, 1f);
+		_attacksRemaining = _attacksBeforeDeath;
+		_baseHealth = _getInitialHealth() + ConstantsPlayer.instance.gameData.desecration * _desecrationHealthMultiplier;
+		_health = _baseHealth;
+		_floatSinAmp = _floatHeight * 0.5f;
+		_floatSin = SolterexCloud.instance.random.getRandomFloat(0f, Mathf.PI * 2f);
+	}
+
 	public override void dispose()
 	{
 		// Disposing any enemy that isn't dead counts as sparing it.
@@ -374,8 +403,13 @@ public class EnemyBase : TileEntity
 				// rez timer runs even when unseen.
 				_doCollision = true;
 				_activeOffscreen = true;
+				_targetable = true;
 				ConstantsEvent.instance.spawnParticle(_pos, PARTICLE_TYPE.BLOOD_SPLAT, float.NegativeInfinity, SolterexCloud.instance.random.getRandomInt(1,3), 0f, 0f, 0f, _targetOffsetY());
 				_resTimer = SolterexCloud.instance.random.getRandomFloat(0.5f, 1f);
+				break;
+			case _ENEMY_STATE.DEAD:
+				// A corpse is no longer aimed at or hit.
+				_targetable = false;
 				break;
 			case _ENEMY_STATE.FLEE:
 				_doCollision = true;

@@ -274,7 +274,7 @@ public class EnemyUniqueCultistGuardian : EnemyUniqueBase
 		
 		_countCultistSpawned++;
 		
-		_workPoint.to(WorkinCloud.instance.random.getRandomFloat(-150,150),WorkinCloud.instance.random.getRandomFloat(-170,170),0);
+		_workPoint.to(SolterexCloud.instance.random.getRandomFloat(-150,150),SolterexCloud.instance.random.getRandomFloat(-170,170),0);
 		
 		// Each axis is pushed to at least 30 units from the player so followers never warp in on
 		// top of them. An offset of exactly 0 goes to +30.

@@ -161,7 +161,7 @@ public class EnemyUniqueSkeletonQueen : EnemyW1Skeleton
 		
 		// -1 matches no index, so every escort is a mage. After the first wave, with desecration,
 		// one random index becomes a melee skeleton instead.
-		int dont_spawn_mage = ConstantsPlayer.instance.gameData.desecration > 0 ? (flagFirstSpawn ? -1 : WorkinCloud.instance.random.getRandomInt(0,_ENTOURAGE_COUNT-1)) : -1;
+		int dont_spawn_mage = ConstantsPlayer.instance.gameData.desecration > 0 ? (flagFirstSpawn ? -1 : SolterexCloud.instance.random.getRandomInt(0,_ENTOURAGE_COUNT-1)) : -1;
 		
 		for(int i = 0; i < _ENTOURAGE_COUNT; i++)
 		{

@@ -53,7 +53,7 @@ public class EnemyW1BossCrystalCouncil : EnemyBossBase
 		_testPoint2 = new WMPoint(0, 0, 0);
 		
 		// Registered here and removed in dispose; the two calls must stay paired.
-		RalnoTec.instance.dispatcher.addEventListener(EVENT.BATCH_CLOSE, _onEventBatchClose);
+		SolterexCloud.instance.dispatcher.addEventListener(EVENT.BATCH_CLOSE, _onEventBatchClose);
 		
 		refreshModsAttack();
 		
@@ -85,7 +85,7 @@ public class EnemyW1BossCrystalCouncil : EnemyBossBase
         _testPoint1 = null;
         _testPoint2 = null;
 
-        RalnoTec.instance.dispatcher.removeEventListener(EVENT.BATCH_CLOSE, _onEventBatchClose);
+        SolterexCloud.instance.dispatcher.removeEventListener(EVENT.BATCH_CLOSE, _onEventBatchClose);
     }
 
     protected override bool _useBossCamera { get { return false; } }
@@ -191,7 +191,7 @@ public class EnemyW1BossCrystalCouncil : EnemyBossBase
 				// When the boss has emerged.
 			case BOSS_STATE.AWAKE:
 				{
-					RalnoTec.instance.sound.playClip(_bossAggroSound(),1, true, false, false, 1);
+					SolterexCloud.instance.sound.playClip(_bossAggroSound(),1, true, false, false, 1);
 					_removeParticle(PARTICLE_TYPE.BLOCK_GREEN_5x5);
 					_removeParticle(PARTICLE_TYPE.BLOCK_BLUE_5x5);
 					_removeParticle(PARTICLE_TYPE.BLOCK_PINK_5x5);
@@ -268,7 +268,7 @@ public class EnemyW1BossCrystalCouncil : EnemyBossBase
 						_timerTransitionParticle -= dt;
 						if(_timerTransitionParticle < 0)
 						{
-							ConstantsEvent.instance.spawnParticle(_pos, PARTICLE_TYPE.ITEM_PICKUP_GLOW, float.NegativeInfinity, 1, 0, offsetY + RalnoTec.instance.random.getRandomFloat(-5, -25), RalnoTec.instance.random.getRandomFloat(-25, 25), 6, 0);
+							ConstantsEvent.instance.spawnParticle(_pos, PARTICLE_TYPE.ITEM_PICKUP_GLOW, float.NegativeInfinity, 1, 0, offsetY + SolterexCloud.instance.random.getRandomFloat(-5, -25), SolterexCloud.instance.random.getRandomFloat(-25, 25), 6, 0);
 							_timerTransitionParticle = _TRANSITION_GIB_PARTICLE_RATE;
 						}
 					}
@@ -351,7 +351,7 @@ public class EnemyW1BossCrystalCouncil : EnemyBossBase
 					_patternDirection = 1;
 					_attackCooldown = 0.5f;
 					// Start angle is random in 0–45 so ring gaps differ between cycles.
-					_angleCrystalPattern = 0 + RalnoTec.instance.random.getRandomFloat(0, 45);
+					_angleCrystalPattern = 0 + SolterexCloud.instance.random.getRandomFloat(0, 45);
 					break;
 				}
 				

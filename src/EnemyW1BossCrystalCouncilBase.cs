@@ -98,7 +98,7 @@ public class EnemyW1BossCrystalCouncilBase : EnemyBase
 				break;
 				
 			case _ENEMY_STATE.DEAD:
-				WMSound sound = RalnoTec.instance.sound;
+				WMSound sound = SolterexCloud.instance.sound;
 				float pitch = _deathPitch();
 				sound.playClip(SOUND.deathstate_VO_boss_crystalskeletons_minis_laugh, 1, true, false, false, pitch);
 				

@@ -116,7 +116,7 @@ public class EnemyW1BossCrystalCouncilBlack : EnemyBase
 				
 			case _ENEMY_STATE.DEAD:
 				// Fixed pitch of 0.8, rather than a virtual _deathPitch.
-				RalnoTec.instance.sound.playClip(SOUND.deathstate_VO_boss_crystalskeletons_minis_laugh, 1, true, false, false, 0.8f);
+				SolterexCloud.instance.sound.playClip(SOUND.deathstate_VO_boss_crystalskeletons_minis_laugh, 1, true, false, false, 0.8f);
 				
 				_targetable = false;
 				_onDeaggro();

@@ -91,18 +91,18 @@ public class EnemyW2BossFleshBlob : EnemyBossBase {
 		modsPhase1.shotsPerVolley = 3 + (int)ConstantsPlayer.instance.gameData.desecration;
 		modsPhase1.fireRate = 2 + (int)ConstantsPlayer.instance.gameData.desecration;
 
-		addPhase(1, PHASE_TRIGGER_TYPE.ON_START,
-			new ComponentAttackInfo(COMPONENTS_ATTACK.COMP_ATTACK_CIRCLE, modsPhase2Early, ConstantsBullet.playerMortar, timer:3f - ((float)ConstantsPlayer.instance.gameData.desecration * 0.15f), fireAngle:1.4f),
-			new ComponentAttackInfo(COMPONENTS_ATTACK.COMP_ATTACK_SPREAD, modsAttackPhase3, ConstantsBullet.enemyGreenLarge, timerStart:10, timerLooping:0), 
-			new ComponentAttackInfo(COMPONENTS_ATTACK.COMP_ATTACK_AIMED, modsAttackPhase3, ConstantsBullet.enemyGreenLarge, timerStart:50, timerLooping:0));
-		addPhase(2, PHASE_TRIGGER_TYPE.AT_HEALTH_66,
-			new ComponentAttackInfo(COMPONENTS_ATTACK.COMP_ATTACK_CIRCLE, modsPhase1Desec, ConstantsBullet.playerMortarChaotic, timer:3f - ((float)ConstantsPlayer.instance.gameData.desecration * _TIMER_IMMUNITY_BULLET), fireAngle:1.4f),
-			new ComponentAttackInfo(COMPONENTS_ATTACK.COMP_ATTACK_SPREAD, modsPhase2, ConstantsBullet.enemyGreenLarge, timerStart:20 + (ConstantsPlayer.instance.gameData.desecration * 15), timerLooping:0), 
-			new ComponentAttackInfo(COMPONENTS_ATTACK.COMP_ATTACK_AIMED, modsPhase2, ConstantsBullet.enemyGreenLarge, timerStart:40, timerLooping:0));
-		addPhase(3, PHASE_TRIGGER_TYPE.AT_HEALTH_33,
-			new ComponentAttackInfo(COMPONENTS_ATTACK.COMP_ATTACK_CIRCLE, modsPhase1, ConstantsBullet.playerMortarChaotic, timer:3f - ((float)ConstantsPlayer.instance.gameData.desecration * 0.6f), fireAngle:1.4f),
-			new ComponentAttackInfo(COMPONENTS_ATTACK.COMP_ATTACK_SPREAD, modsPhase3Desec, ConstantsBullet.enemyGreenLarge, timerStart:20 + (ConstantsPlayer.instance.gameData.desecration * 20), timerLooping:0), 
-			new ComponentAttackInfo(COMPONENTS_ATTACK.COMP_ATTACK_AIMED, modsPhase3Desec, ConstantsBullet.enemyGreenLarge, timerStart:20, timerLooping:0));
+		addPhase(1, PHASE_TRIGGER_TYPE.PHASE_TRIGGER_DEFAULT,
+			new ComponentAttackInfo(COMPONENTS_ATTACK.COMP_ATTACK_CIRCLE, modsPhase2Early, ConstantsBullet.playerMortar, pCustomTimeBetweenVolleys:3f - ((float)ConstantsPlayer.instance.gameData.desecration * 0.15f)),
+			new ComponentAttackInfo(COMPONENTS_ATTACK.COMP_ATTACK_SPREAD, modsAttackPhase3, ConstantsBullet.enemyGreenLarge, pTimerOff:10, pTimerOn:0), 
+			new ComponentAttackInfo(COMPONENTS_ATTACK.COMP_ATTACK_AIMED, modsAttackPhase3, ConstantsBullet.enemyGreenLarge, pTimerOff:50, pTimerOn:0));
+		addPhase(2, PHASE_TRIGGER_TYPE.PHASE_TRIGGER_HEALTH_THIRD_TOP,
+			new ComponentAttackInfo(COMPONENTS_ATTACK.COMP_ATTACK_CIRCLE, modsPhase1Desec, ConstantsBullet.playerMortarChaotic, pCustomTimeBetweenVolleys:3f - ((float)ConstantsPlayer.instance.gameData.desecration * _TIMER_IMMUNITY_BULLET)),
+			new ComponentAttackInfo(COMPONENTS_ATTACK.COMP_ATTACK_SPREAD, modsPhase2, ConstantsBullet.enemyGreenLarge, pTimerOff:20 + (ConstantsPlayer.instance.gameData.desecration * 15), pTimerOn:0), 
+			new ComponentAttackInfo(COMPONENTS_ATTACK.COMP_ATTACK_AIMED, modsPhase2, ConstantsBullet.enemyGreenLarge, pTimerOff:40, pTimerOn:0));
+		addPhase(3, PHASE_TRIGGER_TYPE.PHASE_TRIGGER_HEALTH_THIRD_BOTTOM,
+			new ComponentAttackInfo(COMPONENTS_ATTACK.COMP_ATTACK_CIRCLE, modsPhase1, ConstantsBullet.playerMortarChaotic, pCustomTimeBetweenVolleys:3f - ((float)ConstantsPlayer.instance.gameData.desecration * 0.6f)),
+			new ComponentAttackInfo(COMPONENTS_ATTACK.COMP_ATTACK_SPREAD, modsPhase3Desec, ConstantsBullet.enemyGreenLarge, pTimerOff:20 + (ConstantsPlayer.instance.gameData.desecration * 20), pTimerOn:0), 
+			new ComponentAttackInfo(COMPONENTS_ATTACK.COMP_ATTACK_AIMED, modsPhase3Desec, ConstantsBullet.enemyGreenLarge, pTimerOff:20, pTimerOn:0));
 		// This component uses _modsAttack, which refreshModsAttack sets up.
 		addComponentAttack(COMPONENTS_ATTACK.COMP_ATTACK_AIMED, _modsAttack, ConstantsBullet.enemyGreenLarge);
 	}

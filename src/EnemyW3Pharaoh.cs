@@ -1,5 +1,4 @@
 using UnityEngine;
-using WorkinCloud;
 
 /// <summary>
 /// Teleporting ranged enemy. It idles until the player is within 100 units, then follows and

@@ -1,5 +1,4 @@
 using UnityEngine;
-using WorkinCloud;
 
 /// <summary>
 /// Hatchling. It drifts briefly after hatching, then hops toward the player. It kills itself on
@@ -38,8 +37,8 @@ public class EnemyW3Spider : EnemyBase
         this._setState(EnemyW3Spider.SPIDER_STATE.INIT);
         this.animate("idle");
         // Jump budget. Each landing and each bite while attached spends one.
-        this._jumpCount = WorkinCloud.WorkinCloud.instance.random.getRandomInt(2, 3, string.Empty);
-        this._jumpTimer = WorkinCloud.WorkinCloud.instance.random.getRandomFloat(0.25f, 0.75f, string.Empty);
+        this._jumpCount = SolterexCloud.instance.random.getRandomInt(2, 3, string.Empty);
+        this._jumpTimer = SolterexCloud.instance.random.getRandomFloat(0.25f, 0.75f, string.Empty);
         this._verticalSpeed = 0f;
         this._biteTimer = 1f;
         // Untargetable from spawn. Nothing shown here turns it back on.
@@ -91,7 +90,7 @@ public class EnemyW3Spider : EnemyBase
             case EnemyW3Spider.SPIDER_STATE.INIT:
                 this._onDeaggro();
                 this._hatchTimer = 0.7f;
-                this._moveAngle = WorkinCloud.WorkinCloud.instance.random.getRandomFloat(0f, 360f, string.Empty);
+                this._moveAngle = SolterexCloud.instance.random.getRandomFloat(0f, 360f, string.Empty);
                 break;
             case EnemyW3Spider.SPIDER_STATE.IDLE:
                 this.animate("idle");
@@ -101,7 +100,7 @@ public class EnemyW3Spider : EnemyBase
                 this._onAggro();
                 this.animate("idle");
                 this._moveAngle = this._calcPlayerAngle();
-                this._tempMoveSpeed = this._movementSpeed * WorkinCloud.WorkinCloud.instance.random.getRandomFloat(0.5f, 1f, string.Empty);
+                this._tempMoveSpeed = this._movementSpeed * SolterexCloud.instance.random.getRandomFloat(0.5f, 1f, string.Empty);
                 // A negative value lifts it because ground is offsetY 0 and up is negative.
                 // Gravity pulls it back each frame until it lands.
                 this._verticalSpeed = -200f;
@@ -216,7 +215,7 @@ public class EnemyW3Spider : EnemyBase
                 this._jumpTimer -= dt;
                 if (this._jumpTimer <= 0f)
                 {
-                    this._jumpTimer = WorkinCloud.WorkinCloud.instance.random.getRandomFloat(0.25f, 0.75f, string.Empty);
+                    this._jumpTimer = SolterexCloud.instance.random.getRandomFloat(0.25f, 0.75f, string.Empty);
                     this._setState(EnemyW3Spider.SPIDER_STATE.JUMPING);
                 }
                 this._trackAngle(dt, this._moveAngle, this._movementSpeed * 0.15f, 0f);

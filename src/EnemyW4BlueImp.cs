@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using WorkinCloud;
 
 /// <summary>
 /// Flying enemy. It mills around untargetable until the player is within 150, closes to 90, and
@@ -114,7 +113,7 @@ public class EnemyW4BlueImp : EnemyBase
 
     private float _getMoveWait()
     {
-        return WorkinCloud.WorkinCloud.instance.random.getRandomFloat(0.5f, 2f, string.Empty);
+        return SolterexCloud.instance.random.getRandomFloat(0.5f, 2f, string.Empty);
     }
 
     private void _setState(EnemyW4BlueImp.BLUEIMP_STATE pState)
@@ -132,7 +131,7 @@ public class EnemyW4BlueImp : EnemyBase
                 this._velocity.to(0f, 0f, 0f);
                 break;
             case EnemyW4BlueImp.BLUEIMP_STATE.SWOOP:
-                WorkinCloud.WorkinCloud.instance.sound.playClip(SOUND.DS_SFX_EnemyBatsFlapping, 0.75f, true, false, false, 1f);
+                SolterexCloud.instance.sound.playClip(SOUND.DS_SFX_EnemyBatsFlapping, 0.75f, true, false, false, 1f);
                 this._velocity.to(0f, 0f, 0f);
                 // Descends to the ground over 0.3–0.5 s while sliding to the centre of its 32-px
                 // tile: floor(x/32)*32+16, so x=70 gives 80. Completion enters FIRE_SWOOP_IN.
@@ -155,10 +154,10 @@ public class EnemyW4BlueImp : EnemyBase
             case EnemyW4BlueImp.BLUEIMP_STATE.WAIT_SWOOP:
                 // The orbit radius is at least the 90 swoop-trigger range, so circling starts at
                 // or beyond the distance that triggered it.
-                this._circleRad = WorkinCloud.WorkinCloud.instance.random.getRandomFloat(EnemyW4BlueImp._SWOOP_RANGE, 140f, string.Empty);
-                this._moveWait = WorkinCloud.WorkinCloud.instance.random.getRandomFloat(1.8f, 5.5f, string.Empty);
+                this._circleRad = SolterexCloud.instance.random.getRandomFloat(EnemyW4BlueImp._SWOOP_RANGE, 140f, string.Empty);
+                this._moveWait = SolterexCloud.instance.random.getRandomFloat(1.8f, 5.5f, string.Empty);
                 // The random start phase spreads imps around the circle.
-                this._sin = WorkinCloud.WorkinCloud.instance.random.getRandomFloat(0f, 6.28318548f, string.Empty);
+                this._sin = SolterexCloud.instance.random.getRandomFloat(0f, 6.28318548f, string.Empty);
                 break;
             case EnemyW4BlueImp.BLUEIMP_STATE.FIRE_SWOOP_IN:
                 this._targetable = true;
@@ -198,7 +197,7 @@ public class EnemyW4BlueImp : EnemyBase
 
     private float _getSwoopTime()
     {
-        return WorkinCloud.WorkinCloud.instance.random.getRandomFloat(0.3f, 0.5f, string.Empty);
+        return SolterexCloud.instance.random.getRandomFloat(0.3f, 0.5f, string.Empty);
     }
 
     private void _onSwoopDownComplete()
@@ -268,7 +267,7 @@ public class EnemyW4BlueImp : EnemyBase
     private void _pickMoveTarget()
     {
         // The next wander point is up to ±100 on each axis, clamped to the map's pixel bounds.
-        this._moveTarget.to(Mathf.Clamp(this._pos.x + WorkinCloud.WorkinCloud.instance.random.getRandomFloat(-100f, 100f, string.Empty), 0f, (float)this._collisionMap.pixelWidth), Mathf.Clamp(this._pos.y + WorkinCloud.WorkinCloud.instance.random.getRandomFloat(-100f, 100f, string.Empty), 0f, (float)this._collisionMap.pixelHeight), 0f);
+        this._moveTarget.to(Mathf.Clamp(this._pos.x + SolterexCloud.instance.random.getRandomFloat(-100f, 100f, string.Empty), 0f, (float)this._collisionMap.pixelWidth), Mathf.Clamp(this._pos.y + SolterexCloud.instance.random.getRandomFloat(-100f, 100f, string.Empty), 0f, (float)this._collisionMap.pixelHeight), 0f);
     }
 
     protected override void _updateEnemy(float dt)

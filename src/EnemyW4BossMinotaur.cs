@@ -344,7 +344,7 @@ public class EnemyW4BossMinotaur : EnemyBossBase
             for (int index = 0; index < this._CIRCLE_NUM_ANGLES; ++index)
             {
               this._workPoint.rotateTo(this._rootAngle);
-              this._fireBulletManual(ConstantsBullet.enemySpawnTrailFirePentagram, new BulletInfo(this, 36 + 72 * index, this.x + this._workPoint.x, this.y + this._workPoint.y, 0.0f, TARGET_TYPE.PLAYER, 1f, -1f, (object) null, (GridEntity) null, (GridEntity) null, 1f));
+              this._fireBulletManual(ConstantsBullet.enemySpawnTrailFirePentagram, new BulletInfo(this, 36 + 72 * index, this.x + this._workPoint.x, this.y + this._workPoint.y, 0.0f, TARGET_TYPE.PLAYER, 1f, -1f, null, null, null, 1f));
               this._rootAngle += 72f;
             }
             this._rootAngle = 0.0f;
@@ -607,7 +607,7 @@ public class EnemyW4BossMinotaur : EnemyBossBase
             // the player.
             if (ConstantsPlayer.instance.gameData.desecration > 1)
             {
-              this._fireBulletAtTarget(ConstantsBullet.enemySpawnTrailFireTracking, this._player, this.projectileSpawnOffsetX, 0.0f, TARGET_TYPE.PLAYER, 1f, -121f);
+              this._fireBulletAtTarget(ConstantsBullet.enemySpawnTrailFireTracking, this._player, this.projectileSpawnOffsetX, 0.0f, TARGET_TYPE.PLAYER, 1f, -1f, -121f);
               this._fireBulletAtTarget(ConstantsBullet.enemySpawnTrailFireTracking, this._player, this.projectileSpawnOffsetX, angleOffset: 120f);
             }
             float pAngle3 = num1 - 30f;

@@ -135,9 +135,9 @@ public class EnemyW4BossPrince : EnemyBossBase
 		
 		// The attack draw uses weights 5 and 4, so aimed shots come up about 5 times in 9 and
 		// rings about 4 times in 9.
-		RalnoTec.instance.random.startWeight (_ATTACK_WEIGHT_ID);
-		RalnoTec.instance.random.addWeight (BOSS_ATTACK.AIMED, 5, _ATTACK_WEIGHT_ID);
-		RalnoTec.instance.random.addWeight (BOSS_ATTACK.BULLETS, 4, _ATTACK_WEIGHT_ID);
+		SolterexCloud.instance.random.startWeight (_ATTACK_WEIGHT_ID);
+		SolterexCloud.instance.random.addWeight (BOSS_ATTACK.AIMED, 5, _ATTACK_WEIGHT_ID);
+		SolterexCloud.instance.random.addWeight (BOSS_ATTACK.BULLETS, 4, _ATTACK_WEIGHT_ID);
 		
 		_dashSpeed		= 0f;
 		_deceleration	= 0f;
@@ -490,7 +490,7 @@ public class EnemyW4BossPrince : EnemyBossBase
 		switch (_attack)
 		{
 			case BOSS_ATTACK.NONE:
-				_setBossAttack (RalnoTec.instance.random.getWeight<BOSS_ATTACK>(_ATTACK_WEIGHT_ID));
+				_setBossAttack (SolterexCloud.instance.random.getWeight<BOSS_ATTACK>(_ATTACK_WEIGHT_ID));
 				return;
 
 

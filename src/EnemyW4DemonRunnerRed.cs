@@ -23,6 +23,7 @@ public class EnemyW4DemonRunnerRed : EnemyBase
 	const float _MOVE_SPEED = 40f;
 	RUNNER_STATE _state;
 	protected float _attackCooldown;
+	private float _timerParticles;
 
 	float _chargeAngle;
 	float _cooldownTimer;

@@ -80,7 +80,7 @@ public class EnemyW5Starchild : EnemyBase
 
 	private float _getMoveWait()
 	{
-		return 3f + RalnoTec.instance.random.random(string.Empty) * 3f;
+		return 3f + SolterexCloud.instance.random.random(string.Empty) * 3f;
 	}
 
 	private void _setState(EnemyW5Starchild.STARCHILD_STATE pState)
@@ -147,7 +147,7 @@ public class EnemyW5Starchild : EnemyBase
 				this._moveWait -= dt;
 				if (this._moveWait < 0f)
 				{
-					this._moveTarget.to(this._pos.x + RalnoTec.instance.random.getRandomFloat(50f, 100f, string.Empty) * (float)RalnoTec.instance.random.getRandomInt(-1, 1, string.Empty), this._pos.y + RalnoTec.instance.random.getRandomFloat(50f, 100f, string.Empty) * (float)RalnoTec.instance.random.getRandomInt(-1, 1, string.Empty), 0f);
+					this._moveTarget.to(this._pos.x + SolterexCloud.instance.random.getRandomFloat(50f, 100f, string.Empty) * (float)SolterexCloud.instance.random.getRandomInt(-1, 1, string.Empty), this._pos.y + SolterexCloud.instance.random.getRandomFloat(50f, 100f, string.Empty) * (float)SolterexCloud.instance.random.getRandomInt(-1, 1, string.Empty), 0f);
 					this._moveWait = this._getMoveWait();
 				}
 				this._dumbTrackPlayer(dt, 50f, 0f);

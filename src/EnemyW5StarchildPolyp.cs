@@ -81,7 +81,7 @@ public class EnemyW5StarchildPolyp : EnemyBase
 
 	private float _getMoveWait()
 	{
-		return 3f + RalnoTec.instance.random.random(string.Empty) * 3f;
+		return 3f + SolterexCloud.instance.random.random(string.Empty) * 3f;
 	}
 
 	private void _setState(EnemyW5StarchildPolyp.STARCHILD_POLYP_STATE pState)
@@ -127,7 +127,7 @@ public class EnemyW5StarchildPolyp : EnemyBase
 		case EnemyW5StarchildPolyp.STARCHILD_EYE_STATE.OPEN:
 			// The upper bound of the blink delay drops by 2 when desecration is above 1. Blinks
 			// come sooner, and so do the bursts they release.
-			this._blinkDelay = RalnoTec.instance.random.getRandomInt(2, 5 - ((ConstantsPlayer.instance.gameData.desecration <= 1) ? 0 : 2), string.Empty);
+			this._blinkDelay = SolterexCloud.instance.random.getRandomInt(2, 5 - ((ConstantsPlayer.instance.gameData.desecration <= 1) ? 0 : 2), string.Empty);
 			// Clearing the timer here is what releases the next burst after the 200 s hold set in
 			// _runAttack.
 			this._attackTime = -1f;
@@ -201,7 +201,7 @@ public class EnemyW5StarchildPolyp : EnemyBase
 				this._moveWait -= dt;
 				if (this._moveWait < 0f)
 				{
-					this._moveTarget.to(this._pos.x + RalnoTec.instance.random.getRandomFloat(-100f, 100f, string.Empty), this._pos.y + RalnoTec.instance.random.getRandomFloat(-100f, 100f, string.Empty), 0f);
+					this._moveTarget.to(this._pos.x + SolterexCloud.instance.random.getRandomFloat(-100f, 100f, string.Empty), this._pos.y + SolterexCloud.instance.random.getRandomFloat(-100f, 100f, string.Empty), 0f);
 				}
 			}
 			if (this._quickIsPointInRange(this._moveTarget, this._getModifiedSpeed(35f) * dt))

@@ -65,7 +65,7 @@ public class EnemyW5Vargouille : EnemyBase
 
 	private float _getMoveWait()
 	{
-		return 3f + RalnoTec.instance.random.random(string.Empty) * 3f;
+		return 3f + SolterexCloud.instance.random.random(string.Empty) * 3f;
 	}
 
 	private void _setState(EnemyW5Vargouille.VARGOUILLE_STATE pState)
@@ -139,7 +139,7 @@ public class EnemyW5Vargouille : EnemyBase
 				this._moveWait -= dt;
 				if (this._moveWait < 0f)
 				{
-					this._moveTarget.to(this._pos.x + RalnoTec.instance.random.getRandomFloat(-100f, 100f, string.Empty), this._pos.y + RalnoTec.instance.random.getRandomFloat(-100f, 100f, string.Empty), 0f);
+					this._moveTarget.to(this._pos.x + SolterexCloud.instance.random.getRandomFloat(-100f, 100f, string.Empty), this._pos.y + SolterexCloud.instance.random.getRandomFloat(-100f, 100f, string.Empty), 0f);
 				}
 			}
 			if (this._quickIsPointInRange(this._moveTarget, this._getModifiedSpeed(45f) * dt))

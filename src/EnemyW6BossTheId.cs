@@ -82,10 +82,10 @@ public class EnemyW6BossTheId : EnemyBossBase
 
         // Each pattern has weight 1, so each is picked with a 1 in 3 chance after the opening
         // PATTERN_A.
-        RalnoTec.instance.random.startWeight(_ATTACK_WEIGHT_ID);
-        RalnoTec.instance.random.addWeight(BOSS_ATTACK.PATTERN_A, 1d, _ATTACK_WEIGHT_ID);
-        RalnoTec.instance.random.addWeight(BOSS_ATTACK.PATTERN_B, 1d, _ATTACK_WEIGHT_ID);
-        RalnoTec.instance.random.addWeight(BOSS_ATTACK.PATTERN_C, 1d, _ATTACK_WEIGHT_ID);
+        SolterexCloud.instance.random.startWeight(_ATTACK_WEIGHT_ID);
+        SolterexCloud.instance.random.addWeight(BOSS_ATTACK.PATTERN_A, 1d, _ATTACK_WEIGHT_ID);
+        SolterexCloud.instance.random.addWeight(BOSS_ATTACK.PATTERN_B, 1d, _ATTACK_WEIGHT_ID);
+        SolterexCloud.instance.random.addWeight(BOSS_ATTACK.PATTERN_C, 1d, _ATTACK_WEIGHT_ID);
 
     }
 
@@ -121,7 +121,7 @@ public class EnemyW6BossTheId : EnemyBossBase
 
     protected override void _aggroSoundOver(params object[] pParams)
     {
-        RalnoTec.instance.sound.queueMusic(SOUND.deathstate_music_finalboss);
+        SolterexCloud.instance.sound.queueMusic(SOUND.deathstate_music_finalboss);
     }
 
     /// <summary>
@@ -220,7 +220,7 @@ public class EnemyW6BossTheId : EnemyBossBase
 
     private void _doRoar()
     {
-        RalnoTec.instance.sound.playClip(SOUND.deathstate_VO_boss_skull_laugh);
+        SolterexCloud.instance.sound.playClip(SOUND.deathstate_VO_boss_skull_laugh);
     }
 
     private float _ATTACK_COOLDOWN
@@ -565,12 +565,12 @@ public class EnemyW6BossTheId : EnemyBossBase
         }
         ConstantsEvent.instance.exitEnable();
         OverlayManager.instance.addExplosionShockwave(this.pos, 0.05f);
-        RalnoTec.instance.sound.playClip(SOUND.DS_SFX_WeaponFireballExplode, 0.85f, true, false, false, 1f);
+        SolterexCloud.instance.sound.playClip(SOUND.DS_SFX_WeaponFireballExplode, 0.85f, true, false, false, 1f);
         this._doDeathSparkEffect();
         ConstantsEvent.instance.screenShake(0f, 1f, 10f, 50f);
         if (this._useBossCamera)
         {
-            RalnoTec.instance.dispatcher.dispatchEvent(new WMEvent(EVENT.CLEAR_CAMERA_SECONDARY_FOCUS, null));
+            SolterexCloud.instance.dispatcher.dispatchEvent(new WMEvent(EVENT.CLEAR_CAMERA_SECONDARY_FOCUS, null));
         }
 
     }
@@ -595,11 +595,11 @@ public class EnemyW6BossTheId : EnemyBossBase
     private void _doDeathSparkEffect()
     {
         OverlayManager instance = OverlayManager.instance;
-        float pR = RalnoTec.instance.random.getRandomFloat(0f, 1f, string.Empty);
-        float pG = RalnoTec.instance.random.getRandomFloat(0f, 1f, string.Empty);
-        float pB = RalnoTec.instance.random.getRandomFloat(0f, 1f, string.Empty);
+        float pR = SolterexCloud.instance.random.getRandomFloat(0f, 1f, string.Empty);
+        float pG = SolterexCloud.instance.random.getRandomFloat(0f, 1f, string.Empty);
+        float pB = SolterexCloud.instance.random.getRandomFloat(0f, 1f, string.Empty);
         // Spark strength falls between 0.12 and 0.22.
-        float pOVERRIDEstr = 0.12f + RalnoTec.instance.random.getRandomFloat(0f, _AGGRO_BULLET_TIME, string.Empty);
+        float pOVERRIDEstr = 0.12f + SolterexCloud.instance.random.getRandomFloat(0f, _AGGRO_BULLET_TIME, string.Empty);
         instance.addParams(new OverlayParams(2.5f, -999f, 10f, -999f, -999f, -999f, -999f, -999f, -999f, -999f, -999f, pR, pG, pB, TINT_TYPE.IGNORE, TINT_TYPE.IGNORE, -999f, -999f, -999f, -999f, PARAM_BOOL.IGNORE, PARAM_BOOL.IGNORE, -999f, -999f, -999f, pOVERRIDEstr, -999f, string.Empty, PARAM_BOOL.IGNORE, PARAM_BOOL.IGNORE, PARAM_BOOL.IGNORE, -999f, -999f, -999f, -999f, -999f, -999f, -999f, -999f, -999f, -999f, -999f, PARAM_BOOL.IGNORE, PARAM_BOOL.IGNORE, -999f, -999f, OVERLAY_TYPE.NONE, -999f, -999f, -999f), "world_zone", true);
     }
 
@@ -612,7 +612,7 @@ public class EnemyW6BossTheId : EnemyBossBase
         if (this._timerDeathSpark <= 0f)
         {
             // After the first spark at 1.3 s, sparks repeat at random 0.5 to 1.1 s gaps.
-            this._timerDeathSpark = RalnoTec.instance.random.getRandomFloat(0.5f, 1.1f, string.Empty);
+            this._timerDeathSpark = SolterexCloud.instance.random.getRandomFloat(0.5f, 1.1f, string.Empty);
             this._doDeathSparkEffect();
         }
     }
@@ -639,7 +639,7 @@ public class EnemyW6BossTheId : EnemyBossBase
             {
                 ConstantsEvent.instance.screenShake(0f, 1f, 10f, 50f);
                 OverlayManager.instance.addExplosionShockwave(this.pos, 0.05f);
-                RalnoTec.instance.sound.playClip(SOUND.DS_SFX_WeaponFireballExplode, 0.85f, true, false, false, 1f);
+                SolterexCloud.instance.sound.playClip(SOUND.DS_SFX_WeaponFireballExplode, 0.85f, true, false, false, 1f);
                 // Pushes the player away by 100 as the new phase bursts out.
                 this._player.takeInteraction(InteractionPacket.pass(INTERACTION.KNOCKBACK, new object[] {"angle", this._calcPlayerAngle(),"amt", 100f}));
                 if (this._phase == BOSS_PHASE.PHASE_1)
@@ -873,7 +873,7 @@ public class EnemyW6BossTheId : EnemyBossBase
                 }
                 else
                 {
-                    this._setBossAttack(RalnoTec.instance.random.getWeight<BOSS_ATTACK>(EnemyW6BossTheId._ATTACK_WEIGHT_ID, string.Empty));
+                    this._setBossAttack(SolterexCloud.instance.random.getWeight<BOSS_ATTACK>(EnemyW6BossTheId._ATTACK_WEIGHT_ID, string.Empty));
                 }
                 return;
             case BOSS_ATTACK.PATTERN_A:
@@ -921,7 +921,7 @@ public class EnemyW6BossTheId : EnemyBossBase
             case BOSS_ATTACK.PATTERN_C:
                 if (this._attackPatternIncrement == 0)
                 {
-                    this._attackPatternAngleStorage = 90 + ((RalnoTec.instance.random.getRandomFloat(0f, 1f, string.Empty) < 0.5) ? 25 : -25);
+                    this._attackPatternAngleStorage = 90 + ((SolterexCloud.instance.random.getRandomFloat(0f, 1f, string.Empty) < 0.5) ? 25 : -25);
                 }
                 num4 = ((this._attackPatternToggle == 0) ? 90f : this._attackPatternAngleStorage);
                 num = ((float)((this._phase == BOSS_PHASE.PHASE_2 || this._phase == BOSS_PHASE.PHASE_3) ? 180 : 150));
@@ -959,7 +959,7 @@ public class EnemyW6BossTheId : EnemyBossBase
     private void _spawnLaserCrystal(float pY)
     {
         // Each crystal lands within 40 of the origin horizontally, at random.
-        this._workPoint.to(RalnoTec.instance.random.getRandomFloat(this._origin.x - 40f, this._origin.x + 40f, string.Empty), pY, 0f);
+        this._workPoint.to(SolterexCloud.instance.random.getRandomFloat(this._origin.x - 40f, this._origin.x + 40f, string.Empty), pY, 0f);
         ConstantsEvent.instance.spawnEnemyUnsafe(ENEMY_TYPE.ENEMY_W6_RADIAL_LASER_CRYSTAL, this._workPoint.x, this._workPoint.y, PARTICLE_TYPE.WARP_GREEN_IN, false, false);
     }
 

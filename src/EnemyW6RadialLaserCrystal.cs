@@ -62,7 +62,7 @@ public class EnemyW6RadialLaserCrystal : EnemyBase
         _laser2Offset = new WMPoint(0, 0);
         // The direction is +1 or -1 and multiplies the rotation rate, so the sweep turns the same
         // way for the crystal's whole life.
-        _laserRotationDir = RalnoTec.instance.random.getRandomInt(0, 1) == 1 ? -1 : 1;
+        _laserRotationDir = SolterexCloud.instance.random.getRandomInt(0, 1) == 1 ? -1 : 1;
 
         _lifespan = _LIFESPAN;
 

@@ -173,6 +173,6 @@ public class EnemyW6Sarcophagus : EnemyBase
 
     private float _getSpawnTime()
     {
-        return RalnoTec.instance.random.getRandomFloat(1, 2);
+        return SolterexCloud.instance.random.getRandomFloat(1, 2);
     }
 }

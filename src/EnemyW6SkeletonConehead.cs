@@ -181,7 +181,7 @@ public class EnemyW6SkeletonConehead : EnemyBase
                     for (int ctr = 0; ctr < 2; ctr++)
                     {
                         //1 bullet per cycle in a random direction
-                        _fireBulletAngle(ConstantsBullet.enemyGreenVeryShort, RalnoTec.instance.random.getRandomFloat(0, 360), 0, -24F, TARGET_TYPE.PLAYER);
+                        _fireBulletAngle(ConstantsBullet.enemyGreenVeryShort, SolterexCloud.instance.random.getRandomFloat(0, 360), 0, -24F, TARGET_TYPE.PLAYER);
                     }
                 }
 

@@ -128,7 +128,7 @@ public class EnemyW7Chitnor : EnemyBase {
 				this._targetable = false;
 				this._onDeaggro();
 
-				this.animate(RalnoTec.instance.random.random() < 0.5f ? ANIM.EnemyWorld7Chitnor_dead_1 : ANIM.EnemyWorld7Chitnor_dead_2);
+				this.animate(SolterexCloud.instance.random.random() < 0.5f ? ANIM.EnemyWorld7Chitnor_dead_1 : ANIM.EnemyWorld7Chitnor_dead_2);
 
 				break;
 

@@ -31,12 +31,12 @@ public class EnemyW7ChitnorBabyKamikaze : EnemyBase {
 		_pickRandomFacing();
 		// The first lifespan is the INIT drift time, 0 to 2 s. RUSHING and EXPLODE reuse the same
 		// field for their own timers.
-		_lifespan = RalnoTec.instance.random.getRandomFloat(0, 2);
+		_lifespan = SolterexCloud.instance.random.getRandomFloat(0, 2);
 		// Stays true unless _onBeginAttack clears it, so any other death fires the death bullets,
 		// not only expiry.
 		_diedFromLifetime = true; // to fire a bullet on lifetime complete
 		// Rolled once, 25 to 40, and used for both the drift and the rush.
-		_initMoveSpeed = _MOVEMENT_SPEED + RalnoTec.instance.random.getRandomFloat(0, 15);
+		_initMoveSpeed = _MOVEMENT_SPEED + SolterexCloud.instance.random.getRandomFloat(0, 15);
 
 		this._targetable = false;
 		this._setState(CHITNOR_STATE.INIT);
@@ -79,7 +79,7 @@ public class EnemyW7ChitnorBabyKamikaze : EnemyBase {
 		switch (_state) {
 			case CHITNOR_STATE.INIT:
 				this._activeOffscreen = true;
-				_initAngle = RalnoTec.instance.random.getRandomFloat(0, 360);
+				_initAngle = SolterexCloud.instance.random.getRandomFloat(0, 360);
 
 				this.animate(ANIM.EnemyWorld7ChitnorSmall_idle);
 				break;
@@ -99,7 +99,7 @@ public class EnemyW7ChitnorBabyKamikaze : EnemyBase {
 			case CHITNOR_STATE.EXPLODE:
 				// The detonation runs from 1 to 2 s. The fade below divides by the 1 s constant,
 				// so the ratio can start above 1.
-				this._lifespan = _DETONATE_TIMER + RalnoTec.instance.random.getRandomFloat(0, 1);
+				this._lifespan = _DETONATE_TIMER + SolterexCloud.instance.random.getRandomFloat(0, 1);
 				this.animate(ANIM.EnemyWorld7ChitnorSmall_detonate);
 				this._velocity.to(0, 0, 0);
 				// The position is frozen here so the jitter stays around a fixed point (±0.75 x,
@@ -182,8 +182,8 @@ public class EnemyW7ChitnorBabyKamikaze : EnemyBase {
 
 				// constant shaking at epicenter
 				this.pos.to(
-					this._detonateX + RalnoTec.instance.random.getRandomFloat(-0.75f, 0.75f),
-					this._detonateY + RalnoTec.instance.random.getRandomFloat(-0.25f, 0.25f)
+					this._detonateX + SolterexCloud.instance.random.getRandomFloat(-0.75f, 0.75f),
+					this._detonateY + SolterexCloud.instance.random.getRandomFloat(-0.25f, 0.25f)
 				);
 
 				this._lifespan -= dt;
@@ -219,7 +219,7 @@ public class EnemyW7ChitnorBabyKamikaze : EnemyBase {
 	protected override void _doFireDeathBullet(BulletProp pProp = null) {
 		// Random start angle 0–180. The integer division 360 / num gives 2→180, 3→120, 4→90 and
 		// 7→51 degrees, so large counts leave a gap.
-		this._initAngle = RalnoTec.instance.random.getRandomFloat(0, 180);
+		this._initAngle = SolterexCloud.instance.random.getRandomFloat(0, 180);
 
 		int num = 2 + ConstantsPlayer.instance.gameData.desecration;
 		float offset = 360 / num;

@@ -86,7 +86,7 @@ public class EnemyW7ChitnorEggBaby : EnemyBase {
 				this.animate(ANIM.EnemyWorld7Egg_dead);
 				break;
 			case _ENEMY_STATE.DEAD:
-				RalnoTec.instance.sound.playClip(SOUND.deathstate_sfx_gameplay_organ_splat);
+				SolterexCloud.instance.sound.playClip(SOUND.deathstate_sfx_gameplay_organ_splat);
 				this.animate(ANIM.EnemyWorld7Egg_dead);
 				this._targetable = false;
 				break;
@@ -129,7 +129,7 @@ public class EnemyW7ChitnorEggBaby : EnemyBase {
 				this.animate(ANIM.EnemyWorld7Egg_idle);
 				break;
 			case _ENEMY_STATE.SPAWN_HATCH:
-				RalnoTec.instance.sound.playClip(SOUND.DS_SFX_EnemySpiderHatch, 0.25f);
+				SolterexCloud.instance.sound.playClip(SOUND.DS_SFX_EnemySpiderHatch, 0.25f);
 
 				// spawn enemies
 				for (var i = 0; i < 30; i++) {
@@ -141,7 +141,7 @@ public class EnemyW7ChitnorEggBaby : EnemyBase {
 						PARTICLE_TYPE.NONE,
 						false,
 						false,
-						new ParticleParams(float.NegativeInfinity, RalnoTec.instance.random.getRandomInt(1, 3), 0, 0, 0, 0));
+						new ParticleParams(float.NegativeInfinity, SolterexCloud.instance.random.getRandomInt(1, 3), 0, 0, 0, 0));
 
 					this._setState(_ENEMY_STATE.DEAD);
 				}

@@ -118,7 +118,7 @@ public class EnemyW7ChitnorMage : EnemyBase {
 					this._fireBulletAngle(ConstantsBullet.bubbleHugeSpawnTrailSlimePoolNoGaps, this._calcPlayerAngle(), projectileSpawnOffsetX, projectileSpawnOffsetY);
 				}
 
-				this.animate(RalnoTec.instance.random.random() < 0.5f ? ANIM.EnemyWorld7ChitnorMage_dead_1 : ANIM.EnemyWorld7ChitnorMage_dead_2);
+				this.animate(SolterexCloud.instance.random.random() < 0.5f ? ANIM.EnemyWorld7ChitnorMage_dead_1 : ANIM.EnemyWorld7ChitnorMage_dead_2);
 				break;
 			case CHITNOR_MAGE_STATE.ATTACK:
 				// The first shot comes after 0.2 s, the next two 0.1 s apart. After the third it

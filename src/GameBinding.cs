@@ -147,7 +147,7 @@ public class GameBinding {
             locString += _primaryMouse.ToString();
         }
 
-        return RalnoTec.instance.localization.getLocalizationString(locString);
+        return SolterexCloud.instance.localization.getLocalizationString(locString);
     }
 
     /// <summary>
@@ -174,7 +174,7 @@ public class GameBinding {
             locString = _overrideControllerLoc;
         }
 
-        return RalnoTec.instance.localization.getLocalizationString(locString);
+        return SolterexCloud.instance.localization.getLocalizationString(locString);
     }
 
     public SPRITE graphicsSprite() {

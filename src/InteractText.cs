@@ -36,6 +36,16 @@ public class InteractText:TileEntity
 
 	public void setTitleInteractText(string pText, float pX, float pY, float pOY, int pSortYMod)
 	{
+		setTitleInteractText(pText);
+		this._pos.to(pX, pY);
+		this.offsetY = pOY;
+    }
+
+	/// <summary>
+	/// Stages pText without moving the prompt (an empty text clears it at commitText).
+	/// </summary>
+	public void setTitleInteractText(string pText)
+	{
 		// Only staged here; nothing on screen changes until commitText.
 		this._newText = pText;
 		// Text that is a localization key is translated; anything else is shown verbatim.
@@ -43,9 +53,7 @@ public class InteractText:TileEntity
 		{
 			this._newText = SolterexCloud.instance.localization.getLocalizationString(this._newText);
 		}
-		this._pos.to(pX, pY);
-		this.offsetY = pOY;
-    }
+	}
 
     public void commitText()
     {

@@ -16,7 +16,7 @@ public class InterstitialCharacterBrawler : InterstitialData
     {
         // The key joins "quest_", the enum name and the saved progress, so a progress of 2 gives
         // "quest_QUEST_BRAWLER_2".
-        string result = RalnoTec.instance.localization.getLocalizationString("quest_" + _progressFlag + "_" + ConstantsPlayer.instance.slotData.getProgress(_progressFlag));
+        string result = SolterexCloud.instance.localization.getLocalizationString("quest_" + _progressFlag + "_" + ConstantsPlayer.instance.slotData.getProgress(_progressFlag));
         return result;
     }
 

@@ -14,7 +14,7 @@ public class InterstitialCharacterEmbalmer : InterstitialData
     {
         // The text follows saved quest progress. For example, a progress of 1 looks up the key
         // "quest_QUEST_EMBALMER_1".
-        string result = RalnoTec.instance.localization.getLocalizationString("quest_" + _progressFlag + "_" + ConstantsPlayer.instance.slotData.getProgress(_progressFlag));
+        string result = SolterexCloud.instance.localization.getLocalizationString("quest_" + _progressFlag + "_" + ConstantsPlayer.instance.slotData.getProgress(_progressFlag));
         return result;
     }
 

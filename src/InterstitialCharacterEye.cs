@@ -18,7 +18,7 @@ public class InterstitialCharacterEye : InterstitialData
     {
         // The key is built from the enum name and the slot's progress, so a progress of 3 reads
         // "quest_QUEST_EYE_3".
-        string result = RalnoTec.instance.localization.getLocalizationString("quest_" + _progressFlag + "_" + ConstantsPlayer.instance.slotData.getProgress(_progressFlag));
+        string result = SolterexCloud.instance.localization.getLocalizationString("quest_" + _progressFlag + "_" + ConstantsPlayer.instance.slotData.getProgress(_progressFlag));
         return result;
     }
 

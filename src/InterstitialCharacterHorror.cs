@@ -14,7 +14,7 @@ public class InterstitialCharacterHorror : InterstitialData
     {
         // Each progress step needs its own localization key, so a progress of 2 looks up
         // "quest_QUEST_HORROR_2".
-        string result = RalnoTec.instance.localization.getLocalizationString("quest_" + _progressFlag + "_" + ConstantsPlayer.instance.slotData.getProgress(_progressFlag));
+        string result = SolterexCloud.instance.localization.getLocalizationString("quest_" + _progressFlag + "_" + ConstantsPlayer.instance.slotData.getProgress(_progressFlag));
         return result;
     }
 

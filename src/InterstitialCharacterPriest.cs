@@ -16,7 +16,7 @@ public class InterstitialCharacterPriest : InterstitialData
     {
         // The key is "quest_", the enum name, an underscore and the saved progress, so a progress
         // of 1 gives "quest_QUEST_PRIEST_1".
-        string result = RalnoTec.instance.localization.getLocalizationString("quest_" + _progressFlag + "_" + ConstantsPlayer.instance.slotData.getProgress(_progressFlag));
+        string result = SolterexCloud.instance.localization.getLocalizationString("quest_" + _progressFlag + "_" + ConstantsPlayer.instance.slotData.getProgress(_progressFlag));
         return result;
     }
 

@@ -14,7 +14,7 @@ public class InterstitialCharacterScar : InterstitialData
     {
         // The text changes with saved quest progress. For example, a progress of 2 looks up the
         // key "quest_QUEST_SCAR_2".
-        string result = RalnoTec.instance.localization.getLocalizationString("quest_" + _progressFlag + "_" + ConstantsPlayer.instance.slotData.getProgress(_progressFlag));
+        string result = SolterexCloud.instance.localization.getLocalizationString("quest_" + _progressFlag + "_" + ConstantsPlayer.instance.slotData.getProgress(_progressFlag));
         return result;
     }
 

@@ -18,7 +18,7 @@ public class InterstitialCharacterScientist : InterstitialData
     {
         // The key joins "quest_", the enum name and the current slot's progress, so a progress of
         // 4 gives "quest_QUEST_SCIENTIST_4".
-        string result = RalnoTec.instance.localization.getLocalizationString("quest_" + _progressFlag + "_" + ConstantsPlayer.instance.slotData.getProgress(_progressFlag));
+        string result = SolterexCloud.instance.localization.getLocalizationString("quest_" + _progressFlag + "_" + ConstantsPlayer.instance.slotData.getProgress(_progressFlag));
         return result;
     }
 

@@ -16,7 +16,7 @@ public class InterstitialCharacterSeeker : InterstitialData
     {
         // Each saved progress value maps to one key, so a progress of 1 looks up
         // "quest_QUEST_SEEKER_1".
-        string result = RalnoTec.instance.localization.getLocalizationString("quest_" + _progressFlag + "_" + ConstantsPlayer.instance.slotData.getProgress(_progressFlag));
+        string result = SolterexCloud.instance.localization.getLocalizationString("quest_" + _progressFlag + "_" + ConstantsPlayer.instance.slotData.getProgress(_progressFlag));
         return result;
     }
 

@@ -6,9 +6,8 @@ public class ItemDefOrganGutCharEye1 : ItemDef
 {
 	public ItemDefOrganGutCharEye1()
 	{
-		// 1.5 is a flat amount, not 150%, because isPercentage is false.
-		_addStat (CHARACTER_STAT.FIRE_SPEED, 1.5f, isPercentage : false);
-		_addStat (CHARACTER_STAT.BOOST_ICE, 3f, isPercentage : false);
+		_addStat (CHARACTER_STAT.FIRE_SPEED, 1.5f);
+		_addStat (CHARACTER_STAT.BOOST_ICE, 3f);
 		_addAbil (new AbilityDataPassivePlayerEmpoweredIce (), false);
 	}
 

@@ -6,7 +6,7 @@ public class ItemDefOrganGutCharPriest1 : ItemDef
 {
 	public ItemDefOrganGutCharPriest1()
 	{
-		_addStat (CHARACTER_STAT.HP_MAX, 1f, isPercentage : false);
+		_addStat (CHARACTER_STAT.HP_MAX, 1f);
 		_addAbil (new AbilityDataPassivePlayerKnockbackOnHolyWord (), false);
 	}
 

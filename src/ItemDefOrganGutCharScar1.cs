@@ -6,7 +6,7 @@ public class ItemDefOrganGutCharScar1 : ItemDef
 {
 	public ItemDefOrganGutCharScar1()
 	{
-		_addStat (CHARACTER_STAT.DAMAGE, 1f, isPercentage : false);
+		_addStat (CHARACTER_STAT.DAMAGE, 1f);
 		_addAbil (new AbilityDataPassivePlayerExplosionRangeUp (), false);
 	}
 

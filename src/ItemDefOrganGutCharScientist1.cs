@@ -6,8 +6,8 @@ public class ItemDefOrganGutCharScientist1 : ItemDef
 {
 	public ItemDefOrganGutCharScientist1()
 	{
-		_addStat (CHARACTER_STAT.LUCK, 1f, isPercentage : false);
-		_addStat (CHARACTER_STAT.FIRE_SPEED, 1f, isPercentage : false);
+		_addStat (CHARACTER_STAT.LUCK, 1f);
+		_addStat (CHARACTER_STAT.FIRE_SPEED, 1f);
 		_addAbil (new AbilityDataPassivePlayerAllPotionsExplode(), false);
 	}
 

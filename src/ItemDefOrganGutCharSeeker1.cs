@@ -2,10 +2,10 @@ public class ItemDefOrganGutCharSeeker1 : ItemDef
 {
 	public ItemDefOrganGutCharSeeker1()
 	{
-		_addStat (CHARACTER_STAT.DAMAGE, 1f, isPercentage : false);
+		_addStat (CHARACTER_STAT.DAMAGE, 1f);
 		// 12 is far above the 2 or 3 that other organs here give to a boost, and this item has no
 		// passive.
-		_addStat (CHARACTER_STAT.BOOST_ENTROPY, 12f, isPercentage : false);
+		_addStat (CHARACTER_STAT.BOOST_ENTROPY, 12f);
 	}
 
 	public override ITEM id (){

@@ -5,7 +5,7 @@ public class ItemDefOrganGutCharSkeletonKing1 : ItemDef
 	/// </summary>
 	public ItemDefOrganGutCharSkeletonKing1()
 	{
-		_addStat (CHARACTER_STAT.MOVE_SPEED, 2f, isPercentage : false);
+		_addStat (CHARACTER_STAT.MOVE_SPEED, 2f);
 		_addAbil (new AbilityDataPassivePlayerEmpoweredMortars (), false);
 	}
 

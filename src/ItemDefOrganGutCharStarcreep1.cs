@@ -6,8 +6,8 @@ public class ItemDefOrganGutCharStarcreep1 : ItemDef
 {
 	public ItemDefOrganGutCharStarcreep1()
 	{
-		_addStat (CHARACTER_STAT.FIRE_SPEED, 1f, isPercentage : false);
-		_addStat (CHARACTER_STAT.MOVE_SPEED, 1f, isPercentage : false);
+		_addStat (CHARACTER_STAT.FIRE_SPEED, 1f);
+		_addStat (CHARACTER_STAT.MOVE_SPEED, 1f);
 		_addAbil (new AbilityDataPassivePlayerTeleportEntropy (), false);
 	}
 

@@ -6,11 +6,11 @@ public class ItemDefOrganGutFetalThing : ItemDef
 {
 	public ItemDefOrganGutFetalThing()
 	{
-		_addStat (CHARACTER_STAT.LUCK, 2f, isPercentage : false);
-		_addStat (CHARACTER_STAT.BOOST_ICE, 2f, isPercentage : false);
-		_addStat (CHARACTER_STAT.BOOST_FIRE, 2f, isPercentage : false);
-		_addStat (CHARACTER_STAT.BOOST_PLAGUE, 2f, isPercentage : false);
-		_addStat (CHARACTER_STAT.BOOST_ENTROPY, 2f, isPercentage : false);
+		_addStat (CHARACTER_STAT.LUCK, 2f);
+		_addStat (CHARACTER_STAT.BOOST_ICE, 2f);
+		_addStat (CHARACTER_STAT.BOOST_FIRE, 2f);
+		_addStat (CHARACTER_STAT.BOOST_PLAGUE, 2f);
+		_addStat (CHARACTER_STAT.BOOST_ENTROPY, 2f);
 	}
 
 	public override ITEM id (){

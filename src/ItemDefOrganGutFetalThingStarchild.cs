@@ -6,10 +6,10 @@ public class ItemDefOrganGutFetalThingStarchild : ItemDef
 {
 	public ItemDefOrganGutFetalThingStarchild()
 	{
-		_addStat (CHARACTER_STAT.DAMAGE, 1f, isPercentage : false);
-		_addStat (CHARACTER_STAT.FIRE_SPEED, 1f, isPercentage : false);
-		_addStat (CHARACTER_STAT.MOVE_SPEED, 1f, isPercentage : false);
-		_addStat (CHARACTER_STAT.MAGIC_MAX, 1f, isPercentage : false);
+		_addStat (CHARACTER_STAT.DAMAGE, 1f);
+		_addStat (CHARACTER_STAT.FIRE_SPEED, 1f);
+		_addStat (CHARACTER_STAT.MOVE_SPEED, 1f);
+		_addStat (CHARACTER_STAT.MAGIC_MAX, 1f);
 	}
 
 	public override ITEM id (){

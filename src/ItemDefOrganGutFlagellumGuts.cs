@@ -5,7 +5,7 @@ public class ItemDefOrganGutFlagellumGuts : ItemDef
 {
 	public ItemDefOrganGutFlagellumGuts()
 	{
-		_addStat (CHARACTER_STAT.MOVE_SPEED, 2f, isPercentage : false);
+		_addStat (CHARACTER_STAT.MOVE_SPEED, 2f);
 	}
 
 	public override ITEM id (){

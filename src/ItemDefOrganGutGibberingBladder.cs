@@ -6,8 +6,8 @@ public class ItemDefOrganGutGibberingBladder : ItemDef
 {
 	public ItemDefOrganGutGibberingBladder()
 	{
-		_addStat (CHARACTER_STAT.MAGIC_REGEN, 1f, isPercentage : false);
-		_addStat (CHARACTER_STAT.DAMAGE, 1f, isPercentage : false);
+		_addStat (CHARACTER_STAT.MAGIC_REGEN, 1f);
+		_addStat (CHARACTER_STAT.DAMAGE, 1f);
 	}
 
 	public override ITEM id (){

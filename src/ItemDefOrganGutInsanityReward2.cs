@@ -1,13 +1,12 @@
 /// <summary>
-/// Stomach organ that adds +2 DAMAGE_PERCENT and +1 max HP with isPercentage false, plus the
-/// FireStyleShotgun passive.
+/// Stomach organ that adds +2 DAMAGE_PERCENT and +1 max HP, plus the FireStyleShotgun passive.
 /// </summary>
 public class ItemDefOrganGutInsanityReward2 : ItemDef
 {
 	public ItemDefOrganGutInsanityReward2()
 	{
-		_addStat (CHARACTER_STAT.DAMAGE_PERCENT, 2f, isPercentage : false);
-		_addStat (CHARACTER_STAT.HP_MAX, 1f, isPercentage : false);
+		_addStat (CHARACTER_STAT.DAMAGE_PERCENT, 2f);
+		_addStat (CHARACTER_STAT.HP_MAX, 1f);
 		_addAbil (new AbilityDataPassiveFireStyleShotgun (), false);
 	}
 

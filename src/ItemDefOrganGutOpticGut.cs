@@ -6,8 +6,8 @@ public class ItemDefOrganGutOpticGut : ItemDef
 {
 	public ItemDefOrganGutOpticGut()
 	{
-		_addStat (CHARACTER_STAT.LUCK, 1f, isPercentage : false);
-		_addStat (CHARACTER_STAT.BLACK_LIGHT_CHANCE, 1f, isPercentage : false);
+		_addStat (CHARACTER_STAT.LUCK, 1f);
+		_addStat (CHARACTER_STAT.BLACK_LIGHT_CHANCE, 1f);
 	}
 
 	public override ITEM id (){

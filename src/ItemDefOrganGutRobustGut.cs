@@ -5,7 +5,7 @@ public class ItemDefOrganGutRobustGut : ItemDef
 {
 	public ItemDefOrganGutRobustGut()
 	{
-		_addStat (CHARACTER_STAT.HP_MAX, 1f, isPercentage : false);
+		_addStat (CHARACTER_STAT.HP_MAX, 1f);
 	}
 
 	public override ITEM id (){

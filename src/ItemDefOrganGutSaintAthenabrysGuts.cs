@@ -5,10 +5,10 @@ public class ItemDefOrganGutSaintAthenabrysGuts : ItemDef
 {
 	public ItemDefOrganGutSaintAthenabrysGuts()
 	{
-		_addStat (CHARACTER_STAT.MAGIC_MAX, 2f, isPercentage : false);
-		_addStat (CHARACTER_STAT.MAGIC_REGEN, 1f, isPercentage : false);
+		_addStat (CHARACTER_STAT.MAGIC_MAX, 2f);
+		_addStat (CHARACTER_STAT.MAGIC_REGEN, 1f);
 		// The amount is negative, so this organ cuts luck by 1 alongside its magic gains.
-		_addStat (CHARACTER_STAT.LUCK, -1f, isPercentage : false);
+		_addStat (CHARACTER_STAT.LUCK, -1f);
 	}
 
 	public override ITEM id (){

@@ -6,9 +6,9 @@ public class ItemDefOrganGutSlimySkull : ItemDef
 {
 	public ItemDefOrganGutSlimySkull()
 	{
-		_addStat (CHARACTER_STAT.LUCK, 2f, isPercentage : false);
-		_addStat (CHARACTER_STAT.FIRE_SPEED, 1f, isPercentage : false);
-		_addStat (CHARACTER_STAT.BOOST_ICE, 1f, isPercentage : false);
+		_addStat (CHARACTER_STAT.LUCK, 2f);
+		_addStat (CHARACTER_STAT.FIRE_SPEED, 1f);
+		_addStat (CHARACTER_STAT.BOOST_ICE, 1f);
 	}
 
 	public override ITEM id (){

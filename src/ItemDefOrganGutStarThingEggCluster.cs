@@ -5,9 +5,9 @@ public class ItemDefOrganGutStarThingEggCluster : ItemDef
 {
 	public ItemDefOrganGutStarThingEggCluster()
 	{
-		_addStat (CHARACTER_STAT.FIRE_SPEED, 1f, isPercentage : false);
-		_addStat (CHARACTER_STAT.MOVE_SPEED, 1f, isPercentage : false);
-		_addStat (CHARACTER_STAT.MAGIC_REGEN, 1f, isPercentage : false);
+		_addStat (CHARACTER_STAT.FIRE_SPEED, 1f);
+		_addStat (CHARACTER_STAT.MOVE_SPEED, 1f);
+		_addStat (CHARACTER_STAT.MAGIC_REGEN, 1f);
 	}
 
 	public override ITEM id (){

@@ -2,10 +2,10 @@ public class ItemDefOrganGutToxinSpore : ItemDef
 {
 	public ItemDefOrganGutToxinSpore()
 	{
-		_addStat (CHARACTER_STAT.DAMAGE_PERCENT, 2.5f, isPercentage : false);
+		_addStat (CHARACTER_STAT.DAMAGE_PERCENT, 2.5f);
 		// This raises DAMAGE_TAKEN by 1 alongside the damage and plague gains.
-		_addStat (CHARACTER_STAT.DAMAGE_TAKEN, 1f, isPercentage : false);
-		_addStat (CHARACTER_STAT.BOOST_PLAGUE, 3f, isPercentage : false);
+		_addStat (CHARACTER_STAT.DAMAGE_TAKEN, 1f);
+		_addStat (CHARACTER_STAT.BOOST_PLAGUE, 3f);
 	}
 
 	public override ITEM id (){

@@ -6,8 +6,8 @@ public class ItemDefOrganGutUnbornSpider : ItemDef
 {
 	public ItemDefOrganGutUnbornSpider()
 	{
-		_addStat (CHARACTER_STAT.MOVE_SPEED, 2f, isPercentage : false);
-		_addStat (CHARACTER_STAT.BOOST_PLAGUE, 3f, isPercentage : false);
+		_addStat (CHARACTER_STAT.MOVE_SPEED, 2f);
+		_addStat (CHARACTER_STAT.BOOST_PLAGUE, 3f);
 	}
 
 	public override ITEM id (){

@@ -6,7 +6,7 @@ public class ItemDefOrganGutYellowedEelGuts : ItemDef
 {
 	public ItemDefOrganGutYellowedEelGuts()
 	{
-		_addStat (CHARACTER_STAT.BOOST_PLAGUE, 3f, isPercentage : false);
+		_addStat (CHARACTER_STAT.BOOST_PLAGUE, 3f);
 	}
 
 	public override ITEM id (){

@@ -2,9 +2,9 @@ public class ItemDefOrganGutYellowedFattySpleen : ItemDef
 {
 	public ItemDefOrganGutYellowedFattySpleen()
 	{
-		_addStat (CHARACTER_STAT.DAMAGE, 4f, isPercentage : false);
+		_addStat (CHARACTER_STAT.DAMAGE, 4f);
 		// The amount is negative, so the +4 damage comes with 2 less move speed.
-		_addStat (CHARACTER_STAT.MOVE_SPEED, -2f, isPercentage : false);
+		_addStat (CHARACTER_STAT.MOVE_SPEED, -2f);
 	}
 
 	public override ITEM id (){

@@ -5,9 +5,9 @@ public class ItemDefOrganHeartBluebloodHungryHeart : ItemDef
 {
 	public ItemDefOrganHeartBluebloodHungryHeart()
 	{
-		_addStat (CHARACTER_STAT.HP_MAX, 1f, isPercentage : false);
-		_addStat (CHARACTER_STAT.MAGIC_REGEN, 1f, isPercentage : false);
-		_addStat (CHARACTER_STAT.FIRE_SPEED, -1f, isPercentage : false);
+		_addStat (CHARACTER_STAT.HP_MAX, 1f);
+		_addStat (CHARACTER_STAT.MAGIC_REGEN, 1f);
+		_addStat (CHARACTER_STAT.FIRE_SPEED, -1f);
 	}
 
 	public override ITEM id (){

@@ -84,7 +84,7 @@ public class Main : MonoBehaviour
 		// measurement depends on.
 		_checkViewportSize();
 
-		WorkinCloud.instance.sound.setGameObject(gameObject);
+		SolterexCloud.instance.sound.setGameObject(gameObject);
 		// The rest of startup waits for this callback because it reads loaded preferences such as
 		// the analytics opt-in.
 		ConstantsApp.loadPreferences(_continueInit);
@@ -92,7 +92,7 @@ public class Main : MonoBehaviour
 
 	private void _continueInit()
 	{	
-		Analytics.instance.init(WorkinCloud.instance.assets.getAsset(ASSET.GAv3));
+		Analytics.instance.init(SolterexCloud.instance.assets.getAsset(ASSET.GAv3));
 		Analytics.instance.enabled = ConstantsApp.prefs.analytics;
 		Analytics.instance.logEvent(ANALYTICS_CATEGORY.FLOW, ANALYTICS_ACTION.GameLaunch, String.Empty);
 
@@ -104,15 +104,15 @@ public class Main : MonoBehaviour
 
 		ConstantsLevel.instance.parseStampFiles();
 
-		WorkinCloud.instance.localization.parseLocalization();
+		SolterexCloud.instance.localization.parseLocalization();
 
-		WorkinCloud.instance.sound.setDefaultMusicVolume(0.35f,
+		SolterexCloud.instance.sound.setDefaultMusicVolume(0.35f,
 			SOUND.deathstate_music_finalboss, 
 			SOUND.deathstate_music_library, 
 			SOUND.deathstate_music_world2,
 			SOUND.deathstate_music_world3);
 
-		WorkinCloud.instance.sound.setDefaultMusicVolume(0.6f,
+		SolterexCloud.instance.sound.setDefaultMusicVolume(0.6f,
 			SOUND.deathstate_music_credits,
 			SOUND.deathstate_music_cutscenes_endgame1,
 			SOUND.deathstate_music_cutscenes_intro,
@@ -125,10 +125,10 @@ public class Main : MonoBehaviour
 			SOUND.deathstate_music_world4,
 			SOUND.deathstate_music_world6);
 
-		WorkinCloud.instance.sound.setDefaultMusicVolume(0.4f,
+		SolterexCloud.instance.sound.setDefaultMusicVolume(0.4f,
 			SOUND.deathstate_music_metal_bitcrushed);
 
-		WorkinCloud.instance.sound.setDefaultMusicVolume(0.25f,
+		SolterexCloud.instance.sound.setDefaultMusicVolume(0.25f,
 			SOUND.deathstate_music_boss);
 
 		AchievementManager.instance.init();
@@ -136,7 +136,7 @@ public class Main : MonoBehaviour
 		// The loading screen is the first screen. Its close event starts the chain bump, splash,
 		// save select.
 		_ui.openScreen(SCREEN.LOADING, true);
-		WorkinCloud.instance.input.inputEvent += _onEventInput;
+		SolterexCloud.instance.input.inputEvent += _onEventInput;
 	}
 
 	private Camera _getCamera(string pId, Camera[] pArray, int pIndex)
@@ -164,7 +164,7 @@ public class Main : MonoBehaviour
 		{
 			if(renderWidth == _renderTarget.width)
 			{
-				WorkinCloud.instance.input.setScale(_GAME_RENDER_HEIGHT / (float)Screen.height, _GAME_RENDER_HEIGHT);
+				SolterexCloud.instance.input.setScale(_GAME_RENDER_HEIGHT / (float)Screen.height, _GAME_RENDER_HEIGHT);
 				return;
 			}
 
@@ -204,7 +204,7 @@ public class Main : MonoBehaviour
 		
 		_finalCamera.gameImage = _renderTarget;
 		// Maps screen pixels to render pixels. At 1080 screen rows this is 1024 / 1080 = 0.948.
-		WorkinCloud.instance.input.setScale(_GAME_RENDER_HEIGHT / (float)Screen.height, _GAME_RENDER_HEIGHT);
+		SolterexCloud.instance.input.setScale(_GAME_RENDER_HEIGHT / (float)Screen.height, _GAME_RENDER_HEIGHT);
 	}
 
 	private void _checkViewportSize()
@@ -219,7 +219,7 @@ public class Main : MonoBehaviour
 		{
 			_calcViewportSize(c);
 
-			WorkinCloud.instance.dispatcher.dispatchEvent(WMEvent.EventWithKeysAndObjects(EVENT.VIEWPORT_RESIZE));
+			SolterexCloud.instance.dispatcher.dispatchEvent(WMEvent.EventWithKeysAndObjects(EVENT.VIEWPORT_RESIZE));
 		}
 	}
 
@@ -235,12 +235,12 @@ public class Main : MonoBehaviour
 
 	private void OnEnable()
 	{
-		WorkinCloud.instance.input.enable();
+		SolterexCloud.instance.input.enable();
 	}
 
 	private void OnDisable()
 	{
-		WorkinCloud.instance.input.disable();
+		SolterexCloud.instance.input.disable();
 	}
 
 	private void OnApplicationFocus(bool pFlagFocus)
@@ -276,7 +276,7 @@ public class Main : MonoBehaviour
 			}
 		}
 
-		WorkinCloud.instance.update(realDt);
+		SolterexCloud.instance.update(realDt);
 		OverlayManager.instance.update(realDt);
 		AchievementManager.instance.update(realDt);
 		
@@ -345,23 +345,23 @@ public class Main : MonoBehaviour
 
 	private void _setStateVars()
 	{
-		WorkinCloud.instance.setBool(CLOUD.BOOL_GAME_WIN, false);
-		WorkinCloud.instance.setBool(CLOUD.BOOL_GAME_LOSE, false);
-		WorkinCloud.instance.setBool(CLOUD.BOOL_LEVEL_WIN, false);
-		WorkinCloud.instance.setBool(CLOUD.BOOL_TRANSITION_OPEN, false);
-		WorkinCloud.instance.setBool(CLOUD.BOOL_IS_RAY, false);
-		WorkinCloud.instance.setBool(CLOUD.BOOL_ALLOW_SCREENSHOT, true);
+		SolterexCloud.instance.setBool(CLOUD.BOOL_GAME_WIN, false);
+		SolterexCloud.instance.setBool(CLOUD.BOOL_GAME_LOSE, false);
+		SolterexCloud.instance.setBool(CLOUD.BOOL_LEVEL_WIN, false);
+		SolterexCloud.instance.setBool(CLOUD.BOOL_TRANSITION_OPEN, false);
+		SolterexCloud.instance.setBool(CLOUD.BOOL_IS_RAY, false);
+		SolterexCloud.instance.setBool(CLOUD.BOOL_ALLOW_SCREENSHOT, true);
 	}
 
 	private void _checkFlags()
 	{
 		// Each flag is cleared before it is acted on, so a result is handled once. Loss is checked
 		// before win.
-		if(WorkinCloud.instance.getBool(CLOUD.BOOL_GAME_LOSE))
+		if(SolterexCloud.instance.getBool(CLOUD.BOOL_GAME_LOSE))
 		{
-			WorkinCloud.instance.setBool(CLOUD.BOOL_GAME_LOSE, false);
+			SolterexCloud.instance.setBool(CLOUD.BOOL_GAME_LOSE, false);
 
-			WorkinCloud.instance.setBool(CLOUD.BOOL_WON_LAST_GAME, false);
+			SolterexCloud.instance.setBool(CLOUD.BOOL_WON_LAST_GAME, false);
 			ConstantsPlayer.instance.gameData.setFlag(FLAG.WORLD_ENCOURAGE_MERCHANT_SPAWN, 0);
 			
 			_stopGame();
@@ -369,11 +369,11 @@ public class Main : MonoBehaviour
 			_ui.changeScreenTo(SCREEN.END_GAME, true);
 		}
 
-		if(WorkinCloud.instance.getBool(CLOUD.BOOL_GAME_WIN))
+		if(SolterexCloud.instance.getBool(CLOUD.BOOL_GAME_WIN))
 		{
-			WorkinCloud.instance.setBool(CLOUD.BOOL_GAME_WIN, false);
+			SolterexCloud.instance.setBool(CLOUD.BOOL_GAME_WIN, false);
 
-			WorkinCloud.instance.setBool(CLOUD.BOOL_WON_LAST_GAME, true);
+			SolterexCloud.instance.setBool(CLOUD.BOOL_WON_LAST_GAME, true);
 
 			_stopGame();
 
@@ -408,11 +408,11 @@ public class Main : MonoBehaviour
 		// recreated.
 		if(_world == null)
 		{
-			WorkinCloud.instance.setBool(CLOUD.BOOL_GAME_ACTIVE, true);
+			SolterexCloud.instance.setBool(CLOUD.BOOL_GAME_ACTIVE, true);
 			_world = new World();
 		}
 
-		WorkinCloud.instance.sound.fadeOutMusic(1);
+		SolterexCloud.instance.sound.fadeOutMusic(1);
 		_ui.changeScreenTo(SCREEN.TRANSITION, true);
 	}
 
@@ -424,14 +424,14 @@ public class Main : MonoBehaviour
 			_world.dispose();
 			_world = null;
 
-			WorkinCloud.instance.setBool(CLOUD.BOOL_GAME_ACTIVE, false);
+			SolterexCloud.instance.setBool(CLOUD.BOOL_GAME_ACTIVE, false);
 		}
 	}
 
 	private void _addEventListeners()
 	{
-		WorkinCloud.instance.dispatcher.addEventListener(EVENT.FLOW, _onFlowEvent);
-		WorkinCloud.instance.dispatcher.addEventListener(EVENT.WORLD_LOADED, _onWorldFinishedLoading);
+		SolterexCloud.instance.dispatcher.addEventListener(EVENT.FLOW, _onFlowEvent);
+		SolterexCloud.instance.dispatcher.addEventListener(EVENT.WORLD_LOADED, _onWorldFinishedLoading);
 	}
 	
 	private void _onFlowEvent(WMEvent pEvent)
@@ -453,7 +453,7 @@ public class Main : MonoBehaviour
 				break;
 
 			case FLOW.BUMP_CLOSE:
-				WorkinCloud.instance.sound.playMusic(SOUND.deathstate_music_menu);
+				SolterexCloud.instance.sound.playMusic(SOUND.deathstate_music_menu);
 				_ui.changeScreenTo(SCREEN.SPLASH, true);
 				break;
 
@@ -462,8 +462,8 @@ public class Main : MonoBehaviour
 				break;
 
 			case FLOW.CREDITS_CLOSE:
-				WorkinCloud.instance.sound.queueMusic(SOUND.deathstate_music_menu, true);
-				WorkinCloud.instance.sound.fadeOutMusic(0.5f);
+				SolterexCloud.instance.sound.queueMusic(SOUND.deathstate_music_menu, true);
+				SolterexCloud.instance.sound.fadeOutMusic(0.5f);
 				_ui.closeScreen(SCREEN.CREDITS, true);
 				break;
 
@@ -524,8 +524,8 @@ public class Main : MonoBehaviour
 				_ui.changeScreenTo(SCREEN.SPLASH, false);
 				_stopGame();
 
-				WorkinCloud.instance.sound.queueMusic(SOUND.deathstate_music_menu, true);
-				WorkinCloud.instance.sound.fadeOutMusic(0.5f);
+				SolterexCloud.instance.sound.queueMusic(SOUND.deathstate_music_menu, true);
+				SolterexCloud.instance.sound.fadeOutMusic(0.5f);
 
 				// Clears any pause left by a menu that was open when the player quit.
 				ConstantsApp.unpause();
@@ -559,7 +559,7 @@ public class Main : MonoBehaviour
 				break;
 
 			case FLOW.CLOSE_STAT_SCREEN:
-				WorkinCloud.instance.sound.playClip(SOUND.deathstate_sfx_UI_book_close);
+				SolterexCloud.instance.sound.playClip(SOUND.deathstate_sfx_UI_book_close);
 				ConstantsApp.unpause();
 
 				_ui.closeScreen(SCREEN.STAT_SCREEN, true);
@@ -601,7 +601,7 @@ public class Main : MonoBehaviour
 				break;
 
 			case FLOW.BESTIARY_CLOSE:
-				WorkinCloud.instance.sound.playClip(SOUND.deathstate_sfx_UI_book_close);
+				SolterexCloud.instance.sound.playClip(SOUND.deathstate_sfx_UI_book_close);
 				ConstantsApp.unpause();
 
 				_ui.closeScreen(SCREEN.BESTIARY, true);
@@ -617,7 +617,7 @@ public class Main : MonoBehaviour
 				break;
 
 			case FLOW.UNLOCKS_CLOSE:
-				WorkinCloud.instance.sound.playClip(SOUND.deathstate_sfx_UI_book_close);
+				SolterexCloud.instance.sound.playClip(SOUND.deathstate_sfx_UI_book_close);
 				ConstantsApp.unpause();
 
 				_ui.closeScreen(SCREEN.UNLOCKS, true);
@@ -642,14 +642,14 @@ public class Main : MonoBehaviour
 				break;
 
 			case FLOW.CHAR_INFO_SELECT_CLOSE:
-				WorkinCloud.instance.sound.playClip(SOUND.deathstate_sfx_UI_book_close);
+				SolterexCloud.instance.sound.playClip(SOUND.deathstate_sfx_UI_book_close);
 				ConstantsApp.unpause();
 
 				_ui.closeScreen(SCREEN.CHAR_INFO_SELECT, true);
 				break;
 
 			case FLOW.ITEMS_CLOSE:
-				WorkinCloud.instance.sound.playClip(SOUND.deathstate_sfx_UI_book_close);
+				SolterexCloud.instance.sound.playClip(SOUND.deathstate_sfx_UI_book_close);
 				ConstantsApp.unpause();
 
 				_ui.closeScreen(SCREEN.ITEMS, true);
@@ -673,7 +673,7 @@ public class Main : MonoBehaviour
 				break;
 
 			case FLOW.TUTORIAL_CLOSE:
-				WorkinCloud.instance.sound.playClip(SOUND.deathstate_sfx_UI_book_close);
+				SolterexCloud.instance.sound.playClip(SOUND.deathstate_sfx_UI_book_close);
 				_ui.closeScreen(SCREEN.TUTORIAL, true);
 				ConstantsApp.unpause();
 				break;
@@ -708,7 +708,7 @@ public class Main : MonoBehaviour
 				break;
 
 			case FLOW.GAMEMODE_CLOSE:
-				WorkinCloud.instance.sound.playClip(SOUND.deathstate_sfx_UI_book_close);
+				SolterexCloud.instance.sound.playClip(SOUND.deathstate_sfx_UI_book_close);
 				_ui.closeScreen(SCREEN.GAME_MODE, true);
 				ConstantsApp.unpause();
 				break;
@@ -731,7 +731,7 @@ public class Main : MonoBehaviour
 				break;
 
 			case FLOW.DESECRATION_HINT_CLOSE:
-				WorkinCloud.instance.sound.playClip(SOUND.deathstate_sfx_UI_book_close);
+				SolterexCloud.instance.sound.playClip(SOUND.deathstate_sfx_UI_book_close);
 				_ui.closeScreen(SCREEN.DESECRATION_HINT, true);
 				ConstantsApp.unpause();
 				break;

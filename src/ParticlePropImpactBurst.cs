@@ -14,7 +14,7 @@ public class ParticlePropImpactBurst : ParticleProp
 	
 	public override ANIM defaultAnimation(){ 
 		// Chooses between the long and the short burst each time the animation is requested.
-		if(WorkinCloud.instance.random.getRandomInt(0, 1) == 1)
+		if(SolterexCloud.instance.random.getRandomInt(0, 1) == 1)
 			return ANIM.Effects_particle_impact_burst_long;
 		else
 			return ANIM.Effects_particle_impact_burst;

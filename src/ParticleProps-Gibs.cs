@@ -52,7 +52,7 @@ public class ParticlePropGibMeat : ParticleProp
 	{
 		// Each value from 0 to 5 maps to one meat clip. Any other value also returns meat 6, so a
 		// clip is always returned.
-		int r = WorkinCloud.instance.random.getRandomInt(0, 5);
+		int r = SolterexCloud.instance.random.getRandomInt(0, 5);
 
 		if(r == 0) return ANIM.Effects_gib_meat_1;
 		if(r == 1) return ANIM.Effects_gib_meat_2;

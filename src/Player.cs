@@ -105,6 +105,59 @@ public class Player: TileEntity {
     private float _HIT_RESET;
     private float _DEATH_TIMER;
 
+    /// <summary>
+    /// Starts idle at (pX, pY) facing down, with the run's buffs list, the world camera (for the
+    /// mouse), the target marker and the world tweener, then builds its attack from the current
+    /// stats and abilities.
+    /// </summary>
+    public Player(float pX, float pY, List<BuffBase> pBuffs, WMCamera pCamera, Target pTarget, WMTweener pWorldTween) : base(ENTITY_TYPE.PLAYER, ASSET.NONE, "Player", pX, pY) {
+        _FLIP_RESET = 0.1f;
+        _ENEMY_ATTACK_RANGE = 200f;
+        _ENEMY_MELEE_RANGE = 24f;
+        _HIT_RESET = 1f;
+        _DEATH_TIMER = 3f;
+
+        _buffs = pBuffs;
+        _camera = pCamera;
+        _target = pTarget;
+        _worldTween = pWorldTween;
+
+        _inputVector = new WMPoint(0, 0, 0);
+        _worldMousePos = new WMPoint(pX, pY, 0);
+        _prevInputVector = new WMPoint(0, 0, 0);
+        _rightVector = new WMPoint(0, 0, 0);
+        _dodgeVector = new WMPoint(0, 0, 0);
+        _enemiesInRange = new List<TileEntity>();
+        _fireStylesMain = new List<FIRE_STYLE>();
+        _multiLaser = new List<Laser>();
+        _laserSpin = new List<LaserSpinTrack>();
+        _componentRejectProcsList = new List<int>();
+        _moveArray = new WMPoint[20];
+        for (int i = 0; i < _moveArray.Length; i++) {
+            _moveArray[i] = new WMPoint(pX, pY, 0);
+        }
+
+        _dir = 5;
+        _sinAmp = 1.5f;
+        _firingOffsetX = 7f;
+        _firingOffsetY = -4f;
+        _collisionWidthLocal = 10;
+        _movementSpeed = baseMovementSpeed();
+        _allDamageMod = 1f;
+        _buffDamageMod = 0f;
+        _extraDamageMod = 1f;
+        _allowFiring = _allowFiringDefault = true;
+        _manaRegenTimer = _MANA_REGEN_TIME;
+
+        _image = addElement<AnimatedElement>(new AnimatedElement(ASSET.Player));
+        _hitBox = addElement<HitBox>(new HitBox(this));
+
+        _playerAnim = _updatePlayerAnim();
+        _animateForDir("idle");
+        onChangeStats();
+        _recalcBulletColor();
+    }
+
     public override void dispose() {
         Debug.Log("Dispose Player");
         _buffs = null;

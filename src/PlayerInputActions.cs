@@ -148,7 +148,7 @@ public class PlayerInputActions : PlayerActionSet {
             // the binding.
             if (binding == new KeyBindingSource(Key.Escape)) {
                 // Send search done event
-                RalnoTec.instance.dispatcher.dispatchEvent(WMEvent.EventWithKeysAndObjects(EVENT.INPUT_BINDING_SEARCH_DONE));
+                SolterexCloud.instance.dispatcher.dispatchEvent(WMEvent.EventWithKeysAndObjects(EVENT.INPUT_BINDING_SEARCH_DONE));
                 return false;
             }
 
@@ -180,7 +180,7 @@ public class PlayerInputActions : PlayerActionSet {
                         // if we are controller bound see if we are allowed to rebind
                         if (!binder.allowControllerRebind) {
                             currBinding = null;
-                            RalnoTec.instance.dispatcher.dispatchEvent(WMEvent.EventWithKeysAndObjects(EVENT.INPUT_BINDING_SEARCH_DONE));
+                            SolterexCloud.instance.dispatcher.dispatchEvent(WMEvent.EventWithKeysAndObjects(EVENT.INPUT_BINDING_SEARCH_DONE));
                             return false;
                         }
                         binder.setBindings(currBinding.defaultController);
@@ -204,7 +204,7 @@ public class PlayerInputActions : PlayerActionSet {
             }
 
             currBinding = null;
-            RalnoTec.instance.dispatcher.dispatchEvent(WMEvent.EventWithKeysAndObjects(EVENT.INPUT_BINDING_SEARCH_DONE));
+            SolterexCloud.instance.dispatcher.dispatchEvent(WMEvent.EventWithKeysAndObjects(EVENT.INPUT_BINDING_SEARCH_DONE));
             return false;
         };     
 

@@ -69,7 +69,7 @@ public class ProcBase {
 					return false;
 				}
 				case PROC_TYPE.RANDOMLY: {
-					return WorkinCloud.instance.random.getRandomFloat(0, 1) < target;
+					return SolterexCloud.instance.random.getRandomFloat(0, 1) < target;
 				}
 			}
 			return false;

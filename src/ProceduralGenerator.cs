@@ -119,7 +119,7 @@ public class ProceduralGenerator
 			int num2 = pSeed;
 			if (num2 <= 0)
 			{
-				num2 = RalnoTec.instance.random.getRandomInt(1, 323505, "gamegen");
+				num2 = SolterexCloud.instance.random.getRandomInt(1, 323505, "gamegen");
 			}
 			// Only the first attempt may use the caller's seed. Each retry draws a new one,
 			// because a seed that failed once would fail again.
@@ -128,7 +128,7 @@ public class ProceduralGenerator
 			// Stores the seed before seeding the stream, so the rejection logs further down can
 			// report it.
 			ConstantsPlayer.instance.gameData.setFlag(FLAG.WORLD_LEVEL_SEED, num2);
-			RalnoTec.instance.random.setSeed("levelgen", num2);
+			SolterexCloud.instance.random.setSeed("levelgen", num2);
 			if (proceduralBuilderBase != null)
 			{
 				proceduralBuilderBase.dispose();
@@ -273,7 +273,7 @@ public class ProceduralGenerator
 				}
 				list.Add("merchant");
 			}
-			else if (ConstantsPlayer.instance.gameData.getFlag(FLAG.WORLD_ENCOURAGE_MERCHANT_SPAWN) >= 1 && RalnoTec.instance.random.getRandomFloat(0f, 1f, "levelgen") < 0.84f)
+			else if (ConstantsPlayer.instance.gameData.getFlag(FLAG.WORLD_ENCOURAGE_MERCHANT_SPAWN) >= 1 && SolterexCloud.instance.random.getRandomFloat(0f, 1f, "levelgen") < 0.84f)
 			{
 				list.Add("merchant");
 			}
@@ -293,7 +293,7 @@ public class ProceduralGenerator
 				list = null;
 			}
 		}
-		int randomInt = RalnoTec.instance.random.getRandomInt(1, 2, "levelgen");
+		int randomInt = SolterexCloud.instance.random.getRandomInt(1, 2, "levelgen");
 		for (int i = 0; i < randomInt; i++)
 		{
 			_findAndPlaceStamp(STAMP_TYPE.SET);
@@ -414,7 +414,7 @@ public class ProceduralGenerator
 					}
 					// Chances of 1 or more skip the draw. Only chances strictly between 0 and 1
 					// consume a levelgen number.
-					if (stampDef.noMonsterChance >= 1f || RalnoTec.instance.random.getRandomFloat(0f, 1f, "levelgen") < stampDef.noMonsterChance)
+					if (stampDef.noMonsterChance >= 1f || SolterexCloud.instance.random.getRandomFloat(0f, 1f, "levelgen") < stampDef.noMonsterChance)
 					{
 						_removeExclusion(j * _def.stampX, i * _def.stampY, _def.stampX, _def.stampY);
 					}
@@ -620,7 +620,7 @@ public class ProceduralGenerator
 	{
 		// Reseeds levelgen from the level seed plus 32. Entity placement then depends only on the
 		// seed, not on how many draws the layout used.
-		RalnoTec.instance.random.setSeed("levelgen", ConstantsPlayer.instance.gameData.levelSeed + 32);
+		SolterexCloud.instance.random.setSeed("levelgen", ConstantsPlayer.instance.gameData.levelSeed + 32);
 		int num = _def.enemyPoints(_availableTiles.Count);
 		int num2 = _def.pickupPoints(_availableTiles.Count);
 		if (ConstantsGameplay.instance.hasSacredType(SACRED_TYPE.INCREASE_CHEST_ON_LEVEL))
@@ -733,28 +733,28 @@ public class ProceduralGenerator
 		{
 			string text = "chest_world";
 			_def.populateFixtureWeights();
-			RalnoTec.instance.random.startWeight(text);
-			RalnoTec.instance.random.addWeight(FIXTURE_TYPE.CHEST_BIG, 200.0, text, false);
+			SolterexCloud.instance.random.startWeight(text);
+			SolterexCloud.instance.random.addWeight(FIXTURE_TYPE.CHEST_BIG, 200.0, text, false);
 			if (_def.hasBooksToDrop())
 			{
 				// With books allowed, a big chest is twice as likely as a book, 200 to 100.
-				RalnoTec.instance.random.addWeight(FIXTURE_TYPE.BOOK, 100.0, text, false);
+				SolterexCloud.instance.random.addWeight(FIXTURE_TYPE.BOOK, 100.0, text, false);
 			}
 			foreach (TriggerData item25 in _triggerTilePos("chest_spawn"))
 			{
-				ConstantsGameplay.instance.addFixtureEntityData(RalnoTec.instance.random.getWeight<FIXTURE_TYPE>(text, "levelgen"), _finalizeLocForEntity(item25.tilePos, pRandom: false), _data);
+				ConstantsGameplay.instance.addFixtureEntityData(SolterexCloud.instance.random.getWeight<FIXTURE_TYPE>(text, "levelgen"), _finalizeLocForEntity(item25.tilePos, pRandom: false), _data);
 			}
-			RalnoTec.instance.random.endWeight(text);
+			SolterexCloud.instance.random.endWeight(text);
 			text = null;
 		}
 		if (_def.allowPickups())
 		{
-			RalnoTec.instance.random.startWeight("fix");
-			RalnoTec.instance.random.addWeight(FIXTURE_TYPE.CHEST_SMALL, 20.0, "fix", false);
+			SolterexCloud.instance.random.startWeight("fix");
+			SolterexCloud.instance.random.addWeight(FIXTURE_TYPE.CHEST_SMALL, 20.0, "fix", false);
 			// Ends only because addFixtureEntityData returns a positive cost each time.
 			while (num2 > 0)
 			{
-				num2 -= ConstantsGameplay.instance.addFixtureEntityData(RalnoTec.instance.random.getWeight<FIXTURE_TYPE>("fix", "levelgen"), _finalizeLocForEntity(_getRandomEmptyPoint(), pRandom: false), _data);
+				num2 -= ConstantsGameplay.instance.addFixtureEntityData(SolterexCloud.instance.random.getWeight<FIXTURE_TYPE>("fix", "levelgen"), _finalizeLocForEntity(_getRandomEmptyPoint(), pRandom: false), _data);
 			}
 			// The hardmode interactive spawns only while hardmode is not yet active.
 			if (ConstantsPlayer.instance.slotData.getProgress(SAVE_PROGRESS.HARDMODE_ACTIVE) == 0)
@@ -780,11 +780,11 @@ public class ProceduralGenerator
 			// when points run out.
 			while (num4 < _def.trapCountCap && flag && num > 0)
 			{
-				num -= ConstantsGameplay.instance.addFixtureEntityData(RalnoTec.instance.random.getWeight<FIXTURE_TYPE>("trap", "levelgen"), _finalizeLocForEntity(_getRandomEmptyPoint()), _data);
+				num -= ConstantsGameplay.instance.addFixtureEntityData(SolterexCloud.instance.random.getWeight<FIXTURE_TYPE>("trap", "levelgen"), _finalizeLocForEntity(_getRandomEmptyPoint()), _data);
 				num4++;
 				// Each trap rolls against floor(cap/2), so an early stop can never come before
 				// floor(cap/2)+1 traps are placed.
-				if (RalnoTec.instance.random.getRandomInt(0, num4, "levelgen") > Mathf.FloorToInt((float)(_def.trapCountCap / 2)))
+				if (SolterexCloud.instance.random.getRandomInt(0, num4, "levelgen") > Mathf.FloorToInt((float)(_def.trapCountCap / 2)))
 				{
 					break;
 				}
@@ -799,7 +799,7 @@ public class ProceduralGenerator
 		{
 			foreach (TriggerData item26 in _triggerTilePos("boss_spawn"))
 			{
-				ENEMY_TYPE weight = RalnoTec.instance.random.getWeight<ENEMY_TYPE>("ent_boss", "levelgen");
+				ENEMY_TYPE weight = SolterexCloud.instance.random.getWeight<ENEMY_TYPE>("ent_boss", "levelgen");
 				ConstantsGameplay.instance.addEnemyEntityData(weight, _finalizeLocForEntity(item26.tilePos, pRandom: false), _data, false);
 			}
 		}
@@ -820,7 +820,7 @@ public class ProceduralGenerator
 		{
 			// Stops when the elite pool empties. Types that reach their max count are removed from
 			// it by _addEnemy.
-			while (num5 > 0 && RalnoTec.instance.random.getWeightSize("ent_elite") > 0)
+			while (num5 > 0 && SolterexCloud.instance.random.getWeightSize("ent_elite") > 0)
 			{
 				num5--;
 				_addEnemy("ent_elite", ref tNum, ref num, pElite: true, tCounts);
@@ -830,7 +830,7 @@ public class ProceduralGenerator
 				Debug.Log("[ProceduralGenerator](_placeEntities) No more elite types available to place. Should have " + num5 + " more.");
 			}
 		}
-		while (num > 0 && RalnoTec.instance.random.getWeightSize("ent") > 0)
+		while (num > 0 && SolterexCloud.instance.random.getWeightSize("ent") > 0)
 		{
 			_addEnemy("ent", ref tNum, ref num, pElite: false, tCounts);
 		}
@@ -846,7 +846,7 @@ public class ProceduralGenerator
 
 	private void _addEnemy(string pWeight, ref int pNumEnemies, ref int pEnemyPoints, bool pElite, Dictionary<ENEMY_TYPE, int> pCounts)
 	{
-		ENEMY_TYPE weight = RalnoTec.instance.random.getWeight<ENEMY_TYPE>(pWeight, "levelgen");
+		ENEMY_TYPE weight = SolterexCloud.instance.random.getWeight<ENEMY_TYPE>(pWeight, "levelgen");
 		pEnemyPoints -= ConstantsGameplay.instance.addEnemyEntityData(weight, _finalizeLocForEntity(_getRandomEmptyPoint()), _data, pElite);
 		if (!pCounts.ContainsKey(weight))
 		{
@@ -858,8 +858,8 @@ public class ProceduralGenerator
 		// normal and elite pools.
 		if (enemyMaxCount > -1 && pCounts[weight] >= enemyMaxCount)
 		{
-			RalnoTec.instance.random.removeWeight(weight, "ent");
-			RalnoTec.instance.random.removeWeight(weight, "ent_elite");
+			SolterexCloud.instance.random.removeWeight(weight, "ent");
+			SolterexCloud.instance.random.removeWeight(weight, "ent_elite");
 		}
 		pNumEnemies++;
 	}
@@ -889,21 +889,21 @@ public class ProceduralGenerator
 	{
 		// Chooses uniformly among empty stamp slots. Returns -1 once the grid is full, and ends
 		// the weight set on both paths.
-		RalnoTec.instance.random.startWeight("emptystamp");
+		SolterexCloud.instance.random.startWeight("emptystamp");
 		for (int i = 0; i < _stamps.Length; i++)
 		{
 			if (_stamps[i] == null)
 			{
-				RalnoTec.instance.random.addWeight(i, 1.0, "emptystamp", false);
+				SolterexCloud.instance.random.addWeight(i, 1.0, "emptystamp", false);
 			}
 		}
-		if (RalnoTec.instance.random.getWeightSize("emptystamp") < 1)
+		if (SolterexCloud.instance.random.getWeightSize("emptystamp") < 1)
 		{
-			RalnoTec.instance.random.endWeight("emptystamp");
+			SolterexCloud.instance.random.endWeight("emptystamp");
 			return -1;
 		}
-		int result = RalnoTec.instance.random.getWeight<int>("emptystamp", "levelgen");
-		RalnoTec.instance.random.endWeight("emptystamp");
+		int result = SolterexCloud.instance.random.getWeight<int>("emptystamp", "levelgen");
+		SolterexCloud.instance.random.endWeight("emptystamp");
 		return result;
 	}
 
@@ -932,8 +932,8 @@ public class ProceduralGenerator
 	private void _doStamp(int pX, int pY, StampDef pStamp)
 	{
 		LayerData layerData = null;
-		bool flag = pStamp.flipH && RalnoTec.instance.random.getRandomInt(0, 1, "levelgen") == 0;
-		bool flag2 = pStamp.flipV && RalnoTec.instance.random.getRandomInt(0, 1, "levelgen") == 0;
+		bool flag = pStamp.flipH && SolterexCloud.instance.random.getRandomInt(0, 1, "levelgen") == 0;
+		bool flag2 = pStamp.flipV && SolterexCloud.instance.random.getRandomInt(0, 1, "levelgen") == 0;
 		string empty = string.Empty;
 		for (int i = 0; i < pStamp.height; i++)
 		{
@@ -960,7 +960,7 @@ public class ProceduralGenerator
 					case "9":
 						// Digits 2 to 9 are roof chances. "5" becomes roof when the 0..10 draw is
 						// at most 5.
-						if (RalnoTec.instance.random.getRandomInt(0, 10, "levelgen") <= Convert.ToInt32(empty))
+						if (SolterexCloud.instance.random.getRandomInt(0, 10, "levelgen") <= Convert.ToInt32(empty))
 						{
 							_layerBackground.setTile(_data, pX + j, pY + i, _indexes[TILE_TYPES.ROOF]);
 						}
@@ -1084,20 +1084,20 @@ public class ProceduralGenerator
 		_workPoint.y = pTilePos.y * 32 + 32 + pOffsetY - 1;
 		if (pRandom)
 		{
-			_workPoint.x += RalnoTec.instance.random.getRandomInt(-5, 5, "levelgen");
-			_workPoint.y += RalnoTec.instance.random.getRandomInt(-3, 0, "levelgen");
+			_workPoint.x += SolterexCloud.instance.random.getRandomInt(-5, 5, "levelgen");
+			_workPoint.y += SolterexCloud.instance.random.getRandomInt(-3, 0, "levelgen");
 		}
 		return _workPoint;
 	}
 
 	private WMIntPoint _getRandomEmptyPoint()
 	{
-		return _availableTiles[RalnoTec.instance.random.getRandomInt(0, _availableTiles.Count - 1, "levelgen")];
+		return _availableTiles[SolterexCloud.instance.random.getRandomInt(0, _availableTiles.Count - 1, "levelgen")];
 	}
 
 	private WMIntPoint _getNearbyEmptyPoint(WMPoint pPosOnGrid)
 	{
-		return _availableTiles[RalnoTec.instance.random.getRandomInt(0, _availableTiles.Count - 1, "levelgen")];
+		return _availableTiles[SolterexCloud.instance.random.getRandomInt(0, _availableTiles.Count - 1, "levelgen")];
 	}
 
 	private List<ContiguousChunk> _buildChunkList(LayerData pLayer, TILE_TYPES pSearchIndex)

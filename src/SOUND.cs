@@ -182,5 +182,9 @@ public enum SOUND
   deathstate_VO_randomlaughs_6,
   deathstate_VO_randomlaughs_7,
   deathstate_VO_randomlaughs_8,
-  deathstate_VO_randomlaughs_9
+  deathstate_VO_randomlaughs_9,
+  /// <summary>
+  /// Played by the player's bullet rings (Player). Kept last so no value above moves.
+  /// </summary>
+  deathstate_sfx_gameplay_bulletexplosion
 }

@@ -224,7 +224,7 @@ public class ScreenBestiary:ScreenList<BestiaryData>
 	/// </summary>
 	protected override void _showIcon(BestiaryData pItem)
 	{
-	if (pItem.anim!=ENEMY_ANIM.NONE)
+	if (pItem.anim!=ANIM.NONE)
 		{
 		this._detailIcon.scale = pItem.scale;
 		this._detailIcon.animate(pItem.anim);
@@ -245,7 +245,7 @@ public class ScreenBestiary:ScreenList<BestiaryData>
 	/// </summary>
 	protected override void _hideIcon(BestiaryData pItem)
 	{
-	if (pItem.anim!=ENEMY_ANIM.NONE)
+	if (pItem.anim!=ANIM.NONE)
 		{
 		this._detailIcon.scale = pItem.scale;
 		this._detailIcon.animate(pItem.anim);

@@ -200,7 +200,7 @@ public class ScreenCharInfo:ScreenBase
 
 	switch (pPhase)
 		{
-		case INPUT_PHASE.END:
+		case INPUT_PHASE.UP:
 			switch(pInput)
 				{
 				case INPUT_TYPE.PLAYER_UI_CONFIRM:

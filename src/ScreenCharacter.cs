@@ -227,7 +227,7 @@ public class ScreenCharacter : ScreenBase {
 
 		// The title is rendered before its bounds are read, so the data text can be stacked 10
 		// units under it.
-		_infoTextTitle.setText("misc_list_heading", RalnoTec.instance.localization.getLocalizationString(ConstantsItems.instance.getItemDef(pDrop).name()));
+		_infoTextTitle.setText("misc_list_heading", SolterexCloud.instance.localization.getLocalizationString(ConstantsItems.instance.getItemDef(pDrop).name()));
 		_infoTextTitle.render();
 		_infoTextData.setText("misc_long_georgia", ConstantsItems.instance.getItemEffects(pDrop, true));
 		_infoTextData.y = _infoTextTitle.y + _infoTextTitle.bounds.size.y + 10f;
@@ -342,7 +342,7 @@ public class ScreenCharacter : ScreenBase {
 			} else {
 				// The label is right-aligned and the value left-aligned at baseX + 3, so they meet
 				// at one column.
-				pElement.addElement<TextLocalized>(new TextLocalized("misc_number", TextAnchor.MiddleRight, 0, 0f, 0, baseX, yOff, -0.1f, 0f, 0f, 0f, 0.25f, 0f, 0f, 0f, string.Format(character.formats[i], RalnoTec.instance.localization.getLocalizationString(character.names[i]))));
+				pElement.addElement<TextLocalized>(new TextLocalized("misc_number", TextAnchor.MiddleRight, 0, 0f, 0, baseX, yOff, -0.1f, 0f, 0f, 0f, 0.25f, 0f, 0f, 0f, string.Format(character.formats[i], SolterexCloud.instance.localization.getLocalizationString(character.names[i]))));
 				_statText[i] = pElement.addElement<TextLocalized>(new TextLocalized("misc_number", TextAnchor.MiddleLeft, 0, 0f, 0, baseX + 3, yOff, -0.1f, 0f, 0f, 0f, 0.25f, 0f, 0f, 0f, string.Format(character.values[i])));
 			}
 		}
@@ -373,7 +373,7 @@ public class ScreenCharacter : ScreenBase {
 		}
 
 		// A real mouse hides the on-screen cursor; stick movement in update shows it again.
-		if(pInput == INPUT_TYPE.MOUSE && !RalnoTec.instance.input.fakeMouse) {
+		if(pInput == INPUT_TYPE.MOUSE && !SolterexCloud.instance.input.fakeMouse) {
 			_showCursor = false;
 		}
 
@@ -474,7 +474,7 @@ public class ScreenCharacter : ScreenBase {
 		_milkFadeSin %= Mathf.PI * 2f;
 		_milk.scaleY = _milk.scaleX = 1f + Mathf.Sin(_milkFadeSin) * _MILK_FADE_AMP;
 
-		_cursorInput.toPoint(RalnoTec.instance.input.joystickVectorLeft());
+		_cursorInput.toPoint(SolterexCloud.instance.input.joystickVectorLeft());
 
 		// On the first held frame after a release, fakeSpeed eases from 100 to 400 over 0.45 s.
 		// Releasing the stick stops that tween and drops the speed back to 100.
@@ -554,6 +554,6 @@ public class ScreenCharacter : ScreenBase {
 		// The world position goes through the UI camera to screen pixels, so fake mouse events hit
 		// the same buttons a real pointer would.
 		Vector2 pos = _uiCamera.WorldToScreenPoint(_fakeCursor.rootTransform.position);
-		RalnoTec.instance.input.fakeMouseEvent(pPhase, pos.x, pos.y);
+		SolterexCloud.instance.input.fakeMouseEvent(pPhase, pos.x, pos.y);
 	}
 }

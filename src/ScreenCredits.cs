@@ -26,8 +26,8 @@ public class ScreenCredits : ScreenBase {
 		OverlayManager.instance.addParams(new OverlayParams(-999f, 2f, 5f, -999f, -999f, -999f, -999f, -999f, -999f, -999f, -999f, -999f, -999f, -999f, TINT_TYPE.IGNORE, TINT_TYPE.IGNORE, -999f, -999f, -999f, -999f, PARAM_BOOL.IGNORE, PARAM_BOOL.IGNORE, -999f, -999f, -999f, 0.25f, -999f, string.Empty, PARAM_BOOL.IGNORE, PARAM_BOOL.IGNORE, PARAM_BOOL.IGNORE, -999f, -999f, -999f, -999f, -999f, -999f, -999f, -999f, -999f, -999f, -999f, PARAM_BOOL.IGNORE, PARAM_BOOL.IGNORE, -999f, -999f, OVERLAY_TYPE.NONE, -999f, -999f, -999f), _ZONE, true);
 
 		// The credits track is queued while the current music fades out over 0.5 s.
-		RalnoTec.instance.sound.queueMusic(SOUND.deathstate_music_credits, true);
-		RalnoTec.instance.sound.fadeOutMusic(0.5f);
+		SolterexCloud.instance.sound.queueMusic(SOUND.deathstate_music_credits, true);
+		SolterexCloud.instance.sound.fadeOutMusic(0.5f);
 	}
 
 	public override void dispose() {
@@ -65,17 +65,17 @@ public class ScreenCredits : ScreenBase {
 	}
 
 	private void _addCreditsChunk(int pI) {
-		TextLocalized chunkText = _creditsTray.addElement<TextLocalized>(new TextLocalized("credits_header", TextAnchor.UpperCenter, 0, 0f, 0, 0f, _lastY, 0f, 0f, 0f, 0f, 1f, 0f, 0f, 0f, RalnoTec.instance.localization.getLocalizationString("credits_header_" + pI)));
+		TextLocalized chunkText = _creditsTray.addElement<TextLocalized>(new TextLocalized("credits_header", TextAnchor.UpperCenter, 0, 0f, 0, 0f, _lastY, 0f, 0f, 0f, 0f, 1f, 0f, 0f, 0f, SolterexCloud.instance.localization.getLocalizationString("credits_header_" + pI)));
 		// The gap is 20 below a header and 40 after each body.
 		_lastY += chunkText.lineHeight() + 20f;
 		chunkText.setColorInt(47, 214, 250, 255);
 
-		chunkText = _creditsTray.addElement<TextLocalized>(new TextLocalized("credits_body", TextAnchor.UpperCenter, 0, 0f, 0, 0f, _lastY, 0f, 0f, 0f, 0f, 1f, 0f, 0f, 0f, RalnoTec.instance.localization.getLocalizationString("credits_body_" + pI)));
+		chunkText = _creditsTray.addElement<TextLocalized>(new TextLocalized("credits_body", TextAnchor.UpperCenter, 0, 0f, 0, 0f, _lastY, 0f, 0f, 0f, 0f, 1f, 0f, 0f, 0f, SolterexCloud.instance.localization.getLocalizationString("credits_body_" + pI)));
 		_lastY += chunkText.lineHeight() + 40f;
 	}
 
 	private void _addCreditsExtra(int pI) {
-		TextLocalized extraText = _creditsTray.addElement<TextLocalized>(new TextLocalized("credits_body", TextAnchor.UpperCenter, 0, 0f, 0, 0f, _lastY, 0f, 0f, 0f, 0f, 1f, 0f, 0f, 0f, RalnoTec.instance.localization.getLocalizationString("credits_extra_" + pI)));
+		TextLocalized extraText = _creditsTray.addElement<TextLocalized>(new TextLocalized("credits_body", TextAnchor.UpperCenter, 0, 0f, 0, 0f, _lastY, 0f, 0f, 0f, 0f, 1f, 0f, 0f, 0f, SolterexCloud.instance.localization.getLocalizationString("credits_extra_" + pI)));
 		extraText.setWordWrapWidth(400);
 		_lastY += extraText.lineHeight() + 40f;
 	}

@@ -123,7 +123,7 @@ public class ScreenGameplayMenu : ScreenBase
     {
       // Only the BEGIN phase acts, so a held key moves the cursor once per press. Menu and deny
       // both resume.
-      case INPUT_PHASE.BEGIN:
+      case INPUT_PHASE.DOWN:
         switch (pInput)
         {
           case INPUT_TYPE.UI_UP:

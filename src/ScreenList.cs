@@ -299,7 +299,7 @@ public class ScreenList<T> : ScreenBase
       return;
     switch (pPhase)
     {
-      case INPUT_PHASE.BEGIN:
+      case INPUT_PHASE.DOWN:
         switch (pInput)
         {
           case INPUT_TYPE.UI_UP:

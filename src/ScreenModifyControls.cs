@@ -125,7 +125,7 @@ public class ScreenModifyControls: ScreenBase
 			b = null;
 			// Presets sit at x = -205, -50 and 105. They are added before the key list so they
 			// take cursor slots 0-2, which the navigation code relies on.
-			_addCursorButton( ConstantsUI.buildNineSliceButtonOutSlice(_rootTray, _tween, string.Empty, d, ref b,
+			_addCursorButton( ConstantsUI.buildNineSliceButtonOutSlice(_rootTray, _tween, string.Empty, d, out b,
 				_ORIGIN_X + i * 155, _ORIGIN_Y), false, -_KEY_OFFSET, 0, -10 );
 			
 			pfield = ConstantsUI.addGameText(b, localStr, TextAnchor.MiddleCenter);
@@ -337,7 +337,7 @@ public class ScreenModifyControls: ScreenBase
 			pKey = _savedKeys[i];
 			if (_keyboardValues.ContainsKey(pKey))
 			{
-				_keyboardValues[pKey].setText("misc_number", _trackers[pKey].localizedKeyboardName());
+				_keyboardValues[pKey].setText("misc_number", _trackers[pKey].localizedKeyboardName(true));
 			}
 			if (_controllerValues.ContainsKey(pKey))
 			{
@@ -455,7 +455,7 @@ public class ScreenModifyControls: ScreenBase
 
 		switch(pPhase)
 		{
-			case INPUT_PHASE.PRESSED:
+			case INPUT_PHASE.DOWN:
 			{
 				switch(pInput)
 				{

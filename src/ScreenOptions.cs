@@ -408,7 +408,7 @@ public class ScreenOptions : ScreenBase
 
 		switch(pPhase)
 		{
-			case INPUT_PHASE.IN:
+			case INPUT_PHASE.DOWN:
 				switch(pInput)
 				{
 					case INPUT_TYPE.PLAYER_UI_CONFIRM:

@@ -229,7 +229,7 @@ public class ScreenOptionsGraphics : ScreenBase
             }
 
             Element aspectTray = _optionTray.addElement(new Element(ASSET.NONE, SPRITE.NONE, "Tray" + asp.ToString(), 0, 0, 0, 0, 0, 0, 1, 0, 0, 0));
-            Element aspectTitle = aspectTray.addElement(new TextLocalized("graphics_res_title", TextAnchor.MiddleCenter, 0, 0, 0, xSpace, yy, 0, 0, 0, 0, 0.25f, _getAspectText(asp)));
+            Element aspectTitle = aspectTray.addElement(new TextLocalized("graphics_res_title", TextAnchor.MiddleCenter, 0, 0, 0, xSpace, yy, 0, 0, 0, 0, 0.25f, 0, 0, 0, _getAspectText(asp)));
 
             start = _cursorMaxIndex + 1;
             for (int i = 0; i < _resolutions[asp].Count; i++)
@@ -343,8 +343,8 @@ public class ScreenOptionsGraphics : ScreenBase
                                     Screen.width,
                                     Screen.height,
                                     _getAspectText(_getAspectForResolution(Screen.width, Screen.height)),
-                                    RalnoTec.instance.localization.getLocalizationString(PlayerPrefs.GetInt(_FULLSCREEN_PREF, 1) == 1 ? "graphics_fullscreen" : "graphics_windowed"),
-                                    _fullscreenChanged ? RalnoTec.instance.localization.getLocalizationString("graphics_full_change") : string.Empty);
+                                    SolterexCloud.instance.localization.getLocalizationString(PlayerPrefs.GetInt(_FULLSCREEN_PREF, 1) == 1 ? "graphics_fullscreen" : "graphics_windowed"),
+                                    _fullscreenChanged ? SolterexCloud.instance.localization.getLocalizationString("graphics_full_change") : string.Empty);
     }
 
     private ASPECT _getAspectForResolution(float pWidth, float pHeight)
@@ -411,7 +411,7 @@ public class ScreenOptionsGraphics : ScreenBase
                 break;
         }
 
-        return RalnoTec.instance.localization.getLocalizationString(key);
+        return SolterexCloud.instance.localization.getLocalizationString(key);
     }
 
     protected override void _onEventInput(INPUT_TYPE pInput, INPUT_PHASE pPhase, WMPointer pPointer)
@@ -424,7 +424,7 @@ public class ScreenOptionsGraphics : ScreenBase
 
         switch (pPhase)
         {
-            case INPUT_PHASE.START:
+            case INPUT_PHASE.DOWN:
                 switch (pInput)
                 {
                     case INPUT_TYPE.PLAYER_UI_CONFIRM:

@@ -131,7 +131,7 @@ public class ScreenPrivacy : ScreenBase
         }
         switch (pPhase)
         {
-            case INPUT_PHASE.START:
+            case INPUT_PHASE.DOWN:
                 switch (pInput)
                 {
                     case INPUT_TYPE.PLAYER_UI_CONFIRM:

@@ -106,7 +106,7 @@ public class ScreenQuitConfirm : ScreenBase
         }
         switch (pPhase)
         {
-            case INPUT_PHASE.START:
+            case INPUT_PHASE.DOWN:
                 switch (pInput)
                 {
                     case INPUT_TYPE.UI_RIGHT:

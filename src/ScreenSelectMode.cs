@@ -125,7 +125,7 @@ public class ScreenSelectMode : ScreenBase
 
     protected override void _onEventInput(INPUT_TYPE pInput, INPUT_PHASE pPhase, WMPointer pPointer)
     {
-        if (!this._isOnTop || this._state != SCREEN_STATE.OPEN || pPhase != INPUT_PHASE.START)
+        if (!this._isOnTop || this._state != SCREEN_STATE.OPEN || pPhase != INPUT_PHASE.DOWN)
             return;
         switch (pInput)
         {

@@ -215,7 +215,7 @@ public class ScreenSplash : ScreenBase
     }
 
 
-    protected override void _onOpenComplete(params object[] pParams)
+    protected override void _onOpenComplete()
     {
         base._onOpenComplete();
     }
@@ -234,7 +234,7 @@ public class ScreenSplash : ScreenBase
             {
                 switch (pPhase)
                 {
-                    case INPUT_PHASE.BEGAN:
+                    case INPUT_PHASE.DOWN:
                     {
                         switch (pInput)
                         {

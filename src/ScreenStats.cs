@@ -72,7 +72,7 @@ public class ScreenStats : ScreenBase
         // Only the BEGAN phase acts, so a held input closes or confirms once.
         switch (pPhase)
         {
-            case INPUT_PHASE.BEGAN:
+            case INPUT_PHASE.DOWN:
                 switch (pInput)
                 {
                     case INPUT_TYPE.PLAYER_UI_CONFIRM: _clickCurrentCursorButton(); break;

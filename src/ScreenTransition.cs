@@ -521,7 +521,7 @@ public class ScreenTransition : ScreenBase {
         _onCloseComplete();
     }
 
-    private void _closeComplete(params object[] pParams) {
+    private void _closeComplete() {
         // Runs only when the close fade has reached full black.
         SolterexCloud.instance.dispatcher.dispatchEvent(WMEvent.EventWithKeysAndObjects(EVENT.WORLD_LOADED));
     }

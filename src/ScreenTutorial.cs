@@ -205,7 +205,7 @@ public class ScreenTutorial : ScreenBase
 
 		switch (pPhase)
 		{
-		case INPUT_PHASE.START:
+		case INPUT_PHASE.DOWN:
 			switch (pInput)
 			{
 			case INPUT_TYPE.PLAYER_UI_CONFIRM:

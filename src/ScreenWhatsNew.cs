@@ -97,7 +97,7 @@ public class ScreenWhatsNew : ScreenBase
 
 		switch (pPhase)
 		{
-		case INPUT_PHASE.START:
+		case INPUT_PHASE.DOWN:
 			switch (pInput)
 			{
 			case INPUT_TYPE.PLAYER_UI_CONFIRM:

@@ -24,7 +24,7 @@ public class StatusBase {
 		durationVariance = pDurationVariance;
 		// Variance is rolled once, here. A duration of 10 with variance 2 lands within 10 ± 2, and
 		// durationOriginal keeps that rolled value.
-		durationTotal = pDuration + WorkinCloud.instance.random.getRandomFloat(-durationVariance, durationVariance);
+		durationTotal = pDuration + SolterexCloud.instance.random.getRandomFloat(-durationVariance, durationVariance);
 		durationOriginal = durationTotal;
 		durationRemaining = durationTotal;
 		

@@ -10,6 +10,8 @@ using System.Collections.Generic;
 public class WMAssetManager
 {
 
+	private const float _ANIM_FRAME_RATE = 12f;
+
 	private WMManifest _manifest;
 	private Dictionary<ASSET, GameObject> _cache;
 	private Dictionary<SPRITE, Sprite[]> _spriteCache;
@@ -78,6 +80,28 @@ public class WMAssetManager
 	public string getAnimationString(ANIM pAnim)
 	{
 		return _manifest.anims[pAnim];
+	}
+
+	/// <summary>
+	/// The frames of an animation: the sprites under the resource path of its name.
+	/// </summary>
+	public Sprite[] getAnimationFrames(ANIM pAnim)
+	{
+		return Resources.LoadAll<Sprite>(_manifest.anims[pAnim]);
+	}
+
+	public float getAnimationFrameRate(ANIM pAnim)
+	{
+		return _ANIM_FRAME_RATE;
+	}
+
+	/// <summary>
+	/// Idle, walk, run and loop animations repeat; the others play once.
+	/// </summary>
+	public bool getAnimationLoops(ANIM pAnim)
+	{
+		string tName = _manifest.anims[pAnim];
+		return tName.Contains("idle") || tName.Contains("walk") || tName.Contains("run") || tName.Contains("loop");
 	}
 
 	public AudioClip loadClip( SOUND pId )

@@ -1,0 +1,16 @@
+using UnityEngine;
+
+/// <summary>
+/// Passive ability that only reports its type and description key.
+/// </summary>
+public class AbilityDataPassivePlayerAoEPulse : AbilityDataPassiveBase {
+
+    public AbilityDataPassivePlayerAoEPulse() { }
+    override public ABILITY_TYPE type() {
+        return ABILITY_TYPE.PASSIVE;
+    }
+
+    override protected string _descriptionId() {
+        return "abil_passive_player_aoe_pulse";
+    }
+}

@@ -1,0 +1,29 @@
+using UnityEngine;
+
+/// <summary>
+/// Passive ability that reports its type and description key and holds its proc rate.
+/// </summary>
+public class AbilityDataPassiveProcFearCommon : AbilityDataPassiveBase {
+
+    private int _procRateNumBullets;
+
+    public AbilityDataPassiveProcFearCommon(int pProcRateNumBullets) {
+        _procRateNumBullets = pProcRateNumBullets;
+    }
+    /// <summary>
+    /// Every this many shots the main attack also fires a fear bullet; Player adds the
+    /// proc.
+    /// </summary>
+    public int procRateNumBullets { get { return _procRateNumBullets; } }
+
+    override public ABILITY_TYPE type() {
+        return ABILITY_TYPE.PASSIVE;
+    }
+
+    override protected string _descriptionId() {
+        return "abil_passive_proc_fear_common";
+    }
+    override protected object[] _descriptionParams() {
+        return new object[] { _procRateNumBullets };
+    }
+}

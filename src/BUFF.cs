@@ -1,0 +1,24 @@
+/// <summary>
+/// The buff values that the game names.
+/// </summary>
+public enum BUFF
+{
+	NONE,
+	BLOOD_FURY,
+	BOOST_MOVE_SPEED,
+	CONFUSE,
+	DAMAGE_BOOST_THIRTY,
+	DIZZY,
+	FIRE_CRASHER,
+	INVINCIBLE,
+	INVINCIBLE_ENRAGE,
+	REVERSE_DAMAGE,
+	REVERSE_DAMAGE_ONE_HIT,
+	SLOW,
+	SPEED,
+	SPIRAL_SHOT,
+	SPREAD_SHOT,
+	TIME_STOP,
+	ZOOM_IN,
+	ZOOM_OUT
+}

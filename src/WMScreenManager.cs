@@ -1,0 +1,193 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Creates screens from their registered types, keeps the stack of open screens (last opened on
+/// top), tells each whether it is on top, updates and renders them, hands input to the top one,
+/// and disposes screens once their close has finished.
+/// </summary>
+public class WMScreenManager
+{
+	private const string _UI_ROOT = "UI Content";
+
+	private Dictionary<SCREEN, Type> _types;
+	private List<ScreenBase> _screens;
+	private Transform _container;
+
+	public WMScreenManager()
+	{
+		_types = new Dictionary<SCREEN, Type>();
+		_screens = new List<ScreenBase>();
+
+		// Screens hang under the scene's UI root, or under a root of their own without one.
+		GameObject tHolder = GameObject.Find( _UI_ROOT );
+		if( tHolder == null )
+		{
+			tHolder = new GameObject( _UI_ROOT );
+		}
+		_container = tHolder.transform;
+
+		SolterexCloud.instance.input.inputEvent += _onEventInput;
+	}
+
+	public void dispose()
+	{
+		SolterexCloud.instance.input.inputEvent -= _onEventInput;
+		foreach( ScreenBase tScreen in _screens )
+		{
+			tScreen.dispose();
+		}
+		_screens = null;
+		_types = null;
+		_container = null;
+	}
+
+	/// <summary>Registers the class that openScreen builds for pId; it needs a (SCREEN) constructor.</summary>
+	public void addScreen( SCREEN pId, Type pType )
+	{
+		_types[pId] = pType;
+	}
+
+	/// <summary>
+	/// Builds the screen registered for pId and opens it on top of the others. A screen of that id
+	/// that is already open is left as it is and returned.
+	/// </summary>
+	public ScreenBase openScreen( SCREEN pId, bool pAnimate )
+	{
+		ScreenBase tScreen = _findOpen( pId );
+		if( tScreen != null )
+		{
+			return tScreen;
+		}
+		tScreen = (ScreenBase)Activator.CreateInstance( _types[pId], pId );
+		tScreen.rootTransform.SetParent( _container, false );
+		_screens.Add( tScreen );
+		_refreshTop();
+		tScreen.open( pAnimate );
+		return tScreen;
+	}
+
+	/// <summary>Starts closing the open screen pId; the screen below becomes the top one at once.</summary>
+	public void closeScreen( SCREEN pId, bool pAnimate )
+	{
+		ScreenBase tScreen = _findOpen( pId );
+		if( tScreen == null )
+		{
+			return;
+		}
+		tScreen.close( pAnimate );
+		_refreshTop();
+	}
+
+	/// <summary>Closes every open screen, then opens pId on its own.</summary>
+	public ScreenBase changeScreenTo( SCREEN pId, bool pAnimate )
+	{
+		foreach( ScreenBase tScreen in _screens.ToArray() )
+		{
+			if( tScreen.id != pId )
+			{
+				tScreen.close( pAnimate );
+			}
+		}
+		_refreshTop();
+		return openScreen( pId, pAnimate );
+	}
+
+	/// <summary>Whether pId is open or opening (a screen that is closing does not count).</summary>
+	public bool isScreenOpen( SCREEN pId )
+	{
+		return _findOpen( pId ) != null;
+	}
+
+	/// <summary>The open screens from bottom to top, closing ones excluded.</summary>
+	public SCREEN[] openScreens
+	{
+		get
+		{
+			List<SCREEN> tIds = new List<SCREEN>();
+			foreach( ScreenBase tScreen in _screens )
+			{
+				if( _isLive( tScreen ) )
+					tIds.Add( tScreen.id );
+			}
+			return tIds.ToArray();
+		}
+	}
+
+	/// <summary>Updates and renders every screen, then disposes the ones whose close has finished.</summary>
+	public void update( float dt )
+	{
+		foreach( ScreenBase tScreen in _screens.ToArray() )
+		{
+			if( tScreen.isClosed )
+			{
+				continue;
+			}
+			tScreen.update( dt );
+			if( !tScreen.isClosed )
+			{
+				tScreen.render();
+			}
+		}
+
+		bool tRemoved = false;
+		for( int i = _screens.Count - 1; i >= 0; i-- )
+		{
+			if( _screens[i].isClosed )
+			{
+				ScreenBase tScreen = _screens[i];
+				_screens.RemoveAt( i );
+				tScreen.dispose();
+				tRemoved = true;
+			}
+		}
+		if( tRemoved )
+		{
+			_refreshTop();
+		}
+	}
+
+	private void _onEventInput( INPUT_TYPE pInput, INPUT_PHASE pPhase, WMPointer pPointer )
+	{
+		ScreenBase tTop = _top();
+		if( tTop != null )
+		{
+			tTop.handleInput( pInput, pPhase, pPointer );
+		}
+	}
+
+	private static bool _isLive( ScreenBase pScreen )
+	{
+		return !pScreen.isClosed && pScreen.state != SCREEN_STATE.CLOSE;
+	}
+
+	private ScreenBase _findOpen( SCREEN pId )
+	{
+		foreach( ScreenBase tScreen in _screens )
+		{
+			if( tScreen.id == pId && _isLive( tScreen ) )
+				return tScreen;
+		}
+		return null;
+	}
+
+	private ScreenBase _top()
+	{
+		for( int i = _screens.Count - 1; i >= 0; i-- )
+		{
+			if( _isLive( _screens[i] ) )
+				return _screens[i];
+		}
+		return null;
+	}
+
+	private void _refreshTop()
+	{
+		ScreenBase tTop = _top();
+		foreach( ScreenBase tScreen in _screens )
+		{
+			tScreen.setOnTop( tScreen == tTop );
+		}
+	}
+}

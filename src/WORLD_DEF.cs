@@ -1,0 +1,35 @@
+/// <summary>
+/// Every world a playlist can hold, and the three states outside a level (NONE, MAIN_MENU,
+/// END_GAME). Values are stored in saves by number, so new members go at the end.
+/// </summary>
+public enum WORLD_DEF
+{
+	NONE,
+	MAIN_MENU,
+	VELVET_ROOM,
+	END_GAME,
+	WORLD1,
+	WORLD2,
+	WORLD3,
+	WORLD4,
+	WORLD5,
+	WORLD6,
+	WORLD7,
+	BRANCH_DUNGEON_1,
+	WORLD1_BOSS,
+	WORLD2_BOSS,
+	WORLD3_BOSS,
+	WORLD4_BOSS,
+	WORLD5_BOSS,
+	WORLD6_BOSS,
+	WORLD7_BOSS,
+	WORLD1_BOSS_INSANITY,
+	WORLD2_BOSS_INSANITY,
+	WORLD3_BOSS_INSANITY,
+	WORLD4_BOSS_INSANITY,
+	WORLD5_BOSS_INSANITY,
+	WORLD6_BOSS_INSANITY,
+	WORLD7_BOSS_INSANITY,
+	WORLDKM,
+	WORLDDEVINTEST
+}

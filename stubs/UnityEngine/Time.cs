@@ -1,0 +1,37 @@
+// Stand-in for the Unity engine: UnityEngine.Time, the frame clock that PlayerLoop.Frame advances.
+using System.Diagnostics;
+
+namespace UnityEngine
+{
+	public static class Time
+	{
+		private static readonly Stopwatch _clock = Stopwatch.StartNew();
+
+		/// <summary>Seconds of game time in this frame (the frame's length times timeScale).</summary>
+		public static float deltaTime { get; private set; }
+		public static float unscaledDeltaTime { get; private set; }
+		public static float timeScale = 1f;
+		/// <summary>Game time since the start, the sum of every deltaTime.</summary>
+		public static float time { get; private set; }
+		public static int frameCount { get; private set; }
+		/// <summary>Wall-clock seconds since the program started.</summary>
+		public static float realtimeSinceStartup { get { return (float)_clock.Elapsed.TotalSeconds; } }
+
+		internal static void _advance(float pSeconds)
+		{
+			unscaledDeltaTime = pSeconds;
+			deltaTime = pSeconds * timeScale;
+			time += deltaTime;
+			frameCount++;
+		}
+
+		internal static void _reset()
+		{
+			deltaTime = 0;
+			unscaledDeltaTime = 0;
+			timeScale = 1f;
+			time = 0;
+			frameCount = 0;
+		}
+	}
+}
