@@ -3,7 +3,7 @@ using UnityEngine;
 
 /// <summary>
 /// One attack of an entity, firing on its own timers: shots are _TIMER_BETWEEN_SHOTS apart, and
-/// after _SHOTS_PER_VOLLEY shots (when that is above 0) it rests _TIMER_BETWEEN_VOLLEYS. Its
+/// after _shotsPerVolley shots (when that is above 0) it rests _TIMER_BETWEEN_VOLLEYS. Its
 /// COMPONENTS_ATTACK decides the pattern of each shot. It starts paused, and optional on/off timers
 /// let it fire only part of the time. Procs attached to it swap in another bullet or add a status
 /// every so many shots.

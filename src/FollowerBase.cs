@@ -78,15 +78,21 @@ public class FollowerBase : TileEntity
 	{
 		DataGame tData = ConstantsPlayer.instance.gameData;
 		List<AbilityData> tList = new List<AbilityData>();
-		tList.AddRange( tData.getAbilitiesOfType<AbilityDataPassiveFollowerLaser>() );
-		tList.AddRange( tData.getAbilitiesOfType<AbilityDataPassiveFollowerBeam>() );
-		tList.AddRange( tData.getAbilitiesOfType<AbilityDataPassiveFollowerFireball>() );
-		tList.AddRange( tData.getAbilitiesOfType<AbilityDataPassiveFollowerPlague>() );
-		tList.AddRange( tData.getAbilitiesOfType<AbilityDataPassiveFollowerIceSlow>() );
-		tList.AddRange( tData.getAbilitiesOfType<AbilityDataPassiveFollowerFear>() );
-		tList.AddRange( tData.getAbilitiesOfType<AbilityDataPassiveFollowerBubble>() );
-		tList.AddRange( tData.getAbilitiesOfType<AbilityDataPassiveFollowerFlameThrower>() );
+		_addAbilities( tList, tData.getAbilitiesOfType<AbilityDataPassiveFollowerLaser>() );
+		_addAbilities( tList, tData.getAbilitiesOfType<AbilityDataPassiveFollowerBeam>() );
+		_addAbilities( tList, tData.getAbilitiesOfType<AbilityDataPassiveFollowerFireball>() );
+		_addAbilities( tList, tData.getAbilitiesOfType<AbilityDataPassiveFollowerPlague>() );
+		_addAbilities( tList, tData.getAbilitiesOfType<AbilityDataPassiveFollowerIceSlow>() );
+		_addAbilities( tList, tData.getAbilitiesOfType<AbilityDataPassiveFollowerFear>() );
+		_addAbilities( tList, tData.getAbilitiesOfType<AbilityDataPassiveFollowerBubble>() );
+		_addAbilities( tList, tData.getAbilitiesOfType<AbilityDataPassiveFollowerFlameThrower>() );
 		return tList;
+	}
+
+	/// <summary>getAbilitiesOfType gives null when the player has none of that type.</summary>
+	private static void _addAbilities( List<AbilityData> pList, List<AbilityData> pAbilities )
+	{
+		if( pAbilities != null ) pList.AddRange( pAbilities );
 	}
 
 	private void _fire( float dt, AbilityData pAbility )

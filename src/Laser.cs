@@ -3,8 +3,9 @@ using UnityEngine;
 
 /// <summary>
 /// A pooled beam from its source (plus an offset) that turns toward its target or set angle at the
-/// prop's rotRate and grows at its zapRate up to maxLen or the first wall. Every tick it damages
-/// what the targets side has along the beam; a beam that isn't a penetrator stops at the first one.
+/// prop's rotRate and grows at its zapRate up to maxLen or the first wall. Each frame it damages
+/// what the targets side has along the beam, each thing at most once a tick; a beam that isn't a
+/// penetrator stops at the first one.
 /// The live lasers decide laserState, which World plays the laser loop by.
 /// </summary>
 public class Laser : TileEntity, ICacheableElement
@@ -32,11 +33,12 @@ public class Laser : TileEntity, ICacheableElement
 	private float _angle;
 	private float _wantedAngle;
 	private float _length;
-	private float _tickTimer;
 	private float _time;
+	private Dictionary<TileEntity, float> _hitTimers;
 
 	public Laser() : base( ENTITY_TYPE.NON_TRACKED, ASSET.Bullets )
 	{
+		_hitTimers = new Dictionary<TileEntity, float>();
 	}
 
 	public void setReturnFunction( CacheReturn<ICacheableElement> pReturnFunction )
@@ -52,6 +54,7 @@ public class Laser : TileEntity, ICacheableElement
 		_target = null;
 		_pointTarget = null;
 		_prop = null;
+		_hitTimers.Clear();
 		_root.SetActive( false );
 		_returnFunction( this );
 	}
@@ -76,8 +79,8 @@ public class Laser : TileEntity, ICacheableElement
 		_offsetBeamX = 0;
 		_offsetBeamY = 0;
 		_length = 0;
-		_tickTimer = 0;
 		_time = 0;
+		_hitTimers.Clear();
 		_angle = _wantedAngle = pTarget != null ? WMMath.angleBetweenPoints( pTarget.pos, pSource.pos ) : 0;
 
 		_pos.to( pSource.pos.x, pSource.pos.y, 0 );
@@ -194,12 +197,12 @@ public class Laser : TileEntity, ICacheableElement
 		_length = Mathf.Min( _length + _prop.zapRate * dt, tMax );
 		_length = _lengthToWall( _length );
 
-		_tickTimer -= dt;
-		if( _tickTimer <= 0 )
+		foreach( TileEntity tEntity in new List<TileEntity>( _hitTimers.Keys ) )
 		{
-			_tickTimer += _TICK_TIME;
-			_damageAlongBeam();
+			_hitTimers[tEntity] -= dt;
+			if( _hitTimers[tEntity] <= 0 ) _hitTimers.Remove( tEntity );
 		}
+		_damageAlongBeam();
 
 		rotationZ = _angle;
 		scaleX = _length / 32f;
@@ -219,8 +222,9 @@ public class Laser : TileEntity, ICacheableElement
 	}
 
 	/// <summary>
-	/// Hits everything of the targets side within the prop's radius of the beam, nearest first; a
-	/// beam that isn't a penetrator stops at the first hit and is shortened to it.
+	/// Finds everything of the targets side within the prop's radius of the beam, nearest first; a
+	/// beam that isn't a penetrator stops at the first one and is shortened to it. Those not hit in
+	/// the last tick take the damage.
 	/// </summary>
 	private void _damageAlongBeam()
 	{
@@ -246,7 +250,9 @@ public class Laser : TileEntity, ICacheableElement
 			}
 		}
 
+		// The player's health is whole pips, so a beam on the player costs at least one.
 		float tDamage = _damageOverride >= 0 ? _damageOverride : _prop.damage * _damageMod;
+		if( _targets == TARGET_TYPE.PLAYER ) tDamage = Mathf.Max( 1, tDamage );
 		while( tHits.Count > 0 )
 		{
 			int tNearest = 0;
@@ -255,12 +261,16 @@ public class Laser : TileEntity, ICacheableElement
 				if( tDists[i] < tDists[tNearest] ) tNearest = i;
 			}
 			// Enemies take the beam without the hit stagger; the player takes it as any hit.
-			tHits[tNearest].takeInteraction( InteractionPacket.pass( _targets == TARGET_TYPE.PLAYER ? INTERACTION.DAMAGE : INTERACTION.DAMAGE_NO_IMPACT, "dmg", tDamage, "angle", _angle ) );
+			if( !_hitTimers.ContainsKey( tHits[tNearest] ) )
+			{
+				_hitTimers[tHits[tNearest]] = _TICK_TIME;
+				tHits[tNearest].takeInteraction( InteractionPacket.pass( _targets == TARGET_TYPE.PLAYER ? INTERACTION.DAMAGE : INTERACTION.DAMAGE_NO_IMPACT, "dmg", tDamage, "angle", _angle ) );
+				if( _prop.particleEnd != PARTICLE_TYPE.NONE )
+					ConstantsEvent.instance.spawnParticle( null, _prop.particleEnd, _angle, 1, tHits[tNearest].pos.x, tHits[tNearest].pos.y, 0, offsetY );
+			}
 			if( !_prop.penetrator )
 			{
 				_length = tDists[tNearest];
-				if( _prop.particleEnd != PARTICLE_TYPE.NONE )
-					ConstantsEvent.instance.spawnParticle( null, _prop.particleEnd, _angle, 1, tHits[tNearest].pos.x, tHits[tNearest].pos.y, 0, offsetY );
 				return;
 			}
 			tHits.RemoveAt( tNearest );

@@ -131,7 +131,15 @@ public class TileEntity : GameElement
 	// =========================================================
 
 	public ENTITY_TYPE entityType		{ get { return _entityType; } }
-	public ModsAttackInfo modsAttack	{ get { return _modsAttack; } }
+	/// <summary>The attack mods, set up on first use for entities that never refreshed them (elites' extra attack).</summary>
+	public ModsAttackInfo modsAttack
+	{
+		get
+		{
+			if( _modsAttack == null ) refreshModsAttack();
+			return _modsAttack;
+		}
+	}
 
 	/// <summary>A short beat (0.3 s) used for hit immunity and other brief timings.</summary>
 	protected float _TIMER_IMMUNITY_BULLET	{ get { return 0.3f; } }

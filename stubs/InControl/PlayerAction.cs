@@ -71,20 +71,21 @@ namespace InControl
 	}
 
 	/// <summary>
-	/// Two axes from four actions: X is right less left, Y is up less down.
+	/// Two axes from four actions, given as negative X, positive X, negative Y, positive Y: each
+	/// axis is its positive action's value less its negative one's.
 	/// </summary>
 	public class PlayerTwoAxisAction
 	{
-		private PlayerAction _left, _right, _up, _down;
+		private PlayerAction _negativeX, _positiveX, _negativeY, _positiveY;
 
-		public PlayerTwoAxisAction(PlayerAction pLeft, PlayerAction pRight, PlayerAction pUp, PlayerAction pDown)
+		public PlayerTwoAxisAction(PlayerAction pNegativeX, PlayerAction pPositiveX, PlayerAction pNegativeY, PlayerAction pPositiveY)
 		{
-			_left = pLeft; _right = pRight; _up = pUp; _down = pDown;
+			_negativeX = pNegativeX; _positiveX = pPositiveX; _negativeY = pNegativeY; _positiveY = pPositiveY;
 		}
 
-		public float X { get { return _right.Value - _left.Value; } }
+		public float X { get { return _positiveX.Value - _negativeX.Value; } }
 
-		public float Y { get { return _up.Value - _down.Value; } }
+		public float Y { get { return _positiveY.Value - _negativeY.Value; } }
 	}
 
 	/// <summary>
@@ -134,9 +135,9 @@ namespace InControl
 			return tAction;
 		}
 
-		protected PlayerTwoAxisAction CreateTwoAxisPlayerAction(PlayerAction pLeft, PlayerAction pRight, PlayerAction pUp, PlayerAction pDown)
+		protected PlayerTwoAxisAction CreateTwoAxisPlayerAction(PlayerAction pNegativeX, PlayerAction pPositiveX, PlayerAction pNegativeY, PlayerAction pPositiveY)
 		{
-			return new PlayerTwoAxisAction(pLeft, pRight, pUp, pDown);
+			return new PlayerTwoAxisAction(pNegativeX, pPositiveX, pNegativeY, pPositiveY);
 		}
 
 		public void Destroy()

@@ -9,6 +9,7 @@ using Xunit;
 /// The levels part: stamp files read into stamps, weighted draws from a world's tables, the
 /// bestiary entries, and levels built from a seed for every world a run reaches.
 /// </summary>
+[Collection("Save data")]
 public class LevelsTests
 {
 	/// <summary>
