@@ -14,6 +14,11 @@ public class GameHost
 {
 	public const float FRAME_TIME = 1f / 60f;
 
+	/// <summary>The preferences in which the Unity player keeps the window's size and mode.</summary>
+	private const string _WIDTH_PREF = "Screenmanager Resolution Width";
+	private const string _HEIGHT_PREF = "Screenmanager Resolution Height";
+	private const string _FULLSCREEN_PREF = "Screenmanager Is Fullscreen mode";
+
 	private TextWriter _out;
 
 	public GameHost(TextWriter pOut)
@@ -34,6 +39,10 @@ public class GameHost
 	/// </summary>
 	public void buildScene()
 	{
+		// As the Unity player does, the window opens in the size and mode kept in the preferences.
+		Screen.SetResolution(PlayerPrefs.GetInt(_WIDTH_PREF, Screen.width), PlayerPrefs.GetInt(_HEIGHT_PREF, Screen.height), PlayerPrefs.GetInt(_FULLSCREEN_PREF, 1) == 1);
+		PlayerPrefs.SetInt(_FULLSCREEN_PREF, Screen.fullScreen ? 1 : 0);
+
 		GameObject tRoot = new GameObject("Root Content");
 		_addCamera("BgCamera", tRoot, 0);
 		GameObject tWorldCamera = _addCamera("MainCamera", tRoot, 1);
@@ -85,6 +94,9 @@ public class GameHost
 				break;
 			}
 		}
+		// The size the game chose is kept for the next start; the mode is the game's to write.
+		PlayerPrefs.SetInt(_WIDTH_PREF, Screen.width);
+		PlayerPrefs.SetInt(_HEIGHT_PREF, Screen.height);
 		PlayerLoop.Quit();
 	}
 

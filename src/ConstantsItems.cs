@@ -42,11 +42,13 @@ public class ConstantsItems
 
 	private ConstantsItems()
 	{
+		// NONE is the empty definition's; other classes that leave id() at NONE don't take it.
 		_defs = new Dictionary<ITEM, ItemDef>();
+		_defs.Add(ITEM.NONE, new ItemDefNone());
 		Type baseType = typeof(ItemDef);
 		foreach (Type type in baseType.Assembly.GetTypes())
 		{
-			if (!type.IsSubclassOf(baseType) || type.IsAbstract)
+			if (!type.IsSubclassOf(baseType) || type.IsAbstract || type == typeof(ItemDefNone))
 			{
 				continue;
 			}

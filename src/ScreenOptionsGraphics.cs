@@ -223,7 +223,7 @@ public class ScreenOptionsGraphics : ScreenBase
                 continue;
             }
 
-            if (_selectedAspect == ASPECT.NONE || _selectedAspect == _getAspectForResolution(Screen.width, Screen.height))
+            if (_selectedAspect == ASPECT.NONE || asp == _getAspectForResolution(Screen.width, Screen.height))
             {
                 _selectedAspect = asp;
             }
@@ -244,17 +244,14 @@ public class ScreenOptionsGraphics : ScreenBase
             }
 
             stop = _cursorMaxIndex;
-            // The AspectContainer constructor hides the tray, so the selected tray has to be shown
-            // after it.
             _buttonTrays.Add(asp, new AspectContainer(aspectTray, start, stop));
-
-            if (_selectedAspect == asp)
-            {
-                _currentContainer = _buttonTrays[asp];
-                aspectTray.visible = true;
-                aspectTray.render();
-            }
         }
+
+        // The AspectContainer constructor hides each tray, so only the selected one is shown, once
+        // the selection is settled.
+        _currentContainer = _buttonTrays[_selectedAspect];
+        _currentContainer.element.visible = true;
+        _currentContainer.element.render();
 
         // Current resolution display
         button = null;

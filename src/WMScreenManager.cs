@@ -14,11 +14,14 @@ public class WMScreenManager
 	private Dictionary<SCREEN, Type> _types;
 	private List<ScreenBase> _screens;
 	private Transform _container;
+	/// <summary>The screen that was on top when each input went down; only it gets the release.</summary>
+	private Dictionary<INPUT_TYPE, ScreenBase> _downTargets;
 
 	public WMScreenManager()
 	{
 		_types = new Dictionary<SCREEN, Type>();
 		_screens = new List<ScreenBase>();
+		_downTargets = new Dictionary<INPUT_TYPE, ScreenBase>();
 
 		// Screens hang under the scene's UI root, or under a root of their own without one.
 		GameObject tHolder = GameObject.Find( _UI_ROOT );
@@ -39,6 +42,7 @@ public class WMScreenManager
 			tScreen.dispose();
 		}
 		_screens = null;
+		_downTargets = null;
 		_types = null;
 		_container = null;
 	}
@@ -68,7 +72,7 @@ public class WMScreenManager
 		return tScreen;
 	}
 
-	/// <summary>Starts closing the open screen pId; the screen below becomes the top one at once.</summary>
+	/// <summary>Starts closing the open screen pId; the screen below becomes the top one once it is disposed.</summary>
 	public void closeScreen( SCREEN pId, bool pAnimate )
 	{
 		ScreenBase tScreen = _findOpen( pId );
@@ -98,21 +102,6 @@ public class WMScreenManager
 	public bool isScreenOpen( SCREEN pId )
 	{
 		return _findOpen( pId ) != null;
-	}
-
-	/// <summary>The open screens from bottom to top, closing ones excluded.</summary>
-	public SCREEN[] openScreens
-	{
-		get
-		{
-			List<SCREEN> tIds = new List<SCREEN>();
-			foreach( ScreenBase tScreen in _screens )
-			{
-				if( _isLive( tScreen ) )
-					tIds.Add( tScreen.id );
-			}
-			return tIds.ToArray();
-		}
 	}
 
 	/// <summary>Updates and renders every screen, then disposes the ones whose close has finished.</summary>
@@ -151,6 +140,22 @@ public class WMScreenManager
 	private void _onEventInput( INPUT_TYPE pInput, INPUT_PHASE pPhase, WMPointer pPointer )
 	{
 		ScreenBase tTop = _top();
+		// A key that closed a screen on its press must not act again, on release, on the screen
+		// that is on top by then.
+		if( pPhase == INPUT_PHASE.DOWN )
+		{
+			_downTargets[pInput] = tTop;
+		}
+		else if( pPhase == INPUT_PHASE.UP )
+		{
+			ScreenBase tTarget;
+			_downTargets.TryGetValue( pInput, out tTarget );
+			_downTargets.Remove( pInput );
+			if( tTarget != tTop )
+			{
+				return;
+			}
+		}
 		if( tTop != null )
 		{
 			tTop.handleInput( pInput, pPhase, pPointer );
@@ -172,14 +177,17 @@ public class WMScreenManager
 		return null;
 	}
 
+	/// <summary>
+	/// The last screen, while it is live. One that is closing (or closed, until update disposes it)
+	/// leaves no screen on top, so the keys that closed it don't act on the screen below.
+	/// </summary>
 	private ScreenBase _top()
 	{
-		for( int i = _screens.Count - 1; i >= 0; i-- )
+		if( _screens.Count == 0 || !_isLive( _screens[_screens.Count - 1] ) )
 		{
-			if( _isLive( _screens[i] ) )
-				return _screens[i];
+			return null;
 		}
-		return null;
+		return _screens[_screens.Count - 1];
 	}
 
 	private void _refreshTop()

@@ -68,30 +68,32 @@ public class DisplayTests
 	//===============================================================================================
 
 	[Fact]
-	public void TheLastOpenedScreenIsOnTopAndClosingHandsTheTopBackAtOnce()
+	public void TheLastOpenedScreenIsOnTopAndHandsTheTopBackOnceItsCloseHasFinished()
 	{
 		WMScreenManager tManager = _manager();
 		ProbeScreen tSplash = (ProbeScreen)tManager.openScreen(SCREEN.SPLASH, true);
 		ProbeScreen tOptions = (ProbeScreen)tManager.openScreen(SCREEN.OPTIONS, true);
 		tOptions.holdClose = true;
 
-		Assert.Equal(new[] { SCREEN.SPLASH, SCREEN.OPTIONS }, tManager.openScreens);
+		Assert.True(tManager.isScreenOpen(SCREEN.SPLASH));
+		Assert.True(tManager.isScreenOpen(SCREEN.OPTIONS));
 		Assert.True(tOptions.isOnTop);
 		Assert.False(tSplash.isOnTop);
 		Assert.Same(tOptions, tManager.openScreen(SCREEN.OPTIONS, true));
 
-		// While its close is still running the screen no longer counts as open or on top.
+		// While its close is still running the screen no longer counts as open, and no screen is on top.
 		tManager.closeScreen(SCREEN.OPTIONS, true);
 		Assert.Equal(SCREEN_STATE.CLOSE, tOptions.state);
 		Assert.False(tManager.isScreenOpen(SCREEN.OPTIONS));
-		Assert.True(tSplash.isOnTop);
+		Assert.False(tSplash.isOnTop);
 		tManager.update(0.1f);
 		Assert.NotNull(tOptions.root);
 
 		tOptions.finishClose();
 		tManager.update(0.1f);
 		Assert.Null(tOptions.root);
-		Assert.Equal(new[] { SCREEN.SPLASH }, tManager.openScreens);
+		Assert.True(tSplash.isOnTop);
+		Assert.True(tManager.isScreenOpen(SCREEN.SPLASH));
 		tManager.dispose();
 	}
 
@@ -104,7 +106,9 @@ public class DisplayTests
 
 		ProbeScreen tCredits = (ProbeScreen)tManager.changeScreenTo(SCREEN.CREDITS, true);
 
-		Assert.Equal(new[] { SCREEN.CREDITS }, tManager.openScreens);
+		Assert.True(tManager.isScreenOpen(SCREEN.CREDITS));
+		Assert.False(tManager.isScreenOpen(SCREEN.SPLASH));
+		Assert.False(tManager.isScreenOpen(SCREEN.OPTIONS));
 		Assert.Equal(SCREEN_STATE.OPEN, tCredits.state);
 		Assert.True(tCredits.isOnTop);
 		Assert.True(tSplash.isClosed);

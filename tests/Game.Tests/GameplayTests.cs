@@ -6,11 +6,8 @@ using Xunit;
 
 /// <summary>
 /// The gameplay glue: drop-table draws, the routing of ConstantsEvent calls to the World's
-/// delegates and events, enemy batches and the bullet colours. The drop draw builds a run through
-/// ConstantsPlayer and Application.persistentDataPath, which AppTests and LevelsTests also set, so
-/// the three share one xunit collection and never run at the same time.
+/// delegates and events, enemy batches and the bullet colours.
 /// </summary>
-[Collection("Save data")]
 public class GameplayTests
 {
 	[Fact]

@@ -1,0 +1,39 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+
+/// <summary>
+/// Starts the game through its host, as its own process (a fresh start, as the Unity player
+/// gives), on a script, with its save folder at pDataPath; returns what it printed.
+/// </summary>
+public static class HostRun
+{
+	public static string newDataPath()
+	{
+		string tPath = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(tPath);
+		return tPath;
+	}
+
+	public static string run(string pDataPath, params string[] pLines)
+	{
+		ProcessStartInfo tStart = new ProcessStartInfo("dotnet", "\"" + typeof(GameHost).Assembly.Location + "\"");
+		tStart.RedirectStandardInput = true;
+		tStart.RedirectStandardOutput = true;
+		tStart.RedirectStandardError = true;
+		tStart.Environment["GAME_DATA_PATH"] = pDataPath;
+		using (Process tProcess = Process.Start(tStart))
+		{
+			System.Threading.Tasks.Task<string> tError = tProcess.StandardError.ReadToEndAsync();
+			System.Threading.Tasks.Task<string> tOutput = tProcess.StandardOutput.ReadToEndAsync();
+			tProcess.StandardInput.Write(string.Join("\n", pLines) + "\nquit\n");
+			tProcess.StandardInput.Close();
+			if (!tProcess.WaitForExit(180000))
+			{
+				tProcess.Kill(true);
+				throw new TimeoutException("the host did not finish its script");
+			}
+			return tOutput.Result + tError.Result;
+		}
+	}
+}
