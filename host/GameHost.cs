@@ -34,7 +34,8 @@ public class GameHost
 
 	/// <summary>
 	/// The scene the game expects: "Root Content" with its three cameras (the world camera
-	/// carrying MaskTintEffect, whose two mask cameras sit beside them) and Main, "UI Content", "FinalCamera" with FinalCameraRender, and
+	/// carrying MaskTintEffect, whose two mask cameras sit beside them, and the UI camera carrying
+	/// VHSShaderEffect) and Main, "UI Content", "FinalCamera" with FinalCameraRender, and
 	/// InControl's manager.
 	/// </summary>
 	public void buildScene()
@@ -46,7 +47,8 @@ public class GameHost
 		GameObject tRoot = new GameObject("Root Content");
 		_addCamera("BgCamera", tRoot, 0);
 		GameObject tWorldCamera = _addCamera("MainCamera", tRoot, 1);
-		_addCamera("UI Camera", tRoot, 2);
+		// The UI camera draws last into the game image; its VHS effect passes on the whole frame.
+		_addCamera("UI Camera", tRoot, 2).AddComponent<VHSShaderEffect>().vhsShader = Shader.Find("Hidden/VHS");
 
 		MaskTintEffect tMask = tWorldCamera.AddComponent<MaskTintEffect>();
 		tMask.tintShader = Shader.Find("Hidden/MaskTint");
@@ -162,7 +164,7 @@ public class GameHost
 
 	/// <summary>
 	/// Prints the active object tree under each root: name, local position, and the sprite or the
-	/// text on it.
+	/// text on it; a camera shows its view size and the size of the texture it draws into.
 	/// </summary>
 	public void dump()
 	{
@@ -200,6 +202,15 @@ public class GameHost
 		if (tTextMesh != null && !string.IsNullOrEmpty(tTextMesh.text))
 		{
 			pText.Append(" text=\"").Append(tTextMesh.text.Replace("\n", "\\n")).Append('"');
+		}
+		Camera tCamera = pNode.gameObject.GetComponent<Camera>();
+		if (tCamera != null)
+		{
+			pText.Append(string.Format(CultureInfo.InvariantCulture, " size={0:0.#}", tCamera.orthographicSize));
+			if (tCamera.targetTexture != null)
+			{
+				pText.Append(" target=").Append(tCamera.targetTexture.width).Append('x').Append(tCamera.targetTexture.height);
+			}
 		}
 		pText.Append('\n');
 

@@ -57,9 +57,9 @@ public class ConstantsDrops
 	}
 	
 	/// <summary>
-	/// Weighted by each item's weight, among the pool's items that have not dropped this game or in
-	/// this roll and whose unlock is met (unless the pool forces locked items). NONE when none is
-	/// left.
+	/// Weighted by each item's weight, among the pool's items that have a definition, have not
+	/// dropped this game or in this roll and whose unlock is met (unless the pool forces locked
+	/// items). NONE when none is left.
 	/// </summary>
 	private ITEM _pickItem(ITEM_LIST pList, List<DropResult> pSoFar)
 	{
@@ -68,6 +68,7 @@ public class ConstantsDrops
 		
 		SolterexCloud.instance.random.startWeight(_SEED_SESSION);
 		foreach (ITEM tItem in tList.items) {
+			if (!ConstantsItems.instance.hasItemDef(tItem)) continue;
 			if (ConstantsPlayer.instance.gameData.hasItemDroppedThisGame(tItem)) continue;
 			if (pSoFar.Exists(d => d.type == DROP_RESULT_TYPE.ITEM && d.itemId == (int)tItem)) continue;
 			

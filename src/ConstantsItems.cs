@@ -69,6 +69,14 @@ public class ConstantsItems
 	// =========================================================
 
 	/// <summary>
+	/// Whether pItem has its own definition; drops skip the items that have none.
+	/// </summary>
+	public bool hasItemDef(ITEM pItem)
+	{
+		return _defs.ContainsKey(pItem);
+	}
+
+	/// <summary>
 	/// An item with no definition gets NONE's, with a warning.
 	/// </summary>
 	public ItemDef getItemDef(ITEM pItem)

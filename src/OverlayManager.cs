@@ -174,11 +174,20 @@ public class OverlayManager
 	}
 
 	/// <summary>
-	/// Lays out the world overlay for a level: the black-light ray down the middle of the map when
-	/// the level has one (CLOUD.BOOL_IS_RAY).
+	/// Lays out the world overlay for a level: the world definition's level tint (replacing the
+	/// last one) and the black-light ray down the middle of the map when the level has one
+	/// (CLOUD.BOOL_IS_RAY, set while building the tint).
 	/// </summary>
 	public void rebuildWorldOverlay( ProceduralMapData pData, bool pRefresh )
 	{
+		OverlayParams tTint = pData.def.buildOverlayParams();
+		OverlayParams tLast = findParam( tTint.id, _WORLD_ZONE );
+		if( tLast != null )
+		{
+			tLast.doDelete = true;
+		}
+		addParams( tTint, _WORLD_ZONE );
+
 		_rayActive = SolterexCloud.instance.getBool( CLOUD.BOOL_IS_RAY );
 		_rayX = pData.widthInPixels * 0.5f;
 		_mapHeight = pData.heightInPixels;

@@ -74,9 +74,14 @@ public class JobCollectionTests
 		tLines.AddRange(new[] { "tap Return", "wait 30" });
 		_walkToBook(tLines, "A", 30);
 		tLines.AddRange(new[] { "tap F", "wait 60", "dump", "tap Escape", "wait 60" });
+		// Along the row below the books, clear of the exit between them.
+		_walk(tLines, "S", 30);
 		_walk(tLines, "D", 61);
+		_walk(tLines, "W", 30);
 		tLines.AddRange(new[] { "tap F", "wait 60", "dump", "tap Escape", "wait 60" });
-		_walk(tLines, "D", 61);
+		_walk(tLines, "S", 30);
+		_walk(tLines, "D", 30);
+		_walk(tLines, "W", 30);
 		tLines.AddRange(new[] { "tap F", "wait 60", "dump", "tap Escape", "wait 60", "dump" });
 		string tOutput = HostRun.run(HostRun.newDataPath(), tLines.ToArray());
 		string[] tDumps = tOutput.Split("== frame");
@@ -100,7 +105,7 @@ public class JobCollectionTests
 
 	/// <summary>
 	/// A slot that has lost once (the Scar unlocks), died (first death) and reached world 2 (hard
-	/// mode): the desecration hint comes first and is kept as seen; the Scar's stone can be worn.
+	/// mode): the desecration hint comes first; the Scar's stone can be worn; insanity can be chosen.
 	/// </summary>
 	[Fact]
 	public void UnlockedSaveShowsDesecrationHintAndSwapsToAnUnlockedCharacter()
@@ -124,13 +129,20 @@ public class JobCollectionTests
 		_walk(tLines, "W", 45);
 		_walk(tLines, "A", 30);
 		tLines.AddRange(new[] { "tap F", "wait 10", "dump" });
+		// Along the stones to the mode terminal in the far corner.
+		_walk(tLines, "D", 152);
+		_walk(tLines, "W", 68);
+		tLines.AddRange(new[] { "tap F", "wait 60", "dump" });
 		string[] tDumps = HostRun.run(tPath, tLines.ToArray()).Split("== frame");
 
-		Assert.Equal(3, tDumps.Length);
+		Assert.Equal(4, tDumps.Length);
 		Assert.Contains("ScreenDesecrationHint", tDumps[1]);
 		Assert.DoesNotContain("ScreenTutorial", tDumps[1]);
 		Assert.DoesNotContain("ScreenDesecrationHint", tDumps[2]);
 		Assert.Contains("text=\"Scar\"", tDumps[2]);
 		Assert.Contains("COSMETIC_SCAR (", tDumps[2]);
+		// After a first death the mode select offers insanity besides normal.
+		Assert.Contains("ScreenSelectMode", tDumps[3]);
+		Assert.Contains("text=\"Insanity\"", tDumps[3]);
 	}
 }

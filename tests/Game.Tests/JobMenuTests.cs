@@ -1,0 +1,197 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Text.RegularExpressions;
+using Xunit;
+
+/// <summary>
+/// Jobs 1, 2, 3, 9 and 10, played through the host: launch to save select, save slots, what's new
+/// and the analytics opt-in, the pause menu in a run, and the options kept across starts.
+/// </summary>
+public class JobMenuTests
+{
+	/// <summary>Loading, bump and splash pass by themselves on a first launch too.</summary>
+	private const string _LAUNCH = "wait 600";
+
+	/// <summary>The screens open in a dump, bottom to top.</summary>
+	private static List<string> _screens(string pDump)
+	{
+		List<string> tScreens = new List<string>();
+		foreach (Match tMatch in Regex.Matches(pDump, @"^  (Screen\w+) ", RegexOptions.Multiline))
+		{
+			tScreens.Add(tMatch.Groups[1].Value);
+		}
+		return tScreens;
+	}
+
+	/// <summary>The text on the line after the one showing pLabel (an option's value beside its button).</summary>
+	private static string _valueOf(string pDump, string pLabel)
+	{
+		Match tMatch = Regex.Match(pDump, "text=\"" + Regex.Escape(pLabel) + "\"\\n[^\\n]*?text=\"([^\"]*)\"");
+		Assert.True(tMatch.Success, pLabel + " has no value beside it");
+		return tMatch.Groups[1].Value;
+	}
+
+	private static string[] _dumps(string pOutput)
+	{
+		return pOutput.Split("== frame");
+	}
+
+	//===============================================================================================
+	// Job 1: launch
+	//===============================================================================================
+
+	[Fact]
+	public void FirstLaunchShowsLoadingThenPrivacyOverTheSplashThenSaveSelect()
+	{
+		string tOutput = HostRun.run(HostRun.newDataPath(), "wait 2", "dump", "wait 598", "dump", "tap Return", "wait 30", "tap Return", "wait 60", "dump");
+		string[] tDumps = _dumps(tOutput);
+
+		Assert.Equal(new[] { "ScreenLoading" }, _screens(tDumps[1]));
+		Assert.Equal(new[] { "ScreenSplash", "ScreenPrivacy" }, _screens(tDumps[2]));
+		Assert.Equal(new[] { "ScreenSaveSelect" }, _screens(tDumps[3]));
+		Assert.Equal(3, Regex.Matches(tDumps[3], "text=\"New game\"").Count);
+		Assert.DoesNotContain("Error", tOutput);
+	}
+
+	//===============================================================================================
+	// Job 2: save slots
+	//===============================================================================================
+
+	[Fact]
+	public void ANewSaveIsWrittenEncryptedReadBackAndDeletedThroughItsConfirm()
+	{
+		string tPath = HostRun.newDataPath();
+		// Slot 1 starts a new game (its intro cutscene).
+		string tFirst = HostRun.run(tPath, _LAUNCH, "tap Return", "wait 30", "tap Return", "wait 60", "tap DownArrow", "wait 5", "tap Return", "wait 30", "dump");
+		Assert.Contains("ScreenCutscene", _screens(_dumps(tFirst)[1]));
+		string tSlot = Path.Combine(tPath, "slot1.wmdata");
+		Assert.True(File.Exists(tSlot));
+		Assert.DoesNotContain("<", File.ReadAllText(tSlot));
+
+		// The next start reads it back: slot 1 is used and the cursor starts on it. Right goes to
+		// its delete button; the confirm starts on No.
+		string tSecond = HostRun.run(tPath, _LAUNCH, "tap Return", "wait 60", "dump", "tap RightArrow", "wait 5", "tap Return", "wait 40", "dump",
+			"tap LeftArrow", "wait 5", "tap Return", "wait 40", "dump");
+		string[] tDumps = _dumps(tSecond);
+		Assert.Contains("Loading File: ( PersistentData ) slot1", tSecond);
+		Assert.Contains("text=\"Slot 1\"", tDumps[1]);
+		Assert.Equal(2, Regex.Matches(tDumps[1], "text=\"New game\"").Count);
+		Assert.Equal(new[] { "ScreenSaveSelect", "ScreenDeleteConfirm" }, _screens(tDumps[2]));
+		Assert.Equal(new[] { "ScreenSaveSelect" }, _screens(tDumps[3]));
+		Assert.Equal(3, Regex.Matches(tDumps[3], "text=\"New game\"").Count);
+		Assert.False(File.Exists(tSlot));
+	}
+
+	//===============================================================================================
+	// Job 3: what's new and the analytics opt-in
+	//===============================================================================================
+
+	[Fact]
+	public void WhatsNewOpensFromTheSplashAndTheAnalyticsChoiceIsKept()
+	{
+		string tPath = HostRun.newDataPath();
+		// Deny on the privacy screen, then what's new (left of the splash menu).
+		string tFirst = HostRun.run(tPath, _LAUNCH, "tap RightArrow", "wait 5", "tap Return", "wait 30", "tap LeftArrow", "wait 5", "tap Return", "wait 40", "dump");
+		string tWhatsNew = _dumps(tFirst)[1];
+		Assert.Equal(new[] { "ScreenSplash", "ScreenWhatsNew" }, _screens(tWhatsNew));
+		// Its title, beside the splash button of the same name.
+		Assert.Equal(2, Regex.Matches(tWhatsNew, "text=\"What's new\"").Count);
+		Assert.DoesNotContain("[Analytics] FLOW / WhatsNew", tFirst);
+
+		// The next start asks nothing and logs nothing; Options > Privacy > Confirm turns it on.
+		List<string> tLines = new List<string> { _LAUNCH, "dump", "tap DownArrow", "wait 5", "tap Return", "wait 40" };
+		for (int i = 0; i < 7; i++)
+		{
+			tLines.Add("tap DownArrow");
+		}
+		tLines.AddRange(new[] { "tap Return", "wait 40", "dump", "tap Return", "wait 40" });
+		string tSecond = HostRun.run(tPath, tLines.ToArray());
+		string[] tDumps = _dumps(tSecond);
+		Assert.Equal(new[] { "ScreenSplash" }, _screens(tDumps[1]));
+		Assert.DoesNotContain("[Analytics] FLOW / GameLaunch", tSecond);
+		Assert.Equal(new[] { "ScreenSplash", "ScreenOptions", "ScreenPrivacy" }, _screens(tDumps[2]));
+		Assert.Contains("[Analytics] FLOW / AcceptPrivacy", tSecond);
+
+		Assert.Contains("[Analytics] FLOW / GameLaunch", HostRun.run(tPath, "wait 5"));
+	}
+
+	//===============================================================================================
+	// Job 9: pause menu
+	//===============================================================================================
+
+	[Fact]
+	public void PauseMenuStopsTheRunResumesAndLeadsToOptionsForfeitAndQuit()
+	{
+		// A new game on slot 1: skip the intro (a key shows the prompt, F skips), then the velvet
+		// room opens its tutorial, which Escape closes.
+		string tOutput = HostRun.run(HostRun.newDataPath(), _LAUNCH, "tap Return", "wait 30", "tap Return", "wait 60", "tap DownArrow", "wait 5", "tap Return",
+			"wait 60", "tap Escape", "wait 30", "tap F", "wait 300", "tap Escape", "wait 40", "dump",
+			// Paused, W does not move the player; Options and back.
+			"tap Escape", "wait 40", "down W", "wait 30", "up W", "dump", "tap DownArrow", "wait 3", "tap DownArrow", "wait 3", "tap Return", "wait 40", "dump",
+			// Escape resumes: W walks up into the portal, to world 1 (Onward).
+			"tap Escape", "wait 40", "tap Escape", "wait 40", "down W", "wait 150", "up W", "wait 400", "dump", "tap Return", "wait 240",
+			// Forfeit (the fourth row there) and Yes: the run ends.
+			"tap Escape", "wait 40", "tap DownArrow", "wait 3", "tap DownArrow", "wait 3", "tap DownArrow", "wait 3", "tap Return", "wait 40", "dump",
+			"tap LeftArrow", "wait 3", "tap Return", "wait 400", "dump",
+			// Continue, back in the velvet room: Quit game (the last row) and Yes.
+			"tap Return", "wait 600", "tap Return", "wait 400", "tap Escape", "wait 40", "tap DownArrow", "wait 3", "tap DownArrow", "wait 3", "tap DownArrow", "wait 3",
+			"tap Return", "wait 40", "dump", "tap LeftArrow", "wait 3", "tap Return", "wait 60", "dump");
+		string[] tDumps = _dumps(tOutput);
+
+		Assert.Equal(new[] { "ScreenGameplay" }, _screens(tDumps[1]));
+		string tStart = Regex.Match(tDumps[1], @"^  Player \([^)]*\)", RegexOptions.Multiline).Value;
+		Assert.Equal(new[] { "ScreenGameplay", "ScreenGameplayMenu" }, _screens(tDumps[2]));
+		Assert.Contains("text=\"Paused\"", tDumps[2]);
+		Assert.Contains(tStart, tDumps[2]);
+		Assert.Equal(new[] { "ScreenGameplay", "ScreenGameplayMenu", "ScreenOptions" }, _screens(tDumps[3]));
+		Assert.Equal(new[] { "ScreenTransition" }, _screens(tDumps[4]));
+		Assert.Equal(new[] { "ScreenGameplay", "ScreenGameplayMenu", "ScreenForfeitConfirm" }, _screens(tDumps[5]));
+		Assert.Equal(new[] { "ScreenEndGame" }, _screens(tDumps[6]));
+		Assert.Contains("[Analytics] FLOW / RunForfeit", tOutput);
+		Assert.Equal(new[] { "ScreenGameplay", "ScreenGameplayMenu", "ScreenQuitConfirm" }, _screens(tDumps[7]));
+		Assert.Equal(new[] { "ScreenSplash" }, _screens(tDumps[8]));
+		Assert.Contains("[Analytics] FLOW / RunQuit", tOutput);
+	}
+
+	//===============================================================================================
+	// Job 10: options
+	//===============================================================================================
+
+	[Fact]
+	public void VolumesTogglesGraphicsAndRebindingAreKeptAcrossStarts()
+	{
+		string tPath = HostRun.newDataPath();
+		List<string> tLines = new List<string> { _LAUNCH, "tap Return", "wait 30",
+			// Options: music down a step, auto item on.
+			"tap DownArrow", "wait 5", "tap Return", "wait 40", "tap LeftArrow", "wait 5", "tap DownArrow", "tap DownArrow", "wait 5", "tap Return", "wait 5" };
+		// Controls (two rows above Done): Move up, listen, K.
+		for (int i = 0; i < 6; i++)
+		{
+			tLines.Add("tap DownArrow");
+		}
+		tLines.AddRange(new[] { "tap Return", "wait 40", "tap DownArrow", "wait 5", "tap DownArrow", "wait 5", "tap Return", "wait 20", "tap K", "wait 20",
+			"tap Escape", "wait 40", "tap Escape", "wait 40",
+			// Graphics: from Back, left to the first resolution (1280x720), then to the fullscreen toggle.
+			"tap DownArrow", "wait 5", "tap Return", "wait 40", "tap LeftArrow", "wait 5", "tap Return", "wait 5", "tap LeftArrow", "wait 5", "tap LeftArrow", "wait 5", "tap Return", "wait 5", "tap Escape", "wait 40" });
+		HostRun.run(tPath, tLines.ToArray());
+
+		tLines = new List<string> { _LAUNCH, "tap DownArrow", "wait 5", "tap Return", "wait 40", "dump" };
+		for (int i = 0; i < 8; i++)
+		{
+			tLines.Add("tap DownArrow");
+		}
+		tLines.AddRange(new[] { "tap Return", "wait 40", "dump", "tap Escape", "wait 40", "tap Escape", "wait 40", "tap DownArrow", "wait 5", "tap Return", "wait 40", "dump" });
+		string[] tDumps = _dumps(HostRun.run(tPath, tLines.ToArray()));
+
+		Assert.Equal("90%", _valueOf(tDumps[1], "Music"));
+		Assert.Equal("100%", _valueOf(tDumps[1], "Sound"));
+		Assert.Equal("On", _valueOf(tDumps[1], "Auto item"));
+		Assert.Equal("Off", _valueOf(tDumps[1], "Mouse control"));
+		Assert.Contains("ScreenModifyControls", _screens(tDumps[2]));
+		Assert.Equal("K", _valueOf(tDumps[2], "Move up"));
+		Assert.Equal(new[] { "ScreenOptionsGraphics" }, _screens(tDumps[3]));
+		Assert.Contains("text=\"1280 x 720 (16:9, Windowed) \"", tDumps[3]);
+		// Only the resolutions of the current aspect are shown.
+		Assert.DoesNotContain("TrayASPECT_OTHER", tDumps[3]);
+	}
+}
