@@ -26,7 +26,8 @@ public class BuffZoomOut : BuffBase {
             return;
         }
         float lifetime = 1.25f;
-        // Zoom duration is 1.25 s, or 1.875 s with the sacred type that lengthens eye potions.
+        // The zoom eases in over 1.25 s, or 1.875 s with the sacred type that lengthens eye
+        // potions, and holds until the buff ends.
         if (ConstantsGameplay.instance.hasSacredType(SACRED_TYPE.INCREASE_EYE_POTION_LENGTH)) {
             lifetime *= 1.5f;
         }

@@ -267,13 +267,12 @@ public class ConstantsEvent
 	}
 	
 	/// <summary>
-	/// Pushes a zoom entry that multiplies the camera zoom for pLifetime seconds. A negative rate
-	/// takes the World's default of 0.5. Set doDelete on the entry to end it early.
+	/// Pushes a zoom entry that multiplies the camera zoom, eased in over pRate seconds, for
+	/// pLifetime seconds; below 0 it holds until doDelete is set on the entry.
 	/// </summary>
-	public ZoomData setZoom(float pZoom, float pLifetime, float pRate)
+	public ZoomData setZoom(float pZoom, float pRate, float pLifetime)
 	{
 		if (_zoomStack == null) return null;
-		if (pRate < 0) pRate = 0.5f;
 		return _zoomStack(pZoom, pRate, pLifetime, false);
 	}
 	

@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine: UnityEngine.Resources. Files under the output's "Resources" folder
 // (any extension) load as TextAsset. Art, sound and prefabs are not shipped, so a GameObject, Sprite,
-// AudioClip or Font asked for by a path with no file is a blank placeholder named after it.
+// AudioClip or Font asked for by a path with no file is a blank placeholder named after it; a
+// "NAME.prefab" file gives a prefab's placeholder the children it names.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -72,7 +73,8 @@ namespace UnityEngine
 		/// </summary>
 		public static ResourceRequest LoadAsync(string pPath)
 		{
-			Object tAsset = _loadText(pPath);
+			string tFile = _resolveFile(pPath);
+			Object tAsset = tFile != null && Path.GetExtension(tFile).ToLowerInvariant() == ".prefab" ? null : _loadText(pPath);
 			if (tAsset == null) tAsset = _placeholder(typeof(GameObject), pPath);
 			ResourceRequest tRequest = new ResourceRequest(tAsset);
 			_requests.Add(tRequest);
@@ -188,7 +190,7 @@ namespace UnityEngine
 			string tLast = (pPath ?? "").Replace('\\', '/').TrimEnd('/');
 			tLast = tLast.Substring(tLast.LastIndexOf('/') + 1);
 
-			if (pType == typeof(GameObject)) tAsset = GameObject._template(tLast);
+			if (pType == typeof(GameObject)) tAsset = _prefab(tLast, pPath);
 			else if (pType == typeof(Sprite)) tAsset = new Sprite();
 			else if (pType == typeof(AudioClip)) tAsset = new AudioClip();
 			else if (pType == typeof(Font)) tAsset = new Font();
@@ -197,6 +199,22 @@ namespace UnityEngine
 			if (pType != typeof(GameObject)) tAsset.name = pPath;
 			_placeholders[tKey] = tAsset;
 			return tAsset;
+		}
+
+		/// <summary>
+		/// A prefab template named pName. A "NAME.prefab" file at pPath names the children that the
+		/// code looks up in it, one a line; with no such file the prefab is blank.
+		/// </summary>
+		private static GameObject _prefab(string pName, string pPath)
+		{
+			GameObject tPrefab = GameObject._template(pName);
+			string tFile = _resolveFile(pPath);
+			if (tFile == null || Path.GetExtension(tFile).ToLowerInvariant() != ".prefab") return tPrefab;
+			foreach (string tLine in File.ReadAllLines(tFile))
+			{
+				if (tLine.Trim() != "") GameObject._template(tLine.Trim()).transform.SetParent(tPrefab.transform, false);
+			}
+			return tPrefab;
 		}
 	}
 }

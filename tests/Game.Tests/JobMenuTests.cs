@@ -31,6 +31,18 @@ public class JobMenuTests
 		return tMatch.Groups[1].Value;
 	}
 
+	/// <summary>
+	/// pLines after a first launch that starts a new game on slot 1: the intro skipped (a key shows
+	/// the prompt, F skips), then the velvet room's tutorial closed with Escape.
+	/// </summary>
+	private static string[] _inNewRun(params string[] pLines)
+	{
+		List<string> tLines = new List<string> { _LAUNCH, "tap Return", "wait 30", "tap Return", "wait 60", "tap DownArrow", "wait 5", "tap Return",
+			"wait 60", "tap Escape", "wait 30", "tap F", "wait 300", "tap Escape", "wait 40" };
+		tLines.AddRange(pLines);
+		return tLines.ToArray();
+	}
+
 	private static string[] _dumps(string pOutput)
 	{
 		return pOutput.Split("== frame");
@@ -43,13 +55,14 @@ public class JobMenuTests
 	[Fact]
 	public void FirstLaunchShowsLoadingThenPrivacyOverTheSplashThenSaveSelect()
 	{
-		string tOutput = HostRun.run(HostRun.newDataPath(), "wait 2", "dump", "wait 598", "dump", "tap Return", "wait 30", "tap Return", "wait 60", "dump");
+		string tOutput = HostRun.run(HostRun.newDataPath(), "wait 2", "dump", "wait 298", "dump", "wait 300", "dump", "tap Return", "wait 30", "tap Return", "wait 60", "dump");
 		string[] tDumps = _dumps(tOutput);
 
 		Assert.Equal(new[] { "ScreenLoading" }, _screens(tDumps[1]));
-		Assert.Equal(new[] { "ScreenSplash", "ScreenPrivacy" }, _screens(tDumps[2]));
-		Assert.Equal(new[] { "ScreenSaveSelect" }, _screens(tDumps[3]));
-		Assert.Equal(3, Regex.Matches(tDumps[3], "text=\"New game\"").Count);
+		Assert.Equal(new[] { "ScreenBump" }, _screens(tDumps[2]));
+		Assert.Equal(new[] { "ScreenSplash", "ScreenPrivacy" }, _screens(tDumps[3]));
+		Assert.Equal(new[] { "ScreenSaveSelect" }, _screens(tDumps[4]));
+		Assert.Equal(3, Regex.Matches(tDumps[4], "text=\"New game\"").Count);
 		Assert.DoesNotContain("Error", tOutput);
 	}
 
@@ -122,10 +135,7 @@ public class JobMenuTests
 	[Fact]
 	public void PauseMenuStopsTheRunResumesAndLeadsToOptionsForfeitAndQuit()
 	{
-		// A new game on slot 1: skip the intro (a key shows the prompt, F skips), then the velvet
-		// room opens its tutorial, which Escape closes.
-		string tOutput = HostRun.run(HostRun.newDataPath(), _LAUNCH, "tap Return", "wait 30", "tap Return", "wait 60", "tap DownArrow", "wait 5", "tap Return",
-			"wait 60", "tap Escape", "wait 30", "tap F", "wait 300", "tap Escape", "wait 40", "dump",
+		string tOutput = HostRun.run(HostRun.newDataPath(), _inNewRun("dump",
 			// Paused, W does not move the player; Options and back.
 			"tap Escape", "wait 40", "down W", "wait 30", "up W", "dump", "tap DownArrow", "wait 3", "tap DownArrow", "wait 3", "tap Return", "wait 40", "dump",
 			// Escape resumes: W walks up into the portal, to world 1 (Onward).
@@ -135,9 +145,10 @@ public class JobMenuTests
 			"tap LeftArrow", "wait 3", "tap Return", "wait 400", "dump",
 			// Continue, back in the velvet room: Quit game (the last row) and Yes.
 			"tap Return", "wait 600", "tap Return", "wait 400", "tap Escape", "wait 40", "tap DownArrow", "wait 3", "tap DownArrow", "wait 3", "tap DownArrow", "wait 3",
-			"tap Return", "wait 40", "dump", "tap LeftArrow", "wait 3", "tap Return", "wait 60", "dump");
+			"tap Return", "wait 40", "dump", "tap LeftArrow", "wait 3", "tap Return", "wait 60", "dump"));
 		string[] tDumps = _dumps(tOutput);
 
+		// The Escape that closed the tutorial did not open the pause menu when released.
 		Assert.Equal(new[] { "ScreenGameplay" }, _screens(tDumps[1]));
 		string tStart = Regex.Match(tDumps[1], @"^  Player \([^)]*\)", RegexOptions.Multiline).Value;
 		Assert.Equal(new[] { "ScreenGameplay", "ScreenGameplayMenu" }, _screens(tDumps[2]));
@@ -151,6 +162,17 @@ public class JobMenuTests
 		Assert.Equal(new[] { "ScreenGameplay", "ScreenGameplayMenu", "ScreenQuitConfirm" }, _screens(tDumps[7]));
 		Assert.Equal(new[] { "ScreenSplash" }, _screens(tDumps[8]));
 		Assert.Contains("[Analytics] FLOW / RunQuit", tOutput);
+	}
+
+	[Fact]
+	public void TheReleaseOfAKeyThatClosedAScreenDoesNotReachTheScreenBelow()
+	{
+		// The HUD opens the character screen when C is released; that screen closes at once when C
+		// goes down, so the release must not open it again.
+		string[] tDumps = _dumps(HostRun.run(HostRun.newDataPath(), _inNewRun("tap C", "wait 40", "dump", "tap C", "wait 40", "dump")));
+
+		Assert.Equal(new[] { "ScreenGameplay", "ScreenCharacter" }, _screens(tDumps[1]));
+		Assert.Equal(new[] { "ScreenGameplay" }, _screens(tDumps[2]));
 	}
 
 	//===============================================================================================
