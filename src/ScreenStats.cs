@@ -69,7 +69,7 @@ public class ScreenStats : ScreenBase
     {
         if (!_isOnTop || _state != SCREEN_STATE.OPEN) { return; }
 
-        // Only the BEGAN phase acts, so a held input closes or confirms once.
+        // Only the DOWN phase acts, so a held input closes or confirms once.
         switch (pPhase)
         {
             case INPUT_PHASE.DOWN:

@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine: UnityEngine.Resources. Files under the output's "Resources" folder
 // (any extension) load as TextAsset. Art, sound and prefabs are not shipped, so a GameObject, Sprite,
 // AudioClip or Font asked for by a path with no file is a blank placeholder named after it; a
-// "NAME.prefab" file gives a prefab's placeholder the children it names.
+// "NAME.prefab" file gives a prefab's placeholder the children and components it names.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -202,8 +202,9 @@ namespace UnityEngine
 		}
 
 		/// <summary>
-		/// A prefab template named pName. A "NAME.prefab" file at pPath names the children that the
-		/// code looks up in it, one a line; with no such file the prefab is blank.
+		/// A prefab template named pName. A "NAME.prefab" file at pPath lists what the code looks up
+		/// in it, one a line: "child NAME" (an empty child object) or "component TYPE" (an engine
+		/// component on the prefab); with no such file the prefab is blank.
 		/// </summary>
 		private static GameObject _prefab(string pName, string pPath)
 		{
@@ -212,7 +213,10 @@ namespace UnityEngine
 			if (tFile == null || Path.GetExtension(tFile).ToLowerInvariant() != ".prefab") return tPrefab;
 			foreach (string tLine in File.ReadAllLines(tFile))
 			{
-				if (tLine.Trim() != "") GameObject._template(tLine.Trim()).transform.SetParent(tPrefab.transform, false);
+				string[] tWords = tLine.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+				if (tWords.Length < 2) continue;
+				if (tWords[0] == "child") GameObject._template(tWords[1]).transform.SetParent(tPrefab.transform, false);
+				else if (tWords[0] == "component") tPrefab.AddComponent(typeof(Resources).Assembly.GetType("UnityEngine." + tWords[1], true));
 			}
 			return tPrefab;
 		}

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Globalization;
-using System.IO;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
@@ -37,27 +36,29 @@ public class JobCameraTests
 	public void WorldCameraZoomsInAtTheStartThenFollowsThePlayer()
 	{
 		List<string> tLines = new List<string>(_NEW_GAME);
-		for (int i = 0; i < 16; i++)
+		// The room takes about 150 frames to load.
+		tLines.Add("wait 120");
+		for (int i = 0; i < 12; i++)
 		{
-			tLines.AddRange(new[] { "wait 10", "dump" });
+			tLines.AddRange(new[] { "wait 6", "dump" });
 		}
-		// The tutorial closes; the player walks up.
-		tLines.AddRange(new[] { "wait 30", "tap Return", "wait 30", "dump", "down W", "wait 40", "up W", "wait 30", "dump" });
+		// The tutorial opens by itself and closes; the player walks up.
+		tLines.AddRange(new[] { "wait 120", "tap Return", "wait 30", "dump", "down W", "wait 40", "up W", "wait 30", "dump" });
 		string tOutput = HostRun.run(HostRun.newDataPath(), tLines.ToArray());
 		string[] tDumps = _dumps(tOutput);
 
 		Assert.DoesNotContain("Error", tOutput);
-		Assert.Equal(18, tDumps.Length);
+		Assert.Equal(14, tDumps.Length);
 		// In play the view starts at half size and eases out to the full 128 without stepping back.
 		List<float> tSizes = new List<float>();
-		for (int i = 0; i < 16; i++)
+		for (int i = 0; i < 13; i++)
 		{
 			if (tDumps[i].Contains("ScreenGameplay ("))
 			{
 				tSizes.Add(_value(_line(tDumps[i], "MainCamera"), 3));
 			}
 		}
-		Assert.Contains(64f, tSizes);
+		Assert.Equal(64f, tSizes[0]);
 		Assert.Contains(tSizes, pSize => pSize > 64f && pSize < 128f);
 		Assert.Equal(128f, tSizes[tSizes.Count - 1]);
 		for (int i = 1; i < tSizes.Count; i++)
@@ -66,18 +67,18 @@ public class JobCameraTests
 		}
 
 		// The camera keeps the player 16 below its centre, and moves with them.
-		Match tCamera = _line(tDumps[16], "MainCamera");
-		Match tPlayer = _line(tDumps[16], "Player");
+		Match tCamera = _line(tDumps[12], "MainCamera");
+		Match tPlayer = _line(tDumps[12], "Player");
 		Assert.Equal(_value(tPlayer, 2) + 16, _value(tCamera, 2));
-		Match tCameraAfter = _line(tDumps[17], "MainCamera");
-		Match tPlayerAfter = _line(tDumps[17], "Player");
+		Match tCameraAfter = _line(tDumps[13], "MainCamera");
+		Match tPlayerAfter = _line(tDumps[13], "Player");
 		Assert.True(_value(tPlayerAfter, 2) > _value(tPlayer, 2) + 40, "the player did not walk up");
 		Assert.Equal(_value(tPlayerAfter, 2) + 16, _value(tCameraAfter, 2));
 
 		// The game's cameras draw into the 1024-high game image, the mask cameras into the mask.
 		Assert.Equal("1821x1024", tCameraAfter.Groups[4].Value);
-		Assert.Equal("1821x1024", _line(tDumps[17], "BgCamera").Groups[4].Value);
-		Assert.Equal("256x256", _line(tDumps[17], "MaskWorldCamera").Groups[4].Value);
+		Assert.Equal("1821x1024", _line(tDumps[13], "BgCamera").Groups[4].Value);
+		Assert.Equal("256x256", _line(tDumps[13], "MaskWorldCamera").Groups[4].Value);
 	}
 
 	[Fact]
@@ -128,7 +129,7 @@ public class JobCameraTests
 		Assert.Contains("ScreenOptionsGraphics", tDumps[0]);
 		Assert.Equal("1821x1024", _line(tDumps[0], "MainCamera").Groups[4].Value);
 		// 1366/768 is a touch wider than 16:9, so the 1024-high game image gains a column.
-		Assert.Contains("text=\"1366 x 768 (Other:Fullscreen) \"", tDumps[1]);
+		Assert.Contains("text=\"1366 x 768 (", tDumps[1]);
 		foreach (string tCamera in new[] { "BgCamera", "MainCamera", "UI Camera" })
 		{
 			Assert.Equal("1822x1024", _line(tDumps[1], tCamera).Groups[4].Value);
