@@ -132,8 +132,9 @@ public class ScreenGameplay : ScreenBase {
 
 	private void _refreshLevelDisplay(WMEvent pEvent = null){
 		WORLD_DEF currentWorldDef = ConstantsPlayer.instance.gameData.currentWorld;
-		// No level info in VELVET_ROOM or MAIN_MENU; the text is cleared there.
-		if (currentWorldDef != WORLD_DEF.VELVET_ROOM && currentWorldDef != WORLD_DEF.MAIN_MENU) {
+		// No level info in VELVET_ROOM or MAIN_MENU, nor past the playlist's end (NONE, while an
+		// endless run queues its next stretch); the text is cleared there.
+		if (currentWorldDef != WORLD_DEF.VELVET_ROOM && currentWorldDef != WORLD_DEF.MAIN_MENU && currentWorldDef != WORLD_DEF.NONE) {
 			string worldName = SolterexCloud.instance.localization.getLocalizationString(ConstantsLevel.instance.getWorldDef(currentWorldDef).mapName);
 			int numOfCurrentWorlds = ConstantsPlayer.instance.gameData.getNumWorldsOfType(currentWorldDef);
 			// The index is appended only when several worlds share this type. World depth 1 shows

@@ -7,7 +7,8 @@ using Xunit;
 /// <summary>
 /// Jobs 7, 8, 11 and 13, played through the host: a boss floor with its bar, the exit out of the
 /// velvet room into World 1, death with its end-game and stats screens and the credits, and
-/// unlocks earned in a run kept in the save; then the boss phase and achievement rules.
+/// unlocks earned in a run kept in the save; then the rules they rest on: boss phases, the HUD as
+/// an endless stretch ends, the end-game screenshot, and achievements kept across starts.
 /// </summary>
 public class JobProgressTests
 {
@@ -109,12 +110,12 @@ public class JobProgressTests
 		_walk(tLines, "W", 91);
 		_walk(tLines, "A", 61);
 		_walk(tLines, "W", 30);
-		tLines.AddRange(new[] { "tap F", "wait 60", "dump" });
+		tLines.AddRange(new[] { "tap F", "wait 60", "dump", "tap Escape", "wait 60", "dump" });
 		string tOutput = HostRun.run(HostRun.newDataPath(), tLines.ToArray());
 		string[] tDumps = tOutput.Split("== frame");
 
 		Assert.DoesNotContain("Error", tOutput);
-		Assert.Equal(3, tDumps.Length);
+		Assert.Equal(4, tDumps.Length);
 		Assert.Contains("PlayerDeath / WORLD1", tDumps[0]);
 		Assert.Contains("ScreenEndGame", tDumps[1]);
 		Assert.Contains("text=\"Game lose\"", tDumps[1]);
@@ -128,6 +129,8 @@ public class JobProgressTests
 		string[] tValueLines = tValues.Groups[1].Value.Split("\\n");
 		Assert.Equal("1", tValueLines[System.Array.IndexOf(tLabelLines, "Losses")]);
 		Assert.Equal("0", tValueLines[System.Array.IndexOf(tLabelLines, "Wins")]);
+		Assert.DoesNotContain("ScreenStats", tDumps[3]);
+		Assert.Contains("ScreenGameplay", tDumps[3]);
 
 		// The credits, from the title screen: they scroll, and deny closes them.
 		tOutput = HostRun.run(HostRun.newDataPath(), "wait 600", "tap Return", "wait 60", "tap DownArrow", "wait 5", "tap DownArrow", "wait 5", "tap DownArrow", "wait 5", "tap Return", "wait 120", "dump", "tap Escape", "wait 120", "dump");
@@ -207,6 +210,77 @@ public class JobProgressTests
 		Assert.Equal(1, tBoss.components);
 		tBoss.damage(-200);
 		Assert.Equal(3, tBoss.step());
+	}
+
+	/// <summary>A new slot, the localization and a UI camera, for screens built in this process.</summary>
+	private static WMScreenManager _screens()
+	{
+		_newSlot();
+		try
+		{
+			SolterexCloud.instance.localization.hasLocalizationData("misc_yes");
+		}
+		catch (KeyNotFoundException)
+		{
+			SolterexCloud.instance.localization.parseLocalization();
+		}
+		if (GameObject.Find("UI Camera") == null)
+		{
+			new GameObject("UI Camera").AddComponent<Camera>();
+		}
+		return new WMScreenManager();
+	}
+
+	/// <summary>The HUD's level line (the world's name, depth and mode), or null when it shows none.</summary>
+	private static string _levelLine()
+	{
+		foreach (TextMesh tText in GameObject.Find("ScreenGameplay").GetComponentsInChildren<TextMesh>())
+		{
+			if (tText.text.Contains(" - Depth ")) return tText.text;
+		}
+		return null;
+	}
+
+	[Fact]
+	public void AnEndlessStretchsEndClearsTheHudLevelLineUntilTheNextStretchIsQueued()
+	{
+		WMScreenManager tManager = _screens();
+		tManager.addScreen(SCREEN.GAMEPLAY, typeof(ScreenGameplay));
+		// The HUD reads the input bindings, which exist once input is enabled (Main.OnEnable).
+		SolterexCloud.instance.input.enable();
+		DataGame tGame = ConstantsPlayer.instance.gameData;
+		tGame.buildWorldPlaylist(true);
+		tGame.setFlag(FLAG.WORLD_PLAYLIST_INDEX, 0);
+		tManager.openScreen(SCREEN.GAMEPLAY, false);
+		Assert.StartsWith("World1 1 - Depth 1", _levelLine());
+
+		// As World does when an endless stretch runs out: past the playlist's end, desecration
+		// rises before the next stretch is queued.
+		tGame.setFlag(FLAG.WORLD_PLAYLIST_INDEX, tGame.worldPlaylist.Count);
+		tGame.desecration++;
+		Assert.Null(_levelLine());
+		tGame.buildWorldPlaylist(false);
+		tGame.desecration++;
+		Assert.StartsWith("World1 ", _levelLine());
+		tManager.closeScreen(SCREEN.GAMEPLAY, false);
+		tManager.update(0);
+	}
+
+	[Fact]
+	public void TheEndGameScreenShowsTheFrameCopiedWhenABossDiedAndTakesItOver()
+	{
+		WMScreenManager tManager = _screens();
+		tManager.addScreen(SCREEN.END_GAME, typeof(ScreenEndGame));
+		RenderTexture tShot = RenderTexture.GetTemporary(1920, 1080);
+		ConstantsApp.screenshot = tShot;
+
+		tManager.openScreen(SCREEN.END_GAME, true);
+
+		Assert.Null(ConstantsApp.screenshot);
+		GameObject tImage = GameObject.Find("TextureCube(Clone)");
+		Assert.Same(tShot, tImage.GetComponent<Renderer>().material.mainTexture);
+		tManager.closeScreen(SCREEN.END_GAME, false);
+		tManager.update(0);
 	}
 
 	[Fact]
