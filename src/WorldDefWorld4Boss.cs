@@ -29,10 +29,10 @@ public class WorldDefWorld4Boss : WorldDefWorld4
 		return WORLD_DEF.WORLD4_BOSS;
 	}
 
+	/// <summary>The queen brings the prince, her twin, with her; he is never drawn alone.</summary>
 	protected override void _initBossTypes()
 	{
 		_addBossWeight(ENEMY_TYPE.ENEMY_W4_BOSS_MINOTAUR, 100);
-		_addBossWeight(ENEMY_TYPE.ENEMY_W4_BOSS_PRINCE, 100);
 		_addBossWeight(ENEMY_TYPE.ENEMY_W4_BOSS_QUEEN, 100);
 	}
 

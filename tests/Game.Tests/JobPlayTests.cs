@@ -18,10 +18,14 @@ public class JobPlayTests
 		return new List<string> { "wait 600", "tap Return", "wait 30", "tap Return", "wait 60", "tap DownArrow", "wait 10", "tap Return" };
 	}
 
-	/// <summary>Holds pKey for pFrames, dumping every 50 frames; Q is tapped as the walk starts.</summary>
-	private static void _roam(List<string> pLines, string pKey, int pFrames)
+	/// <summary>Holds pKey for pFrames, dumping every 50 frames; with pCast, Q as the walk starts.</summary>
+	private static void _roam(List<string> pLines, string pKey, int pFrames, bool pCast)
 	{
-		pLines.AddRange(new[] { "down " + pKey, "tap Q" });
+		pLines.Add("down " + pKey);
+		if (pCast)
+		{
+			pLines.Add("tap Q");
+		}
 		for (int i = 0; i < pFrames / 50; i++)
 		{
 			pLines.AddRange(new[] { "wait 50", "dump" });
@@ -87,53 +91,72 @@ public class JobPlayTests
 			"down W", "wait 100", "up W", "wait 200", "tap Return", "wait 250", "dump" });
 		// Q: the Seeker's ring of bullets. Then a dodge left (aim left and Space) without walking.
 		tLines.AddRange(new[] { "tap Q", "wait 5", "dump", "down LeftArrow", "tap Space", "wait 20", "up LeftArrow", "dump" });
-		// Walk the floor; the player fires by himself at enemies in range.
+		// Walk the floor, casting on the first round; the player fires by himself at enemies in
+		// range.
 		for (int i = 0; i < 3; i++)
 		{
-			_roam(tLines, "W", 150);
-			_roam(tLines, "D", 250);
-			_roam(tLines, "W", 150);
-			_roam(tLines, "A", 400);
-			_roam(tLines, "S", 100);
+			_roam(tLines, "W", 150, i == 0);
+			_roam(tLines, "D", 250, i == 0);
+			_roam(tLines, "W", 150, i == 0);
+			_roam(tLines, "A", 400, i == 0);
+			_roam(tLines, "S", 100, i == 0);
 		}
-		string tOutput = HostRun.run(HostRun.newDataPath(), tLines.ToArray());
-		string[] tDumps = tOutput.Split("== frame");
 
-		Assert.DoesNotContain("Error", tOutput);
-		Assert.Contains("text=\"World1 1 - Depth 1\\n\"", tDumps[1]);
-		Assert.Contains("text=\"50\"", tDumps[1]);
-		// The ability spends 4 magic and fires its 16 bullets.
-		Assert.Contains("text=\"46\"", tDumps[2]);
-		Assert.True(Regex.Matches(tDumps[2], "sprite=Bullets_bullet_black").Count >= 16);
-		// The dodge carries the player 50 to the left.
-		Vector2 tBefore = _player(tDumps[2]);
-		Vector2 tAfter = _player(tDumps[3]);
-		Assert.InRange(tBefore.x - tAfter.x, 40f, 60f);
-		Assert.Equal(tBefore.y, tAfter.y);
-		// Walking moves the player; bullets kill enemies; enemies hurt the player or fire at him.
-		string tPlay = string.Join("", tDumps, 4, tDumps.Length - 4);
-		Assert.NotEqual(tAfter, _player(tDumps[4]));
-		Assert.Matches("sprite=EnemyWorld1\\w*_dead", tPlay);
-		Assert.True(tPlay.Contains("hud_health_pip_empty") || tPlay.Contains("sprite=Bullets_bullet_small"));
+		// Each run is a new random floor, where one walk may meet no fight (or lose it before a
+		// kill): up to three floors are walked until a kill and an attack on the player are seen.
+		bool tKilled = false;
+		bool tAttacked = false;
+		for (int tRun = 0; tRun < 3 && !(tKilled && tAttacked); tRun++)
+		{
+			string tOutput = HostRun.run(HostRun.newDataPath(), tLines.ToArray());
+			string[] tDumps = tOutput.Split("== frame");
+
+			Assert.DoesNotContain("Error", tOutput);
+			Assert.Contains("text=\"World1 1 - Depth 1\\n\"", tDumps[1]);
+			Assert.Contains("text=\"50\"", tDumps[1]);
+			// The ability spends 4 magic and fires its 16 bullets.
+			Assert.Contains("text=\"46\"", tDumps[2]);
+			Assert.True(Regex.Matches(tDumps[2], "sprite=Bullets_bullet_black").Count >= 16);
+			// The dodge carries the player 50 to the left.
+			Vector2 tBefore = _player(tDumps[2]);
+			Vector2 tAfter = _player(tDumps[3]);
+			Assert.InRange(tBefore.x - tAfter.x, 40f, 60f);
+			Assert.Equal(tBefore.y, tAfter.y);
+			Assert.NotEqual(tAfter, _player(tDumps[4]));
+
+			// Bullets kill enemies; enemies hurt the player or fire at him.
+			string tPlay = string.Join("", tDumps, 4, tDumps.Length - 4);
+			tKilled |= Regex.IsMatch(tPlay, "sprite=EnemyWorld1\\w*_dead");
+			tAttacked |= tPlay.Contains("hud_health_pip_empty") || tPlay.Contains("sprite=Bullets_bullet_small");
+		}
+		Assert.True(tKilled, "no enemy killed");
+		Assert.True(tAttacked, "no enemy attack");
 	}
 
 	//===============================================================================================
 	// Rules
 	//===============================================================================================
 
-	[Fact]
-	public void DropTablesOnlyGiveItemsThatHaveADefinition()
+	/// <summary>Loads slot 2 of a new save folder in this process, as the game does.</summary>
+	private static string _newGameState()
 	{
 		string tPath = HostRun.newDataPath();
 		Application.persistentDataPath = tPath;
+		ConstantsApp.prefs = new DataPrefs(null);
+		ConstantsApp.prefs.defaultSlot = "slot2";
+		ConstantsPlayer.instance.loadAllSavesFromDisk(() => { });
+		bool tIsNew;
+		ConstantsPlayer.instance.loadSlot(out tIsNew);
+		ConstantsPlayer.instance.buildOrLoadGameState();
+		return tPath;
+	}
+
+	[Fact]
+	public void DropTablesOnlyGiveItemsThatHaveADefinition()
+	{
+		string tPath = _newGameState();
 		try
 		{
-			ConstantsApp.prefs = new DataPrefs(null);
-			ConstantsApp.prefs.defaultSlot = "slot2";
-			ConstantsPlayer.instance.loadAllSavesFromDisk(() => { });
-			bool tIsNew;
-			ConstantsPlayer.instance.loadSlot(out tIsNew);
-			ConstantsPlayer.instance.buildOrLoadGameState();
 			ConstantsPlayer.instance.gameData.setFlag(FLAG.WORLD_DROP_SEED, 77);
 
 			// Items with no definition have no slot to go to; the pools name many (all the weapons
@@ -153,6 +176,28 @@ public class JobPlayTests
 				}
 			}
 			Assert.True(tItems > 50);
+		}
+		finally
+		{
+			Directory.Delete(tPath, true);
+		}
+	}
+
+	[Fact]
+	public void TheWorldFourBossFloorBringsThePrinceOnlyWithTheQueen()
+	{
+		string tPath = _newGameState();
+		try
+		{
+			// The prince takes half his damage over to the queen, who spawns him beside her; a
+			// prince drawn alone would have no twin to hit.
+			ConstantsLevel.instance.getWorldDef(WORLD_DEF.WORLD4_BOSS).populateEnemyWeights();
+			HashSet<ENEMY_TYPE> tBosses = new HashSet<ENEMY_TYPE>();
+			for (int i = 0; i < 200; i++)
+			{
+				tBosses.Add(SolterexCloud.instance.random.getWeight<ENEMY_TYPE>("ent_boss"));
+			}
+			Assert.Equal(new HashSet<ENEMY_TYPE> { ENEMY_TYPE.ENEMY_W4_BOSS_MINOTAUR, ENEMY_TYPE.ENEMY_W4_BOSS_QUEEN }, tBosses);
 		}
 		finally
 		{
