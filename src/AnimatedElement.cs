@@ -93,7 +93,6 @@ public class AnimatedElement : Element
 		}
 	}
 
-	public ANIM currentAnimation { get { return _currentAnim; } }
 
 	/// <summary>A still sprite replaces the running animation.</summary>
 	public override void setSprite( SPRITE pSprite, bool pResetColor = false )

@@ -101,7 +101,6 @@ public class CacheManager
 		}
 
 		public bool needsFill { get { return _all.Count < _fill; } }
-		public int freeCount { get { return _free.Count; } }
 
 		public void make()
 		{

@@ -112,8 +112,6 @@ public static class ConstantsBullet
 		_worldDef = pWorldDef;
 	}
 	
-	public static WORLD_DEF worldDef { get { return _worldDef; } }
-	
 	/// <summary>
 	/// The tint of a bullet by what it targets: shots at enemies are the player's and take the live
 	/// player's colour (the pink default while there is none); shots at the player, and harmless

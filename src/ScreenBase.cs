@@ -65,7 +65,6 @@ public class ScreenBase : Element
 
 	public SCREEN id { get { return _id; } }
 	public SCREEN_STATE state { get { return _state; } }
-	public bool isOnTop { get { return _isOnTop; } }
 
 	/// <summary>True once the close has completed; the manager then disposes the screen.</summary>
 	public bool isClosed { get { return _closed; } }

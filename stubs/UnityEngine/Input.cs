@@ -56,8 +56,6 @@ namespace UnityEngine
 		public static bool GetMouseButtonDown(int pButton) { return GetKeyDown(KeyCode.Mouse0 + pButton); }
 		public static bool GetMouseButtonUp(int pButton) { return GetKeyUp(KeyCode.Mouse0 + pButton); }
 
-		/// <summary>Any key or mouse button held.</summary>
-		public static bool anyKey { get { return _held.Count > 0; } }
 		/// <summary>Any key or mouse button went down this frame.</summary>
 		public static bool anyKeyDown { get { return _down.Count > 0; } }
 

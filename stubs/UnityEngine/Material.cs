@@ -34,8 +34,6 @@ namespace UnityEngine
 		public void SetTexture(string pName, Texture pValue) { _textures[pName] = pValue; }
 
 		public float GetFloat(string pName) { float tValue; return _floats.TryGetValue(pName, out tValue) ? tValue : 0f; }
-		public Vector4 GetVector(string pName) { Vector4 tValue; return _vectors.TryGetValue(pName, out tValue) ? tValue : Vector4.zero; }
-		public Color GetColor(string pName) { Color tValue; return _colors.TryGetValue(pName, out tValue) ? tValue : Color.clear; }
 		public Texture GetTexture(string pName) { Texture tValue; return _textures.TryGetValue(pName, out tValue) ? tValue : null; }
 
 		/// <summary>The "_MainTex" texture.</summary>

@@ -39,7 +39,6 @@ namespace UnityEngine
 
 		public static void SetInt(string pKey, int pValue) { _all[pKey] = new string[] { _INT, pValue.ToString(CultureInfo.InvariantCulture) }; }
 		public static void SetFloat(string pKey, float pValue) { _all[pKey] = new string[] { _FLOAT, pValue.ToString("R", CultureInfo.InvariantCulture) }; }
-		public static void SetString(string pKey, string pValue) { _all[pKey] = new string[] { _STRING, pValue ?? "" }; }
 
 		/// <summary>The int kept under pKey, or pDefault if there is none or it is not an int.</summary>
 		public static int GetInt(string pKey, int pDefault = 0)

@@ -1,12 +1,9 @@
 // Stand-in for the Unity engine: UnityEngine.Time, the frame clock that PlayerLoop.Frame advances.
-using System.Diagnostics;
 
 namespace UnityEngine
 {
 	public static class Time
 	{
-		private static readonly Stopwatch _clock = Stopwatch.StartNew();
-
 		/// <summary>Seconds of game time in this frame (the frame's length times timeScale).</summary>
 		public static float deltaTime { get; private set; }
 		public static float unscaledDeltaTime { get; private set; }
@@ -14,8 +11,6 @@ namespace UnityEngine
 		/// <summary>Game time since the start, the sum of every deltaTime.</summary>
 		public static float time { get; private set; }
 		public static int frameCount { get; private set; }
-		/// <summary>Wall-clock seconds since the program started.</summary>
-		public static float realtimeSinceStartup { get { return (float)_clock.Elapsed.TotalSeconds; } }
 
 		internal static void _advance(float pSeconds)
 		{

@@ -19,6 +19,8 @@ public class DisplayTests
 
 		public ProbeScreen(SCREEN pId) : base(pId) {}
 
+		public bool onTop { get { return _isOnTop; } }
+
 		protected override void _buildScreen()
 		{
 			for (int i = 0; i < 3; i++)
@@ -77,22 +79,22 @@ public class DisplayTests
 
 		Assert.True(tManager.isScreenOpen(SCREEN.SPLASH));
 		Assert.True(tManager.isScreenOpen(SCREEN.OPTIONS));
-		Assert.True(tOptions.isOnTop);
-		Assert.False(tSplash.isOnTop);
+		Assert.True(tOptions.onTop);
+		Assert.False(tSplash.onTop);
 		Assert.Same(tOptions, tManager.openScreen(SCREEN.OPTIONS, true));
 
 		// While its close is still running the screen no longer counts as open, and no screen is on top.
 		tManager.closeScreen(SCREEN.OPTIONS, true);
 		Assert.Equal(SCREEN_STATE.CLOSE, tOptions.state);
 		Assert.False(tManager.isScreenOpen(SCREEN.OPTIONS));
-		Assert.False(tSplash.isOnTop);
+		Assert.False(tSplash.onTop);
 		tManager.update(0.1f);
 		Assert.NotNull(tOptions.root);
 
 		tOptions.finishClose();
 		tManager.update(0.1f);
 		Assert.Null(tOptions.root);
-		Assert.True(tSplash.isOnTop);
+		Assert.True(tSplash.onTop);
 		Assert.True(tManager.isScreenOpen(SCREEN.SPLASH));
 		tManager.dispose();
 	}
@@ -110,7 +112,7 @@ public class DisplayTests
 		Assert.False(tManager.isScreenOpen(SCREEN.SPLASH));
 		Assert.False(tManager.isScreenOpen(SCREEN.OPTIONS));
 		Assert.Equal(SCREEN_STATE.OPEN, tCredits.state);
-		Assert.True(tCredits.isOnTop);
+		Assert.True(tCredits.onTop);
 		Assert.True(tSplash.isClosed);
 		Assert.True(tOptions.isClosed);
 		tManager.update(0.1f);

@@ -1,6 +1,8 @@
 using System;
 using System.Diagnostics;
+using System.Collections.Generic;
 using System.IO;
+using UnityEngine;
 
 /// <summary>
 /// Starts the game through its host, as its own process (a fresh start, as the Unity player
@@ -35,5 +37,28 @@ public static class HostRun
 			}
 			return tOutput.Result + tError.Result;
 		}
+	}
+
+	/// <summary>
+	/// Adds script lines that hold pKey for pFrames (about 2 pixels a frame), then let go.
+	/// </summary>
+	public static void walk(List<string> pLines, string pKey, int pFrames)
+	{
+		pLines.AddRange(new[] { "down " + pKey, "wait " + pFrames, "up " + pKey, "wait 2" });
+	}
+
+	/// <summary>
+	/// Loads pSlot of a new save folder in this process, as the game does; returns the folder.
+	/// </summary>
+	public static string loadNewSlot(string pSlot)
+	{
+		string tPath = newDataPath();
+		Application.persistentDataPath = tPath;
+		ConstantsApp.prefs = new DataPrefs(null);
+		ConstantsApp.prefs.defaultSlot = pSlot;
+		ConstantsPlayer.instance.loadAllSavesFromDisk(() => { });
+		bool tIsNew;
+		ConstantsPlayer.instance.loadSlot(out tIsNew);
+		return tPath;
 	}
 }

@@ -21,18 +21,12 @@ public class JobCollectionTests
 		return tLines;
 	}
 
-	/// <summary>Holds pKey for pFrames (about 2 pixels a frame).</summary>
-	private static void _walk(List<string> pLines, string pKey, int pFrames)
-	{
-		pLines.AddRange(new[] { "down " + pKey, "wait " + pFrames, "up " + pKey, "wait 2" });
-	}
-
 	/// <summary>From the start tile, up to the books along the top wall, pFrames sideways.</summary>
 	private static void _walkToBook(List<string> pLines, string pKey, int pFrames)
 	{
-		_walk(pLines, "W", 91);
-		_walk(pLines, pKey, pFrames);
-		_walk(pLines, "W", 30);
+		HostRun.walk(pLines, "W", 91);
+		HostRun.walk(pLines, pKey, pFrames);
+		HostRun.walk(pLines, "W", 30);
 	}
 
 	[Fact]
@@ -41,12 +35,12 @@ public class JobCollectionTests
 		List<string> tLines = _toVelvetRoom(true);
 		tLines.AddRange(new[] { "tap Return", "wait 30" });
 		// To the Scar's stone (locked on a new save), and interact.
-		_walk(tLines, "W", 45);
-		_walk(tLines, "A", 30);
+		HostRun.walk(tLines, "W", 45);
+		HostRun.walk(tLines, "A", 30);
 		tLines.AddRange(new[] { "tap F", "wait 10", "dump" });
 		// Back down and over to the character book; move to the Seeker and open its info.
-		_walk(tLines, "S", 45);
-		_walk(tLines, "D", 30);
+		HostRun.walk(tLines, "S", 45);
+		HostRun.walk(tLines, "D", 30);
 		_walkToBook(tLines, "D", 91);
 		tLines.AddRange(new[] { "tap F", "wait 60", "tap RightArrow", "wait 5", "tap RightArrow", "wait 5", "tap Return", "wait 60", "dump" });
 		string[] tDumps = HostRun.run(HostRun.newDataPath(), tLines.ToArray()).Split("== frame");
@@ -75,13 +69,13 @@ public class JobCollectionTests
 		_walkToBook(tLines, "A", 30);
 		tLines.AddRange(new[] { "tap F", "wait 60", "dump", "tap Escape", "wait 60" });
 		// Along the row below the books, clear of the exit between them.
-		_walk(tLines, "S", 30);
-		_walk(tLines, "D", 61);
-		_walk(tLines, "W", 30);
+		HostRun.walk(tLines, "S", 30);
+		HostRun.walk(tLines, "D", 61);
+		HostRun.walk(tLines, "W", 30);
 		tLines.AddRange(new[] { "tap F", "wait 60", "dump", "tap Escape", "wait 60" });
-		_walk(tLines, "S", 30);
-		_walk(tLines, "D", 30);
-		_walk(tLines, "W", 30);
+		HostRun.walk(tLines, "S", 30);
+		HostRun.walk(tLines, "D", 30);
+		HostRun.walk(tLines, "W", 30);
 		tLines.AddRange(new[] { "tap F", "wait 60", "dump", "tap Escape", "wait 60", "dump" });
 		string tOutput = HostRun.run(HostRun.newDataPath(), tLines.ToArray());
 		string[] tDumps = tOutput.Split("== frame");
@@ -110,13 +104,7 @@ public class JobCollectionTests
 	[Fact]
 	public void UnlockedSaveShowsDesecrationHintAndSwapsToAnUnlockedCharacter()
 	{
-		string tPath = HostRun.newDataPath();
-		Application.persistentDataPath = tPath;
-		ConstantsApp.prefs = new DataPrefs(null);
-		ConstantsApp.prefs.defaultSlot = "slot1";
-		ConstantsPlayer.instance.loadAllSavesFromDisk(() => { });
-		bool tIsNew;
-		ConstantsPlayer.instance.loadSlot(out tIsNew);
+		string tPath = HostRun.loadNewSlot("slot1");
 		DataSlot tSlot = ConstantsPlayer.instance.slotData;
 		tSlot.setProgress(SAVE_PROGRESS.LOSSES, 1);
 		tSlot.setProgress(SAVE_PROGRESS.HAS_PLAYED, 1);
@@ -126,12 +114,12 @@ public class JobCollectionTests
 
 		List<string> tLines = _toVelvetRoom(false);
 		tLines.AddRange(new[] { "dump", "tap Return", "wait 30" });
-		_walk(tLines, "W", 45);
-		_walk(tLines, "A", 30);
+		HostRun.walk(tLines, "W", 45);
+		HostRun.walk(tLines, "A", 30);
 		tLines.AddRange(new[] { "tap F", "wait 10", "dump" });
 		// Along the stones to the mode terminal in the far corner.
-		_walk(tLines, "D", 152);
-		_walk(tLines, "W", 68);
+		HostRun.walk(tLines, "D", 152);
+		HostRun.walk(tLines, "W", 68);
 		tLines.AddRange(new[] { "tap F", "wait 60", "dump" });
 		string[] tDumps = HostRun.run(tPath, tLines.ToArray()).Split("== frame");
 

@@ -140,13 +140,7 @@ public class JobPlayTests
 	/// <summary>Loads slot 2 of a new save folder in this process, as the game does.</summary>
 	private static string _newGameState()
 	{
-		string tPath = HostRun.newDataPath();
-		Application.persistentDataPath = tPath;
-		ConstantsApp.prefs = new DataPrefs(null);
-		ConstantsApp.prefs.defaultSlot = "slot2";
-		ConstantsPlayer.instance.loadAllSavesFromDisk(() => { });
-		bool tIsNew;
-		ConstantsPlayer.instance.loadSlot(out tIsNew);
+		string tPath = HostRun.loadNewSlot("slot2");
 		ConstantsPlayer.instance.buildOrLoadGameState();
 		return tPath;
 	}

@@ -29,22 +29,10 @@ public class JobProgressTests
 		return tLines;
 	}
 
-	/// <summary>Holds pKey for pFrames (about 2 pixels a frame).</summary>
-	private static void _walk(List<string> pLines, string pKey, int pFrames)
-	{
-		pLines.AddRange(new[] { "down " + pKey, "wait " + pFrames, "up " + pKey, "wait 2" });
-	}
-
 	/// <summary>Loads slot 1 of a new save folder in this process, as the game does.</summary>
 	private static string _newSlot()
 	{
-		string tPath = HostRun.newDataPath();
-		Application.persistentDataPath = tPath;
-		ConstantsApp.prefs = new DataPrefs(null);
-		ConstantsApp.prefs.defaultSlot = "slot1";
-		ConstantsPlayer.instance.loadAllSavesFromDisk(() => { });
-		bool tIsNew;
-		ConstantsPlayer.instance.loadSlot(out tIsNew);
+		string tPath = HostRun.loadNewSlot("slot1");
 		ConstantsPlayer.instance.buildOrLoadGameState();
 		return tPath;
 	}
@@ -64,7 +52,7 @@ public class JobProgressTests
 
 		List<string> tLines = _toSlot();
 		tLines.AddRange(new[] { "wait 300", "tap Return", "wait 200" });
-		_walk(tLines, "W", 40);
+		HostRun.walk(tLines, "W", 40);
 		tLines.AddRange(new[] { "wait 60", "dump" });
 		string tOutput = HostRun.run(tPath, tLines.ToArray());
 
@@ -107,9 +95,9 @@ public class JobProgressTests
 		List<string> tLines = _toWorldOne();
 		tLines.AddRange(new[] { "tap Return", "wait 21600", "dump", "tap Return", "wait 300", "tap Return", "wait 300" });
 		// Up to the books along the top wall and over to the stats book.
-		_walk(tLines, "W", 91);
-		_walk(tLines, "A", 61);
-		_walk(tLines, "W", 30);
+		HostRun.walk(tLines, "W", 91);
+		HostRun.walk(tLines, "A", 61);
+		HostRun.walk(tLines, "W", 30);
 		tLines.AddRange(new[] { "tap F", "wait 60", "dump", "tap Escape", "wait 60", "dump" });
 		string tOutput = HostRun.run(HostRun.newDataPath(), tLines.ToArray());
 		string[] tDumps = tOutput.Split("== frame");
