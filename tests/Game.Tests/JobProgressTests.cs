@@ -151,6 +151,37 @@ public class JobProgressTests
 		Assert.DoesNotContain("ScreenTutorial", tDumps[2]);
 	}
 
+	[Fact]
+	public void AWonRunPlaysTheOutroCutsceneThenTheEndGameScreen()
+	{
+		// A run saved on its last floor: the one-stamp test room (no boss, so its exit is open,
+		// straight up from the start), with END_GAME next in the playlist.
+		string tPath = _newSlot();
+		DataGame tGame = ConstantsPlayer.instance.gameData;
+		tGame.setFlag(FLAG.WORLD_GAME_SEED, 1000);
+		tGame.replaceWorldPlaylist(WORLD_DEF.WORLDKM, 1);
+		tGame.setFlag(FLAG.WORLD_PLAYLIST_INDEX, 0);
+		ConstantsPlayer.instance.saveGameData();
+		ConstantsPlayer.instance.saveSlot();
+		File.Delete(Path.Combine(tPath, "prefs.wmdata"));
+
+		List<string> tLines = _toSlot();
+		tLines.AddRange(new[] { "wait 300", "tap Return", "wait 200" });
+		HostRun.walk(tLines, "W", 240);
+		tLines.AddRange(new[] { "wait 60", "dump", "wait 1500", "dump" });
+		string tOutput = HostRun.run(tPath, tLines.ToArray());
+		string[] tDumps = tOutput.Split("== frame");
+
+		Assert.DoesNotContain("Error", tOutput);
+		Assert.Equal(3, tDumps.Length);
+		// The first win plays the standard outro, then opens the end-game screen.
+		Assert.Contains("ScreenCutscene", tDumps[1]);
+		Assert.Contains("text=\"Outro 1\"", tDumps[1]);
+		Assert.DoesNotContain("ScreenCutscene", tDumps[2]);
+		Assert.Contains("ScreenEndGame", tDumps[2]);
+		Assert.Contains("text=\"Game win\"", tDumps[2]);
+	}
+
 	//==============================================================================================
 	// Rules
 	//==============================================================================================
