@@ -5,7 +5,6 @@ using UnityEngine;
 /// </summary>
 public class AbilityDataPassiveDamageOnTouch : AbilityDataPassiveBase {
 
-    public AbilityDataPassiveDamageOnTouch() { }
     override public ABILITY_TYPE type() {
         return ABILITY_TYPE.PASSIVE;
     }

@@ -5,7 +5,6 @@ using UnityEngine;
 /// </summary>
 public class AbilityDataPassiveDesecrationThree : AbilityDataPassiveBase {
 
-    public AbilityDataPassiveDesecrationThree() { }
     override public ABILITY_TYPE type() {
         return ABILITY_TYPE.PASSIVE;
     }

@@ -5,7 +5,6 @@ using UnityEngine;
 /// </summary>
 public class AbilityDataPassiveFearCausesEntropy : AbilityDataPassiveBase {
 
-    public AbilityDataPassiveFearCausesEntropy() { }
     override public ABILITY_TYPE type() {
         return ABILITY_TYPE.PASSIVE;
     }

@@ -5,7 +5,6 @@ using UnityEngine;
 /// </summary>
 public class AbilityDataPassiveFireStyleBurstTriple : AbilityDataPassiveBase {
 
-    public AbilityDataPassiveFireStyleBurstTriple() { }
     override public ABILITY_TYPE type() {
         return ABILITY_TYPE.PASSIVE;
     }

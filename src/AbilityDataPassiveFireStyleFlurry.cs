@@ -5,7 +5,6 @@ using UnityEngine;
 /// </summary>
 public class AbilityDataPassiveFireStyleFlurry : AbilityDataPassiveBase {
 
-    public AbilityDataPassiveFireStyleFlurry() { }
     override public ABILITY_TYPE type() {
         return ABILITY_TYPE.PASSIVE;
     }

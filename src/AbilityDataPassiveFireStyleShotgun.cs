@@ -5,7 +5,6 @@ using UnityEngine;
 /// </summary>
 public class AbilityDataPassiveFireStyleShotgun : AbilityDataPassiveBase {
 
-    public AbilityDataPassiveFireStyleShotgun() { }
     override public ABILITY_TYPE type() {
         return ABILITY_TYPE.PASSIVE;
     }

@@ -5,7 +5,6 @@ using UnityEngine;
 /// </summary>
 public class AbilityDataPassiveFireStyleSlow : AbilityDataPassiveBase {
 
-    public AbilityDataPassiveFireStyleSlow() { }
     override public ABILITY_TYPE type() {
         return ABILITY_TYPE.PASSIVE;
     }

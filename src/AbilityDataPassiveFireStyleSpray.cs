@@ -5,7 +5,6 @@ using UnityEngine;
 /// </summary>
 public class AbilityDataPassiveFireStyleSpray : AbilityDataPassiveBase {
 
-    public AbilityDataPassiveFireStyleSpray() { }
     override public ABILITY_TYPE type() {
         return ABILITY_TYPE.PASSIVE;
     }

@@ -11,10 +11,6 @@ public class AbilityDataPassiveFollowerBeam : AbilityDataPassiveBase {
     public AbilityDataPassiveFollowerBeam(int pNum) {
         _num = pNum;
     }
-    /// <summary>
-    /// The grimoire's strength: 1 for a lesser tome, more for the greater ones.
-    /// </summary>
-    public int num { get { return _num; } }
 
     override public ABILITY_TYPE type() {
         return ABILITY_TYPE.PASSIVE;

@@ -5,7 +5,6 @@ using UnityEngine;
 /// </summary>
 public class AbilityDataPassiveIdentifyPotions : AbilityDataPassiveBase {
 
-    public AbilityDataPassiveIdentifyPotions() { }
     override public ABILITY_TYPE type() {
         return ABILITY_TYPE.PASSIVE;
     }

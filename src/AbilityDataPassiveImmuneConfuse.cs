@@ -5,7 +5,6 @@ using UnityEngine;
 /// </summary>
 public class AbilityDataPassiveImmuneConfuse : AbilityDataPassiveBase {
 
-    public AbilityDataPassiveImmuneConfuse() { }
     override public ABILITY_TYPE type() {
         return ABILITY_TYPE.PASSIVE;
     }

@@ -5,7 +5,6 @@ using UnityEngine;
 /// </summary>
 public class AbilityDataPassiveLowHealthPowerUp : AbilityDataPassiveBase {
 
-    public AbilityDataPassiveLowHealthPowerUp() { }
     override public ABILITY_TYPE type() {
         return ABILITY_TYPE.PASSIVE;
     }

@@ -5,7 +5,6 @@ using UnityEngine;
 /// </summary>
 public class AbilityDataPassiveMoveLikeSnake : AbilityDataPassiveBase {
 
-    public AbilityDataPassiveMoveLikeSnake() { }
     override public ABILITY_TYPE type() {
         return ABILITY_TYPE.PASSIVE;
     }

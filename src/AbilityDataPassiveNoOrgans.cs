@@ -5,7 +5,6 @@ using UnityEngine;
 /// </summary>
 public class AbilityDataPassiveNoOrgans : AbilityDataPassiveBase {
 
-    public AbilityDataPassiveNoOrgans() { }
     override public ABILITY_TYPE type() {
         return ABILITY_TYPE.PASSIVE;
     }

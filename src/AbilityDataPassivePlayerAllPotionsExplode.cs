@@ -5,7 +5,6 @@ using UnityEngine;
 /// </summary>
 public class AbilityDataPassivePlayerAllPotionsExplode : AbilityDataPassiveBase {
 
-    public AbilityDataPassivePlayerAllPotionsExplode() { }
     override public ABILITY_TYPE type() {
         return ABILITY_TYPE.PASSIVE;
     }

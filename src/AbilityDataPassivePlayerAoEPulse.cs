@@ -5,7 +5,6 @@ using UnityEngine;
 /// </summary>
 public class AbilityDataPassivePlayerAoEPulse : AbilityDataPassiveBase {
 
-    public AbilityDataPassivePlayerAoEPulse() { }
     override public ABILITY_TYPE type() {
         return ABILITY_TYPE.PASSIVE;
     }

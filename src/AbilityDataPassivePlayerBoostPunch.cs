@@ -5,7 +5,6 @@ using UnityEngine;
 /// </summary>
 public class AbilityDataPassivePlayerBoostPunch : AbilityDataPassiveBase {
 
-    public AbilityDataPassivePlayerBoostPunch() { }
     override public ABILITY_TYPE type() {
         return ABILITY_TYPE.PASSIVE;
     }

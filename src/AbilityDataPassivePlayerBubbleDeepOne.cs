@@ -5,7 +5,6 @@ using UnityEngine;
 /// </summary>
 public class AbilityDataPassivePlayerBubbleDeepOne : AbilityDataPassiveBase {
 
-    public AbilityDataPassivePlayerBubbleDeepOne() { }
     override public ABILITY_TYPE type() {
         return ABILITY_TYPE.PASSIVE;
     }

@@ -5,7 +5,6 @@ using UnityEngine;
 /// </summary>
 public class AbilityDataPassivePlayerBulletsFear : AbilityDataPassiveBase {
 
-    public AbilityDataPassivePlayerBulletsFear() { }
     override public ABILITY_TYPE type() {
         return ABILITY_TYPE.PASSIVE;
     }

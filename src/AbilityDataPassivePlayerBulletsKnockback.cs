@@ -5,7 +5,6 @@ using UnityEngine;
 /// </summary>
 public class AbilityDataPassivePlayerBulletsKnockback : AbilityDataPassiveBase {
 
-    public AbilityDataPassivePlayerBulletsKnockback() { }
     override public ABILITY_TYPE type() {
         return ABILITY_TYPE.PASSIVE;
     }

@@ -5,7 +5,6 @@ using UnityEngine;
 /// </summary>
 public class AbilityDataPassivePlayerEmpoweredFire : AbilityDataPassiveBase {
 
-    public AbilityDataPassivePlayerEmpoweredFire() { }
     override public ABILITY_TYPE type() {
         return ABILITY_TYPE.PASSIVE;
     }

@@ -5,7 +5,6 @@ using UnityEngine;
 /// </summary>
 public class AbilityDataPassivePlayerEmpoweredIce : AbilityDataPassiveBase {
 
-    public AbilityDataPassivePlayerEmpoweredIce() { }
     override public ABILITY_TYPE type() {
         return ABILITY_TYPE.PASSIVE;
     }

@@ -5,7 +5,6 @@ using UnityEngine;
 /// </summary>
 public class AbilityDataPassivePlayerEmpoweredMortars : AbilityDataPassiveBase {
 
-    public AbilityDataPassivePlayerEmpoweredMortars() { }
     override public ABILITY_TYPE type() {
         return ABILITY_TYPE.PASSIVE;
     }

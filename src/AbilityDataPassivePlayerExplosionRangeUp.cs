@@ -5,7 +5,6 @@ using UnityEngine;
 /// </summary>
 public class AbilityDataPassivePlayerExplosionRangeUp : AbilityDataPassiveBase {
 
-    public AbilityDataPassivePlayerExplosionRangeUp() { }
     override public ABILITY_TYPE type() {
         return ABILITY_TYPE.PASSIVE;
     }

@@ -5,7 +5,6 @@ using UnityEngine;
 /// </summary>
 public class AbilityDataPassivePlayerFireBulletsPerma : AbilityDataPassiveBase {
 
-    public AbilityDataPassivePlayerFireBulletsPerma() { }
     override public ABILITY_TYPE type() {
         return ABILITY_TYPE.PASSIVE;
     }

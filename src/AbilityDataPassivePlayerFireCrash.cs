@@ -5,7 +5,6 @@ using UnityEngine;
 /// </summary>
 public class AbilityDataPassivePlayerFireCrash : AbilityDataPassiveBase {
 
-    public AbilityDataPassivePlayerFireCrash() { }
     override public ABILITY_TYPE type() {
         return ABILITY_TYPE.PASSIVE;
     }

@@ -5,7 +5,6 @@ using UnityEngine;
 /// </summary>
 public class AbilityDataPassivePlayerGoldenShots : AbilityDataPassiveBase {
 
-    public AbilityDataPassivePlayerGoldenShots() { }
     override public ABILITY_TYPE type() {
         return ABILITY_TYPE.PASSIVE;
     }

@@ -5,7 +5,6 @@ using UnityEngine;
 /// </summary>
 public class AbilityDataPassivePlayerIceBulletsPerma : AbilityDataPassiveBase {
 
-    public AbilityDataPassivePlayerIceBulletsPerma() { }
     override public ABILITY_TYPE type() {
         return ABILITY_TYPE.PASSIVE;
     }

@@ -5,7 +5,6 @@ using UnityEngine;
 /// </summary>
 public class AbilityDataPassivePlayerIceRoot : AbilityDataPassiveBase {
 
-    public AbilityDataPassivePlayerIceRoot() { }
     override public ABILITY_TYPE type() {
         return ABILITY_TYPE.PASSIVE;
     }

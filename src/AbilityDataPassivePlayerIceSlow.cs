@@ -5,7 +5,6 @@ using UnityEngine;
 /// </summary>
 public class AbilityDataPassivePlayerIceSlow : AbilityDataPassiveBase {
 
-    public AbilityDataPassivePlayerIceSlow() { }
     override public ABILITY_TYPE type() {
         return ABILITY_TYPE.PASSIVE;
     }

@@ -5,7 +5,6 @@ using UnityEngine;
 /// </summary>
 public class AbilityDataPassivePlayerKnockbackOnHolyWord : AbilityDataPassiveBase {
 
-    public AbilityDataPassivePlayerKnockbackOnHolyWord() { }
     override public ABILITY_TYPE type() {
         return ABILITY_TYPE.PASSIVE;
     }

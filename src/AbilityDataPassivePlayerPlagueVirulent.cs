@@ -5,7 +5,6 @@ using UnityEngine;
 /// </summary>
 public class AbilityDataPassivePlayerPlagueVirulent : AbilityDataPassiveBase {
 
-    public AbilityDataPassivePlayerPlagueVirulent() { }
     override public ABILITY_TYPE type() {
         return ABILITY_TYPE.PASSIVE;
     }

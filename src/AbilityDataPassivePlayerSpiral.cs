@@ -5,7 +5,6 @@ using UnityEngine;
 /// </summary>
 public class AbilityDataPassivePlayerSpiral : AbilityDataPassiveBase {
 
-    public AbilityDataPassivePlayerSpiral() { }
     override public ABILITY_TYPE type() {
         return ABILITY_TYPE.PASSIVE;
     }

@@ -5,7 +5,6 @@ using UnityEngine;
 /// </summary>
 public class AbilityDataPassivePlayerTeleportEntropy : AbilityDataPassiveBase {
 
-    public AbilityDataPassivePlayerTeleportEntropy() { }
     override public ABILITY_TYPE type() {
         return ABILITY_TYPE.PASSIVE;
     }

@@ -5,7 +5,6 @@ using UnityEngine;
 /// </summary>
 public class AbilityDataPassivePowerfulMenNeverDodge : AbilityDataPassiveBase {
 
-    public AbilityDataPassivePowerfulMenNeverDodge() { }
     override public ABILITY_TYPE type() {
         return ABILITY_TYPE.PASSIVE;
     }

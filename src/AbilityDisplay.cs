@@ -15,7 +15,6 @@ public class AbilityDisplay : Element
 
 	private static Dictionary<CHARACTER_SLOT, EquipmentTracker> _savedTrackers = new Dictionary<CHARACTER_SLOT, EquipmentTracker>();
 
-	private WMTweener _tween;
 	private Player _player;
 	private CHARACTER_SLOT _slot;
 	private AnimatedElement _icon;
@@ -24,7 +23,6 @@ public class AbilityDisplay : Element
 	public AbilityDisplay( WMTweener pTween, float x, float y, int pIndex, Player pPlayer )
 		: base( ASSET.NONE, SPRITE.NONE, "Ability" + pIndex, x, y )
 	{
-		_tween = pTween;
 		_player = pPlayer;
 		_slot = _SLOTS[pIndex];
 		_icon = addElement<AnimatedElement>( new AnimatedElement( ASSET.Items, "AbilityIcon", 0, 0, -1 ) );
@@ -38,7 +36,6 @@ public class AbilityDisplay : Element
 
 	public override void dispose()
 	{
-		_tween = null;
 		_player = null;
 		_icon = null;
 		_cooldown = null;

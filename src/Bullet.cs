@@ -170,8 +170,6 @@ public class Bullet : TileEntity, ICacheableElement
 	// =========================================================
 
 	public BulletInfo info			{ get { return _info; } }
-	public BulletProp prop			{ get { return _prop; } }
-	public BULLET_STATE state		{ get { return _state; } }
 	public override bool hasShadow	{ get { return _prop != null && _prop.hasShadow; } }
 	public override float shadowScale { get { return 0.5f * Mathf.Abs( scaleX ); } }
 	public override float radius()	{ return _prop.radius * Mathf.Abs( _info.scale ); }

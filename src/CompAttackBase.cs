@@ -28,10 +28,8 @@ public class CompAttackBase
 	protected float	_customTimeBetweenVolleys;
 	protected int	_customBulletsPerShot;
 	protected int	_customShotsPerVolley;
-	protected int	_weight;
 	protected float	_timerOff;
 	protected float	_timerOn;
-	protected bool	_timerDefaultOn;
 	protected int	_id;
 	protected int	_targetIndex;
 	protected float	_damageMod;
@@ -55,10 +53,8 @@ public class CompAttackBase
 		_customTimeBetweenVolleys = pCustomTimeBetweenVolleys;
 		_customBulletsPerShot = pCustomBulletsPerShot;
 		_customShotsPerVolley = pCustomShotsPerVolley;
-		_weight = pWeight;
 		_timerOff = pTimerOff;
 		_timerOn = pTimerOn;
-		_timerDefaultOn = pTimerDefaultOn;
 		_id = pId;
 		_laserProp = pLaserProp;
 		_targetIndex = pTargetIndex;
@@ -108,7 +104,6 @@ public class CompAttackBase
 	public int id				{ get { return _id; } }
 	public int targetIndex		{ get { return _targetIndex; } }
 	public bool paused			{ get { return _paused; } }
-	public COMPONENTS_ATTACK component { get { return _component; } }
 
 	public void pause()		{ _paused = true; _endLaser(); }
 	public void unpause()	{ _paused = false; }

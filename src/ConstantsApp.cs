@@ -43,11 +43,6 @@ public static class ConstantsApp
 	/// </summary>
 	public static DataPrefs prefs;
 
-	/// <summary>
-	/// True when loadPreferences found no saved preferences: this is the game's first launch.
-	/// </summary>
-	public static bool firstLaunch;
-
 	private static int _pauseCount;
 
 	// =========================================================
@@ -124,7 +119,6 @@ public static class ConstantsApp
 				prefs.dispose();
 			}
 			prefs = new DataPrefs(pData);
-			firstLaunch = pData == null;
 			SolterexCloud.instance.input.loadInputBindings();
 			pComplete();
 		}, _PREFS_FILE, _ENCRYPT);

@@ -55,7 +55,6 @@ public class ElementAnimator : MonoBehaviour
 	}
 
 	public bool isPlaying { get { return _playing; } }
-	public int frame { get { return _frame; } }
 
 	/// <summary>Advances by pSeconds of animation time (before speed).</summary>
 	public void advance( float pSeconds )

@@ -25,7 +25,6 @@ public class Laser : TileEntity, ICacheableElement
 	private TARGET_TYPE _targets;
 	private float _damageOverride;
 	private float _damageMod;
-	private bool _manaRegen;
 	private bool _accelerating;
 
 	private float _offsetBeamX;
@@ -73,7 +72,6 @@ public class Laser : TileEntity, ICacheableElement
 		_damageOverride = pDamageOverride;
 		_damageMod = pDamageMod;
 		_prop = pProp;
-		_manaRegen = pManaRegen;
 		_accelerating = pAccelerating;
 
 		_offsetBeamX = 0;
@@ -131,7 +129,6 @@ public class Laser : TileEntity, ICacheableElement
 	// =========================================================
 
 	public float angle		{ get { return _angle; } }
-	public float length	{ get { return _length; } }
 
 	public void setOffset( float pX, float pY )
 	{

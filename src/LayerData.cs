@@ -5,10 +5,8 @@
 /// </summary>
 public class LayerData
 {
-	private MAP_LAYER	_id;
 	private int			_width;
 	private int			_height;
-	private float		_alpha;
 	private bool		_doTileReq;
 	private int[]		_tiles;
 
@@ -18,10 +16,8 @@ public class LayerData
 	/// </summary>
 	public LayerData( MAP_LAYER pId, int pWidth, int pHeight, float pAlpha, bool pDoTileReq )
 	{
-		_id = pId;
 		_width = pWidth;
 		_height = pHeight;
-		_alpha = pAlpha;
 		_doTileReq = pDoTileReq;
 
 		_tiles = new int[ pWidth * pHeight ];
@@ -39,10 +35,8 @@ public class LayerData
 	//
 	// =========================================================
 
-	public MAP_LAYER	id		{ get { return _id; } }
 	public int			width	{ get { return _width; } }
 	public int			height	{ get { return _height; } }
-	public float		alpha	{ get { return _alpha; } }
 
 	public int getTileIndex( int pX, int pY )
 	{

@@ -455,11 +455,6 @@ public class Main : MonoBehaviour
 			case FLOW.BUMP_CLOSE:
 				SolterexCloud.instance.sound.playMusic(SOUND.deathstate_music_menu);
 				_ui.changeScreenTo(SCREEN.SPLASH, true);
-				// On the first launch the privacy choice is asked over the splash.
-				if(ConstantsApp.firstLaunch)
-				{
-					_ui.openScreen(SCREEN.PRIVACY, true);
-				}
 				break;
 
 			case FLOW.CREDITS_OPEN:

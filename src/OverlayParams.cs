@@ -154,14 +154,6 @@ public class OverlayParams
 		uiColorG = pUIColorG;
 		uiColorB = pUIColorB;
 		this.eventWaveDuration = eventWaveDuration;
-		vignetteSmoothness = pVignetteSmoothness;
-		zoomPower = pZoomPower;
-		zoomSpeed = pZoomSpeed;
-		zoomOut = pZoomOut;
-		zoom = pZoom;
-		cameraShake = pCameraShake;
-		redShiftPower = pRedShiftPower;
-		sinkPeriod = pSinkPeriod;
 	}
 	#endregion
 	
@@ -198,16 +190,6 @@ public class OverlayParams
 	public float uiColorB { get; set; }
 	
 	public float eventWaveDuration { get; set; }
-	
-	// Camera settings carried by a boss's zoom params.
-	public float vignetteSmoothness { get; set; }
-	public float zoomPower { get; set; }
-	public float zoomSpeed { get; set; }
-	public float zoomOut { get; set; }
-	public float zoom { get; set; }
-	public float cameraShake { get; set; }
-	public float redShiftPower { get; set; }
-	public float sinkPeriod { get; set; }
 	
 	#region New
 	/// <summary>
@@ -327,22 +309,6 @@ public class OverlayParams
 			uiColorB = pParams.uiColorB;
 		if (pParams.eventWaveDuration != SENT)
 			eventWaveDuration = pParams.eventWaveDuration;
-		if (pParams.vignetteSmoothness != SENT)
-			vignetteSmoothness = pParams.vignetteSmoothness;
-		if (pParams.zoomPower != SENT)
-			zoomPower = pParams.zoomPower;
-		if (pParams.zoomSpeed != SENT)
-			zoomSpeed = pParams.zoomSpeed;
-		if (pParams.zoomOut != SENT)
-			zoomOut = pParams.zoomOut;
-		if (pParams.zoom != SENT)
-			zoom = pParams.zoom;
-		if (pParams.cameraShake != SENT)
-			cameraShake = pParams.cameraShake;
-		if (pParams.redShiftPower != SENT)
-			redShiftPower = pParams.redShiftPower;
-		if (pParams.sinkPeriod != SENT)
-			sinkPeriod = pParams.sinkPeriod;
 		
 		// Returning this lets merges chain. In a.applyCalcParams(b).applyCalcParams(c), c wins
 		// wherever both b and c set a field.

@@ -6,7 +6,6 @@ using UnityEngine;
 /// </summary>
 public class PotionDisplay : Element
 {
-	private WMTweener _tween;
 	private Player _player;
 	private AnimatedElement _icon;
 	private TextLocalized _text;
@@ -15,7 +14,6 @@ public class PotionDisplay : Element
 	public PotionDisplay( WMTweener pTween, float x, float y, Player pPlayer )
 		: base( ASSET.NONE, SPRITE.NONE, "Potion", x, y )
 	{
-		_tween = pTween;
 		_player = pPlayer;
 		_icon = addElement<AnimatedElement>( new AnimatedElement( ASSET.Pickups, "PotionIcon", 0, 0, -1 ) );
 		_text = addElement<TextLocalized>( new TextLocalized( string.Empty, TextAnchor.UpperRight, 0, 0, 0, 0, 12, -1 ) );
@@ -26,7 +24,6 @@ public class PotionDisplay : Element
 
 	public override void dispose()
 	{
-		_tween = null;
 		_player = null;
 		_icon = null;
 		_text = null;

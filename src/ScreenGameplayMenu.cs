@@ -121,7 +121,7 @@ public class ScreenGameplayMenu : ScreenBase
       return;
     switch (pPhase)
     {
-      // Only the BEGIN phase acts, so a held key moves the cursor once per press. Menu and deny
+      // Only the DOWN phase acts, so a held key moves the cursor once per press. Menu and deny
       // both resume.
       case INPUT_PHASE.DOWN:
         switch (pInput)

@@ -26,8 +26,6 @@ public class Target : TileEntity
 	protected override COLLISION[] _collisionArray()	{ return _COLLISION_NONE; }
 	public override float timeScale()					{ return 1; }
 
-	public TileEntity target { get { return _target; } }
-
 	public void setTarget( TileEntity pTarget )
 	{
 		_target = pTarget;

@@ -14,7 +14,6 @@ public class TextLocalized : Element
 
 	private TextMesh _textMesh;
 	private string _id;
-	private object[] _values;
 	private string _rawText;
 	private float _fontScale;
 	private int _wordWrapWidth;
@@ -44,7 +43,6 @@ public class TextLocalized : Element
 	public override void dispose()
 	{
 		_textMesh = null;
-		_values = null;
 		base.dispose();
 	}
 
@@ -61,7 +59,6 @@ public class TextLocalized : Element
 	public void setText( string pId, params object[] pValues )
 	{
 		_id = ( pId == null ) ? string.Empty : pId;
-		_values = pValues;
 
 		WMLocalization tLoc = SolterexCloud.instance.localization;
 		string tString = tLoc.getLocalizationString( _id );
@@ -75,11 +72,6 @@ public class TextLocalized : Element
 		_rawText = tString;
 		_applyText();
 	}
-
-	public string id { get { return _id; } }
-
-	/// <summary>The text as shown, after formatting and wrapping.</summary>
-	public string text { get { return _textMesh.text; } }
 
 	/// <summary>Breaks lines at spaces so no line is wider than pWidth (scaled units).</summary>
 	public TextLocalized setWordWrapWidth( int pWidth )
@@ -109,8 +101,6 @@ public class TextLocalized : Element
 				break;
 		}
 	}
-
-	public TextAnchor anchor { get { return _textMesh.anchor; } }
 
 	/// <summary>Height of the whole text block in unscaled units.</summary>
 	public float lineHeight()

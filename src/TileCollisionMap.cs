@@ -75,7 +75,6 @@ public class TileCollisionMap
 	// =========================================================
 
 	public int widthInTiles	{ get { return _width; } }
-	public int heightInTiles	{ get { return _height; } }
 	public int pixelWidth		{ get { return _width * TILE_SIZE; } }
 	public int pixelHeight		{ get { return _height * TILE_SIZE; } }
 

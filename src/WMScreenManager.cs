@@ -34,19 +34,6 @@ public class WMScreenManager
 		SolterexCloud.instance.input.inputEvent += _onEventInput;
 	}
 
-	public void dispose()
-	{
-		SolterexCloud.instance.input.inputEvent -= _onEventInput;
-		foreach( ScreenBase tScreen in _screens )
-		{
-			tScreen.dispose();
-		}
-		_screens = null;
-		_downTargets = null;
-		_types = null;
-		_container = null;
-	}
-
 	/// <summary>Registers the class that openScreen builds for pId; it needs a (SCREEN) constructor.</summary>
 	public void addScreen( SCREEN pId, Type pType )
 	{

@@ -3,10 +3,6 @@
 /// </summary>
 public enum WORLD_STATE
 {
-	CURRENT,
-	CALC,
-	VISITED,
-	UPCOMING,
 	_STATE_INITIALIZING,
 	_STATE_GAMEPLAY
 }

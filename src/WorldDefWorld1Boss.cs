@@ -37,7 +37,6 @@ public class WorldDefWorld1Boss : WorldDefWorld1
 
 	public override bool allowPickups(){ return false; }
 	public override bool allowChests(){ return false; }
-	public override bool allowInteractives(){ return false; }
 	public override bool allowTraps(){ return false; }
 
 	public override ProceduralBuilderBase getBuilder()

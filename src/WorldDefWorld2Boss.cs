@@ -37,7 +37,6 @@ public class WorldDefWorld2Boss : WorldDefWorld2
 
 	public override bool allowPickups(){ return false; }
 	public override bool allowChests(){ return false; }
-	public override bool allowInteractives(){ return false; }
 	public override bool allowTraps(){ return false; }
 
 	public override ProceduralBuilderBase getBuilder()

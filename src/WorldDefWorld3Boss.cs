@@ -36,7 +36,6 @@ public class WorldDefWorld3Boss : WorldDefWorld3
 
 	public override bool allowPickups(){ return false; }
 	public override bool allowChests(){ return false; }
-	public override bool allowInteractives(){ return false; }
 	public override bool allowTraps(){ return false; }
 
 	public override ProceduralBuilderBase getBuilder()

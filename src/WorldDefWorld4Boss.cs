@@ -38,7 +38,6 @@ public class WorldDefWorld4Boss : WorldDefWorld4
 
 	public override bool allowPickups(){ return false; }
 	public override bool allowChests(){ return false; }
-	public override bool allowInteractives(){ return false; }
 	public override bool allowTraps(){ return false; }
 
 	public override ProceduralBuilderBase getBuilder()

@@ -36,7 +36,6 @@ public class WorldDefWorld5Boss : WorldDefWorld5
 
 	public override bool allowPickups(){ return false; }
 	public override bool allowChests(){ return false; }
-	public override bool allowInteractives(){ return false; }
 	public override bool allowTraps(){ return false; }
 
 	public override ProceduralBuilderBase getBuilder()

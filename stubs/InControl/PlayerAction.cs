@@ -34,8 +34,6 @@ namespace InControl
 			}
 		}
 
-		public bool IsPressed { get { return Value > 0; } }
-
 		/// <summary>
 		/// Adds the source unless an equal one is bound already.
 		/// </summary>

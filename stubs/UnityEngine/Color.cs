@@ -14,13 +14,7 @@ namespace UnityEngine
 		public Color(float pR, float pG, float pB) { r = pR; g = pG; b = pB; a = 1; }
 
 		public static Color white { get { return new Color(1, 1, 1, 1); } }
-		public static Color clear { get { return new Color(0, 0, 0, 0); } }
 
-
-		public static bool operator ==(Color pA, Color pB) { return pA.Equals(pB); }
-		public static bool operator !=(Color pA, Color pB) { return !pA.Equals(pB); }
-
-		public static implicit operator Vector4(Color pC) { return new Vector4(pC.r, pC.g, pC.b, pC.a); }
 		public static implicit operator Color(Vector4 pV) { return new Color(pV.x, pV.y, pV.z, pV.w); }
 
 		public bool Equals(Color pOther) { return r.Equals(pOther.r) && g.Equals(pOther.g) && b.Equals(pOther.b) && a.Equals(pOther.a); }

@@ -39,7 +39,6 @@ namespace UnityEngine
 		}
 
 		public Transform transform { get { return _transform; } }
-		public GameObject gameObject { get { return this; } }
 
 		//===========================================================================================
 		// Active state

@@ -12,10 +12,9 @@ namespace UnityEngine
 		private static readonly HashSet<KeyCode> _releasedSince = new HashSet<KeyCode>();
 		private static HashSet<KeyCode> _down = new HashSet<KeyCode>();
 		private static HashSet<KeyCode> _up = new HashSet<KeyCode>();
-		private static Vector2 _scrollSince;
 
 		public static Vector3 mousePosition { get; private set; }
-		/// <summary>The wheel's movement in this frame; y above 0 is up.</summary>
+		/// <summary>The wheel's movement in this frame; the host's script has no wheel, so it stays zero.</summary>
 		public static Vector2 mouseScrollDelta { get; private set; }
 
 		//===========================================================================================
@@ -40,9 +39,6 @@ namespace UnityEngine
 
 		/// <summary>The pointer in screen pixels, (0,0) at the bottom left.</summary>
 		public static void SetMousePosition(Vector3 pPosition) { mousePosition = pPosition; }
-
-		/// <summary>Turns the wheel; the sum of the turns since the last frame shows in the next frame.</summary>
-		public static void SetMouseScrollDelta(Vector2 pDelta) { _scrollSince += pDelta; }
 
 		//===========================================================================================
 		// Read by the game
@@ -69,20 +65,6 @@ namespace UnityEngine
 			_up = new HashSet<KeyCode>(_releasedSince);
 			_pressedSince.Clear();
 			_releasedSince.Clear();
-			mouseScrollDelta = _scrollSince;
-			_scrollSince = Vector2.zero;
-		}
-
-		internal static void _reset()
-		{
-			_held.Clear();
-			_pressedSince.Clear();
-			_releasedSince.Clear();
-			_down.Clear();
-			_up.Clear();
-			_scrollSince = Vector2.zero;
-			mouseScrollDelta = Vector2.zero;
-			mousePosition = Vector3.zero;
 		}
 	}
 }

@@ -33,7 +33,6 @@ namespace UnityEngine
 		public void SetColor(string pName, Color pValue) { _colors[pName] = pValue; }
 		public void SetTexture(string pName, Texture pValue) { _textures[pName] = pValue; }
 
-		public float GetFloat(string pName) { float tValue; return _floats.TryGetValue(pName, out tValue) ? tValue : 0f; }
 		public Texture GetTexture(string pName) { Texture tValue; return _textures.TryGetValue(pName, out tValue) ? tValue : null; }
 
 		/// <summary>The "_MainTex" texture.</summary>

@@ -36,8 +36,6 @@ namespace UnityEngine
 
 		public static bool operator !=(Object pA, Object pB) { return !(pA == pB); }
 
-		public static implicit operator bool(Object pObject) { return !ReferenceEquals(pObject, null) && !pObject._destroyed; }
-
 		public override bool Equals(object pOther) { return ReferenceEquals(this, pOther); }
 		public override int GetHashCode() { return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this); }
 		public override string ToString() { return name + " (" + GetType().Name + ")"; }

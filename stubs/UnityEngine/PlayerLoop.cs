@@ -95,15 +95,6 @@ namespace UnityEngine
 		// Application messages
 		//===========================================================================================
 
-		/// <summary>The window gained (true) or lost (false) focus: OnApplicationFocus to every active behaviour.</summary>
-		public static void Focus(bool pFocus)
-		{
-			foreach (MonoBehaviour tBehaviour in _behaviours.ToArray())
-			{
-				if (tBehaviour.isActiveAndEnabled) _send(tBehaviour, "OnApplicationFocus", pFocus);
-			}
-		}
-
 		/// <summary>The program is closing: OnApplicationQuit to every active behaviour, then the preferences are saved.</summary>
 		public static void Quit()
 		{
@@ -112,22 +103,6 @@ namespace UnityEngine
 				if (tBehaviour.gameObject.activeInHierarchy) _send(tBehaviour, "OnApplicationQuit");
 			}
 			PlayerPrefs.Save();
-		}
-
-		/// <summary>Destroys every object and sets time, input and the quit flag back, for a fresh start (tests).</summary>
-		public static void Reset()
-		{
-			foreach (GameObject tRoot in _roots.ToArray()) tRoot._destroyNow();
-			foreach (MonoBehaviour tBehaviour in _behaviours.ToArray()) tBehaviour._destroyNow();
-			_roots.Clear();
-			_behaviours.Clear();
-			_pendingDestroy.Clear();
-			Camera._all.Clear();
-			Time._reset();
-			Input._reset();
-			Resources._reset();
-			quitRequested = false;
-			_inFrame = false;
 		}
 
 		//===========================================================================================

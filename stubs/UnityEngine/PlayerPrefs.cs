@@ -11,7 +11,6 @@ namespace UnityEngine
 	{
 		private const string _FILE = "prefs.json";
 		private const string _INT = "int";
-		private const string _FLOAT = "float";
 		private const string _STRING = "string";
 
 		/// <summary>Key to [type, value as invariant text].</summary>
@@ -38,19 +37,12 @@ namespace UnityEngine
 		//===========================================================================================
 
 		public static void SetInt(string pKey, int pValue) { _all[pKey] = new string[] { _INT, pValue.ToString(CultureInfo.InvariantCulture) }; }
-		public static void SetFloat(string pKey, float pValue) { _all[pKey] = new string[] { _FLOAT, pValue.ToString("R", CultureInfo.InvariantCulture) }; }
 
 		/// <summary>The int kept under pKey, or pDefault if there is none or it is not an int.</summary>
 		public static int GetInt(string pKey, int pDefault = 0)
 		{
 			string tValue = _get(pKey, _INT);
 			return tValue == null ? pDefault : int.Parse(tValue, CultureInfo.InvariantCulture);
-		}
-
-		public static float GetFloat(string pKey, float pDefault = 0f)
-		{
-			string tValue = _get(pKey, _FLOAT);
-			return tValue == null ? pDefault : float.Parse(tValue, CultureInfo.InvariantCulture);
 		}
 
 		public static string GetString(string pKey, string pDefault = "")

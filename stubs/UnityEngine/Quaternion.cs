@@ -203,9 +203,6 @@ namespace UnityEngine
 			return pV + tT * pQ.w + Vector3.Cross(tU, tT);
 		}
 
-		public static bool operator ==(Quaternion pA, Quaternion pB) { return Dot(pA, pB) > 0.999999f; }
-		public static bool operator !=(Quaternion pA, Quaternion pB) { return !(pA == pB); }
-
 		public bool Equals(Quaternion pOther) { return x.Equals(pOther.x) && y.Equals(pOther.y) && z.Equals(pOther.z) && w.Equals(pOther.w); }
 		public override bool Equals(object pOther) { return pOther is Quaternion && Equals((Quaternion)pOther); }
 		public override int GetHashCode() { return HashCode.Combine(x, y, z, w); }

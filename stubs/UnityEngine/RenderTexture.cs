@@ -20,7 +20,6 @@ namespace UnityEngine
 		}
 
 		/// <summary>The texture that drawing goes to; null is the screen.</summary>
-		public static RenderTexture active;
 
 		public bool Create()
 		{

@@ -9,7 +9,6 @@ namespace UnityEngine
 		internal ResourceRequest(Object pAsset) { _asset = pAsset; }
 
 		public bool isDone { get; internal set; }
-		public float progress { get { return isDone ? 1f : 0f; } }
 		/// <summary>The loaded asset, or null while the request is not done.</summary>
 		public Object asset { get { return isDone ? _asset : null; } }
 	}

@@ -7,8 +7,6 @@ namespace UnityEngine
 	{
 		private readonly byte[] _bytes;
 
-		public TextAsset(string pText) : this(Encoding.UTF8.GetBytes(pText ?? "")) { }
-
 		internal TextAsset(byte[] pBytes) { _bytes = pBytes; }
 
 		/// <summary>The file read as UTF-8, without a byte-order mark.</summary>
@@ -20,8 +18,6 @@ namespace UnityEngine
 				return Encoding.UTF8.GetString(_bytes, tStart, _bytes.Length - tStart);
 			}
 		}
-
-		public byte[] bytes { get { return (byte[])_bytes.Clone(); } }
 
 		public override string ToString() { return text; }
 	}

@@ -16,6 +16,5 @@ namespace UnityEngine
 		public Color color = Color.white;
 		public int fontSize;
 		public float lineSpacing = 1f;
-		public Font font;
 	}
 }

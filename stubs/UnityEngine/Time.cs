@@ -19,14 +19,5 @@ namespace UnityEngine
 			time += deltaTime;
 			frameCount++;
 		}
-
-		internal static void _reset()
-		{
-			deltaTime = 0;
-			unscaledDeltaTime = 0;
-			timeScale = 1f;
-			time = 0;
-			frameCount = 0;
-		}
 	}
 }

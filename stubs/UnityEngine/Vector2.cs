@@ -12,19 +12,9 @@ namespace UnityEngine
 
 		public static Vector2 zero { get { return new Vector2(0, 0); } }
 
-		public float sqrMagnitude { get { return x * x + y * y; } }
-
-
-
-
 		public static Vector2 operator +(Vector2 pA, Vector2 pB) { return new Vector2(pA.x + pB.x, pA.y + pB.y); }
-		public static Vector2 operator -(Vector2 pA, Vector2 pB) { return new Vector2(pA.x - pB.x, pA.y - pB.y); }
-		public static Vector2 operator *(Vector2 pA, float pD) { return new Vector2(pA.x * pD, pA.y * pD); }
-		public static bool operator ==(Vector2 pA, Vector2 pB) { return (pA - pB).sqrMagnitude < 1e-10f; }
-		public static bool operator !=(Vector2 pA, Vector2 pB) { return !(pA == pB); }
 
 		public static implicit operator Vector2(Vector3 pV) { return new Vector2(pV.x, pV.y); }
-		public static implicit operator Vector3(Vector2 pV) { return new Vector3(pV.x, pV.y, 0); }
 
 		public bool Equals(Vector2 pOther) { return x.Equals(pOther.x) && y.Equals(pOther.y); }
 		public override bool Equals(object pOther) { return pOther is Vector2 && Equals((Vector2)pOther); }

@@ -12,7 +12,6 @@ namespace UnityEngine
 
 		public Vector4(float pX, float pY, float pZ, float pW) { x = pX; y = pY; z = pZ; w = pW; }
 
-		public static Vector4 zero { get { return new Vector4(0, 0, 0, 0); } }
 
 
 

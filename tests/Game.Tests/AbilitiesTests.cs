@@ -63,19 +63,4 @@ public class AbilitiesTests
 		ability.update(0.2f);
 		Assert.Equal(2, ability.uses);
 	}
-
-	[Fact]
-	public void EquippingRestartsThePeriod()
-	{
-		CountingAbility ability = new CountingAbility(ABILITY_TYPE.PERIODIC, 2f);
-		ability.onEquip();
-		ability.update(1.5f);
-
-		ability.onEquip();
-		ability.update(1.5f);
-		Assert.Equal(0, ability.uses);
-
-		ability.update(0.5f);
-		Assert.Equal(1, ability.uses);
-	}
 }

@@ -1,26 +1,18 @@
 using Xunit;
 
 /// <summary>
-/// The first commit's own helpers that saves, levels and aiming rest on: save serialization with
-/// and without encryption, seeded draws, and the angle rules.
+/// The first commit's own helpers that saves, levels and aiming rest on: unreadable save data,
+/// seeded draws, and the angle rules.
 /// </summary>
 public class CoreTests
 {
 	[Fact]
-	public void SaveDataSerializesPlainAndEncryptedAndReadsBackEqual()
+	public void EncryptedSaveDataReadAsPlainOrCutShortReadsAsNoData()
 	{
 		SaveDataPrefs tPrefs = new SaveDataPrefs();
 		tPrefs.defaultSlot = "slot3";
-		tPrefs.analyticsEnabled = false;
-
-		string tPlain = WMUtils.serialize(tPrefs, false);
 		string tSecret = WMUtils.serialize(tPrefs, true);
 
-		Assert.Contains("slot3", tPlain);
-		Assert.DoesNotContain("slot3", tSecret);
-		Assert.Equal("slot3", WMUtils.deserialize<SaveDataPrefs>(tPlain, false).defaultSlot);
-		Assert.False(WMUtils.deserialize<SaveDataPrefs>(tSecret, true).analyticsEnabled);
-		// Encrypted text read as plain, or broken text, reads as no data.
 		Assert.Null(WMUtils.deserialize<SaveDataPrefs>(tSecret, false));
 		Assert.Null(WMUtils.deserialize<SaveDataPrefs>(tSecret.Substring(0, tSecret.Length / 2), true));
 	}

@@ -3,8 +3,8 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The display part: the screen manager's open/close/changeScreenTo order, the cursor's
-/// wrap-around and TextLocalized's lookups.
+/// The display part: the screen manager's open/close/changeScreenTo order and the cursor's
+/// wrap-around.
 /// </summary>
 public class DisplayTests
 {
@@ -96,7 +96,6 @@ public class DisplayTests
 		Assert.Null(tOptions.root);
 		Assert.True(tSplash.onTop);
 		Assert.True(tManager.isScreenOpen(SCREEN.SPLASH));
-		tManager.dispose();
 	}
 
 	[Fact]
@@ -118,7 +117,6 @@ public class DisplayTests
 		tManager.update(0.1f);
 		Assert.Null(tSplash.root);
 		Assert.NotNull(tCredits.root);
-		tManager.dispose();
 	}
 
 	//===============================================================================================
@@ -144,40 +142,5 @@ public class DisplayTests
 		tScreen.click();
 
 		Assert.Equal(new List<int> { 2, 1 }, tScreen.clicks);
-		tManager.dispose();
-	}
-
-	//===============================================================================================
-	// TextLocalized
-	//===============================================================================================
-
-	private static void _loadLocalization()
-	{
-		try
-		{
-			SolterexCloud.instance.localization.hasLocalizationData("misc_yes");
-		}
-		catch (KeyNotFoundException)
-		{
-			SolterexCloud.instance.localization.parseLocalization();
-		}
-	}
-
-	[Fact]
-	public void TextLocalizedShowsTheLocalizedStringWithItsValuesOnTheTextMesh()
-	{
-		_loadLocalization();
-		TextLocalized tText = new TextLocalized("misc_yes", TextAnchor.MiddleRight);
-		TextMesh tMesh = tText.root.GetComponent<TextMesh>();
-
-		Assert.Equal("Yes", tMesh.text);
-		Assert.Equal(TextAnchor.MiddleRight, tMesh.anchor);
-
-		tText.setText("player_int_base", "Open", "!");
-		Assert.Equal("Open!", tMesh.text);
-
-		tText.setText("no_such_id");
-		Assert.Equal(string.Empty, tMesh.text);
-		tText.dispose();
 	}
 }

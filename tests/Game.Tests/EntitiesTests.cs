@@ -112,12 +112,13 @@ public class EntitiesTests
 		// Prop damage 1 × info damage mod 2 kills the 2-health enemy in one hit.
 		tBullet.init( tProp, new BulletInfo( null, 0, 20, 48, 0, TARGET_TYPE.ENEMY, 2 ) );
 
-		for( int i = 0; i < 20 && tBullet.state == BULLET_STATE.IDLE; i++ )
+		// Flying on, it would live 5 s; dying, it is deleted 1 s after the hit.
+		for( int i = 0; i < 40 && !tBullet.doDelete; i++ )
 			tBullet.step( 0.1f );
 
 		Assert.Equal( 1, tEnemy.hits );
 		Assert.True( tEnemy.health <= 0 );
-		Assert.Equal( BULLET_STATE.DIE, tBullet.state );
+		Assert.True( tBullet.doDelete );
 		Assert.True( tBullet.pos.x < 120 );
 	}
 
@@ -137,10 +138,10 @@ public class EntitiesTests
 		tBullet.setPlayer( null );
 		tBullet.init( tProp, new BulletInfo( null, 0, 20, 48, 0, TARGET_TYPE.ENEMY, 2 ) );
 
-		for( int i = 0; i < 20 && tBullet.state == BULLET_STATE.IDLE; i++ )
+		for( int i = 0; i < 40 && !tBullet.doDelete; i++ )
 			tBullet.step( 0.1f );
 
-		Assert.Equal( BULLET_STATE.DIE, tBullet.state );
+		Assert.True( tBullet.doDelete );
 		Assert.Equal( 0, tEnemy.hits );
 		Assert.True( tBullet.pos.x >= 64 && tBullet.pos.x < 96 );
 	}

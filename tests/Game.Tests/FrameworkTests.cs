@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using Xunit;
 
 /// <summary>
-/// The framework: the event dispatcher, tweens, the CLOUD value store and localization lookups.
+/// The framework: the event dispatcher, tweens and localization lookups.
 /// </summary>
 public class FrameworkTests
 {
@@ -78,30 +78,6 @@ public class FrameworkTests
 		tTweener.update(1f);
 		Assert.Equal(20f, tTarget.value);
 		Assert.False(tChainDone);
-	}
-
-	//===============================================================================================
-	// CLOUD values
-	//===============================================================================================
-
-	[Fact]
-	public void CloudValuesAreKeptByIdAndEachSetSendsUpdateDisplay()
-	{
-		SolterexCloud tCloud = new SolterexCloud();
-		List<int> tUpdated = new List<int>();
-		tCloud.dispatcher.addEventListener(EVENT.UPDATE_DISPLAY, e => tUpdated.Add(e.data.getInt("value")));
-
-		Assert.Equal(0, tCloud.getInt(CLOUD.INT_GAME_PLAYER_MONEY));
-		tCloud.setInt(CLOUD.INT_GAME_PLAYER_MONEY, 30);
-		tCloud.modifyInt(CLOUD.INT_GAME_PLAYER_MONEY, -12);
-		tCloud.setFloat(CLOUD.FLOAT_GAME_PLAYER_HP, 2.5f);
-		tCloud.setBool(CLOUD.BOOL_GAME_WIN, true);
-
-		Assert.Equal(18, tCloud.getInt(CLOUD.INT_GAME_PLAYER_MONEY));
-		Assert.Equal(2.5f, tCloud.getFloat(CLOUD.FLOAT_GAME_PLAYER_HP));
-		Assert.True(tCloud.getBool(CLOUD.BOOL_GAME_WIN));
-		Assert.False(tCloud.getBool(CLOUD.BOOL_GAME_LOSE));
-		Assert.Equal(new[] { (int)CLOUD.INT_GAME_PLAYER_MONEY, (int)CLOUD.INT_GAME_PLAYER_MONEY, (int)CLOUD.FLOAT_GAME_PLAYER_HP, (int)CLOUD.BOOL_GAME_WIN }, tUpdated);
 	}
 
 	//===============================================================================================

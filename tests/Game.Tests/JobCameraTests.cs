@@ -10,8 +10,8 @@ using Xunit;
 /// </summary>
 public class JobCameraTests
 {
-	/// <summary>Launch, accept privacy, Play, pick slot 1, skip the intro: the velvet room loads.</summary>
-	private static readonly string[] _NEW_GAME = { "wait 600", "tap Return", "wait 60", "tap Return", "wait 120", "tap DownArrow", "wait 10", "tap Return", "wait 120", "tap F", "wait 30", "tap F" };
+	/// <summary>Launch, Play, pick slot 1, skip the intro: the velvet room loads.</summary>
+	private static readonly string[] _NEW_GAME = { "wait 600", "tap Return", "wait 120", "tap DownArrow", "wait 10", "tap Return", "wait 120", "tap F", "wait 30", "tap F" };
 
 	/// <summary>A dump's line for pName at the top of its tree: position, and size and target for a camera.</summary>
 	private static Match _line(string pDump, string pName)
@@ -121,7 +121,7 @@ public class JobCameraTests
 	public void RenderTargetsFollowTheWindowSize()
 	{
 		// Graphics from the splash; the other aspect's only size, 1366x768.
-		string tOutput = HostRun.run(HostRun.newDataPath(), "wait 600", "tap Return", "wait 30", "tap DownArrow", "wait 5", "tap DownArrow", "wait 5", "tap Return", "wait 40",
+		string tOutput = HostRun.run(HostRun.newDataPath(), "wait 600", "tap DownArrow", "wait 5", "tap DownArrow", "wait 5", "tap Return", "wait 40",
 			"dump", "tap LeftArrow", "wait 5", "tap LeftArrow", "wait 5", "tap DownArrow", "wait 5", "tap Return", "wait 5", "tap RightArrow", "wait 5", "tap Return", "wait 5", "dump");
 		string[] tDumps = _dumps(tOutput);
 

@@ -9,10 +9,10 @@ using Xunit;
 /// </summary>
 public class JobCollectionTests
 {
-	/// <summary>Launch, accept privacy, Play, pick slot 1; a new game skips its intro cutscene.</summary>
+	/// <summary>Launch, Play, pick slot 1; a new game skips its intro cutscene.</summary>
 	private static List<string> _toVelvetRoom(bool pNewGame)
 	{
-		List<string> tLines = new List<string> { "wait 600", "tap Return", "wait 60", "tap Return", "wait 120", "tap DownArrow", "wait 10", "tap Return", "wait 120" };
+		List<string> tLines = new List<string> { "wait 600", "tap Return", "wait 120", "tap DownArrow", "wait 10", "tap Return", "wait 120" };
 		if (pNewGame)
 		{
 			tLines.AddRange(new[] { "tap F", "wait 30", "tap F" });

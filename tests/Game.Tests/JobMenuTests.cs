@@ -9,7 +9,7 @@ using Xunit;
 /// </summary>
 public class JobMenuTests
 {
-	/// <summary>Loading, bump and splash pass by themselves on a first launch too.</summary>
+	/// <summary>Loading and bump pass by themselves, to the splash.</summary>
 	private const string _LAUNCH = "wait 600";
 
 	/// <summary>The screens open in a dump, bottom to top.</summary>
@@ -37,7 +37,7 @@ public class JobMenuTests
 	/// </summary>
 	private static string[] _inNewRun(params string[] pLines)
 	{
-		List<string> tLines = new List<string> { _LAUNCH, "tap Return", "wait 30", "tap Return", "wait 60", "tap DownArrow", "wait 5", "tap Return",
+		List<string> tLines = new List<string> { _LAUNCH, "tap Return", "wait 60", "tap DownArrow", "wait 5", "tap Return",
 			"wait 60", "tap Escape", "wait 30", "tap F", "wait 300", "tap Escape", "wait 40" };
 		tLines.AddRange(pLines);
 		return tLines.ToArray();
@@ -53,14 +53,14 @@ public class JobMenuTests
 	//===============================================================================================
 
 	[Fact]
-	public void FirstLaunchShowsLoadingThenPrivacyOverTheSplashThenSaveSelect()
+	public void FirstLaunchShowsLoadingBumpAndSplashThenSaveSelect()
 	{
-		string tOutput = HostRun.run(HostRun.newDataPath(), "wait 2", "dump", "wait 298", "dump", "wait 300", "dump", "tap Return", "wait 30", "tap Return", "wait 60", "dump");
+		string tOutput = HostRun.run(HostRun.newDataPath(), "wait 2", "dump", "wait 298", "dump", "wait 300", "dump", "tap Return", "wait 60", "dump");
 		string[] tDumps = _dumps(tOutput);
 
 		Assert.Equal(new[] { "ScreenLoading" }, _screens(tDumps[1]));
 		Assert.Equal(new[] { "ScreenBump" }, _screens(tDumps[2]));
-		Assert.Equal(new[] { "ScreenSplash", "ScreenPrivacy" }, _screens(tDumps[3]));
+		Assert.Equal(new[] { "ScreenSplash" }, _screens(tDumps[3]));
 		Assert.Equal(new[] { "ScreenSaveSelect" }, _screens(tDumps[4]));
 		Assert.Equal(3, Regex.Matches(tDumps[4], "text=\"New game\"").Count);
 		Assert.DoesNotContain("Error", tOutput);
@@ -75,7 +75,7 @@ public class JobMenuTests
 	{
 		string tPath = HostRun.newDataPath();
 		// Slot 1 starts a new game (its intro cutscene).
-		string tFirst = HostRun.run(tPath, _LAUNCH, "tap Return", "wait 30", "tap Return", "wait 60", "tap DownArrow", "wait 5", "tap Return", "wait 30", "dump");
+		string tFirst = HostRun.run(tPath, _LAUNCH, "tap Return", "wait 60", "tap DownArrow", "wait 5", "tap Return", "wait 30", "dump");
 		Assert.Contains("ScreenCutscene", _screens(_dumps(tFirst)[1]));
 		string tSlot = Path.Combine(tPath, "slot1.wmdata");
 		Assert.True(File.Exists(tSlot));
@@ -99,30 +99,38 @@ public class JobMenuTests
 	// Job 3: what's new and the analytics opt-in
 	//===============================================================================================
 
-	[Fact]
-	public void WhatsNewOpensFromTheSplashAndTheAnalyticsChoiceIsKept()
+	/// <summary>From the splash: Options, down to Privacy (the eighth row), and open it.</summary>
+	private static List<string> _toPrivacy()
 	{
-		string tPath = HostRun.newDataPath();
-		// Deny on the privacy screen, then what's new (left of the splash menu).
-		string tFirst = HostRun.run(tPath, _LAUNCH, "tap RightArrow", "wait 5", "tap Return", "wait 30", "tap LeftArrow", "wait 5", "tap Return", "wait 40", "dump");
-		string tWhatsNew = _dumps(tFirst)[1];
-		Assert.Equal(new[] { "ScreenSplash", "ScreenWhatsNew" }, _screens(tWhatsNew));
-		// Its title, beside the splash button of the same name.
-		Assert.Equal(2, Regex.Matches(tWhatsNew, "text=\"What's new\"").Count);
-		Assert.DoesNotContain("[Analytics] FLOW / WhatsNew", tFirst);
-
-		// The next start asks nothing and logs nothing; Options > Privacy > Confirm turns it on.
-		List<string> tLines = new List<string> { _LAUNCH, "dump", "tap DownArrow", "wait 5", "tap Return", "wait 40" };
+		List<string> tLines = new List<string> { _LAUNCH, "tap DownArrow", "wait 5", "tap Return", "wait 40" };
 		for (int i = 0; i < 7; i++)
 		{
 			tLines.Add("tap DownArrow");
 		}
-		tLines.AddRange(new[] { "tap Return", "wait 40", "dump", "tap Return", "wait 40" });
+		tLines.AddRange(new[] { "tap Return", "wait 40", "dump" });
+		return tLines;
+	}
+
+	[Fact]
+	public void WhatsNewOpensFromTheSplashAndTheAnalyticsChoiceIsKept()
+	{
+		string tPath = HostRun.newDataPath();
+		// Options > Privacy > Deny, back to the splash, then what's new (left of the splash menu).
+		List<string> tLines = _toPrivacy();
+		tLines.AddRange(new[] { "tap RightArrow", "wait 5", "tap Return", "wait 40", "tap Escape", "wait 40", "tap LeftArrow", "wait 5", "tap Return", "wait 40", "dump" });
+		string tFirst = HostRun.run(tPath, tLines.ToArray());
+		string[] tDumps = _dumps(tFirst);
+		Assert.Equal(new[] { "ScreenSplash", "ScreenOptions", "ScreenPrivacy" }, _screens(tDumps[1]));
+		Assert.Equal(new[] { "ScreenSplash", "ScreenWhatsNew" }, _screens(tDumps[2]));
+		// Its title, beside the splash button of the same name.
+		Assert.Equal(2, Regex.Matches(tDumps[2], "text=\"What's new\"").Count);
+		Assert.DoesNotContain("[Analytics] FLOW / WhatsNew", tFirst);
+
+		// The next start logs nothing; Options > Privacy > Confirm turns it on.
+		tLines = _toPrivacy();
+		tLines.AddRange(new[] { "tap Return", "wait 40" });
 		string tSecond = HostRun.run(tPath, tLines.ToArray());
-		string[] tDumps = _dumps(tSecond);
-		Assert.Equal(new[] { "ScreenSplash" }, _screens(tDumps[1]));
 		Assert.DoesNotContain("[Analytics] FLOW / GameLaunch", tSecond);
-		Assert.Equal(new[] { "ScreenSplash", "ScreenOptions", "ScreenPrivacy" }, _screens(tDumps[2]));
 		Assert.Contains("[Analytics] FLOW / AcceptPrivacy", tSecond);
 
 		Assert.Contains("[Analytics] FLOW / GameLaunch", HostRun.run(tPath, "wait 5"));
@@ -183,7 +191,7 @@ public class JobMenuTests
 	public void VolumesTogglesGraphicsAndRebindingAreKeptAcrossStarts()
 	{
 		string tPath = HostRun.newDataPath();
-		List<string> tLines = new List<string> { _LAUNCH, "tap Return", "wait 30",
+		List<string> tLines = new List<string> { _LAUNCH,
 			// Options: music down a step, auto item on.
 			"tap DownArrow", "wait 5", "tap Return", "wait 40", "tap LeftArrow", "wait 5", "tap DownArrow", "tap DownArrow", "wait 5", "tap Return", "wait 5" };
 		// Controls (two rows above Done): Move up, listen, K.

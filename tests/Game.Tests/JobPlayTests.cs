@@ -12,10 +12,10 @@ using Xunit;
 /// </summary>
 public class JobPlayTests
 {
-	/// <summary>Launch, accept privacy, Play, pick slot 1 (a new game).</summary>
+	/// <summary>Launch, Play, pick slot 1 (a new game).</summary>
 	private static List<string> _toNewGame()
 	{
-		return new List<string> { "wait 600", "tap Return", "wait 30", "tap Return", "wait 60", "tap DownArrow", "wait 10", "tap Return" };
+		return new List<string> { "wait 600", "tap Return", "wait 60", "tap DownArrow", "wait 10", "tap Return" };
 	}
 
 	/// <summary>Holds pKey for pFrames, dumping every 50 frames; with pCast, Q as the walk starts.</summary>

@@ -12,10 +12,10 @@ using Xunit;
 /// </summary>
 public class JobProgressTests
 {
-	/// <summary>Launch, accept privacy, Play, pick slot 1.</summary>
+	/// <summary>Launch, Play, pick slot 1.</summary>
 	private static List<string> _toSlot()
 	{
-		return new List<string> { "wait 600", "tap Return", "wait 60", "tap Return", "wait 120", "tap DownArrow", "wait 10", "tap Return" };
+		return new List<string> { "wait 600", "tap Return", "wait 120", "tap DownArrow", "wait 10", "tap Return" };
 	}
 
 	/// <summary>
@@ -121,7 +121,7 @@ public class JobProgressTests
 		Assert.Contains("ScreenGameplay", tDumps[3]);
 
 		// The credits, from the title screen: they scroll, and deny closes them.
-		tOutput = HostRun.run(HostRun.newDataPath(), "wait 600", "tap Return", "wait 60", "tap DownArrow", "wait 5", "tap DownArrow", "wait 5", "tap DownArrow", "wait 5", "tap Return", "wait 120", "dump", "tap Escape", "wait 120", "dump");
+		tOutput = HostRun.run(HostRun.newDataPath(), "wait 600", "tap DownArrow", "wait 5", "tap DownArrow", "wait 5", "tap DownArrow", "wait 5", "tap Return", "wait 120", "dump", "tap Escape", "wait 120", "dump");
 		tDumps = tOutput.Split("== frame");
 		Assert.Contains("ScreenCredits", tDumps[1]);
 		Assert.Contains("text=\"Header 0\"", tDumps[1]);
