@@ -23,6 +23,11 @@ public class AchievementManager
 
 	private List<ACHIEVEMENT> _unlocked;
 	private List<ACHIEVEMENT> _pending;
+	/// <summary>
+	/// The run whose floor the player has entered (its transition finished). A floor left before
+	/// that, such as the saved one a continued run is loaded onto, was not played.
+	/// </summary>
+	private DataGame _playedRun;
 
 	public static AchievementManager instance {
 		get {
@@ -38,7 +43,7 @@ public class AchievementManager
 	}
 
 	/// <summary>
-	/// Reads the achievements earned before.
+	/// Reads the achievements earned before, and listens for the floors the player enters.
 	/// </summary>
 	public void init()
 	{
@@ -51,6 +56,12 @@ public class AchievementManager
 				_unlocked.AddRange(pData);
 			}
 		}, _FILE, _ENCRYPT);
+		SolterexCloud.instance.dispatcher.addEventListener(EVENT.WORLD_LOADED, _onFloorEntered);
+	}
+
+	private void _onFloorEntered(WMEvent pEvent)
+	{
+		_playedRun = ConstantsPlayer.instance.gameData;
 	}
 
 	/// <summary>
@@ -135,7 +146,7 @@ public class AchievementManager
 			case ACHIEVEMENT.UNLOCK_ALL_ITEMS:				return pGame.getFlag(FLAG.UNLOCK_ALL_ITEMS) > 0;
 			// Tested as a level is left, before its damage count is reset. The parlor doesn't count.
 			case ACHIEVEMENT.LEVEL_NO_DAMAGE:
-				return pGame.currentWorld != WORLD_DEF.NONE && pGame.currentWorld != WORLD_DEF.VELVET_ROOM && pGame.levelDamageTaken <= 0;
+				return _playedRun == pGame && pGame.currentWorld != WORLD_DEF.NONE && pGame.currentWorld != WORLD_DEF.VELVET_ROOM && pGame.levelDamageTaken <= 0;
 			// Tested as a level is left, before World clears TIME_RUN_OUT for the next one.
 			case ACHIEVEMENT.ESCAPE_WITH_TIMEOUT:			return pGame.getFlag(FLAG.TIME_RUN_OUT) > 0;
 			case ACHIEVEMENT.WIN_NO_WEAPON:					return pGame.getFlag(FLAG.WIN_NO_WEAPON) > 0;

@@ -392,7 +392,7 @@ public class ScreenOptions : ScreenBase
 	/**
 	 * Make numbers look nice
 	 */
-	private int _cleanNumber(float pVal) { return Mathf.FloorToInt(pVal * 10f) * 10; }
+	private int _cleanNumber(float pVal) { return Mathf.RoundToInt(pVal * 10f) * 10; }
 
 	//========================================================================================================
 	// ON INPUT

@@ -52,7 +52,7 @@ namespace InControl
 
 		/// <summary>
 		/// The next control pressed (once all are released) is offered to the set's
-		/// ListenOptions.OnBindingFound; if that accepts it, it replaces pSource.
+		/// ListenOptions.OnBindingFound when it is let go; if that accepts it, it replaces pSource.
 		/// </summary>
 		public void ListenForBindingReplacing(BindingSource pSource) { _owner.startListening(this, pSource); }
 
@@ -114,6 +114,7 @@ namespace InControl
 		private PlayerAction _listening;
 		private BindingSource _replacing;
 		private bool _waitForRelease;
+		private BindingSource _pressed;
 
 		public BindingListenOptions ListenOptions { get; set; }
 
@@ -149,6 +150,7 @@ namespace InControl
 			_listening = pAction;
 			_replacing = pReplacing;
 			_waitForRelease = true;
+			_pressed = null;
 		}
 
 		internal void stopListening(PlayerAction pAction)
@@ -176,7 +178,15 @@ namespace InControl
 				_waitForRelease = tFound != null;
 				return;
 			}
-			if (tFound == null) { return; }
+			// A control is offered once it is let go, so its whole press belongs to the listener.
+			if (_pressed == null)
+			{
+				_pressed = tFound;
+				return;
+			}
+			if (_pressed.GetValue() > 0) { return; }
+			tFound = _pressed;
+			_pressed = null;
 
 			PlayerAction tAction2 = _listening;
 			bool tAccept = ListenOptions.OnBindingFound == null || ListenOptions.OnBindingFound(tAction2, tFound);

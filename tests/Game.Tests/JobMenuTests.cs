@@ -191,19 +191,38 @@ public class JobMenuTests
 	public void VolumesTogglesGraphicsAndRebindingAreKeptAcrossStarts()
 	{
 		string tPath = HostRun.newDataPath();
-		List<string> tLines = new List<string> { _LAUNCH,
-			// Options: music down a step, auto item on.
-			"tap DownArrow", "wait 5", "tap Return", "wait 40", "tap LeftArrow", "wait 5", "tap DownArrow", "tap DownArrow", "wait 5", "tap Return", "wait 5" };
+		// Options: music down three steps, auto item on.
+		List<string> tLines = new List<string> { _LAUNCH, "tap DownArrow", "wait 5", "tap Return", "wait 40" };
+		for (int i = 0; i < 3; i++)
+		{
+			tLines.AddRange(new[] { "tap LeftArrow", "wait 5", "dump" });
+		}
+		tLines.AddRange(new[] { "tap DownArrow", "tap DownArrow", "wait 5", "tap Return", "wait 5" });
 		// Controls (two rows above Done): Move up, listen, K.
 		for (int i = 0; i < 6; i++)
 		{
 			tLines.Add("tap DownArrow");
 		}
-		tLines.AddRange(new[] { "tap Return", "wait 40", "tap DownArrow", "wait 5", "tap DownArrow", "wait 5", "tap Return", "wait 20", "tap K", "wait 20",
+		tLines.AddRange(new[] { "tap Return", "wait 40", "tap DownArrow", "wait 5", "tap DownArrow", "wait 5", "tap Return", "wait 20", "tap K", "wait 20" });
+		// Four rows down, Potion: listen, and Escape cancels the rebind only.
+		for (int i = 0; i < 4; i++)
+		{
+			tLines.AddRange(new[] { "tap DownArrow", "wait 5" });
+		}
+		tLines.AddRange(new[] { "tap Return", "wait 20", "tap Escape", "wait 40", "dump",
+			// Interact (right, down): G; the H after it finds no rebind pending.
+			"tap RightArrow", "wait 5", "tap DownArrow", "wait 5", "tap Return", "wait 20", "tap G", "wait 40", "tap H", "wait 40", "dump",
 			"tap Escape", "wait 40", "tap Escape", "wait 40",
 			// Graphics: from Back, left to the first resolution (1280x720), then to the fullscreen toggle.
 			"tap DownArrow", "wait 5", "tap Return", "wait 40", "tap LeftArrow", "wait 5", "tap Return", "wait 5", "tap LeftArrow", "wait 5", "tap LeftArrow", "wait 5", "tap Return", "wait 5", "tap Escape", "wait 40" });
-		HostRun.run(tPath, tLines.ToArray());
+		string[] tDumps = _dumps(HostRun.run(tPath, tLines.ToArray()));
+
+		Assert.Equal("90%", _valueOf(tDumps[1], "Music"));
+		Assert.Equal("80%", _valueOf(tDumps[2], "Music"));
+		Assert.Equal("70%", _valueOf(tDumps[3], "Music"));
+		Assert.Contains("ScreenModifyControls", _screens(tDumps[4]));
+		Assert.Equal("R", _valueOf(tDumps[4], "Potion"));
+		Assert.Equal("G", _valueOf(tDumps[5], "Interact"));
 
 		tLines = new List<string> { _LAUNCH, "tap DownArrow", "wait 5", "tap Return", "wait 40", "dump" };
 		for (int i = 0; i < 8; i++)
@@ -211,14 +230,15 @@ public class JobMenuTests
 			tLines.Add("tap DownArrow");
 		}
 		tLines.AddRange(new[] { "tap Return", "wait 40", "dump", "tap Escape", "wait 40", "tap Escape", "wait 40", "tap DownArrow", "wait 5", "tap Return", "wait 40", "dump" });
-		string[] tDumps = _dumps(HostRun.run(tPath, tLines.ToArray()));
+		tDumps = _dumps(HostRun.run(tPath, tLines.ToArray()));
 
-		Assert.Equal("90%", _valueOf(tDumps[1], "Music"));
+		Assert.Equal("70%", _valueOf(tDumps[1], "Music"));
 		Assert.Equal("100%", _valueOf(tDumps[1], "Sound"));
 		Assert.Equal("On", _valueOf(tDumps[1], "Auto item"));
 		Assert.Equal("Off", _valueOf(tDumps[1], "Mouse control"));
 		Assert.Contains("ScreenModifyControls", _screens(tDumps[2]));
 		Assert.Equal("K", _valueOf(tDumps[2], "Move up"));
+		Assert.Equal("G", _valueOf(tDumps[2], "Interact"));
 		Assert.Equal(new[] { "ScreenOptionsGraphics" }, _screens(tDumps[3]));
 		Assert.Contains("text=\"1280 x 720 (16:9, Windowed) \"", tDumps[3]);
 		// Only the resolutions of the current aspect are shown.

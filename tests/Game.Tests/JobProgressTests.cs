@@ -152,7 +152,7 @@ public class JobProgressTests
 	}
 
 	[Fact]
-	public void AWonRunPlaysTheOutroCutsceneThenTheEndGameScreen()
+	public void AContinuedRunUnlocksNothingUntilAFloorIsLeftUnhurtAndAWinPlaysTheOutroThenTheEndGameScreen()
 	{
 		// A run saved on its last floor: the one-stamp test room (no boss, so its exit is open,
 		// straight up from the start), with END_GAME next in the playlist.
@@ -166,20 +166,24 @@ public class JobProgressTests
 		File.Delete(Path.Combine(tPath, "prefs.wmdata"));
 
 		List<string> tLines = _toSlot();
-		tLines.AddRange(new[] { "wait 300", "tap Return", "wait 200" });
+		tLines.AddRange(new[] { "wait 300", "tap Return", "wait 200", "dump" });
 		HostRun.walk(tLines, "W", 240);
 		tLines.AddRange(new[] { "wait 60", "dump", "wait 1500", "dump" });
 		string tOutput = HostRun.run(tPath, tLines.ToArray());
 		string[] tDumps = tOutput.Split("== frame");
 
 		Assert.DoesNotContain("Error", tOutput);
-		Assert.Equal(3, tDumps.Length);
+		Assert.Equal(4, tDumps.Length);
+		// Loading the saved floor earns nothing; leaving it unhurt does.
+		Assert.Contains("EnterWorld / WORLDKM", tDumps[0]);
+		Assert.DoesNotContain("[Achievement]", tDumps[0]);
+		Assert.Contains("[Achievement] unlocked LEVEL_NO_DAMAGE", tDumps[1]);
 		// The first win plays the standard outro, then opens the end-game screen.
-		Assert.Contains("ScreenCutscene", tDumps[1]);
-		Assert.Contains("text=\"Outro 1\"", tDumps[1]);
-		Assert.DoesNotContain("ScreenCutscene", tDumps[2]);
-		Assert.Contains("ScreenEndGame", tDumps[2]);
-		Assert.Contains("text=\"Game win\"", tDumps[2]);
+		Assert.Contains("ScreenCutscene", tDumps[2]);
+		Assert.Contains("text=\"Outro 1\"", tDumps[2]);
+		Assert.DoesNotContain("ScreenCutscene", tDumps[3]);
+		Assert.Contains("ScreenEndGame", tDumps[3]);
+		Assert.Contains("text=\"Game win\"", tDumps[3]);
 	}
 
 	//==============================================================================================
