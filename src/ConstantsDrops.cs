@@ -148,8 +148,8 @@ public class ConstantsDrops
 					pResult.Add(new DropResult(DROP_RESULT_TYPE.MAGIC));
 					break;
 				case TABLE_WEIGHT_TYPE.POTION:
-					// Any real potion: SMALL_HEAL (1) up to HALLUCINATE, the last.
-					pResult.Add(new DropResult(DROP_RESULT_TYPE.POTION, SolterexCloud.instance.random.getRandomInt(1, (int)POTION_TYPE.HALLUCINATE, _SEED_SESSION)));
+					// A real potion, drawn by the potions' weights.
+					pResult.Add(new DropResult(DROP_RESULT_TYPE.POTION, (int)ConstantsPotions.instance.getWeightedPotion(_SEED_SESSION)));
 					break;
 				case TABLE_WEIGHT_TYPE.ITEM_LIST:
 					if (tWeight.items.Length == 0) break;

@@ -129,8 +129,9 @@ public class ConstantsItems
 	}
 
 	/// <summary>
-	/// One line per visible stat the item changes ("+2 Damage"), then, with pAbilities, one per
-	/// visible ability description.
+	/// One line per visible stat the item changes, by what its points add to the stat in the
+	/// stat's format (2 points of max magic, 10 a point: "+20 Maxmp"), then, with pAbilities, one
+	/// per visible ability description.
 	/// </summary>
 	public string getItemEffects(ITEM pItem, bool pAbilities)
 	{
@@ -143,8 +144,8 @@ public class ConstantsItems
 				continue;
 			}
 			CharacterStat data = ConstantsPlayer.instance.gameData.getStatData(stat.Key);
-			string value = string.Format(data.format(), stat.Value.value);
-			lines.Add((stat.Value.value > 0 ? "+" : string.Empty) + value + " " + SolterexCloud.instance.localization.getLocalizationString(data.name()));
+			float added = stat.Value.value * data.normalizedPointValue();
+			lines.Add((added > 0 ? "+" : string.Empty) + string.Format(data.format(), added) + " " + SolterexCloud.instance.localization.getLocalizationString(data.name()));
 		}
 		if (pAbilities)
 		{

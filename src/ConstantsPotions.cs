@@ -18,6 +18,9 @@ public class ConstantsPotions
 	/// </summary>
 	private const string _SEED_SESSION = "gamegen";
 
+	/// <summary>The weight pool of potion drops.</summary>
+	private const string _WEIGHT_SESSION = "potions";
+
 	private static ConstantsPotions _instance;
 
 	private Dictionary<POTION_TYPE, PotionDef> _defs;
@@ -77,6 +80,22 @@ public class ConstantsPotions
 	public string getPotionAssetName(POTION_TYPE pType)
 	{
 		return _defs[pType].assetName;
+	}
+
+	/// <summary>
+	/// A potion type drawn by the definitions' weights, so a weight of 0 never drops; the draw
+	/// comes from the seed session pSeedSession.
+	/// </summary>
+	public POTION_TYPE getWeightedPotion(string pSeedSession)
+	{
+		SolterexCloud.instance.random.startWeight(_WEIGHT_SESSION);
+		foreach (PotionDef def in _defs.Values)
+		{
+			SolterexCloud.instance.random.addWeight(def.type(), def.weight(), _WEIGHT_SESSION);
+		}
+		POTION_TYPE tType = SolterexCloud.instance.random.getWeight<POTION_TYPE>(_WEIGHT_SESSION, pSeedSession);
+		SolterexCloud.instance.random.endWeight(_WEIGHT_SESSION);
+		return tType;
 	}
 
 	/// <summary>

@@ -87,7 +87,7 @@ public class WMAssetManager
 	/// </summary>
 	public Sprite[] getAnimationFrames(ANIM pAnim)
 	{
-		return Resources.LoadAll<Sprite>(_manifest.anims[pAnim]);
+		return Resources.LoadAll<Sprite>(pAnim.ToString());
 	}
 
 	public float getAnimationFrameRate(ANIM pAnim)

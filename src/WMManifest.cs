@@ -3,8 +3,10 @@ using System.Collections.Generic;
 
 /// <summary>
 /// The resource names behind the asset enums, built from the enum member names: an ASSET is the
-/// prefab "Prefabs/NAME", a SPRITE the sheet "Sprites/NAME" (frame 0), an ANIM its own name, a
-/// SOUND the clip "Sounds/FOLDER/NAME", and a FONT the ASSET of the same name. The folder of a
+/// prefab "Prefabs/NAME", a SPRITE the sheet "Sprites/NAME" (frame 0), an ANIM its state within
+/// its asset (its name less the asset's: Pickups_gold_big is "gold_big", the name that
+/// AnimatedElement.animate(string) takes), a SOUND the clip "Sounds/FOLDER/NAME", and a FONT the
+/// ASSET of the same name. The folder of a
 /// SOUND comes from its name prefix; names that match no folder go to Unused.
 /// </summary>
 public class WMManifest
@@ -55,7 +57,12 @@ public class WMManifest
 		anims = new Dictionary<ANIM, string>();
 		foreach (ANIM tAnim in WMUtils.getEnumList<ANIM>())
 		{
-			anims.Add(tAnim, tAnim == ANIM.NONE ? string.Empty : tAnim.ToString());
+			string tName = tAnim == ANIM.NONE ? string.Empty : tAnim.ToString();
+			foreach (ASSET tAsset in paths.Keys)
+			{
+				if (tName.StartsWith(tAsset + "_", StringComparison.Ordinal)) { tName = tName.Substring(tAsset.ToString().Length + 1); break; }
+			}
+			anims.Add(tAnim, tName);
 		}
 
 		fonts = new Dictionary<FONT, ASSET>();

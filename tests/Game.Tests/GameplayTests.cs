@@ -33,11 +33,21 @@ public class GameplayTests
 			List<DropResult> again = ConstantsDrops.instance.getDropsFromTable(DROP_TABLE.LOTS_OF_GOLD, false, 7, false);
 			Assert.Equal(gold.Count, again.Count);
 
-			// A single sure potion entry gives one real potion.
-			List<DropResult> potion = ConstantsDrops.instance.getDropsFromTable(DROP_TABLE.ONLY_POTION, false, 1, false);
-			Assert.Single(potion);
-			Assert.Equal(DROP_RESULT_TYPE.POTION, potion[0].type);
-			Assert.InRange(potion[0].itemId, (int)POTION_TYPE.SMALL_HEAL, (int)POTION_TYPE.HALLUCINATE);
+			// A single sure potion entry gives one potion, drawn by the potions' weights: those of
+			// weight 0 never drop.
+			HashSet<POTION_TYPE> potions = new HashSet<POTION_TYPE>();
+			for (int i = 0; i < 300; i++)
+			{
+				List<DropResult> potion = ConstantsDrops.instance.getDropsFromTable(DROP_TABLE.ONLY_POTION, false, i, false);
+				Assert.Single(potion);
+				Assert.Equal(DROP_RESULT_TYPE.POTION, potion[0].type);
+				potions.Add((POTION_TYPE)potion[0].itemId);
+			}
+			Assert.DoesNotContain(POTION_TYPE.NONE, potions);
+			Assert.DoesNotContain(POTION_TYPE.HALLUCINATE, potions);
+			Assert.DoesNotContain(POTION_TYPE.SPELL_DRAIN, potions);
+			Assert.DoesNotContain(POTION_TYPE.SPELL_POWER, potions);
+			Assert.Equal(11, potions.Count);
 
 			// A table with no class drops nothing.
 			Assert.Empty(ConstantsDrops.instance.getDropsFromTable(DROP_TABLE.NONE, false, 1, false));
@@ -46,6 +56,16 @@ public class GameplayTests
 		{
 			if (Directory.Exists(folder)) Directory.Delete(folder, true);
 		}
+	}
+
+	[Fact]
+	public void ADroppedCoinPlaysTheGoldAnimationOfThePickupsSheet()
+	{
+		// As World's cache and _requestGold give a coin out.
+		PickupGoldBase coin = new PickupGoldBase();
+		coin.setTween(new WMTweener());
+		coin.init(0, 0);
+		Assert.Equal("Pickups_gold_big", coin.root.GetComponent<SpriteRenderer>().sprite.name);
 	}
 
 	[Fact]

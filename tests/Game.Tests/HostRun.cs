@@ -61,4 +61,24 @@ public static class HostRun
 		ConstantsPlayer.instance.loadSlot(out tIsNew);
 		return tPath;
 	}
+
+	/// <summary>
+	/// Saves a run on slot 1 of a new save folder, on its last floor: the one-stamp test room (no
+	/// boss, its exit open straight up from the start), with END_GAME next; pSetup changes the run
+	/// first. The next start continues it. Returns the folder.
+	/// </summary>
+	public static string saveTestRoomRun(Action<DataGame> pSetup)
+	{
+		string tPath = loadNewSlot("slot1");
+		ConstantsPlayer.instance.buildOrLoadGameState();
+		DataGame tGame = ConstantsPlayer.instance.gameData;
+		tGame.setFlag(FLAG.WORLD_GAME_SEED, 1000);
+		tGame.replaceWorldPlaylist(WORLD_DEF.WORLDKM, 1);
+		tGame.setFlag(FLAG.WORLD_PLAYLIST_INDEX, 0);
+		pSetup(tGame);
+		ConstantsPlayer.instance.saveGameData();
+		ConstantsPlayer.instance.saveSlot();
+		File.Delete(Path.Combine(tPath, "prefs.wmdata"));
+		return tPath;
+	}
 }

@@ -129,6 +129,7 @@ public class JobCollectionTests
 		Assert.DoesNotContain("ScreenDesecrationHint", tDumps[2]);
 		Assert.Contains("text=\"Scar\"", tDumps[2]);
 		Assert.Contains("COSMETIC_SCAR (", tDumps[2]);
+		Assert.Matches(@"\n    Player\(Clone\) \([^)]*\) sprite=Player_scar_idle_", tDumps[2]);
 		// After a first death the mode select offers insanity besides normal.
 		Assert.Contains("ScreenSelectMode", tDumps[3]);
 		Assert.Contains("text=\"Insanity\"", tDumps[3]);

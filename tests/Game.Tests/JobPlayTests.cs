@@ -123,6 +123,11 @@ public class JobPlayTests
 			Assert.InRange(tBefore.x - tAfter.x, 40f, 60f);
 			Assert.Equal(tBefore.y, tAfter.y);
 			Assert.NotEqual(tAfter, _player(tDumps[4]));
+			// The Seeker shows her sprite in every dump: standing, walking and firing.
+			for (int i = 1; i < tDumps.Length; i++)
+			{
+				Assert.Matches(@"\n  Player \([^)]*\)\n    Player\(Clone\) \([^)]*\) sprite=Player_woman_(idle|attack)_", tDumps[i]);
+			}
 
 			// Bullets kill enemies; enemies hurt the player or fire at him.
 			string tPlay = string.Join("", tDumps, 4, tDumps.Length - 4);
@@ -131,6 +136,24 @@ public class JobPlayTests
 		}
 		Assert.True(tKilled, "no enemy killed");
 		Assert.True(tAttacked, "no enemy attack");
+	}
+
+	[Fact]
+	public void TheInventoryShowsWhatAnOrgansStatAddsAndHasEveryStringItNeeds()
+	{
+		// A saved run with a cyan eye (one point of damage percent, 10 a point) in the brain socket.
+		string tPath = HostRun.saveTestRoomRun(pGame => pGame.addDropToInventory(ConstantsItems.instance.getItemDef(ITEM.ORGAN_BRAIN_CYAN_EYE), false, false));
+
+		// Continue, open the inventory and click the brain socket (UI (-313, 53)).
+		List<string> tLines = _toNewGame();
+		tLines.AddRange(new[] { "wait 300", "tap Return", "wait 200", "tap C", "wait 40", "mouse 300 652", "wait 5", "click", "wait 60", "dump" });
+		string tOutput = HostRun.run(tPath, tLines.ToArray());
+
+		Assert.DoesNotContain("ERROR", tOutput);
+		Assert.Contains("ScreenCharacter", tOutput);
+		Assert.Contains("text=\"Stats\"", tOutput);
+		Assert.Contains("text=\"Cyan eye\"", tOutput);
+		Assert.Contains("text=\"+10% Dmg\"", tOutput);
 	}
 
 	//===============================================================================================

@@ -154,16 +154,8 @@ public class JobProgressTests
 	[Fact]
 	public void AContinuedRunUnlocksNothingUntilAFloorIsLeftUnhurtAndAWinPlaysTheOutroThenTheEndGameScreen()
 	{
-		// A run saved on its last floor: the one-stamp test room (no boss, so its exit is open,
-		// straight up from the start), with END_GAME next in the playlist.
-		string tPath = _newSlot();
-		DataGame tGame = ConstantsPlayer.instance.gameData;
-		tGame.setFlag(FLAG.WORLD_GAME_SEED, 1000);
-		tGame.replaceWorldPlaylist(WORLD_DEF.WORLDKM, 1);
-		tGame.setFlag(FLAG.WORLD_PLAYLIST_INDEX, 0);
-		ConstantsPlayer.instance.saveGameData();
-		ConstantsPlayer.instance.saveSlot();
-		File.Delete(Path.Combine(tPath, "prefs.wmdata"));
+		// A run saved on its last floor, the test room, with END_GAME next.
+		string tPath = HostRun.saveTestRoomRun(pGame => {});
 
 		List<string> tLines = _toSlot();
 		tLines.AddRange(new[] { "wait 300", "tap Return", "wait 200", "dump" });
