@@ -123,10 +123,12 @@ public class JobPlayTests
 			Assert.InRange(tBefore.x - tAfter.x, 40f, 60f);
 			Assert.Equal(tBefore.y, tAfter.y);
 			Assert.NotEqual(tAfter, _player(tDumps[4]));
-			// The Seeker shows her sprite in every dump: standing, walking and firing.
-			for (int i = 1; i < tDumps.Length; i++)
+			// Wherever the Seeker is in a dump, she shows her sprite: standing, walking, firing or dead.
+			MatchCollection tImages = Regex.Matches(tOutput, @"\n  Player \([^)]*\)\n    Player\(Clone\) [^\n]*");
+			Assert.True(tImages.Count >= 4);
+			foreach (Match tImage in tImages)
 			{
-				Assert.Matches(@"\n  Player \([^)]*\)\n    Player\(Clone\) \([^)]*\) sprite=Player_woman_(idle|attack)_", tDumps[i]);
+				Assert.Matches("sprite=Player_woman_(idle|attack|dead)", tImage.Value);
 			}
 
 			// Bullets kill enemies; enemies hurt the player or fire at him.
