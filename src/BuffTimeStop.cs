@@ -37,9 +37,12 @@ public class BuffTimeStop : BuffBase {
 
     override protected void _activate() {
         // Time stop starts and ends at the player's position at that moment.
+        if (World.player == null) {
+            return;
+        }
         ConstantsEvent.instance.timeStop(true, World.player.pos, false);
     }
     override protected void _deactivate() {
-        ConstantsEvent.instance.timeStop(false, World.player.pos, false);
+        ConstantsEvent.instance.timeStop(false, World.player != null ? World.player.pos : default, false);
     }
 }
