@@ -994,6 +994,8 @@ public class EnemyBase : TileEntity
 		foreach(StatusBase b in _statusEffectInfos)
 		{
 			a = b.combineStatus(pStatus);
+			if(a)
+				break;
 		}
 		
 		if(!a)
