@@ -510,7 +510,8 @@ public class EnemyW1BossCrystalCouncil : EnemyBossBase
 		angleOffset = (amountIncrementMax * _patternCounter);
 		// Back at zero after the counter has turned: this volley ends the round, so the long pause
 		// is set.
-		if(_patternCounter == 0 && _patternDirection < 0)
+		bool roundEnd = _patternCounter == 0 && _patternDirection < 0;
+		if(roundEnd)
 		{
 			_patternDirection = 1;
 			_attackCooldown = 0.8f - (ConstantsPlayer.instance.gameData.desecration * 0.13f);
@@ -544,9 +545,9 @@ public class EnemyW1BossCrystalCouncil : EnemyBossBase
 			angle += angleIncement;
 		}
 		
-		// Entry cooldown is always zero or below, so a positive value here means the pause above
-		// was just set. The round ends, the counter resets and the next ring turns 45°.
-		if(_attackCooldown > 0)
+		// When the pause above was just set, the round ends, the counter resets and the next ring
+		// turns 45°.
+		if(roundEnd)
 		{
 			_patternCounter = 0;
 			_patternCounterGreater++;
