@@ -306,10 +306,14 @@ public class EnemyW1BossCthulu : EnemyBossBase
 
     /// <summary>
     /// Marks spawn points with looping particles on a 100-unit circle. Minions appear when
-    /// _spawnTimer runs out.
+    /// _spawnTimer runs out, or at once when the next batch is marked first.
     /// </summary>
     private void _doSpawnAdds(int pNum)
     {
+        if (_spawnTimer > 0)
+        {
+            _finishSpawnAdds();
+        }
         _spawnTimer = _SPAWN_TIMER;
         _spawnNum = pNum;
         // Desecration above 0 doubles the count and shortens the delay: 3 adds become 6 after 0.75
