@@ -368,12 +368,9 @@ public class EnemyW1MiniBoss : EnemyBossBase
                 _followTime -= dt;
                 // Once the 1.5 s patience runs out, a chasing boss warps only if it has lost line
                 // of sight or is more than 200 away. Non-chasing variants ignore _followTime.
-                if (_followTime < 0f && _doChase)
+                if (_followTime < 0f && _doChase && (!_checkTiledLineOfSight(_pos.x, _pos.y, _player.pos, 0f, 0f) || playerRange > _WARP_RANGE))
                 {
-                    if (!_checkTiledLineOfSight(_pos.x, _pos.y, _player.pos, 0f, 0f) || playerRange > _WARP_RANGE)
-                    {
-                        _setState(MINIBOSS_STATE.WARPOUT);
-                    }
+                    _setState(MINIBOSS_STATE.WARPOUT);
                 }
                 else
                 {
