@@ -85,9 +85,9 @@ public class EnemyW1Skeleton : EnemyBase
                 break;
             case SKELETON_STATE.ATTACK:
                 _onBeginAttack();
-                // Damage is dealt once, on entry. With _attackReset at -1 the next update returns
+                // Damage is dealt once, on entry. Once _attackReset runs out the update returns
                 // to FOLLOWING.
-                _attackReset = -1f;
+                _attackReset = _getAttackReset();
                 animate("idle");
                 _velocity.to(0f, 0f, 0f);
                 break;
