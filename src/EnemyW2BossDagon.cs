@@ -210,7 +210,7 @@ public class EnemyW2BossDagon : EnemyBossBase {
 						} else {
 							_workPoint.rotateTo(_previousDigAngle);
 							_previousDigAngle += SolterexCloud.instance.random.getRandomFloat(_TRAP_SPAWN_RANGE,230);
-							_workPoint.rotate(_previousDigAngle);
+							_workPoint.rotateTo(_previousDigAngle);
 						}
 						// Phase 1 targets stay within 80 to 140 units of the spawn origin.
 						_workPoint.multiply(SolterexCloud.instance.random.getRandomFloat(80,140));
