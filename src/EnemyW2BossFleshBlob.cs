@@ -409,6 +409,7 @@ public class EnemyW2BossFleshBlob : EnemyBossBase {
 	/// while it pauses, because the early return skips the range check.
 	/// </summary>
 	private void _runMotion(float dt) {
+		_cooldownChargeDamage -= dt;
 		if(_timerHesitate > 0f) {
 			_timerHesitate -= dt;
 			if(_timerHesitate <= 0f) {
