@@ -177,11 +177,14 @@ public class EnemyW3Pharaoh : EnemyBase
                 break;
             case EnemyW3Pharaoh.PHARAOH_STATE.WARP:
                 this._warpTime -= dt;
-                // Both conditions must hold: the timer has expired and the enemy is more than 15
-                // units from the captured point.
-                if (!this._quickIsPointInRange(this._warpTarget, 15f) && this._warpTime < 0f)
+                // Once the timer has expired the enemy reappears. It moves only if it is more than
+                // 15 units from the captured point.
+                if (this._warpTime < 0f)
                 {
-                    this._pos.toPoint(this._warpTarget);
+                    if (!this._quickIsPointInRange(this._warpTarget, 15f))
+                    {
+                        this._pos.toPoint(this._warpTarget);
+                    }
                     this.alpha = 1f;
                     this._targetable = true;
                     // There is a 0.8 s delay before the first shot after reappearing, compared
