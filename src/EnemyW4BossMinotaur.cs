@@ -536,7 +536,6 @@ public class EnemyW4BossMinotaur : EnemyBossBase
             this._timerBigBullet = this._BIG_BULLET_DELAY * 2f;
             break;
           }
-          ++this._bigBulletCount;
           this._timerBigBullet = this._BIG_BULLET_DELAY;
           break;
         }
@@ -563,7 +562,6 @@ public class EnemyW4BossMinotaur : EnemyBossBase
             this._timerBigBullet = this._BIG_BULLET_DELAY * 2f;
             break;
           }
-          ++this._bigBulletCount;
           this._timerBigBullet = this._BIG_BULLET_DELAY;
           break;
         }
