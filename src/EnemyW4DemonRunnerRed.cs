@@ -232,7 +232,7 @@ public class EnemyW4DemonRunnerRed : EnemyBase
 				// enemy.
 				if (ConstantsPlayer.instance.gameData.desecration > 1)
 				{
-					ConstantsEvent.instance.spawnEnemyUnsafe(ENEMY_TYPE.ENEMY_W4_DEMON_RUNNER_RED_CHONKY, _workPoint.x, _workPoint.y - 10,
+					ConstantsEvent.instance.spawnEnemyUnsafe(ENEMY_TYPE.ENEMY_W4_DEMON_RUNNER_RED_CHONKY, _pos.x, _pos.y - 10,
 						PARTICLE_TYPE.NONE, false, false, new ParticleParams(float.NegativeInfinity, SolterexCloud.instance.random.getRandomInt(1, 3)),
 						string.Empty);
 				}
