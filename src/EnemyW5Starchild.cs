@@ -150,7 +150,7 @@ public class EnemyW5Starchild : EnemyBase
 					this._moveTarget.to(this._pos.x + SolterexCloud.instance.random.getRandomFloat(50f, 100f, string.Empty) * (float)SolterexCloud.instance.random.getRandomInt(-1, 1, string.Empty), this._pos.y + SolterexCloud.instance.random.getRandomFloat(50f, 100f, string.Empty) * (float)SolterexCloud.instance.random.getRandomInt(-1, 1, string.Empty), 0f);
 					this._moveWait = this._getMoveWait();
 				}
-				this._dumbTrackPlayer(dt, 50f, 0f);
+				this._dumbTrackPoint(dt, this._moveTarget, 50f, 0f);
 			}
 			break;
 		case EnemyW5Starchild.STARCHILD_STATE.ATTACK:
