@@ -1008,7 +1008,7 @@ public class EnemyW6BossTheId : EnemyBossBase
         // Only one second laser exists at a time. Later calls reuse it and only update its target.
         if (this._laser2 == null)
         {
-            this._laser2 = this._fireCustomLaser2(pTarget, pTargetTypes, pProp, pDamageOverride, 1f);
+            this._laser2 = this._fireCustomLaser2(pTarget, pTargetTypes, pProp, pDamageOverride, pDamageMod);
         }
         this._setLaser2Target(null, pOffsetX, pOffsetY);
         return this._laser2.angle;

@@ -484,13 +484,12 @@ public class TileEntity : GameElement
 	// =========================================================
 
 	/// <summary>
-	/// Starts the entity's laser the first time and keeps it after that; returns its angle. Like
-	/// the enemies' second lasers (_fireLaser2), only the damage override reaches the beam.
+	/// Starts the entity's laser the first time and keeps it after that; returns its angle.
 	/// </summary>
 	protected float _fireLaser( TileEntity pTarget, TARGET_TYPE pTargetTypes, float pOffsetX, float pOffsetY, LaserProp pProp, float pDamageOverride = -1, float pDamageMod = 1 )
 	{
 		if( _laser == null )
-			_laser = _fireCustomLaser( pTarget, pTargetTypes, pProp, pDamageOverride );
+			_laser = _fireCustomLaser( pTarget, pTargetTypes, pProp, pDamageOverride, pDamageMod );
 
 		_setLaserTarget( pTarget, pOffsetX, pOffsetY );
 		return _laser.angle;
