@@ -30,7 +30,8 @@ public class EnemyW6MummyBig : EnemyBase
         _pickRandomFacing();
 
         //initialize the state of the enemy to following
-        _setState(MUMMY_STATE.FOLLOWING);
+        _doSetState(MUMMY_STATE.FOLLOWING);
+        _state = MUMMY_STATE.FOLLOWING;
 
         //start with the idle animation
         animate("idle");        
