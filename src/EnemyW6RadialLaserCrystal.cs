@@ -66,6 +66,8 @@ public class EnemyW6RadialLaserCrystal : EnemyBase
 
         _lifespan = _LIFESPAN;
 
+        // Start from a state other than HIDDEN so the first _setState runs its effects.
+        _state = AMBUSH_STATE.DEAD;
         _setState(AMBUSH_STATE.HIDDEN);
     }
 
