@@ -20,6 +20,7 @@ public class InteractText:TileEntity
 		this._input = this.addElement<DisplayInput>(new DisplayInput(INPUT_TYPE.PLAYER_INTERACT, 0, 4, -1));
 		this._input.setTextColor(0.6f, 0.6f, 0.6f, 1f);
 		this._input.setRenderDepth(15);
+		this._input.alpha = 0;
 		this._title.setText(string.Empty);
 		this._title.setRenderDepth(15);
 	}
