@@ -166,13 +166,15 @@ public class MaskTintEffect : MonoBehaviour
         __material.SetFloat("_Contrast", mainContrast);
 
 
-        Graphics.Blit(source, __outlineTexture, __material); //blit com a mascara
+        RenderTexture __resultTexture = RenderTexture.GetTemporary(source.width, source.height);
+        Graphics.Blit(source, __resultTexture, __material); //blit com a mascara
         
 
-        Graphics.Blit(__outlineTexture, destination);
+        Graphics.Blit(__resultTexture, destination);
 
-        // Returns the temporary to the pool so a new one is not kept allocated every frame.
+        // Returns the temporaries to the pool so new ones are not kept allocated every frame.
         RenderTexture.ReleaseTemporary(__outlineTexture);
+        RenderTexture.ReleaseTemporary(__resultTexture);
 
     }
 }
