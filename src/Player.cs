@@ -1413,7 +1413,7 @@ public class Player: TileEntity {
             mods.fireRate = -20f;
         }
 
-        int compIdMax = 2;
+        int compIdMax = compId + 1;
         if (ConstantsPlayer.instance.gameData.hasAbility<AbilityDataPassivePlayerFlameThrower>()) {
             int counter = ((AbilityDataPassivePlayerFlameThrower)ConstantsPlayer.instance.gameData.getAbilitiesOfType<AbilityDataPassivePlayerFlameThrower>()[0]).num + _spreadShot * 6;
             int mg = counter;
@@ -1433,8 +1433,8 @@ public class Player: TileEntity {
         }
         if (ConstantsPlayer.instance.gameData.hasAbility<AbilityDataPassivePlayerBubbleDeepOne>()) {
             _addBulletToComponent(ConstantsBullet.bubbleHugePlayer, compId, true, mods, 0.37f - _modsAttack.fireRate * 0.017f, -1, -1, -1, -1, 0, false, false, _getMainBulletFireStyles());
-            // Components that are not bullet variants take ids from a second counter starting at
-            // 2.
+            // Components that are not bullet variants take ids from a second counter starting
+            // just above the bullet id.
             addComponentAttack(COMPONENTS_ATTACK.COMP_ATTACK_RANDOM_ANGLE, _modsAttack, ConstantsBullet.bubbleHugePlayer, -1, 0.8f, 1, 2, 0, 0, 0, false, compIdMax++, null, 0, 1.8f, 1f, 0, false);
         }
         if (ConstantsPlayer.instance.gameData.hasAbility<AbilityDataPassivePlayerPlague>()) {
