@@ -81,12 +81,12 @@ public class ScreenCharInfo:ScreenBase
 		values.Add(WMUtils.cultureString(playerData.maxScore));
 		values.Add(WMUtils.cultureString(playerData.maxFloor));
 		values.Add(WMUtils.cultureString(playerData.totalFloorsPassed));
-		values.Add(WMUtils.ratioToValue(playerData.getRunsAtDesecration(0), playerData.getWinsAtDesecration(0)));
+		values.Add(WMUtils.ratioToValue(playerData.getWinsAtDesecration(0), playerData.getRunsAtDesecration(0)));
 		// Shown as a ratio of 3, the same as the zero case.
 		values.Add(WMUtils.ratioToValue(playerData.maxDesecration,3));
-		values.Add(WMUtils.ratioToValue(playerData.getRunsAtDesecration(1), playerData.getWinsAtDesecration(1)));
-		values.Add(WMUtils.ratioToValue(playerData.getRunsAtDesecration(2), playerData.getWinsAtDesecration(2)));
-		values.Add(WMUtils.ratioToValue(playerData.getRunsAtDesecration(3), playerData.getWinsAtDesecration(3)));
+		values.Add(WMUtils.ratioToValue(playerData.getWinsAtDesecration(1), playerData.getRunsAtDesecration(1)));
+		values.Add(WMUtils.ratioToValue(playerData.getWinsAtDesecration(2), playerData.getRunsAtDesecration(2)));
+		values.Add(WMUtils.ratioToValue(playerData.getWinsAtDesecration(3), playerData.getRunsAtDesecration(3)));
 		values.Add(WMUtils.cultureString(playerData.maxInsanityFloor));
 
 		}//have played
