@@ -234,6 +234,7 @@ public class ScreenCharacter : ScreenBase {
 		_infoTextData.render();
 		_infoTextDesc.setText("misc_long_georgia_italic", ConstantsItems.instance.getItemDescriptionText(pDrop));
 		_infoTextDesc.y = _infoTextData.y + _infoTextData.bounds.size.y + 10f;
+		_infoTextDesc.render();
 
 		// The panel grows with the three texts plus 20 padding, and is never shorter than 51. The
 		// tray moves up by half the height so the text starts at the panel's top edge.
