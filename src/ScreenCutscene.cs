@@ -292,7 +292,7 @@ public class ScreenCutscene : ScreenBase
                 _queueAllPlayerText("EMBALMER", 3);
                 _setCutsceneState(CUTSCENE_STATE.CUTSCENE_DEFAULT_END_1);
                 break;
-            // PAN_1 queues its own text before the 7 captions below, so its entries play first.
+            // PAN_1 queues its own blank gap before the 7 captions below, so that gap plays first.
             case CUTSCENE_ID.CUTSCENE_END_DESECRATION_3:
                 _setCutsceneState(CUTSCENE_STATE.CUTSCENE_DESECRATION_PAN_1);
                 _queueAllPlayerText("max_desecration", 7);
@@ -465,7 +465,7 @@ public class ScreenCutscene : ScreenBase
                 // After a 1s pause, the image scrolls from y 160 to -174 over 10s.
                 _tween.tween(_desecrationWin, _D3_END_SCROLL_TIME, new Dictionary<string, float> { { "y", -174 } }, true, EASE.EASE, _D3_END_PRE_PAUSE);
                 _tween.tween(_desecrationWin, 1f, new Dictionary<string, float> { { "alpha", 1 } }, false);
-                _queueAllPlayerText("max_desecration", 1);
+                _queueAllPlayerText("max_desecration", 0);
                 break;
             case CUTSCENE_STATE.CUTSCENE_DESECRATION_PAN_2:
                 _tween.tween(_fade, 1f, new Dictionary<string, float> { { "alpha", 1f } }, true, EASE.LINEAR, 5f);
