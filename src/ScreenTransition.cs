@@ -402,12 +402,14 @@ public class ScreenTransition : ScreenBase {
                     }, true, EASE.LINEAR, pDelay);
         }
 
-        _tween.tween(_interstitialTray, _ALPHA_TIME, new Dictionary<string, float> {
-                    {
-                        "alpha",
-                        pAlpha
-                    }
-                }, true, EASE.LINEAR, pDelay);
+        if (_interstitialTray != null) {
+            _tween.tween(_interstitialTray, _ALPHA_TIME, new Dictionary<string, float> {
+                        {
+                            "alpha",
+                            pAlpha
+                        }
+                    }, true, EASE.LINEAR, pDelay);
+        }
         _tween.tween(_interstitialText, _ALPHA_TIME, new Dictionary<string, float> {
                     {
                         "alpha",
