@@ -69,7 +69,7 @@ public class StatusBase {
 				durationRemaining = pStatus.durationRemaining;
 			}
 		} else {
-			if (magnitude >= pStatus.magnitude) {
+			if (magnitude <= pStatus.magnitude) {
 				durationRemaining = pStatus.durationRemaining;
 				magnitude = pStatus.magnitude;
 			}
