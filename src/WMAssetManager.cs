@@ -130,7 +130,7 @@ public class WMAssetManager
 		if( _spriteBack.ContainsKey( tPath ) ){ return; }
 		// The callback loads the whole sheet with LoadAll, since getSprite indexes into the full
 		// array rather than the single asset the request returns.
-		result.addRequest( tPath, (ResourceRequest res)=>{ _spriteBack.Add( tPath, Resources.LoadAll<Sprite>( tPath ) ); } );
+		result.addRequest( tPath, (ResourceRequest res)=>{ if( !_spriteBack.ContainsKey( tPath ) ){ _spriteBack.Add( tPath, Resources.LoadAll<Sprite>( tPath ) ); } } );
 	}
 
 	public AsyncLoadResult startAsync( System.Action complete )
