@@ -273,9 +273,10 @@ public class WMLine {
 		// t is pLine's extent along this line. By Pythagoras, the root is its perpendicular part:
 		// for vector (3,4) on direction (1,0), t = 3 and the offset is 4.
 		float t = pLine.vector.dot(vector.normalizeCopy());
+		WMPoint offsetDir = pLine.vector.dot(_normal) > 0 ? _normal.reverseCopy() : _normal;
 		
 		return new WMLine().to(pLine.p0, 
-							   pLine.p1.addPointCopy(_normal.copyAndResize( Mathf.Sqrt(pLine.length * pLine.length - t*t) )));
+							   pLine.p1.addPointCopy(offsetDir.copyAndResize( Mathf.Sqrt(pLine.length * pLine.length - t*t) )));
 	}
 	
 	public bool testPointSegmentIntercept(WMPoint pPoint, bool pDebug=false) {
