@@ -49,6 +49,7 @@ public class WMLocalization
 			if( tLocRegionXml.ContainsKey( tId ) )
 			{
 				Debug.Log("LOCALIZATION CONTAINS DUPLICATE : "+tId);
+				continue;
 			}
 			tLocRegionXml.Add( tId ,
 							   new WMLocalizationData( tId,
