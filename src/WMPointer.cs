@@ -216,7 +216,7 @@ public class WMPointer
 		_current.to(pX, pY, 0);
 		_delta.toPoint(_current);
 		_delta.subtractPoint(_last);
-		_deltaLine.to(_origin, _current);
+		_deltaLine.endToPoint( _current );
 		// p1 stays where begin put it, so motionDelta runs from the press point to now.
 		_motionDelta.to( _motionDelta.p1, _current );
 	}
