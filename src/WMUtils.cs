@@ -89,7 +89,7 @@ public class WMUtils {
 		int sec = Mathf.FloorToInt(pTime);
 		pTime -= sec;
 		int mil = Mathf.FloorToInt(pTime * 10);
-		string str = (min < 10?"0":"") + min + ":" + (sec < 10?"0":"") + sec + "." + (mil < 10?"0":"") + mil;
+		string str = (min < 10?"0":"") + min + ":" + (sec < 10?"0":"") + sec + "." + mil;
 		return str;
 	}
 
