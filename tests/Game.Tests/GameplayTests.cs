@@ -68,6 +68,32 @@ public class GameplayTests
 		Assert.Equal("Pickups_gold_big", coin.root.GetComponent<SpriteRenderer>().sprite.name);
 	}
 
+	/// <summary>An enemy that shows the statuses it carries.</summary>
+	private class StatusProbe : EnemyBase
+	{
+		public StatusProbe() : base(0, 0) {}
+
+		protected override float _getInitialHealth() { return 10; }
+
+		public List<StatusBase> statuses { get { return _statusEffectInfos; } }
+	}
+
+	[Fact]
+	public void AStatusOfATypeAnEnemyCarriesMergesIntoItAndKeepsTheStronger()
+	{
+		HostRun.loadNewSlot("slot1");
+		ConstantsPlayer.instance.buildOrLoadGameState();
+		StatusProbe tEnemy = new StatusProbe();
+		tEnemy.takeInteraction(InteractionPacket.pass(INTERACTION.STATUS, "status", new StatusBase(STATUS_TYPE.DOT_PLAGUE, 4, 2)));
+		tEnemy.takeInteraction(InteractionPacket.pass(INTERACTION.STATUS, "status", new StatusBase(STATUS_TYPE.DOT_FIRE, 4, 1)));
+		// Plague again, weaker, while fire is the newer entry.
+		tEnemy.takeInteraction(InteractionPacket.pass(INTERACTION.STATUS, "status", new StatusBase(STATUS_TYPE.DOT_PLAGUE, 8, 1)));
+
+		Assert.Equal(2, tEnemy.statuses.Count);
+		Assert.Equal(2, tEnemy.statuses[0].magnitude);
+		Assert.Equal(4, tEnemy.statuses[0].durationRemaining);
+	}
+
 	[Fact]
 	public void EnemyBatchClosesWhenItsLastMemberLeaves()
 	{

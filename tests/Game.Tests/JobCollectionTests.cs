@@ -32,6 +32,15 @@ public class JobCollectionTests
 	[Fact]
 	public void CharacterSelectKeepsLockedCharactersAndShowsCharacterInfo()
 	{
+		// A new save whose Seeker has won one of three runs at desecration 0.
+		string tPath = HostRun.loadNewSlot("slot1");
+		for (int i = 0; i < 3; i++)
+		{
+			ConstantsPlayer.instance.slotData.modifyPlayerEndGameStats(i == 0, 0, PLAYER_TYPE.SEEKER, 60, 0, false, 1);
+		}
+		ConstantsPlayer.instance.saveSlot();
+		File.Delete(Path.Combine(tPath, "prefs.wmdata"));
+
 		List<string> tLines = _toVelvetRoom(true);
 		tLines.AddRange(new[] { "tap Return", "wait 30" });
 		// To the Scar's stone (locked on a new save), and interact.
@@ -43,7 +52,7 @@ public class JobCollectionTests
 		HostRun.walk(tLines, "D", 30);
 		_walkToBook(tLines, "D", 91);
 		tLines.AddRange(new[] { "tap F", "wait 60", "tap RightArrow", "wait 5", "tap RightArrow", "wait 5", "tap Return", "wait 60", "dump" });
-		string[] tDumps = HostRun.run(HostRun.newDataPath(), tLines.ToArray()).Split("== frame");
+		string[] tDumps = HostRun.run(tPath, tLines.ToArray()).Split("== frame");
 
 		// The new save's default, the Seeker, is worn (the HUD shows the cosmetic); the Scar's
 		// stone says locked and interacting with it changes nothing.
@@ -56,6 +65,8 @@ public class JobCollectionTests
 		Assert.Contains("ScreenSelectCharInfo", tDumps[2]);
 		Assert.Contains("text=\"Seeker\"", tDumps[2]);
 		Assert.Contains("ScreenCharInfo", tDumps[2]);
+		// Normal wins read wins over runs.
+		Assert.Contains("\\n1/3\\n", tDumps[2]);
 		Assert.DoesNotContain("text=\"Scar\"", tDumps[2]);
 	}
 
