@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Job 14, played through the host: the world camera's start zoom, follow and shake, and the
+/// Played through the host: the world camera's start zoom, follow and shake, and the
 /// render targets following the window size; then the zoom and overlay rules the job rests on.
 /// </summary>
 public class JobCameraTests

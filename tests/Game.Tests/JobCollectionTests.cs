@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 4 and 12, played through the host: the velvet room's character stones and info screens,
+/// Played through the host: the velvet room's character stones and info screens,
 /// and its collection books (tutorial, unlocks, bestiary, items) and the desecration hint.
 /// </summary>
 public class JobCollectionTests

@@ -4,7 +4,7 @@ using System.Text.RegularExpressions;
 using Xunit;
 
 /// <summary>
-/// Jobs 1, 2, 3, 9 and 10, played through the host: launch to save select, save slots, what's new
+/// Played through the host: launch to save select, save slots, what's new
 /// and the analytics opt-in, the pause menu in a run, and the options kept across starts.
 /// </summary>
 public class JobMenuTests
@@ -49,7 +49,7 @@ public class JobMenuTests
 	}
 
 	//===============================================================================================
-	// Job 1: launch
+	// Launch
 	//===============================================================================================
 
 	[Fact]
@@ -67,7 +67,7 @@ public class JobMenuTests
 	}
 
 	//===============================================================================================
-	// Job 2: save slots
+	// Save slots
 	//===============================================================================================
 
 	[Fact]
@@ -96,7 +96,7 @@ public class JobMenuTests
 	}
 
 	//===============================================================================================
-	// Job 3: what's new and the analytics opt-in
+	// What's new and the analytics opt-in
 	//===============================================================================================
 
 	/// <summary>From the splash: Options, down to Privacy (the eighth row), and open it.</summary>
@@ -137,7 +137,7 @@ public class JobMenuTests
 	}
 
 	//===============================================================================================
-	// Job 9: pause menu
+	// Pause menu
 	//===============================================================================================
 
 	[Fact]
@@ -184,7 +184,7 @@ public class JobMenuTests
 	}
 
 	//===============================================================================================
-	// Job 10: options
+	// Options
 	//===============================================================================================
 
 	[Fact]

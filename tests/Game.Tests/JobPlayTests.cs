@@ -6,7 +6,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 5 and 6, played through the host: a new game's intro, transition and velvet room, the
+/// Played through the host: a new game's intro, transition and velvet room, the
 /// portal's transition with its dialogue; then play on World 1's first floor (move, dodge, the
 /// character's ability, firing, fights); then the drop rule the pickups rest on.
 /// </summary>
@@ -42,7 +42,7 @@ public class JobPlayTests
 	}
 
 	//===============================================================================================
-	// Job 5: start a run
+	// Start a run
 	//===============================================================================================
 
 	[Fact]
@@ -78,7 +78,7 @@ public class JobPlayTests
 	}
 
 	//===============================================================================================
-	// Job 6: play
+	// Play
 	//===============================================================================================
 
 	[Fact]

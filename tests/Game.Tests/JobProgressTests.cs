@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 7, 8, 11 and 13, played through the host: a boss floor with its bar, the exit out of the
+/// Played through the host: a boss floor with its bar, the exit out of the
 /// velvet room into World 1, death with its end-game and stats screens and the credits, and
 /// unlocks earned in a run kept in the save; then the rules they rest on: boss phases, the HUD as
 /// an endless stretch ends, the end-game screenshot, and achievements kept across starts.
