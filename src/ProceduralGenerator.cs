@@ -112,23 +112,23 @@ public class ProceduralGenerator
 	{
 		// Allows up to 51 attempts: the first one plus 50 retries while the post-decrement count
 		// stays above zero. After the last attempt _data is returned whatever the result.
-		int num = 50;
+		int attemptsLeft = 50;
 		ProceduralBuilderBase proceduralBuilderBase = null;
 		do
 		{
-			int num2 = pSeed;
-			if (num2 <= 0)
+			int seed = pSeed;
+			if (seed <= 0)
 			{
-				num2 = SolterexCloud.instance.random.getRandomInt(1, 323505, "gamegen");
+				seed = SolterexCloud.instance.random.getRandomInt(1, 323505, "gamegen");
 			}
 			// Only the first attempt may use the caller's seed. Each retry draws a new one,
 			// because a seed that failed once would fail again.
 			pSeed = -1;
-			Debug.Log("Beginning Level Gen with seed: " + num2);
+			Debug.Log("Beginning Level Gen with seed: " + seed);
 			// Stores the seed before seeding the stream, so the rejection logs further down can
 			// report it.
-			ConstantsPlayer.instance.gameData.setFlag(FLAG.WORLD_LEVEL_SEED, num2);
-			SolterexCloud.instance.random.setSeed("levelgen", num2);
+			ConstantsPlayer.instance.gameData.setFlag(FLAG.WORLD_LEVEL_SEED, seed);
+			SolterexCloud.instance.random.setSeed("levelgen", seed);
 			if (proceduralBuilderBase != null)
 			{
 				proceduralBuilderBase.dispose();
@@ -154,7 +154,7 @@ public class ProceduralGenerator
 			_layerCollision = null;
 			_layerCustomZ = null;
 		}
-		while (!_startRandomProceduralGeneration(proceduralBuilderBase) && num-- > 0);
+		while (!_startRandomProceduralGeneration(proceduralBuilderBase) && attemptsLeft-- > 0);
 		return _data;
 	}
 
@@ -220,16 +220,16 @@ public class ProceduralGenerator
 
 	private void _logLayer(LayerData pLayer)
 	{
-		string text = string.Empty;
+		string output = string.Empty;
 		for (int i = 0; i < pLayer.height; i++)
 		{
 			for (int j = 0; j < pLayer.width; j++)
 			{
-				text += $"\t{pLayer.getTileIndex(j, i)}, ";
+				output += $"\t{pLayer.getTileIndex(j, i)}, ";
 			}
-			text += "\n";
+			output += "\n";
 		}
-		Debug.Log(text);
+		Debug.Log(output);
 	}
 
 	private LayerData _addLayer(MAP_LAYER pId, bool pDoTileReq = true)
@@ -250,10 +250,10 @@ public class ProceduralGenerator
 		}
 		if (_def.checkStamp(STAMP_TYPE.CHEST))
 		{
-			int num = _getRandomEmptyStampIndex();
-			if (num >= 0)
+			int chestIndex = _getRandomEmptyStampIndex();
+			if (chestIndex >= 0)
 			{
-				_setStampAtIndex(num, _def.getStamp(STAMP_TYPE.CHEST, false));
+				_setStampAtIndex(chestIndex, _def.getStamp(STAMP_TYPE.CHEST, false));
 			}
 		}
 		// Without a SET stamp, the setpiece list, the merchant and the random sets are all
@@ -262,39 +262,39 @@ public class ProceduralGenerator
 		{
 			return;
 		}
-		List<string> list = _def.requiredSetpieceList();
-		if (list != null)
+		List<string> setpieceIds = _def.requiredSetpieceList();
+		if (setpieceIds != null)
 		{
 			if (ConstantsGameplay.instance.hasSacredType(SACRED_TYPE.INCREASE_MERCHANT_APPEAR))
 			{
-				if (list == null)
+				if (setpieceIds == null)
 				{
-					list = new List<string>();
+					setpieceIds = new List<string>();
 				}
-				list.Add("merchant");
+				setpieceIds.Add("merchant");
 			}
 			else if (ConstantsPlayer.instance.gameData.getFlag(FLAG.WORLD_ENCOURAGE_MERCHANT_SPAWN) >= 1 && SolterexCloud.instance.random.getRandomFloat(0f, 1f, "levelgen") < 0.84f)
 			{
-				list.Add("merchant");
+				setpieceIds.Add("merchant");
 			}
-			if (list != null)
+			if (setpieceIds != null)
 			{
-				foreach (string item in list)
+				foreach (string setpieceId in setpieceIds)
 				{
-					if (_def.hasStampById(item, item))
+					if (_def.hasStampById(setpieceId, setpieceId))
 					{
-						int num2 = _getRandomEmptyStampIndex();
-						if (num2 >= 0)
+						int setpieceIndex = _getRandomEmptyStampIndex();
+						if (setpieceIndex >= 0)
 						{
-							_setStampAtIndex(num2, _def.getStampById(item, item, true));
+							_setStampAtIndex(setpieceIndex, _def.getStampById(setpieceId, setpieceId, true));
 						}
 					}
 				}
-				list = null;
+				setpieceIds = null;
 			}
 		}
-		int randomInt = SolterexCloud.instance.random.getRandomInt(1, 2, "levelgen");
-		for (int i = 0; i < randomInt; i++)
+		int setCount = SolterexCloud.instance.random.getRandomInt(1, 2, "levelgen");
+		for (int i = 0; i < setCount; i++)
 		{
 			_findAndPlaceStamp(STAMP_TYPE.SET);
 		}
@@ -302,13 +302,13 @@ public class ProceduralGenerator
 
 	private void _findAndPlaceStamp(STAMP_TYPE pStampType)
 	{
-		int num = _getRandomEmptyStampIndex();
-		if (num >= 0)
+		int stampIndex = _getRandomEmptyStampIndex();
+		if (stampIndex >= 0)
 		{
 			StampDef stamp = _def.getStamp(pStampType, true);
 			if (stamp != null)
 			{
-				_setStampAtIndex(num, stamp);
+				_setStampAtIndex(stampIndex, stamp);
 			}
 		}
 	}
@@ -351,20 +351,20 @@ public class ProceduralGenerator
 		// Every map must have a player_start trigger. Without one, indexing the empty list
 		// returned by _triggerTilePos throws.
 		WMIntPoint tPos = _triggerTilePos("player_start")[0].tilePos;
-		List<ContiguousChunk> list = _buildChunkList(_layerBackground, TILE_TYPES.FLOOR);
-		foreach (ContiguousChunk item in list)
+		List<ContiguousChunk> chunks = _buildChunkList(_layerBackground, TILE_TYPES.FLOOR);
+		foreach (ContiguousChunk chunk in chunks)
 		{
-			if (item.containsWMIntPoint(tPos))
+			if (chunk.containsWMIntPoint(tPos))
 			{
 				_availableTiles = new List<WMIntPoint>();
-				foreach (ContiguousPoint item2 in item.array)
+				foreach (ContiguousPoint point in chunk.array)
 				{
-					_availableTiles.Add(new WMIntPoint(item2.x, item2.y));
+					_availableTiles.Add(new WMIntPoint(point.x, point.y));
 				}
 			}
-			item.dispose();
+			chunk.dispose();
 		}
-		list = null;
+		chunks = null;
 		if (_availableTiles == null)
 		{
 			Debug.Log("[ProceduralGenerator](_buildAvailableChunks) WARNING: Unable to locate player START " + ConstantsPlayer.instance.gameData.levelSeed);
@@ -382,8 +382,8 @@ public class ProceduralGenerator
 		{
 			// Requires at least one stamp's worth of reachable floor. For example, 10x10 stamps
 			// need 100 tiles.
-			int num = _def.stampX * _def.stampY;
-			if (_availableTiles.Count < num)
+			int minTiles = _def.stampX * _def.stampY;
+			if (_availableTiles.Count < minTiles)
 			{
 				Debug.Log("[ProceduralGenerator](_buildAvailableChunks) Throwing out small map at seed " + ConstantsPlayer.instance.gameData.levelSeed);
 				return false;
@@ -427,12 +427,12 @@ public class ProceduralGenerator
 
 	private void _processWorldChunks()
 	{
-		List<ContiguousChunk> list = _buildChunkList(_layerBackground, TILE_TYPES.ROOF);
-		while (list.Count > 0)
+		List<ContiguousChunk> chunks = _buildChunkList(_layerBackground, TILE_TYPES.ROOF);
+		while (chunks.Count > 0)
 		{
 			// Chunks are taken from the end of the list and disposed once they have been drawn.
-			ContiguousChunk contiguousChunk = list[list.Count - 1];
-			list.RemoveAt(list.Count - 1);
+			ContiguousChunk contiguousChunk = chunks[chunks.Count - 1];
+			chunks.RemoveAt(chunks.Count - 1);
 			int wallType = _def.getWeight(WORLD_WEIGHT_TYPE.WALL_EMPTY_RATIO);
 			switch (wallType)
 			{
@@ -444,30 +444,30 @@ public class ProceduralGenerator
 				if (contiguousChunk.array.Count == 1)
 				{
 					{
-						foreach (ContiguousPoint item2 in contiguousChunk.array)
+						foreach (ContiguousPoint point in contiguousChunk.array)
 						{
 							switch (_def.getWeight(WORLD_WEIGHT_TYPE.PILLAR_SINGLE_RATIO))
 							{
 							case 0:
 							{
-								int weight2 = _def.getWeight(WORLD_WEIGHT_TYPE.PILLAR);
-								_layerBackground.setTile(_data, item2.x, item2.y, _indexes[TILE_TYPES.FLOOR]);
-								if (item2.y > 0)
+								int pillarWeight = _def.getWeight(WORLD_WEIGHT_TYPE.PILLAR);
+								_layerBackground.setTile(_data, point.x, point.y, _indexes[TILE_TYPES.FLOOR]);
+								if (point.y > 0)
 								{
 									// The pillar top sits on the foreground one tile higher, so it
 									// draws over whatever is above the base.
-									_layerForeground.setTile(_data, item2.x, item2.y - 1, weight2, 7);
+									_layerForeground.setTile(_data, point.x, point.y - 1, pillarWeight, 7);
 								}
-								_layerMidground.setTile(_data, item2.x, item2.y, weight2, 8);
-								_addCircularCollisionAtTile(item2.x, item2.y, pShootOver: false);
+								_layerMidground.setTile(_data, point.x, point.y, pillarWeight, 8);
+								_addCircularCollisionAtTile(point.x, point.y, pShootOver: false);
 								break;
 							}
 							case 1:
 							{
-								int weight = _def.getWeight(WORLD_WEIGHT_TYPE.SINGLE);
-								_layerBackground.setTile(_data, item2.x, item2.y, _indexes[TILE_TYPES.FLOOR]);
-								_layerMidground.setTile(_data, item2.x, item2.y, weight, 5);
-								_addCircularCollisionAtTile(item2.x, item2.y, pShootOver: true);
+								int singleWeight = _def.getWeight(WORLD_WEIGHT_TYPE.SINGLE);
+								_layerBackground.setTile(_data, point.x, point.y, _indexes[TILE_TYPES.FLOOR]);
+								_layerMidground.setTile(_data, point.x, point.y, singleWeight, 5);
+								_addCircularCollisionAtTile(point.x, point.y, pShootOver: true);
 								break;
 							}
 							}
@@ -475,14 +475,14 @@ public class ProceduralGenerator
 						break;
 					}
 				}
-				foreach (ContiguousPoint item3 in contiguousChunk.array)
+				foreach (ContiguousPoint point in contiguousChunk.array)
 				{
-					_layerBackground.setTile(_data, item3.x, item3.y, -1);
-					_layerMidground.setTile(_data, item3.x, item3.y, _indexes[TILE_TYPES.WALL]);
-					if (item3.y > 0)
+					_layerBackground.setTile(_data, point.x, point.y, -1);
+					_layerMidground.setTile(_data, point.x, point.y, _indexes[TILE_TYPES.WALL]);
+					if (point.y > 0)
 					{
 						// The roof goes one tile above each wall tile, on the foreground.
-						_layerForeground.setTile(_data, item3.x, item3.y - 1, _indexes[TILE_TYPES.ROOF]);
+						_layerForeground.setTile(_data, point.x, point.y - 1, _indexes[TILE_TYPES.ROOF]);
 					}
 				}
 				break;
@@ -490,22 +490,22 @@ public class ProceduralGenerator
 			case 1:
 			case 2:
 			{
-				foreach (ContiguousPoint item4 in contiguousChunk.array)
+				foreach (ContiguousPoint point in contiguousChunk.array)
 				{
-					_layerBackground.setTile(_data, item4.x, item4.y, -1);
-					_layerMidground.setTile(_data, item4.x, item4.y, _indexes[TILE_TYPES.EMPTY]);
+					_layerBackground.setTile(_data, point.x, point.y, -1);
+					_layerMidground.setTile(_data, point.x, point.y, _indexes[TILE_TYPES.EMPTY]);
 					// Type 2 also puts subfloor under the emptied tiles. Type 1 leaves it bare.
 					if (wallType == 2)
 					{
-						_layerSubFloor.setTile(_data, item4.x, item4.y, _indexes[TILE_TYPES.SUB_FLOOR]);
+						_layerSubFloor.setTile(_data, point.x, point.y, _indexes[TILE_TYPES.SUB_FLOOR]);
 					}
 				}
-				foreach (ContiguousPoint item5 in contiguousChunk.array)
+				foreach (ContiguousPoint point in contiguousChunk.array)
 				{
 					// An emptied tile directly below floor becomes a half floor.
-					if (item5.y > 0 && _layerBackground.getTileIndex(item5.x, item5.y - 1) == _indexes[TILE_TYPES.FLOOR])
+					if (point.y > 0 && _layerBackground.getTileIndex(point.x, point.y - 1) == _indexes[TILE_TYPES.FLOOR])
 					{
-						_layerBackground.setTile(_data, item5.x, item5.y, _indexes[TILE_TYPES.FLOOR_HALF]);
+						_layerBackground.setTile(_data, point.x, point.y, _indexes[TILE_TYPES.FLOOR_HALF]);
 					}
 				}
 				break;
@@ -514,7 +514,7 @@ public class ProceduralGenerator
 			contiguousChunk.dispose();
 			contiguousChunk = null;
 		}
-		list = null;
+		chunks = null;
 	}
 
 	private void _buildCollision()
@@ -621,140 +621,140 @@ public class ProceduralGenerator
 		// Reseeds levelgen from the level seed plus 32. Entity placement then depends only on the
 		// seed, not on how many draws the layout used.
 		SolterexCloud.instance.random.setSeed("levelgen", ConstantsPlayer.instance.gameData.levelSeed + 32);
-		int num = _def.enemyPoints(_availableTiles.Count);
-		int num2 = _def.pickupPoints(_availableTiles.Count);
+		int enemyPoints = _def.enemyPoints(_availableTiles.Count);
+		int pickupPoints = _def.pickupPoints(_availableTiles.Count);
 		if (ConstantsGameplay.instance.hasSacredType(SACRED_TYPE.INCREASE_CHEST_ON_LEVEL))
 		{
-			num2 *= 2;
+			pickupPoints *= 2;
 		}
 		// The shadow budget is half the enemy points, floored, taken before traps spend them. For
 		// example, 13 points gives 6, and at 5 per shadow that is 2 shadows.
-		int num3 = Mathf.FloorToInt((float)num * 0.5f);
+		int shadowPoints = Mathf.FloorToInt(enemyPoints * 0.5f);
 		_logProcess("Available Space: " + _availableTiles.Count);
-		_logProcess("ENEMY POINTS: " + num + "\nPICKUP POINTS: " + num2);
-		foreach (TriggerData item in _triggerTilePos("player_exit"))
+		_logProcess("ENEMY POINTS: " + enemyPoints + "\nPICKUP POINTS: " + pickupPoints);
+		foreach (TriggerData trigger in _triggerTilePos("player_exit"))
 		{
-			_addExit(item, null);
+			_addExit(trigger, null);
 		}
-		foreach (TriggerData item2 in _triggerTilePos("player_custom_exit"))
+		foreach (TriggerData trigger in _triggerTilePos("player_custom_exit"))
 		{
-			_addExit(item2, _data.def.buildOptionalExit());
+			_addExit(trigger, _data.def.buildOptionalExit());
 		}
-		foreach (TriggerData item3 in _triggerTilePos("playerswap_priest"))
+		foreach (TriggerData trigger in _triggerTilePos("playerswap_priest"))
 		{
-			ConstantsGameplay.instance.addFixtureEntityData(FIXTURE_TYPE.PLAYER_SWAP_PRIEST, _finalizeLocForEntity(item3.tilePos, pRandom: false), _data);
+			ConstantsGameplay.instance.addFixtureEntityData(FIXTURE_TYPE.PLAYER_SWAP_PRIEST, _finalizeLocForEntity(trigger.tilePos, pRandom: false), _data);
 		}
-		foreach (TriggerData item4 in _triggerTilePos("playerswap_woman"))
+		foreach (TriggerData trigger in _triggerTilePos("playerswap_woman"))
 		{
-			ConstantsGameplay.instance.addFixtureEntityData(FIXTURE_TYPE.PLAYER_SWAP_WOMAN, _finalizeLocForEntity(item4.tilePos, pRandom: false), _data);
+			ConstantsGameplay.instance.addFixtureEntityData(FIXTURE_TYPE.PLAYER_SWAP_WOMAN, _finalizeLocForEntity(trigger.tilePos, pRandom: false), _data);
 		}
-		foreach (TriggerData item5 in _triggerTilePos("playerswap_scar"))
+		foreach (TriggerData trigger in _triggerTilePos("playerswap_scar"))
 		{
-			ConstantsGameplay.instance.addFixtureEntityData(FIXTURE_TYPE.PLAYER_SWAP_SCAR, _finalizeLocForEntity(item5.tilePos, pRandom: false), _data);
+			ConstantsGameplay.instance.addFixtureEntityData(FIXTURE_TYPE.PLAYER_SWAP_SCAR, _finalizeLocForEntity(trigger.tilePos, pRandom: false), _data);
 		}
-		foreach (TriggerData item6 in _triggerTilePos("playerswap_pumpkin"))
+		foreach (TriggerData trigger in _triggerTilePos("playerswap_pumpkin"))
 		{
-			ConstantsGameplay.instance.addFixtureEntityData(FIXTURE_TYPE.PLAYER_SWAP_PUMPKIN, _finalizeLocForEntity(item6.tilePos, pRandom: false), _data);
+			ConstantsGameplay.instance.addFixtureEntityData(FIXTURE_TYPE.PLAYER_SWAP_PUMPKIN, _finalizeLocForEntity(trigger.tilePos, pRandom: false), _data);
 		}
-		foreach (TriggerData item7 in _triggerTilePos("playerswap_brawler"))
+		foreach (TriggerData trigger in _triggerTilePos("playerswap_brawler"))
 		{
-			ConstantsGameplay.instance.addFixtureEntityData(FIXTURE_TYPE.PLAYER_SWAP_BRAWLER, _finalizeLocForEntity(item7.tilePos, pRandom: false), _data);
+			ConstantsGameplay.instance.addFixtureEntityData(FIXTURE_TYPE.PLAYER_SWAP_BRAWLER, _finalizeLocForEntity(trigger.tilePos, pRandom: false), _data);
 		}
-		foreach (TriggerData item8 in _triggerTilePos("playerswap_embalmer"))
+		foreach (TriggerData trigger in _triggerTilePos("playerswap_embalmer"))
 		{
-			ConstantsGameplay.instance.addFixtureEntityData(FIXTURE_TYPE.PLAYER_SWAP_EMBALMER, _finalizeLocForEntity(item8.tilePos, pRandom: false), _data);
+			ConstantsGameplay.instance.addFixtureEntityData(FIXTURE_TYPE.PLAYER_SWAP_EMBALMER, _finalizeLocForEntity(trigger.tilePos, pRandom: false), _data);
 		}
-		foreach (TriggerData item9 in _triggerTilePos("playerswap_eye"))
+		foreach (TriggerData trigger in _triggerTilePos("playerswap_eye"))
 		{
-			ConstantsGameplay.instance.addFixtureEntityData(FIXTURE_TYPE.PLAYER_SWAP_EYE, _finalizeLocForEntity(item9.tilePos, pRandom: false), _data);
+			ConstantsGameplay.instance.addFixtureEntityData(FIXTURE_TYPE.PLAYER_SWAP_EYE, _finalizeLocForEntity(trigger.tilePos, pRandom: false), _data);
 		}
-		foreach (TriggerData item10 in _triggerTilePos("playerswap_horror"))
+		foreach (TriggerData trigger in _triggerTilePos("playerswap_horror"))
 		{
-			ConstantsGameplay.instance.addFixtureEntityData(FIXTURE_TYPE.PLAYER_SWAP_HORROR, _finalizeLocForEntity(item10.tilePos, pRandom: false), _data);
+			ConstantsGameplay.instance.addFixtureEntityData(FIXTURE_TYPE.PLAYER_SWAP_HORROR, _finalizeLocForEntity(trigger.tilePos, pRandom: false), _data);
 		}
-		foreach (TriggerData item11 in _triggerTilePos("playerswap_scientist"))
+		foreach (TriggerData trigger in _triggerTilePos("playerswap_scientist"))
 		{
-			ConstantsGameplay.instance.addFixtureEntityData(FIXTURE_TYPE.PLAYER_SWAP_SCIENTIST, _finalizeLocForEntity(item11.tilePos, pRandom: false), _data);
+			ConstantsGameplay.instance.addFixtureEntityData(FIXTURE_TYPE.PLAYER_SWAP_SCIENTIST, _finalizeLocForEntity(trigger.tilePos, pRandom: false), _data);
 		}
-		foreach (TriggerData item12 in _triggerTilePos("playerswap_skeleton_king"))
+		foreach (TriggerData trigger in _triggerTilePos("playerswap_skeleton_king"))
 		{
-			ConstantsGameplay.instance.addFixtureEntityData(FIXTURE_TYPE.PLAYER_SWAP_SKELETON_KING, _finalizeLocForEntity(item12.tilePos, pRandom: false), _data);
+			ConstantsGameplay.instance.addFixtureEntityData(FIXTURE_TYPE.PLAYER_SWAP_SKELETON_KING, _finalizeLocForEntity(trigger.tilePos, pRandom: false), _data);
 		}
-		foreach (TriggerData item13 in _triggerTilePos("playerswap_slime"))
+		foreach (TriggerData trigger in _triggerTilePos("playerswap_slime"))
 		{
-			ConstantsGameplay.instance.addFixtureEntityData(FIXTURE_TYPE.PLAYER_SWAP_SLIME, _finalizeLocForEntity(item13.tilePos, pRandom: false), _data);
+			ConstantsGameplay.instance.addFixtureEntityData(FIXTURE_TYPE.PLAYER_SWAP_SLIME, _finalizeLocForEntity(trigger.tilePos, pRandom: false), _data);
 		}
-		foreach (TriggerData item14 in _triggerTilePos("playerswap_starcreep"))
+		foreach (TriggerData trigger in _triggerTilePos("playerswap_starcreep"))
 		{
-			ConstantsGameplay.instance.addFixtureEntityData(FIXTURE_TYPE.LIBRARY_STARCREEP_RUG, _finalizeLocForEntity(item14.tilePos, pRandom: false), _data);
-			ConstantsGameplay.instance.addFixtureEntityData(FIXTURE_TYPE.PLAYER_SWAP_STARCREEP, _finalizeLocForEntity(item14.tilePos, pRandom: false), _data);
+			ConstantsGameplay.instance.addFixtureEntityData(FIXTURE_TYPE.LIBRARY_STARCREEP_RUG, _finalizeLocForEntity(trigger.tilePos, pRandom: false), _data);
+			ConstantsGameplay.instance.addFixtureEntityData(FIXTURE_TYPE.PLAYER_SWAP_STARCREEP, _finalizeLocForEntity(trigger.tilePos, pRandom: false), _data);
 		}
-		foreach (TriggerData item15 in _triggerTilePos("playerswap_succubus"))
+		foreach (TriggerData trigger in _triggerTilePos("playerswap_succubus"))
 		{
-			ConstantsGameplay.instance.addFixtureEntityData(FIXTURE_TYPE.PLAYER_SWAP_SUCCUBUS, _finalizeLocForEntity(item15.tilePos, pRandom: false), _data);
+			ConstantsGameplay.instance.addFixtureEntityData(FIXTURE_TYPE.PLAYER_SWAP_SUCCUBUS, _finalizeLocForEntity(trigger.tilePos, pRandom: false), _data);
 		}
-		foreach (TriggerData item16 in _triggerTilePos("parlor_hardmode"))
+		foreach (TriggerData trigger in _triggerTilePos("parlor_hardmode"))
 		{
-			ConstantsGameplay.instance.addFixtureEntityData(FIXTURE_TYPE.INTERACTIVE_HARDMODE_PERMANENT, _finalizeLocForEntity(item16.tilePos, pRandom: false), _data);
+			ConstantsGameplay.instance.addFixtureEntityData(FIXTURE_TYPE.INTERACTIVE_HARDMODE_PERMANENT, _finalizeLocForEntity(trigger.tilePos, pRandom: false), _data);
 		}
-		foreach (TriggerData item17 in _triggerTilePos("forge_1"))
+		foreach (TriggerData trigger in _triggerTilePos("forge_1"))
 		{
-			ConstantsGameplay.instance.addFixtureEntityData(FIXTURE_TYPE.INTERACTIVE_FORGE_1, _finalizeLocForEntity(item17.tilePos, pRandom: false), _data);
+			ConstantsGameplay.instance.addFixtureEntityData(FIXTURE_TYPE.INTERACTIVE_FORGE_1, _finalizeLocForEntity(trigger.tilePos, pRandom: false), _data);
 		}
-		foreach (TriggerData item18 in _triggerTilePos("forge_2"))
+		foreach (TriggerData trigger in _triggerTilePos("forge_2"))
 		{
-			ConstantsGameplay.instance.addFixtureEntityData(FIXTURE_TYPE.INTERACTIVE_FORGE_2, _finalizeLocForEntity(item18.tilePos, pRandom: false), _data);
+			ConstantsGameplay.instance.addFixtureEntityData(FIXTURE_TYPE.INTERACTIVE_FORGE_2, _finalizeLocForEntity(trigger.tilePos, pRandom: false), _data);
 		}
-		foreach (TriggerData item19 in _triggerTilePos("forge_spawn"))
+		foreach (TriggerData trigger in _triggerTilePos("forge_spawn"))
 		{
-			ConstantsGameplay.instance.addEnemyEntityData(ENEMY_TYPE.ENEMY_WX_WARLORD_FURNACE, _finalizeLocForEntity(item19.tilePos, pRandom: false), _data, true);
+			ConstantsGameplay.instance.addEnemyEntityData(ENEMY_TYPE.ENEMY_WX_WARLORD_FURNACE, _finalizeLocForEntity(trigger.tilePos, pRandom: false), _data, true);
 		}
-		foreach (TriggerData item20 in _triggerTilePos("portal_switch"))
+		foreach (TriggerData trigger in _triggerTilePos("portal_switch"))
 		{
-			ConstantsGameplay.instance.addFixtureEntityData(FIXTURE_TYPE.INTERACTIVE_PORTAL_SWITCH, _finalizeLocForEntity(item20.tilePos, pRandom: false), _data);
+			ConstantsGameplay.instance.addFixtureEntityData(FIXTURE_TYPE.INTERACTIVE_PORTAL_SWITCH, _finalizeLocForEntity(trigger.tilePos, pRandom: false), _data);
 		}
-		foreach (TriggerData item21 in _triggerTilePos("library_candle_wall"))
+		foreach (TriggerData trigger in _triggerTilePos("library_candle_wall"))
 		{
-			ConstantsGameplay.instance.addFixtureEntityData(FIXTURE_TYPE.LIBRARY_CANDLE_WALL, _finalizeLocForEntity(item21.tilePos, pRandom: false), _data);
+			ConstantsGameplay.instance.addFixtureEntityData(FIXTURE_TYPE.LIBRARY_CANDLE_WALL, _finalizeLocForEntity(trigger.tilePos, pRandom: false), _data);
 		}
-		foreach (TriggerData item22 in _triggerTilePos("library_candle_floor"))
+		foreach (TriggerData trigger in _triggerTilePos("library_candle_floor"))
 		{
-			ConstantsGameplay.instance.addFixtureEntityData(FIXTURE_TYPE.LIBRARY_CANDLE_FLOOR, _finalizeLocForEntity(item22.tilePos, pRandom: false), _data);
+			ConstantsGameplay.instance.addFixtureEntityData(FIXTURE_TYPE.LIBRARY_CANDLE_FLOOR, _finalizeLocForEntity(trigger.tilePos, pRandom: false), _data);
 		}
-		foreach (TriggerData item23 in _triggerTilePos("library_candle_desk"))
+		foreach (TriggerData trigger in _triggerTilePos("library_candle_desk"))
 		{
-			ConstantsGameplay.instance.addFixtureEntityData(FIXTURE_TYPE.LIBRARY_CANDLE_DESK, _finalizeLocForEntity(item23.tilePos, pRandom: false), _data);
+			ConstantsGameplay.instance.addFixtureEntityData(FIXTURE_TYPE.LIBRARY_CANDLE_DESK, _finalizeLocForEntity(trigger.tilePos, pRandom: false), _data);
 		}
-		foreach (TriggerData item24 in _triggerTilePos("library_terminal"))
+		foreach (TriggerData trigger in _triggerTilePos("library_terminal"))
 		{
-			ConstantsGameplay.instance.addFixtureEntityData(FIXTURE_TYPE.LIBRARY_TERMINAL, _finalizeLocForEntity(item24.tilePos, pRandom: false), _data);
+			ConstantsGameplay.instance.addFixtureEntityData(FIXTURE_TYPE.LIBRARY_TERMINAL, _finalizeLocForEntity(trigger.tilePos, pRandom: false), _data);
 		}
 		if (_def.allowChests())
 		{
-			string text = "chest_world";
+			string chestWeightKey = "chest_world";
 			_def.populateFixtureWeights();
-			SolterexCloud.instance.random.startWeight(text);
-			SolterexCloud.instance.random.addWeight(FIXTURE_TYPE.CHEST_BIG, 200.0, text, false);
+			SolterexCloud.instance.random.startWeight(chestWeightKey);
+			SolterexCloud.instance.random.addWeight(FIXTURE_TYPE.CHEST_BIG, 200.0, chestWeightKey, false);
 			if (_def.hasBooksToDrop())
 			{
 				// With books allowed, a big chest is twice as likely as a book, 200 to 100.
-				SolterexCloud.instance.random.addWeight(FIXTURE_TYPE.BOOK, 100.0, text, false);
+				SolterexCloud.instance.random.addWeight(FIXTURE_TYPE.BOOK, 100.0, chestWeightKey, false);
 			}
-			foreach (TriggerData item25 in _triggerTilePos("chest_spawn"))
+			foreach (TriggerData trigger in _triggerTilePos("chest_spawn"))
 			{
-				ConstantsGameplay.instance.addFixtureEntityData(SolterexCloud.instance.random.getWeight<FIXTURE_TYPE>(text, "levelgen"), _finalizeLocForEntity(item25.tilePos, pRandom: false), _data);
+				ConstantsGameplay.instance.addFixtureEntityData(SolterexCloud.instance.random.getWeight<FIXTURE_TYPE>(chestWeightKey, "levelgen"), _finalizeLocForEntity(trigger.tilePos, pRandom: false), _data);
 			}
-			SolterexCloud.instance.random.endWeight(text);
-			text = null;
+			SolterexCloud.instance.random.endWeight(chestWeightKey);
+			chestWeightKey = null;
 		}
 		if (_def.allowPickups())
 		{
 			SolterexCloud.instance.random.startWeight("fix");
 			SolterexCloud.instance.random.addWeight(FIXTURE_TYPE.CHEST_SMALL, 20.0, "fix", false);
 			// Ends only because addFixtureEntityData returns a positive cost each time.
-			while (num2 > 0)
+			while (pickupPoints > 0)
 			{
-				num2 -= ConstantsGameplay.instance.addFixtureEntityData(SolterexCloud.instance.random.getWeight<FIXTURE_TYPE>("fix", "levelgen"), _finalizeLocForEntity(_getRandomEmptyPoint(), pRandom: false), _data);
+				pickupPoints -= ConstantsGameplay.instance.addFixtureEntityData(SolterexCloud.instance.random.getWeight<FIXTURE_TYPE>("fix", "levelgen"), _finalizeLocForEntity(_getRandomEmptyPoint(), pRandom: false), _data);
 			}
 			// The hardmode interactive spawns only while hardmode is not yet active.
 			if (ConstantsPlayer.instance.slotData.getProgress(SAVE_PROGRESS.HARDMODE_ACTIVE) == 0)
@@ -774,33 +774,33 @@ public class ProceduralGenerator
 		}
 		if (_def.allowTraps())
 		{
-			int num4 = 0;
-			bool flag = _def.populateTrapWeights();
+			int trapCount = 0;
+			bool hasTrapWeights = _def.populateTrapWeights();
 			// Traps spend the enemy budget. They stop at the cap, when no trap weights exist, or
 			// when points run out.
-			while (num4 < _def.trapCountCap && flag && num > 0)
+			while (trapCount < _def.trapCountCap && hasTrapWeights && enemyPoints > 0)
 			{
-				num -= ConstantsGameplay.instance.addFixtureEntityData(SolterexCloud.instance.random.getWeight<FIXTURE_TYPE>("trap", "levelgen"), _finalizeLocForEntity(_getRandomEmptyPoint()), _data);
-				num4++;
+				enemyPoints -= ConstantsGameplay.instance.addFixtureEntityData(SolterexCloud.instance.random.getWeight<FIXTURE_TYPE>("trap", "levelgen"), _finalizeLocForEntity(_getRandomEmptyPoint()), _data);
+				trapCount++;
 				// Each trap rolls against floor(cap/2), so an early stop can never come before
 				// floor(cap/2)+1 traps are placed.
-				if (SolterexCloud.instance.random.getRandomInt(0, num4, "levelgen") > Mathf.FloorToInt((float)(_def.trapCountCap / 2)))
+				if (SolterexCloud.instance.random.getRandomInt(0, trapCount, "levelgen") > Mathf.FloorToInt(_def.trapCountCap / 2))
 				{
 					break;
 				}
 			}
 		}
-		while (num3 > 0)
+		while (shadowPoints > 0)
 		{
-			_addShadow(ref num3);
+			_addShadow(ref shadowPoints);
 		}
 		_def.populateEnemyWeights();
 		if (_def.hasBoss())
 		{
-			foreach (TriggerData item26 in _triggerTilePos("boss_spawn"))
+			foreach (TriggerData trigger in _triggerTilePos("boss_spawn"))
 			{
-				ENEMY_TYPE weight = SolterexCloud.instance.random.getWeight<ENEMY_TYPE>("ent_boss", "levelgen");
-				ConstantsGameplay.instance.addEnemyEntityData(weight, _finalizeLocForEntity(item26.tilePos, pRandom: false), _data, false);
+				ENEMY_TYPE bossType = SolterexCloud.instance.random.getWeight<ENEMY_TYPE>("ent_boss", "levelgen");
+				ConstantsGameplay.instance.addEnemyEntityData(bossType, _finalizeLocForEntity(trigger.tilePos, pRandom: false), _data, false);
 			}
 		}
 		if (!_def.allowEnemies())
@@ -808,31 +808,31 @@ public class ProceduralGenerator
 			return;
 		}
 		Dictionary<ENEMY_TYPE, int> tCounts = new Dictionary<ENEMY_TYPE, int>();
-		int tNum = 0;
-		int num5 = _def.getWeight(WORLD_WEIGHT_TYPE.NUM_ELITES);
+		int tNumEnemies = 0;
+		int eliteCount = _def.getWeight(WORLD_WEIGHT_TYPE.NUM_ELITES);
 		if (ConstantsGameplay.instance.hasSacredType(SACRED_TYPE.EXTRA_ELITE_IN_LEVEL))
 		{
-			num5++;
+			eliteCount++;
 		}
 		// Elites appear only once the player has lost at least once or is deeper than the first
 		// level. They also spend enemy points.
-		if (num5 > 0 && (ConstantsPlayer.instance.slotData.getProgress(SAVE_PROGRESS.LOSSES) > 0 || ConstantsPlayer.instance.gameData.getFlag(FLAG.WORLD_DEPTH) > 0))
+		if (eliteCount > 0 && (ConstantsPlayer.instance.slotData.getProgress(SAVE_PROGRESS.LOSSES) > 0 || ConstantsPlayer.instance.gameData.getFlag(FLAG.WORLD_DEPTH) > 0))
 		{
 			// Stops when the elite pool empties. Types that reach their max count are removed from
 			// it by _addEnemy.
-			while (num5 > 0 && SolterexCloud.instance.random.getWeightSize("ent_elite") > 0)
+			while (eliteCount > 0 && SolterexCloud.instance.random.getWeightSize("ent_elite") > 0)
 			{
-				num5--;
-				_addEnemy("ent_elite", ref tNum, ref num, pElite: true, tCounts);
+				eliteCount--;
+				_addEnemy("ent_elite", ref tNumEnemies, ref enemyPoints, pElite: true, tCounts);
 			}
-			if (num5 > 0)
+			if (eliteCount > 0)
 			{
-				Debug.Log("[ProceduralGenerator](_placeEntities) No more elite types available to place. Should have " + num5 + " more.");
+				Debug.Log("[ProceduralGenerator](_placeEntities) No more elite types available to place. Should have " + eliteCount + " more.");
 			}
 		}
-		while (num > 0 && SolterexCloud.instance.random.getWeightSize("ent") > 0)
+		while (enemyPoints > 0 && SolterexCloud.instance.random.getWeightSize("ent") > 0)
 		{
-			_addEnemy("ent", ref tNum, ref num, pElite: false, tCounts);
+			_addEnemy("ent", ref tNumEnemies, ref enemyPoints, pElite: false, tCounts);
 		}
 	}
 
@@ -846,20 +846,20 @@ public class ProceduralGenerator
 
 	private void _addEnemy(string pWeight, ref int pNumEnemies, ref int pEnemyPoints, bool pElite, Dictionary<ENEMY_TYPE, int> pCounts)
 	{
-		ENEMY_TYPE weight = SolterexCloud.instance.random.getWeight<ENEMY_TYPE>(pWeight, "levelgen");
-		pEnemyPoints -= ConstantsGameplay.instance.addEnemyEntityData(weight, _finalizeLocForEntity(_getRandomEmptyPoint()), _data, pElite);
-		if (!pCounts.ContainsKey(weight))
+		ENEMY_TYPE enemyType = SolterexCloud.instance.random.getWeight<ENEMY_TYPE>(pWeight, "levelgen");
+		pEnemyPoints -= ConstantsGameplay.instance.addEnemyEntityData(enemyType, _finalizeLocForEntity(_getRandomEmptyPoint()), _data, pElite);
+		if (!pCounts.ContainsKey(enemyType))
 		{
-			pCounts.Add(weight, 0);
+			pCounts.Add(enemyType, 0);
 		}
-		pCounts[weight]++;
-		int enemyMaxCount = _def.getEnemyMaxCount(weight);
+		pCounts[enemyType]++;
+		int enemyMaxCount = _def.getEnemyMaxCount(enemyType);
 		// A max of -1 means unlimited. Otherwise, reaching the max removes the type from both the
 		// normal and elite pools.
-		if (enemyMaxCount > -1 && pCounts[weight] >= enemyMaxCount)
+		if (enemyMaxCount > -1 && pCounts[enemyType] >= enemyMaxCount)
 		{
-			SolterexCloud.instance.random.removeWeight(weight, "ent");
-			SolterexCloud.instance.random.removeWeight(weight, "ent_elite");
+			SolterexCloud.instance.random.removeWeight(enemyType, "ent");
+			SolterexCloud.instance.random.removeWeight(enemyType, "ent_elite");
 		}
 		pNumEnemies++;
 	}
@@ -874,9 +874,9 @@ public class ProceduralGenerator
 
 	private void _spawnFixturesFromTrigger(string tTrigger, FIXTURE_TYPE pType)
 	{
-		foreach (TriggerData item in _triggerTilePos(tTrigger))
+		foreach (TriggerData trigger in _triggerTilePos(tTrigger))
 		{
-			ConstantsGameplay.instance.addFixtureEntityData(pType, _finalizeLocForEntity(item.tilePos, pRandom: false), _data);
+			ConstantsGameplay.instance.addFixtureEntityData(pType, _finalizeLocForEntity(trigger.tilePos, pRandom: false), _data);
 		}
 	}
 
@@ -910,8 +910,8 @@ public class ProceduralGenerator
 	private void _setStampAtXY(int pX, int pY, StampDef pStamp, ProceduralBuilderBase pBuilder)
 	{
 		// Index is y*stampW + x%stampW, so x wraps: with stampW 4, (5,1) gives 5.
-		int num = Mathf.FloorToInt((float)(pY * pBuilder.stampW)) + pX % pBuilder.stampW;
-		_stamps[num] = pStamp;
+		int stampIndex = Mathf.FloorToInt(pY * pBuilder.stampW) + pX % pBuilder.stampW;
+		_stamps[stampIndex] = pStamp;
 	}
 
 	private void _setStampAtIndex(int pIndex, StampDef pStamp)
@@ -921,7 +921,7 @@ public class ProceduralGenerator
 
 	private StampDef _getStampAtXY(int pX, int pY, ProceduralBuilderBase pBuilder)
 	{
-		return _stamps[Mathf.FloorToInt((float)(pY * pBuilder.stampW)) + pX % pBuilder.stampW];
+		return _stamps[Mathf.FloorToInt(pY * pBuilder.stampW) + pX % pBuilder.stampW];
 	}
 
 	private void _fillLayer(MAP_LAYER pId, int pIndex)
@@ -932,20 +932,20 @@ public class ProceduralGenerator
 	private void _doStamp(int pX, int pY, StampDef pStamp)
 	{
 		LayerData layerData = null;
-		bool flag = pStamp.flipH && SolterexCloud.instance.random.getRandomInt(0, 1, "levelgen") == 0;
-		bool flag2 = pStamp.flipV && SolterexCloud.instance.random.getRandomInt(0, 1, "levelgen") == 0;
-		string empty = string.Empty;
+		bool doFlipH = pStamp.flipH && SolterexCloud.instance.random.getRandomInt(0, 1, "levelgen") == 0;
+		bool doFlipV = pStamp.flipV && SolterexCloud.instance.random.getRandomInt(0, 1, "levelgen") == 0;
+		string cell = string.Empty;
 		for (int i = 0; i < pStamp.height; i++)
 		{
 			for (int j = 0; j < pStamp.width; j++)
 			{
-				empty = pStamp.getStringAt(flag ? (pStamp.width - 1 - j) : j, flag2 ? (pStamp.height - 1 - i) : i);
+				cell = pStamp.getStringAt(doFlipH ? (pStamp.width - 1 - j) : j, doFlipV ? (pStamp.height - 1 - i) : i);
 				// A "-1" cell leaves the tile untouched. Any other cell first becomes floor and
 				// may then be raised to roof.
-				if (empty != "-1")
+				if (cell != "-1")
 				{
 					_layerBackground.setTile(_data, pX + j, pY + i, _indexes[TILE_TYPES.FLOOR]);
-					switch (empty)
+					switch (cell)
 					{
 					case "1":
 						_layerBackground.setTile(_data, pX + j, pY + i, _indexes[TILE_TYPES.ROOF]);
@@ -960,7 +960,7 @@ public class ProceduralGenerator
 					case "9":
 						// Digits 2 to 9 are roof chances. "5" becomes roof when the 0..10 draw is
 						// at most 5.
-						if (SolterexCloud.instance.random.getRandomInt(0, 10, "levelgen") <= Convert.ToInt32(empty))
+						if (SolterexCloud.instance.random.getRandomInt(0, 10, "levelgen") <= Convert.ToInt32(cell))
 						{
 							_layerBackground.setTile(_data, pX + j, pY + i, _indexes[TILE_TYPES.ROOF]);
 						}
@@ -975,19 +975,19 @@ public class ProceduralGenerator
 			{
 				continue;
 			}
-			WMIntPoint wMIntPoint = pStamp.setpiece[setdef.index];
-			WMIntPoint wMIntPoint2 = setdef.chunk.origin();
-			foreach (ContiguousPoint item in setdef.chunk.array)
+			WMIntPoint setpieceOrigin = pStamp.setpiece[setdef.index];
+			WMIntPoint chunkOrigin = setdef.chunk.origin();
+			foreach (ContiguousPoint point in setdef.chunk.array)
 			{
-				int num = pX + item.x;
-				int num2 = pY + item.y;
-				_layerCustomZ.setTile(_data, num, num2, -1);
+				int tileX = pX + point.x;
+				int tileY = pY + point.y;
+				_layerCustomZ.setTile(_data, tileX, tileY, -1);
 				// The fourth character of a setpiece cell picks its layer and collision code.
-				switch (pStamp.getStringAt(item.x, item.y)[3])
+				switch (pStamp.getStringAt(point.x, point.y)[3])
 				{
 				case 'f':
 					// Foreground setpiece tiles sort by row: pY 20 with zsort 3 gives 736.
-					_layerCustomZ.setTile(_data, num, num2, (pY + setdef.zsort[item.x]) * 32);
+					_layerCustomZ.setTile(_data, tileX, tileY, (pY + setdef.zsort[point.x]) * 32);
 					layerData = _layerForeground;
 					break;
 				case 'm':
@@ -995,15 +995,15 @@ public class ProceduralGenerator
 					break;
 				case 's':
 					layerData = _layerMidground;
-					_layerCollision.setTile(_data, num, num2, 1);
+					_layerCollision.setTile(_data, tileX, tileY, 1);
 					break;
 				case 'c':
 					layerData = _layerMidground;
-					_layerCollision.setTile(_data, num, num2, 5);
+					_layerCollision.setTile(_data, tileX, tileY, 5);
 					break;
 				case 'b':
 					layerData = _layerMidground;
-					_layerCollision.setTile(_data, num, num2, 6);
+					_layerCollision.setTile(_data, tileX, tileY, 6);
 					break;
 				case 'd':
 				case 'x':
@@ -1011,14 +1011,14 @@ public class ProceduralGenerator
 					break;
 				}
 				// The source tile is the setpiece origin plus this tile's offset within its chunk.
-				layerData.setTile(_data, pX + item.x, pY + item.y, wMIntPoint.x + item.x - wMIntPoint2.x, wMIntPoint.y + item.y - wMIntPoint2.y);
+				layerData.setTile(_data, pX + point.x, pY + point.y, setpieceOrigin.x + point.x - chunkOrigin.x, setpieceOrigin.y + point.y - chunkOrigin.y);
 			}
 		}
 		foreach (string key in pStamp.triggers.Keys)
 		{
-			string text = _def.processTrigger(key);
+			string triggerName = _def.processTrigger(key);
 			// Triggers that processTrigger maps to a zero-length name are dropped.
-			if (text.Length <= 0)
+			if (triggerName.Length <= 0)
 			{
 				continue;
 			}
@@ -1026,7 +1026,7 @@ public class ProceduralGenerator
 			{
 				// Trigger positions are mirrored the same way as the tiles, so they stay on the
 				// matching cells.
-				_data.addTrigger(text, pX + (flag ? (pStamp.width - 1 - trigger.x) : trigger.x), pY + (flag2 ? (pStamp.height - 1 - trigger.y) : trigger.y));
+				_data.addTrigger(triggerName, pX + (doFlipH ? (pStamp.width - 1 - trigger.x) : trigger.x), pY + (doFlipV ? (pStamp.height - 1 - trigger.y) : trigger.y));
 			}
 		}
 		layerData = null;
@@ -1049,14 +1049,14 @@ public class ProceduralGenerator
 		{
 			for (int j = pY; j < pY + pH; j++)
 			{
-				int num = _availableTiles.Count;
+				int index = _availableTiles.Count;
 				// Scans backwards so that RemoveAt does not skip entries. Duplicates are removed
 				// as well.
-				while (num-- > 0)
+				while (index-- > 0)
 				{
-					if (_availableTiles[num].x == i && _availableTiles[num].y == j)
+					if (_availableTiles[index].x == i && _availableTiles[index].y == j)
 					{
-						_availableTiles.RemoveAt(num);
+						_availableTiles.RemoveAt(index);
 						// Clears the safe flag only for tiles that were still in the pool.
 						if (pRemoveSafe)
 						{
@@ -1102,46 +1102,46 @@ public class ProceduralGenerator
 
 	private List<ContiguousChunk> _buildChunkList(LayerData pLayer, TILE_TYPES pSearchIndex)
 	{
-		List<ContiguousChunk> list = new List<ContiguousChunk>();
-		List<bool> list2 = new List<bool>();
+		List<ContiguousChunk> chunks = new List<ContiguousChunk>();
+		List<bool> matches = new List<bool>();
 		for (int i = 0; i < pLayer.height; i++)
 		{
 			for (int j = 0; j < pLayer.width; j++)
 			{
-				list2.Add(pLayer.getTileIndex(j, i) == _indexes[pSearchIndex]);
+				matches.Add(pLayer.getTileIndex(j, i) == _indexes[pSearchIndex]);
 			}
 		}
-		_findChunksForIndex(list2, pLayer, list);
-		list2 = null;
-		return list;
+		_findChunksForIndex(matches, pLayer, chunks);
+		matches = null;
+		return chunks;
 	}
 
 	private void _findChunksForIndex(List<bool> pArray, LayerData pLayer, List<ContiguousChunk> pChunks)
 	{
 		// Repeats flood fills until no unclaimed cell is left to seed one. The last pass finds
 		// nothing and disposes its empty chunk.
-		bool flag = true;
+		bool seedFound = true;
 		ContiguousChunk contiguousChunk;
-		bool flag2 = false;
-		while (flag)
+		bool settled = false;
+		while (seedFound)
 		{
-			flag = false;
+			seedFound = false;
 			contiguousChunk = new ContiguousChunk();
 			for (int i = 0; i < pArray.Count; i++)
 			{
 				if (pArray[i])
 				{
-					contiguousChunk.addPoint(i % pLayer.width, Mathf.FloorToInt((float)(i / pLayer.width)));
+					contiguousChunk.addPoint(i % pLayer.width, Mathf.FloorToInt(i / pLayer.width));
 					// Claimed cells are cleared so that no cell can join two chunks.
 					pArray[i] = false;
-					flag = true;
+					seedFound = true;
 					break;
 				}
 			}
-			flag2 = false;
-			while (!flag2)
+			settled = false;
+			while (!settled)
 			{
-				flag2 = true;
+				settled = true;
 				for (int j = 0; j < contiguousChunk.array.Count; j++)
 				{
 					ContiguousPoint contiguousPoint = contiguousChunk.array[j];
@@ -1153,19 +1153,19 @@ public class ProceduralGenerator
 					// separate.
 					if (contiguousPoint.y > 0 && _checkChunkArray(contiguousChunk, contiguousPoint, pArray, 0, -1, pLayer.width))
 					{
-						flag2 = false;
+						settled = false;
 					}
 					if (contiguousPoint.y < pLayer.height - 1 && _checkChunkArray(contiguousChunk, contiguousPoint, pArray, 0, 1, pLayer.width))
 					{
-						flag2 = false;
+						settled = false;
 					}
 					if (contiguousPoint.x > 0 && _checkChunkArray(contiguousChunk, contiguousPoint, pArray, -1, 0, pLayer.width))
 					{
-						flag2 = false;
+						settled = false;
 					}
 					if (contiguousPoint.x < pLayer.width - 1 && _checkChunkArray(contiguousChunk, contiguousPoint, pArray, 1, 0, pLayer.width))
 					{
-						flag2 = false;
+						settled = false;
 					}
 					contiguousPoint.isChecked = true;
 				}
@@ -1196,15 +1196,15 @@ public class ProceduralGenerator
 
 	private void _removeVarsFromArray(List<string> pArray, List<string> pRemove)
 	{
-		int num = pArray.Count;
-		while (num-- > 0)
+		int index = pArray.Count;
+		while (index-- > 0)
 		{
-			foreach (string item in pRemove)
+			foreach (string toRemove in pRemove)
 			{
 				// Removes only the first match found, scanning from the end, and then stops.
-				if (item == pArray[num])
+				if (toRemove == pArray[index])
 				{
-					pArray.RemoveAt(num);
+					pArray.RemoveAt(index);
 					return;
 				}
 			}
@@ -1213,24 +1213,24 @@ public class ProceduralGenerator
 
 	private List<string> _addDirsToArray(List<string> pArray, List<string> pSource, List<string> pCustom)
 	{
-		foreach (string item in pSource)
+		foreach (string dir in pSource)
 		{
 			// Each source entry adds four entries: itself and its "l", "r" and "s" variants.
-			pArray.Add(item);
-			pArray.Add(item + "l");
-			pArray.Add(item + "r");
-			pArray.Add(item + "s");
+			pArray.Add(dir);
+			pArray.Add(dir + "l");
+			pArray.Add(dir + "r");
+			pArray.Add(dir + "s");
 		}
-		foreach (string item2 in pCustom)
+		foreach (string custom in pCustom)
 		{
-			pArray.Add(item2);
+			pArray.Add(custom);
 		}
 		return pArray;
 	}
 
 	private int _getFlatArrayNum(int pX, int pY, int pWidth)
 	{
-		return Mathf.FloorToInt((float)(pY * pWidth)) + pX % pWidth;
+		return Mathf.FloorToInt(pY * pWidth) + pX % pWidth;
 	}
 
 	private void _addTriggerAtTile(string pId, int pX, int pY)
@@ -1254,9 +1254,9 @@ public class ProceduralGenerator
 		// instances is never available.
 		foreach (WMIntPoint availableTile in _availableTiles)
 		{
-			foreach (TriggerData item in _triggerTilePos(pTrigger))
+			foreach (TriggerData trigger in _triggerTilePos(pTrigger))
 			{
-				if (availableTile.equals(item.tilePos))
+				if (availableTile.equals(trigger.tilePos))
 				{
 					return true;
 				}
