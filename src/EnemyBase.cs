@@ -455,7 +455,7 @@ public class EnemyBase : TileEntity
 	
 	protected override void _handleInteraction(InteractionPacket pData)
 	{
-		float a;
+		float angle;
 		switch(pData.type)
 		{
 			case INTERACTION.DAMAGE:
@@ -464,11 +464,11 @@ public class EnemyBase : TileEntity
 				// therefore ignored in both, and a kill can't be counted twice.
 				if(_health <= 0)
 					return;
-				a = pData.data.getFloat("angle");
+				angle = pData.data.getFloat("angle");
 				// PositiveInfinity means "no direction". It is passed on to _doDeath, which then
 				// drops in place with no blood trail.
-				if(!float.IsPositiveInfinity(a))
-					ConstantsEvent.instance.spawnParticle(_pos, PARTICLE_TYPE.BLOOD_FLY_SMALL, a + SolterexCloud.instance.random.getRandomFloat(-3, 3), 1, 0f, 0f, 0f, _targetOffsetY());
+				if(!float.IsPositiveInfinity(angle))
+					ConstantsEvent.instance.spawnParticle(_pos, PARTICLE_TYPE.BLOOD_FLY_SMALL, angle + SolterexCloud.instance.random.getRandomFloat(-3, 3), 1, 0f, 0f, 0f, _targetOffsetY());
 				_health -= pData.data.getFloat("dmg");
 				_onFlash();
 				_onDamage(pData.data.getFloat("dmg"));
@@ -486,15 +486,15 @@ public class EnemyBase : TileEntity
 						if       (enemyType() != ENEMY_TYPE.NONE)
 							ConstantsPlayer.instance.gameData.incrementEnemyKillCount(_killToCount(), _specialStatus > 0, _isBoss());
 					}
-					_doDeath(a);
+					_doDeath(angle);
 				}
 				else if(pData.type != INTERACTION.DAMAGE_NO_IMPACT && _hitTimer <= 0)
 					_onHit();					
 			break;
 			case INTERACTION.STATUS:
-				StatusBase a2 = (StatusBase)pData.data.getObject("status");
-				_onApplyStatusEffect(a2);
-				a2 = null;
+				StatusBase statusEffect = (StatusBase)pData.data.getObject("status");
+				_onApplyStatusEffect(statusEffect);
+				statusEffect = null;
 			break;
 			case INTERACTION.KNOCKBACK:
 				if(!_allowKnockback())
@@ -521,12 +521,12 @@ public class EnemyBase : TileEntity
 		// Converts world position to tile coordinates (1/32, so tiles are 32 units). Example: x
 		// 100 becomes tile 3. A new path is requested only when the target changes tile and the
 		// cooldown has run out.
-		WMIntPoint a = new WMIntPoint(pPoint.x * 0.03125f, pPoint.y * 0.03125f);
-		if(!a.equals(_lastTargetTilePos))
+		WMIntPoint targetTilePos = new WMIntPoint(pPoint.x * 0.03125f, pPoint.y * 0.03125f);
+		if(!targetTilePos.equals(_lastTargetTilePos))
 		{
 				if(_aStarTimer < 0)
 				{
-					_lastTargetTilePos = a;
+					_lastTargetTilePos = targetTilePos;
 					if(_collisionMap.findPathToTarget(_pos, pPoint, _path, _collisionArray()) > -1)
 					{
 						for(int i = 0; i < _path.Count; ++i)
@@ -775,49 +775,49 @@ public class EnemyBase : TileEntity
 		
 		// Iterating backwards keeps RemoveAt from skipping entries. An expired effect is removed
 		// on the pass after its duration reaches 0.
-		int a = _statusEffectInfos.Count;
-		while(a-->0)
+		int index = _statusEffectInfos.Count;
+		while(index-->0)
 		{
-			StatusBase b = _statusEffectInfos[a];
-			if(b.doDelete || b.durationRemaining <= 0)
+			StatusBase effect = _statusEffectInfos[index];
+			if(effect.doDelete || effect.durationRemaining <= 0)
 			{
-				_onEndStatusEffect(b);
-				_statusEffectInfos.RemoveAt(a);
-				b = null;
+				_onEndStatusEffect(effect);
+				_statusEffectInfos.RemoveAt(index);
+				effect = null;
 			}
 			else
 			{
-				b.durationRemaining -= dt;
-				b.tickTimer -= dt;
-				switch(b.type)
+				effect.durationRemaining -= dt;
+				effect.tickTimer -= dt;
+				switch(effect.type)
 				{
 					case STATUS_TYPE.DOT_ENTROPY:
-						if(b.tickTimer <= 0)
+						if(effect.tickTimer <= 0)
 						{
-							b.tickTimer = b.TICK_TIME;
+							effect.tickTimer = effect.TICK_TIME;
 							// Entropy tick is magnitude × entropy boost × (damage × 0.8) ×
 							// low-health mod. Example: magnitude 1, boost 1.5, damage 2 gives 2.4
 							// before the low-health mod.
-							_dealDamageToEntity(this, b.magnitudePerTick * (ConstantsPlayer.instance.gameData.getStatValue(CHARACTER_STAT.BOOST_ENTROPY) * (ConstantsPlayer.instance.gameData.getStatValue(CHARACTER_STAT.DAMAGE) * 0.8f) * ConstantsPlayer.instance.gameData.getLowHealthPowerMod()));
+							_dealDamageToEntity(this, effect.magnitudePerTick * (ConstantsPlayer.instance.gameData.getStatValue(CHARACTER_STAT.BOOST_ENTROPY) * (ConstantsPlayer.instance.gameData.getStatValue(CHARACTER_STAT.DAMAGE) * 0.8f) * ConstantsPlayer.instance.gameData.getLowHealthPowerMod()));
 						}
 						break;
 					case STATUS_TYPE.DOT_FIRE:
-						if(b.tickTimer <= 0)
+						if(effect.tickTimer <= 0)
 						{
-							b.tickTimer = b.TICK_TIME;
-							_dealDamageToEntity(this, b.magnitudePerTick);
+							effect.tickTimer = effect.TICK_TIME;
+							_dealDamageToEntity(this, effect.magnitudePerTick);
 						}
 						break;
 					case STATUS_TYPE.DOT_PLAGUE:
 					case STATUS_TYPE.DOT_PLAGUE_WEAK:
-						if(b.tickTimer <= 0)
+						if(effect.tickTimer <= 0)
 						{
-							b.tickTimer = b.TICK_TIME;
-							_dealDamageToEntity(this, b.magnitudePerTick);
+							effect.tickTimer = effect.TICK_TIME;
+							_dealDamageToEntity(this, effect.magnitudePerTick);
 						}
 						break;
 				}
-				b = null;
+				effect = null;
 			}
 		}
 	}
@@ -887,74 +887,74 @@ public class EnemyBase : TileEntity
 	}
 
 	/// <summary>
-	/// Thresholds are tested from lowest (25%) to highest (75%). The first match wins, and `c`
+	/// Thresholds are tested from lowest (25%) to highest (75%). The first match wins, and `matched`
 	/// blocks the higher ones. If the current phase already equals a threshold, the method returns
 	/// there, so a lower phase is never replaced by a higher one. Example: base 100, health 30
 	/// gives THIRD_BOTTOM (30 &lt;= 33), not QUARTER_BOTTOM (30 &gt; 25).
 	/// </summary>
 	protected override PHASE_TRIGGER_TYPE _runComponentPhaseChangeLogic(float dt)
 	{
-		PHASE_TRIGGER_TYPE a = _compPhaseCurrent.trigger;
-		bool c = false;
+		PHASE_TRIGGER_TYPE trigger = _compPhaseCurrent.trigger;
+		bool matched = false;
 		
 		if(!_checkPhaseExclusion(PHASE_TRIGGER_TYPE.PHASE_TRIGGER_HEALTH_QUARTER_BOTTOM))
 		{
 			if(_health <= _baseHealth * 0.25)
 			{
-				a = PHASE_TRIGGER_TYPE.PHASE_TRIGGER_HEALTH_QUARTER_BOTTOM;
-				c = true;
+				trigger = PHASE_TRIGGER_TYPE.PHASE_TRIGGER_HEALTH_QUARTER_BOTTOM;
+				matched = true;
 			}
 		}
 
 		if(_compPhaseCurrent.trigger == PHASE_TRIGGER_TYPE.PHASE_TRIGGER_HEALTH_QUARTER_BOTTOM)
-			return a;
+			return trigger;
 		
-		if(!c && !_checkPhaseExclusion(PHASE_TRIGGER_TYPE.PHASE_TRIGGER_HEALTH_THIRD_BOTTOM))
+		if(!matched && !_checkPhaseExclusion(PHASE_TRIGGER_TYPE.PHASE_TRIGGER_HEALTH_THIRD_BOTTOM))
 		{
 			if(_health <= _baseHealth * 0.33)
 			{
-				a = PHASE_TRIGGER_TYPE.PHASE_TRIGGER_HEALTH_THIRD_BOTTOM;
-				c = true;
+				trigger = PHASE_TRIGGER_TYPE.PHASE_TRIGGER_HEALTH_THIRD_BOTTOM;
+				matched = true;
 			}
 		}
 
 		if(_compPhaseCurrent.trigger == PHASE_TRIGGER_TYPE.PHASE_TRIGGER_HEALTH_THIRD_BOTTOM)
-			return a;
+			return trigger;
 		
-		if(!c && !_checkPhaseExclusion(PHASE_TRIGGER_TYPE.PHASE_TRIGGER_HEALTH_HALF))
+		if(!matched && !_checkPhaseExclusion(PHASE_TRIGGER_TYPE.PHASE_TRIGGER_HEALTH_HALF))
 		{
 			if(_health <= _baseHealth * 0.5)
 			{
-				a = PHASE_TRIGGER_TYPE.PHASE_TRIGGER_HEALTH_HALF;
-				c = true;
+				trigger = PHASE_TRIGGER_TYPE.PHASE_TRIGGER_HEALTH_HALF;
+				matched = true;
 			}
 		}
 
 		if(_compPhaseCurrent.trigger == PHASE_TRIGGER_TYPE.PHASE_TRIGGER_HEALTH_HALF)
-			return a;
+			return trigger;
 
-		if(!c && !_checkPhaseExclusion(PHASE_TRIGGER_TYPE.PHASE_TRIGGER_HEALTH_THIRD_TOP))
+		if(!matched && !_checkPhaseExclusion(PHASE_TRIGGER_TYPE.PHASE_TRIGGER_HEALTH_THIRD_TOP))
 		{
 			if(_health <= _baseHealth * 0.66)
 			{
-				a = PHASE_TRIGGER_TYPE.PHASE_TRIGGER_HEALTH_THIRD_TOP;
-				c = true;
+				trigger = PHASE_TRIGGER_TYPE.PHASE_TRIGGER_HEALTH_THIRD_TOP;
+				matched = true;
 			}
 		}
 
 		if(_compPhaseCurrent.trigger == PHASE_TRIGGER_TYPE.PHASE_TRIGGER_HEALTH_THIRD_TOP)
-			return a;
+			return trigger;
 		
-		if(!c && !_checkPhaseExclusion(PHASE_TRIGGER_TYPE.PHASE_TRIGGER_HEALTH_QUARTER_TOP))
+		if(!matched && !_checkPhaseExclusion(PHASE_TRIGGER_TYPE.PHASE_TRIGGER_HEALTH_QUARTER_TOP))
 		{
 			if(_health <= _baseHealth * 0.75)
 			{
-				a = PHASE_TRIGGER_TYPE.PHASE_TRIGGER_HEALTH_QUARTER_TOP;
-				c = true;
+				trigger = PHASE_TRIGGER_TYPE.PHASE_TRIGGER_HEALTH_QUARTER_TOP;
+				matched = true;
 			}
 		}
 
-		return a;
+		return trigger;
 	}
 
 	public virtual void removeStatusEffectByType(STATUS_TYPE pType)
@@ -990,15 +990,15 @@ public class EnemyBase : TileEntity
 			return;
 		}
 		
-		bool a = false;
-		foreach(StatusBase b in _statusEffectInfos)
+		bool combined = false;
+		foreach(StatusBase existing in _statusEffectInfos)
 		{
-			a = b.combineStatus(pStatus);
-			if(a)
+			combined = existing.combineStatus(pStatus);
+			if(combined)
 				break;
 		}
 		
-		if(!a)
+		if(!combined)
 			_statusEffectInfos.Add(pStatus);
 
 		switch(pStatus.type)
@@ -1120,14 +1120,14 @@ public class EnemyBase : TileEntity
 		if(pBullets == 1)
 			Debug.Log("[EnemyBase](_doFireLazySpread) Error : Can't spreadshot 1 or less bullets.");
 		
-		float a = pAngleCenter == -999 ? _calcPlayerAngle() : pAngleCenter;
+		float angleCenter = pAngleCenter == -999 ? _calcPlayerAngle() : pAngleCenter;
 		// The spread arc is 90° plus 8° per bullet, evenly divided. Example: 3 bullets give a 114°
 		// arc at center −57°, center, center +57°.
-		float b = 90 + pBullets * 8;
-		float c = b / (pBullets-1);
+		float arc = 90 + pBullets * 8;
+		float step = arc / (pBullets-1);
 		
 		for(int i = 0; i < pBullets; ++i)
-			_fireBulletAngle(pProp == null ? ConstantsPlayer.instance.gameData.desecration > 0 ? ConstantsBullet.enemyGreenLarge : ConstantsBullet.enemyGreenPulseSlow : pProp, a - b * 0.5f + c * i, projectileSpawnOffsetX, projectileSpawnOffsetY, pTargetType);
+			_fireBulletAngle(pProp == null ? ConstantsPlayer.instance.gameData.desecration > 0 ? ConstantsBullet.enemyGreenLarge : ConstantsBullet.enemyGreenPulseSlow : pProp, angleCenter - arc * 0.5f + step * i, projectileSpawnOffsetX, projectileSpawnOffsetY, pTargetType);
 	}
 
 	protected virtual void _playAggroLaughSfx()
@@ -1198,14 +1198,14 @@ public class EnemyBase : TileEntity
 		switch(pProc)
 		{
 			case DEATH_PROC.EXPLODE_PLAGUE:
-				float a = 60;
-				float b = 0;
+				float angleStep = 60;
+				float angle = 0;
 				// Fires 6 bullets at 60°, 120°, … 360°. Damage is damage × plague boost − 1, but
 				// at least 1.
-				for(int i = 0; i < 360/a; ++i)
+				for(int i = 0; i < 360/angleStep; ++i)
 				{
-					b += a;
-					_fireBulletAngle(ConstantsPlayer.instance.gameData.hasAbility<AbilityDataPassivePlayerPlagueVirulent>() ? ConstantsBullet.playerPlagueVirulentDeathProc : ConstantsBullet.playerPlagueDeathProc, b, 0f, 0f, TARGET_TYPE.ENEMY, 1f, Math.Max(1,ConstantsPlayer.instance.gameData.getStatValue(CHARACTER_STAT.DAMAGE) * ConstantsPlayer.instance.gameData.getStatValue(CHARACTER_STAT.BOOST_PLAGUE) - 1));
+					angle += angleStep;
+					_fireBulletAngle(ConstantsPlayer.instance.gameData.hasAbility<AbilityDataPassivePlayerPlagueVirulent>() ? ConstantsBullet.playerPlagueVirulentDeathProc : ConstantsBullet.playerPlagueDeathProc, angle, 0f, 0f, TARGET_TYPE.ENEMY, 1f, Math.Max(1,ConstantsPlayer.instance.gameData.getStatValue(CHARACTER_STAT.DAMAGE) * ConstantsPlayer.instance.gameData.getStatValue(CHARACTER_STAT.BOOST_PLAGUE) - 1));
 				}
 				break;
 		}

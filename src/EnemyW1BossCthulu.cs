@@ -352,12 +352,12 @@ public class EnemyW1BossCthulu : EnemyBossBase
         }
         // Uses the same angles as the markers, so each minion lands on one.
         float modAngle = 2 * Mathf.PI / _spawnNum;
-        int tempik = -1;
+        int eliteIndex = -1;
         // Above desecration 1, one randomly picked minion gets true for the last argument.
         // Otherwise -1 matches no index.
         if (ConstantsPlayer.instance.gameData.desecration > 1)
         {
-            tempik = SolterexCloud.instance.random.getRandomInt(0, _spawnNum - 1);
+            eliteIndex = SolterexCloud.instance.random.getRandomInt(0, _spawnNum - 1);
         }
         for (int i = 0; i < _spawnNum; i++)
         {            
@@ -368,7 +368,7 @@ public class EnemyW1BossCthulu : EnemyBossBase
                     _spawnRootY + Mathf.Sin(i * modAngle) * _SPAWN_RADIUS,
                     PARTICLE_TYPE.WARP_GREEN_IN,
                     false,
-                    tempik == i
+                    eliteIndex == i
                 );
         }
     }

@@ -406,7 +406,7 @@ public class EnemyW2BossDagon : EnemyBossBase {
 				break;
 			case BOSS_ATTACK.EMERGE:
 				var rootAngle = 360f;
-				var a = 0f;
+				var bulletAngle = 0f;
 				// Bullets are spaced evenly with the first at one step and the last at 360, e.g.
 				// desecration 0 gives 12 bullets 30 degrees apart and desecration 3 gives 18 at
 				// 20.
@@ -415,8 +415,8 @@ public class EnemyW2BossDagon : EnemyBossBase {
 				rootAngle = 360f / count;
 				
 				for(var z = 0; z < count; z++) {
-					a += rootAngle;
-					_fireBulletAngle(_TARGET_BULLET_TYPE,a,projectileSpawnOffsetX,projectileSpawnOffsetY);
+					bulletAngle += rootAngle;
+					_fireBulletAngle(_TARGET_BULLET_TYPE,bulletAngle,projectileSpawnOffsetX,projectileSpawnOffsetY);
 				}
 				break;
 		}

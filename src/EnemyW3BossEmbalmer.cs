@@ -467,15 +467,15 @@ public class EnemyW3BossEmbalmer : EnemyBossBase
 	protected void _doDaggerTelegraphSpread(int pBullets = 3, BulletProp pProp = null, float pAngleCenter = -999, TARGET_TYPE pTargetType = TARGET_TYPE.PLAYER)
 	{
 		// -999 aims the fan at the player.
-		float a, angleCenter = pAngleCenter == -999 ? _calcPlayerAngle() : pAngleCenter;
+		float daggerAngle, angleCenter = pAngleCenter == -999 ? _calcPlayerAngle() : pAngleCenter;
 		const float FAN_SIZE = 90;
 		// pBullets must be at least 2. For 3 the gap is 45°, giving center-45, center and
 		// center+45.
 		float gap = FAN_SIZE / (pBullets - 1);
 		for (int i = 0; i < pBullets; i++)
 		{
-			a = angleCenter - (FAN_SIZE / 2) + (gap * i);
-			_doDaggerTelegraph(a, _TIME_TELEGRAPH_DAGGERS);
+			daggerAngle = angleCenter - (FAN_SIZE / 2) + (gap * i);
+			_doDaggerTelegraph(daggerAngle, _TIME_TELEGRAPH_DAGGERS);
 		}
 	}
 
@@ -491,14 +491,14 @@ public class EnemyW3BossEmbalmer : EnemyBossBase
 	
 	protected void _doThrowJar()
 	{
-		float a = 360, offset = 0;
+		float gap = 360, offset = 0;
 		offset = SolterexCloud.instance.random.getRandomFloat(0, 360);
 		// This is integer division. For 3 jars the gap is 120°; for 7 jars it is 51°, covering
-		// 357°. The first jar flies at offset + a, not at offset.
-		a = 360 / _NUM_JARS;
+		// 357°. The first jar flies at offset + gap, not at offset.
+		gap = 360 / _NUM_JARS;
 		for (int i = 0; i < _NUM_JARS; i++)
 		{
-			offset += a;
+			offset += gap;
 			_fireBulletAngle(ConstantsBullet.playerMortarToxicJar, offset, projectileSpawnOffsetX, projectileSpawnOffsetY, TARGET_TYPE.PLAYER);
 		}
 	}

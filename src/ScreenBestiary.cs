@@ -104,9 +104,9 @@ public class ScreenBestiary:ScreenList<BestiaryData>
 	protected override bool _testItemUnlocked(BestiaryData pItem)
 	{
 	// Any kill unlocks the entry; the debug flag unlocks everything.
-	bool b = ConstantsPlayer.instance.slotData.getEnemyKillCount(pItem.type)>0;
+	bool hasKill = ConstantsPlayer.instance.slotData.getEnemyKillCount(pItem.type)>0;
 
-	return b || _debugShowAll;
+	return hasKill || _debugShowAll;
 
 	}//-------------------------------------------------
 

@@ -31,8 +31,8 @@ public class ScreenSaveSelect : ScreenBase
     {
         // The overlay zone opened here is released in dispose(). Each construction must be matched
         // by one dispose.
-        var p = OverlayManager.instance.getDefaultParams();
-        OverlayManager.instance.startZone(_ZONE, p);
+        var defaultParams = OverlayManager.instance.getDefaultParams();
+        OverlayManager.instance.startZone(_ZONE, defaultParams);
 
         OverlayManager.instance.addParams(new OverlayParams(-999,2f,5f), _ZONE, true);
 
@@ -109,13 +109,13 @@ public class ScreenSaveSelect : ScreenBase
         _sin = 0;
 
         // Slot centres are at x = -20 and y = 30 - 130 = -100, 30, and 30 + 130 = 160.
-        float w = 20;
-        float h = 30;
+        float slotOffsetX = 20;
+        float middleSlotY = 30;
         float offset = 130;
 
-        _buildSlotButton(-w, h - offset, "slot1");
-        _buildSlotButton(-w, h, "slot2");
-        _buildSlotButton(-w, h + offset, "slot3");
+        _buildSlotButton(-slotOffsetX, middleSlotY - offset, "slot1");
+        _buildSlotButton(-slotOffsetX, middleSlotY, "slot2");
+        _buildSlotButton(-slotOffsetX, middleSlotY + offset, "slot3");
 
         _refreshSaveDisplay();
     }
@@ -133,20 +133,19 @@ public class ScreenSaveSelect : ScreenBase
     {
         // Slot button first, then its delete button, keeping the odd/even cursor pairing. The slot
         // matching the saved defaultSlot passes true.
-        var b = _addCursorButton(_tray.addElement<ButtonBase>(new ButtonBase(_tween, ASSET.NONE, SPRITE.NONE, "Button" + pId, pX, pY, -1)),pId == ConstantsApp.prefs.defaultSlot,pX - 220, -20,-10);
-        var bg = b.addElement<NineSliceLarge>(new NineSliceLarge(440,70));
+        var button = _addCursorButton(_tray.addElement<ButtonBase>(new ButtonBase(_tween, ASSET.NONE, SPRITE.NONE, "Button" + pId, pX, pY, -1)),pId == ConstantsApp.prefs.defaultSlot,pX - 220, -20,-10);
+        var bg = button.addElement<NineSliceLarge>(new NineSliceLarge(440,70));
 
-        b.dispatcher.addEventListener(EVENT.CLICK, _onSlotButtonClicked);
+        button.dispatcher.addEventListener(EVENT.CLICK, _onSlotButtonClicked);
         // The hit box (480x150) is larger than the 440x70 plate.
-        b.customHitBox(480, 150);
-        b.addDispatchData("slot", pId );
-        var d = new SaveDisplayData(pId, b);
-        _data.Add(d);
+        button.customHitBox(480, 150);
+        button.addDispatchData("slot", pId );
+        _data.Add(new SaveDisplayData(pId, button));
 
         // The delete button sits 280 right of the slot and aligns to the plate's top edge. With a
         // plate height of 70 that is y = pY - 35.
-        b = _addCursorButton(ConstantsUI.buildNineSliceButton(_tray, _tween, "save_delete", _onButtonDeleteClicked, pX + 280, pY - bg.height * 0.5f,"CustomButton",15),false,-30);
-        b.addDispatchData("slot", pId);
+        button = _addCursorButton(ConstantsUI.buildNineSliceButton(_tray, _tween, "save_delete", _onButtonDeleteClicked, pX + 280, pY - bg.height * 0.5f,"CustomButton",15),false,-30);
+        button.addDispatchData("slot", pId);
     }
     private void _refreshSaveDisplay()
     {
