@@ -30,17 +30,17 @@ public class BulletPropMeteorMortar : BulletProp
     /// </summary>
     public override void runDeathTrigger(Bullet pBullet)
     {
-        float num = 5f;
+        float bulletCount = 5f;
         BulletProp playerFireCrash = ConstantsBullet.playerFireCrash;
-        float num2 = 360f / num;
-        float num3 = 0f;
-        for (int i = 0; i < num; i++)
+        float angleStep = 360f / bulletCount;
+        float angle = 0f;
+        for (int i = 0; i < bulletCount; i++)
         {
-            num3 += num2;
+            angle += angleStep;
             // The jitter is added to the running angle, so it builds up; by the fifth bullet the
             // drift can reach ±12.5 degrees.
-            num3 += SolterexCloud.instance.random.getRandomFloat(-2.5f, 2.5f, string.Empty);
-            _fireBulletAngle(pBullet, playerFireCrash, num3, 0f, -36f, pBullet.info.target, pBullet.info.damageMod, -1f, null);
+            angle += SolterexCloud.instance.random.getRandomFloat(-2.5f, 2.5f, string.Empty);
+            _fireBulletAngle(pBullet, playerFireCrash, angle, 0f, -36f, pBullet.info.target, pBullet.info.damageMod, -1f, null);
         }
         // Shakes the screen once after the ring, not once per bullet.
         ConstantsEvent.instance.screenShake(90f, 0.75f, 15f, 70f, true);

@@ -28,16 +28,16 @@ public class BulletPropMeteorMortarBounce : BulletProp
     public override void runDeathTrigger(Bullet pBullet)
     {
         // Four fire crashes, 90 degrees apart, starting at 90.
-        float num = 4f;
+        float bulletCount = 4f;
         BulletProp playerFireCrash = ConstantsBullet.playerFireCrash;
-        float num2 = 360f / num;
-        float num3 = 0f;
-        for (int i = 0; i < num; i++)
+        float angleStep = 360f / bulletCount;
+        float angle = 0f;
+        for (int i = 0; i < bulletCount; i++)
         {
-            num3 += num2;
+            angle += angleStep;
             // The jitter adds up across the ring, up to ±10 degrees by the last bullet.
-            num3 += SolterexCloud.instance.random.getRandomFloat(-2.5f, 2.5f, string.Empty);
-            _fireBulletAngle(pBullet, playerFireCrash, num3, 0f, -36f, pBullet.info.target, pBullet.info.damageMod, -1f, null);
+            angle += SolterexCloud.instance.random.getRandomFloat(-2.5f, 2.5f, string.Empty);
+            _fireBulletAngle(pBullet, playerFireCrash, angle, 0f, -36f, pBullet.info.target, pBullet.info.damageMod, -1f, null);
         }
         // One shake per landing, after all bullets are fired.
         ConstantsEvent.instance.screenShake(90f, 0.75f, 15f, 70f, true);

@@ -23,15 +23,15 @@ public class BulletPropPlayerExplosionOnDeath : BulletProp
     /// </summary>
     public override void runDeathTrigger(Bullet pBullet)
     {
-        float num = 360f;
-        float num2 = 0f;
-        num2 = 0f;
-        num = 30f;
+        float angleStep = 360f;
+        float angle = 0f;
+        angle = 0f;
+        angleStep = 30f;
         for (int i = 0; i < 12; i++)
         {
-            num2 += num;
+            angle += angleStep;
             // Each fragment uses a damage mod of 1, not this bullet's 7.
-            _fireBulletAngle(pBullet, ConstantsBullet.orangeExplode, num2, 0f, 0f, pBullet.info.target, 1f, -1f, null);
+            _fireBulletAngle(pBullet, ConstantsBullet.orangeExplode, angle, 0f, 0f, pBullet.info.target, 1f, -1f, null);
         }
     }
 }

@@ -30,27 +30,19 @@ public class BulletPropPlayerMortarToxicJar : BulletProp
     /// </summary>
     public override void runDeathTrigger(Bullet pBullet)
     {
-        ConstantsEvent instance = ConstantsEvent.instance;
-        ENEMY_TYPE pEnemyType = ENEMY_TYPE.TANK_TRAIL_SLIME;
-        float pX = pBullet.pos.x;
-        float pY = pBullet.pos.y;
-        PARTICLE_TYPE pParticleType = PARTICLE_TYPE.GROUNDTARGET_CIRCLE_ORANGE;
-        bool pDoParticleEvent = false;
-        bool pPreEmptive = false;
-        ParticleParams b = new ParticleParams(float.NegativeInfinity, SolterexCloud.instance.random.getRandomInt(1, 3, string.Empty), 0f, 0f, 0f, 0f);
-        instance.spawnEnemyUnsafe(pEnemyType, pX, pY, pParticleType, pDoParticleEvent, pPreEmptive, b, string.Empty);
-        float num = 360f;
-        float num2 = 0f;
+        ConstantsEvent.instance.spawnEnemyUnsafe(ENEMY_TYPE.TANK_TRAIL_SLIME, pBullet.pos.x, pBullet.pos.y, PARTICLE_TYPE.GROUNDTARGET_CIRCLE_ORANGE, false, false, new ParticleParams(float.NegativeInfinity, SolterexCloud.instance.random.getRandomInt(1, 3, string.Empty), 0f, 0f, 0f, 0f), string.Empty);
+        float angleStep = 360f;
+        float angle = 0f;
         // The ring grows with desecration: 3 bullets at 0, 5 at 2.
-        int num3 = 3 + ConstantsPlayer.instance.gameData.desecration;
-        num2 = 0f;
+        int bulletCount = 3 + ConstantsPlayer.instance.gameData.desecration;
+        angle = 0f;
         // Integer division: with 7 bullets the step is 51, so the ring spans 357 degrees, not 360.
-        num = 360 / num3;
-        for (int i = 0; i < num3; i++)
+        angleStep = 360 / bulletCount;
+        for (int i = 0; i < bulletCount; i++)
         {
-            num2 += num;
+            angle += angleStep;
             // Ring bullets use a fixed damage mod of 1 rather than the jar's.
-            _fireBulletAngle(pBullet, ConstantsBullet.enemyGreenPulseSlow, num2, 0f, 0f, pBullet.info.target, 1f, -1f, null);
+            _fireBulletAngle(pBullet, ConstantsBullet.enemyGreenPulseSlow, angle, 0f, 0f, pBullet.info.target, 1f, -1f, null);
         }
     }
 }

@@ -44,7 +44,7 @@ public class EnemyW4BossMinotaur : EnemyBossBase
     this._phase = EnemyW4BossMinotaur.BOSS_PHASE.PHASE_1;
     // Starts the weight table that _runAttack draws from when no attack is set.
     SolterexCloud.instance.random.startWeight("boss4minotaurweight");
-    SolterexCloud.instance.random.addWeight((object) EnemyW4BossMinotaur.BOSS_ATTACK.HELLFIRE, 4.0, "boss4minotaurweight", false);
+    SolterexCloud.instance.random.addWeight(EnemyW4BossMinotaur.BOSS_ATTACK.HELLFIRE, 4.0, "boss4minotaurweight", false);
   }
 
   public override ENEMY_TYPE enemyType() => ENEMY_TYPE.ENEMY_W4_BOSS_MINOTAUR;
@@ -276,12 +276,12 @@ public class EnemyW4BossMinotaur : EnemyBossBase
         this.animate(ANIM.EnemyWorld4BossAnim_jump);
         this._verticalSpeed = -500f;
         // Air time follows from the integration in _updateEnemy: offsetY climbs and comes back to
-        // 0 after about 2 * 500 / GRAVITY seconds. num1 is twice that, so the speed is the player
+        // 0 after about 2 * 500 / GRAVITY seconds. doubleAirTime is twice that, so the speed is the player
         // range divided by twice the air time. GRAVITY must be positive or the jump never lands.
-        float num1 = (float) (4.0 * (double) -this._verticalSpeed / (double) ConstantsApp.GRAVITY);
+        float doubleAirTime = (float) (4.0 * (double) -this._verticalSpeed / (double) ConstantsApp.GRAVITY);
         // Heading and speed are fixed at takeoff; the jump does not follow the player after that.
         this._angle = this._calcPlayerAngle();
-        this._tempSpeed = this._quickGetPlayerRange() / num1;
+        this._tempSpeed = this._quickGetPlayerRange() / doubleAirTime;
         break;
       case EnemyW4BossMinotaur.BOSS4_STATE.JUMP_LAND:
         this._targetable = true;
@@ -293,24 +293,24 @@ public class EnemyW4BossMinotaur : EnemyBossBase
         ConstantsEvent.instance.screenShake(90f, 1f, 6f, 50f);
         // Ring step is 360 / _CIRCLE_NUM_ANGLES in whole degrees: 72 for 5 shots (72..360) and 120
         // for 3 (120, 240, 360).
-        int num2 = 360 / this._CIRCLE_NUM_ANGLES;
+        int ringStep = 360 / this._CIRCLE_NUM_ANGLES;
         switch (this._phase)
         {
           case EnemyW4BossMinotaur.BOSS_PHASE.PHASE_1:
             this._rootAngle = 0.0f;
             for (int index = 0; index < this._CIRCLE_NUM_ANGLES; ++index)
             {
-              this._rootAngle += (float) num2;
+              this._rootAngle += ringStep;
               this._fireBulletAngle(ConstantsBullet.enemySpawnTrailFire, this._rootAngle, this.projectileSpawnOffsetX * 0.5f);
             }
             if (ConstantsPlayer.instance.gameData.desecration > 1)
             {
               // With the 22 degree step, 16 shots cover angles 52 to 382.
               this._rootAngle = 30f;
-              double num3 = 22.0;
+              double oblongStep = 22.0;
               for (int index = 0; index < 16; ++index)
               {
-                this._rootAngle += (float) num3;
+                this._rootAngle += (float) oblongStep;
                 this._fireBulletAngle(ConstantsBullet.enemyGreenOblong, this._rootAngle, this.projectileSpawnOffsetX * 0.5f);
               }
               break;
@@ -320,17 +320,17 @@ public class EnemyW4BossMinotaur : EnemyBossBase
             this._rootAngle = 0.0f;
             for (int index = 0; index < this._CIRCLE_NUM_ANGLES; ++index)
             {
-              this._rootAngle += (float) num2;
+              this._rootAngle += ringStep;
               this._fireBulletAngle(ConstantsBullet.enemySpawnTrailFireSpiral, this._rootAngle, this.projectileSpawnOffsetX * 0.5f);
             }
             if (ConstantsPlayer.instance.gameData.desecration > 1)
             {
               // 24 shots at 15 degrees cover 15 to 360, a full circle.
               this._rootAngle = 0.0f;
-              double num4 = 15.0;
+              double oblongStep = 15.0;
               for (int index = 0; index < 24; ++index)
               {
-                this._rootAngle += (float) num4;
+                this._rootAngle += (float) oblongStep;
                 this._fireBulletAngle(ConstantsBullet.enemyGreenOblong, this._rootAngle, this.projectileSpawnOffsetX * 0.5f);
               }
               break;
@@ -351,19 +351,19 @@ public class EnemyW4BossMinotaur : EnemyBossBase
             if (ConstantsPlayer.instance.gameData.desecration > 2)
             {
               // 36 shots at 11 degrees cover 11 to 396.
-              double num5 = 11.0;
+              double oblongStep = 11.0;
               for (int index = 0; index < 36; ++index)
               {
-                this._rootAngle += (float) num5;
+                this._rootAngle += (float) oblongStep;
                 this._fireBulletAngle(ConstantsBullet.enemyGreenOblong, this._rootAngle, this.projectileSpawnOffsetX * 0.5f);
               }
             }
             else if (ConstantsPlayer.instance.gameData.desecration > 1)
             {
-              double num6 = 15.0;
+              double oblongStep = 15.0;
               for (int index = 0; index < 24; ++index)
               {
-                this._rootAngle += (float) num6;
+                this._rootAngle += (float) oblongStep;
                 this._fireBulletAngle(ConstantsBullet.enemyGreenOblong, this._rootAngle, this.projectileSpawnOffsetX * 0.5f);
               }
             }
@@ -449,7 +449,7 @@ public class EnemyW4BossMinotaur : EnemyBossBase
       case EnemyW4BossMinotaur.BOSS4_STATE.WAIT:
         // Aggro needs all three: player within 200 units, tile line of sight, and the boss
         // visible.
-        if (!this._quickIsPlayerInRange(200f) || !this._checkTiledLineOfSight(this._pos.x, this._pos.y, this._player.pos, 0.0f, 0.0f) || !this._isVisible())
+        if (!this._quickIsPlayerInRange(_AGGRO_RANGE) || !this._checkTiledLineOfSight(this._pos.x, this._pos.y, this._player.pos, 0.0f, 0.0f) || !this._isVisible())
           break;
         this._doRoar();
         ConstantsEvent.instance.screenShake(90f, 2f, 10f, 50f);
@@ -464,20 +464,20 @@ public class EnemyW4BossMinotaur : EnemyBossBase
           this._velocity.to(0.0f, 0.0f, 0.0f);
           break;
         }
-        this._dumbTrackPlayer(dt, 25f);
+        this._dumbTrackPlayer(dt, _MOVEMENT_SPEED);
         this._facePlayer = true;
         break;
       case EnemyW4BossMinotaur.BOSS4_STATE.JUMP_TELEGRAPH:
         this._velocity.to(0.0f, 0.0f, 0.0f);
         this._timerJumpTelegraph -= dt;
-        if ((double) this._timerJumpTelegraph > 0.0)
+        if (this._timerJumpTelegraph > 0f)
           break;
         this._setState(EnemyW4BossMinotaur.BOSS4_STATE.JUMP);
         break;
       case EnemyW4BossMinotaur.BOSS4_STATE.JUMP:
         this._verticalSpeed += dt * ConstantsApp.GRAVITY;
         this.offsetY += this._verticalSpeed * dt;
-        if ((double) this.offsetY >= 0.0)
+        if (this.offsetY >= 0f)
         {
           this.offsetY = 0.0f;
           this._setState(EnemyW4BossMinotaur.BOSS4_STATE.JUMP_LAND);
@@ -489,19 +489,19 @@ public class EnemyW4BossMinotaur : EnemyBossBase
         // The timer is left at or below zero after it runs out, so the mortar ring and the land
         // animation happen once per landing. That animation's event then returns the boss to
         // AGGRO.
-        if ((double) this._timerLandingHold <= 0.0)
+        if (this._timerLandingHold <= 0f)
           break;
         this._timerLandingHold -= dt;
-        if ((double) this._timerLandingHold > 0.0)
+        if (this._timerLandingHold > 0f)
           break;
         // Desecration above 2 adds a 24-mortar ring, 15 degrees apart, when the landing hold ends.
         if (ConstantsPlayer.instance.gameData.desecration > 2)
         {
           this._rootAngle = 0.0f;
-          double num2 = 15.0;
+          double mortarStep = 15.0;
           for (int index = 0; index < 24; ++index)
           {
-            this._rootAngle += (float) num2;
+            this._rootAngle += (float) mortarStep;
             this._fireBulletAngle(ConstantsBullet.playerMortar, this._rootAngle, this.projectileSpawnOffsetX * 0.5f);
           }
         }
@@ -523,7 +523,7 @@ public class EnemyW4BossMinotaur : EnemyBossBase
         // Phase 1 fires no mortars here; phases 2 and 3 fire them on their own timer, next to the
         // attack cycle.
         this._timerBigBullet -= dt;
-        if ((double) this._timerBigBullet <= 0.0)
+        if (this._timerBigBullet <= 0f)
         {
           float pAngle = SolterexCloud.instance.random.getRandomFloat(0.0f, 359f, string.Empty);
           this._fireBulletAngle(ConstantsBullet.playerMortar, pAngle, this.projectileSpawnOffsetX, this.projectileSpawnOffsetY);
@@ -542,17 +542,17 @@ public class EnemyW4BossMinotaur : EnemyBossBase
         break;
       case EnemyW4BossMinotaur.BOSS_PHASE.PHASE_3:
         this._timerBigBullet -= dt;
-        if ((double) this._timerBigBullet <= 0.0)
+        if (this._timerBigBullet <= 0f)
         {
           // One mortar at the player, plus a ring of _CIRCLE_NUM_ANGLES mortars at a random
           // rotation.
           this._fireBulletAtTarget(ConstantsBullet.playerMortar, this._player, this.projectileSpawnOffsetX);
           float pAngle = SolterexCloud.instance.random.getRandomFloat(0.0f, 359f, string.Empty);
-          float num = (float) (360 / this._CIRCLE_NUM_ANGLES);
+          float ringStep = 360 / this._CIRCLE_NUM_ANGLES;
           this._rootAngle = pAngle;
           for (int index = 0; index < this._CIRCLE_NUM_ANGLES; ++index)
           {
-            this._rootAngle += num;
+            this._rootAngle += ringStep;
             this._fireBulletAngle(ConstantsBullet.playerMortar, this._rootAngle, this.projectileSpawnOffsetX, this.projectileSpawnOffsetY);
           }
           ++this._bigBulletCount;
@@ -568,10 +568,10 @@ public class EnemyW4BossMinotaur : EnemyBossBase
         break;
     }
     this._attackCooldown -= dt;
-    if ((double) this._attackCooldown >= 0.0 || this._holdAttack)
+    if (this._attackCooldown >= 0f || this._holdAttack)
       return;
     this._attackCooldown = this._ATTACK_COOLDOWN;
-    float num1 = this._calcPlayerAngle();
+    float playerAngle = this._calcPlayerAngle();
     switch (this._attack)
     {
       case EnemyW4BossMinotaur.BOSS_ATTACK.NONE:
@@ -591,12 +591,8 @@ public class EnemyW4BossMinotaur : EnemyBossBase
             // Desecration above 0 adds shots 30 degrees either side of the aimed one.
             if (ConstantsPlayer.instance.gameData.desecration > 0)
             {
-              float pAngle1 = num1 - 30f;
-              float projectileSpawnOffsetX1 = this.projectileSpawnOffsetX;
-              this._fireBulletAngle(ConstantsBullet.enemySpawnTrailFire, pAngle1, projectileSpawnOffsetX1);
-              float pAngle2 = num1 + 30f;
-              float projectileSpawnOffsetX2 = this.projectileSpawnOffsetX;
-              this._fireBulletAngle(ConstantsBullet.enemySpawnTrailFire, pAngle2, projectileSpawnOffsetX2);
+              this._fireBulletAngle(ConstantsBullet.enemySpawnTrailFire, playerAngle - 30f, this.projectileSpawnOffsetX);
+              this._fireBulletAngle(ConstantsBullet.enemySpawnTrailFire, playerAngle + 30f, this.projectileSpawnOffsetX);
               break;
             }
             break;
@@ -608,15 +604,9 @@ public class EnemyW4BossMinotaur : EnemyBossBase
               this._fireBulletAtTarget(ConstantsBullet.enemySpawnTrailFireTracking, this._player, this.projectileSpawnOffsetX, 0.0f, TARGET_TYPE.PLAYER, 1f, -1f, -121f);
               this._fireBulletAtTarget(ConstantsBullet.enemySpawnTrailFireTracking, this._player, this.projectileSpawnOffsetX, angleOffset: 120f);
             }
-            float pAngle3 = num1 - 30f;
-            float projectileSpawnOffsetX3 = this.projectileSpawnOffsetX;
-            this._fireBulletAngle(ConstantsBullet.enemySpawnTrailFire, pAngle3, projectileSpawnOffsetX3);
-            float pAngle4 = num1;
-            float projectileSpawnOffsetX4 = this.projectileSpawnOffsetX;
-            this._fireBulletAngle(ConstantsBullet.enemySpawnTrailFire, pAngle4, projectileSpawnOffsetX4);
-            float pAngle5 = num1 + 30f;
-            float projectileSpawnOffsetX5 = this.projectileSpawnOffsetX;
-            this._fireBulletAngle(ConstantsBullet.enemySpawnTrailFire, pAngle5, projectileSpawnOffsetX5);
+            this._fireBulletAngle(ConstantsBullet.enemySpawnTrailFire, playerAngle - 30f, this.projectileSpawnOffsetX);
+            this._fireBulletAngle(ConstantsBullet.enemySpawnTrailFire, playerAngle, this.projectileSpawnOffsetX);
+            this._fireBulletAngle(ConstantsBullet.enemySpawnTrailFire, playerAngle + 30f, this.projectileSpawnOffsetX);
             break;
           case EnemyW4BossMinotaur.BOSS_PHASE.PHASE_3:
             // Five shots aimed at the player with angle offsets -120, -90, 0, 90 and 120. The ±90
@@ -629,12 +619,8 @@ public class EnemyW4BossMinotaur : EnemyBossBase
             // Desecration above 0 adds shots 150 degrees either side of the player angle.
             if (ConstantsPlayer.instance.gameData.desecration > 0)
             {
-              float pAngle6 = num1 - 150f;
-              float projectileSpawnOffsetX6 = this.projectileSpawnOffsetX;
-              this._fireBulletAngle(ConstantsBullet.enemySpawnTrailFire, pAngle6, projectileSpawnOffsetX6);
-              float pAngle7 = num1 + 150f;
-              float projectileSpawnOffsetX7 = this.projectileSpawnOffsetX;
-              this._fireBulletAngle(ConstantsBullet.enemySpawnTrailFire, pAngle7, projectileSpawnOffsetX7);
+              this._fireBulletAngle(ConstantsBullet.enemySpawnTrailFire, playerAngle - 150f, this.projectileSpawnOffsetX);
+              this._fireBulletAngle(ConstantsBullet.enemySpawnTrailFire, playerAngle + 150f, this.projectileSpawnOffsetX);
               break;
             }
             break;

@@ -217,14 +217,14 @@ public class EnemyW7ChitnorBabyKamikaze : EnemyBase {
 	}
 
 	protected override void _doFireDeathBullet(BulletProp pProp = null) {
-		// Random start angle 0–180. The integer division 360 / num gives 2→180, 3→120, 4→90 and
+		// Random start angle 0–180. The integer division 360 / bulletCount gives 2→180, 3→120, 4→90 and
 		// 7→51 degrees, so large counts leave a gap.
 		this._initAngle = SolterexCloud.instance.random.getRandomFloat(0, 180);
 
-		int num = 2 + ConstantsPlayer.instance.gameData.desecration;
-		float offset = 360 / num;
+		int bulletCount = 2 + ConstantsPlayer.instance.gameData.desecration;
+		float offset = 360 / bulletCount;
 
-		for (var i = 0; i < num; i += 1) {
+		for (var i = 0; i < bulletCount; i += 1) {
 			this._fireBulletAngle(ConstantsBullet.enemyGreenShort, this._initAngle + offset * i);	// use EnemyParasite prop
 		}
 

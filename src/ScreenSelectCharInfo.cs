@@ -17,46 +17,46 @@ public class ScreenSelectCharInfo : ScreenBase
 
     public override void dispose()
     {
-        this._tray = (NineSliceBase)null;
+        this._tray = null;
         base.dispose();
     }
 
     protected override void _buildScreen()
     {
-        NineSliceBase nineSliceBase = this._tray = this.addElement<NineSliceLarge>(new NineSliceLarge(500f, 363f, 0.0f, 0.0f, 0.0f, 0.0f, 0.0f, 0.0f, 1f, 0.0f, 0.0f, 0.0f, 8));
-        ConstantsUI.addGameText(nineSliceBase.addElement<NineSliceSmall>(new NineSliceSmall(150f, 0.0f, 0.0f, (float)(-(double)nineSliceBase.height * 0.5 - 23.0), -3f, 0.0f, 0.0f, 0.0f, 1f, 0.0f, 0.0f, 0.0f, 8)), "char_info_select_title", TextAnchor.MiddleCenter);
-        float pOrigin = (float)(-(double)nineSliceBase.height * 0.5) + 25f;
-        ConstantsUI.addGameText(nineSliceBase, "char_info_select_cutscene_title", TextAnchor.MiddleCenter).pos.to(-95f, -nineSliceBase.height * 0.5f, 0.0f);
-        int pIndex1 = 0;
-        this._addCutsceneButton(CUTSCENE_ID.CUTSCENE_INTRO, true, ref pIndex1, -170f, pOrigin);
-        this._addCutsceneButton(CUTSCENE_ID.CUTSCENE_OUTRO, ConstantsPlayer.instance.slotData.getProgress(SAVE_PROGRESS.WINS) > 0, ref pIndex1, -170f, pOrigin);
-        this._addCutsceneButton(CUTSCENE_ID.CUTSCENE_END_DESECRATION_3, ConstantsPlayer.instance.slotData.getWinsAtDesecration(3) > 0, ref pIndex1, -170f, pOrigin);
+        NineSliceBase tray = this._tray = this.addElement<NineSliceLarge>(new NineSliceLarge(500f, 363f, 0.0f, 0.0f, 0.0f, 0.0f, 0.0f, 0.0f, 1f, 0.0f, 0.0f, 0.0f, 8));
+        ConstantsUI.addGameText(tray.addElement<NineSliceSmall>(new NineSliceSmall(150f, 0.0f, 0.0f, (float)(-(double)tray.height * 0.5 - 23.0), -3f, 0.0f, 0.0f, 0.0f, 1f, 0.0f, 0.0f, 0.0f, 8)), "char_info_select_title", TextAnchor.MiddleCenter);
+        float pOrigin = (float)(-(double)tray.height * 0.5) + 25f;
+        ConstantsUI.addGameText(tray, "char_info_select_cutscene_title", TextAnchor.MiddleCenter).pos.to(-95f, -tray.height * 0.5f, 0.0f);
+        int cutsceneRow = 0;
+        this._addCutsceneButton(CUTSCENE_ID.CUTSCENE_INTRO, true, ref cutsceneRow, -170f, pOrigin);
+        this._addCutsceneButton(CUTSCENE_ID.CUTSCENE_OUTRO, ConstantsPlayer.instance.slotData.getProgress(SAVE_PROGRESS.WINS) > 0, ref cutsceneRow, -170f, pOrigin);
+        this._addCutsceneButton(CUTSCENE_ID.CUTSCENE_END_DESECRATION_3, ConstantsPlayer.instance.slotData.getWinsAtDesecration(3) > 0, ref cutsceneRow, -170f, pOrigin);
         this._cutoffCutscene1 = this._cursorMaxIndex;
-        int pIndex2 = 0;
-        this._addCutsceneButton(CUTSCENE_ID.CUTSCENE_PLAYER_END_SEEKER, this._playerEnd(PLAYER_TYPE.SEEKER), ref pIndex2, 0.0f, pOrigin);
-        this._addCutsceneButton(CUTSCENE_ID.CUTSCENE_PLAYER_END_SCAR, this._playerEnd(PLAYER_TYPE.SCAR), ref pIndex2, 0.0f, pOrigin);
-        this._addCutsceneButton(CUTSCENE_ID.CUTSCENE_PLAYER_END_SCIENTIST, this._playerEnd(PLAYER_TYPE.SCIENTIST), ref pIndex2, 0.0f, pOrigin);
-        this._addCutsceneButton(CUTSCENE_ID.CUTSCENE_PLAYER_END_BRAWLER, this._playerEnd(PLAYER_TYPE.BRAWLER), ref pIndex2, 0.0f, pOrigin);
-        this._addCutsceneButton(CUTSCENE_ID.CUTSCENE_PLAYER_END_STARCREEP, this._playerEnd(PLAYER_TYPE.STARCREEP), ref pIndex2, 0.0f, pOrigin);
-        this._addCutsceneButton(CUTSCENE_ID.CUTSCENE_PLAYER_END_PRIEST, this._playerEnd(PLAYER_TYPE.PRIEST), ref pIndex2, 0.0f, pOrigin);
-        this._addCutsceneButton(CUTSCENE_ID.CUTSCENE_PLAYER_END_EMBALMER, this._playerEnd(PLAYER_TYPE.EMBALMER), ref pIndex2, 0.0f, pOrigin);
-        this._addCutsceneButton(CUTSCENE_ID.CUTSCENE_PLAYER_END_EYE, this._playerEnd(PLAYER_TYPE.EYE), ref pIndex2, 0.0f, pOrigin);
-        this._addCutsceneButton(CUTSCENE_ID.CUTSCENE_PLAYER_END_PUMPKIN, this._playerEnd(PLAYER_TYPE.PUMPKIN), ref pIndex2, 0.0f, pOrigin);
-        this._addCutsceneButton(CUTSCENE_ID.CUTSCENE_PLAYER_END_SKELETON_KING, this._playerEnd(PLAYER_TYPE.SKELETON_KING), ref pIndex2, 0.0f, pOrigin);
+        int endingRow = 0;
+        this._addCutsceneButton(CUTSCENE_ID.CUTSCENE_PLAYER_END_SEEKER, this._playerEnd(PLAYER_TYPE.SEEKER), ref endingRow, 0.0f, pOrigin);
+        this._addCutsceneButton(CUTSCENE_ID.CUTSCENE_PLAYER_END_SCAR, this._playerEnd(PLAYER_TYPE.SCAR), ref endingRow, 0.0f, pOrigin);
+        this._addCutsceneButton(CUTSCENE_ID.CUTSCENE_PLAYER_END_SCIENTIST, this._playerEnd(PLAYER_TYPE.SCIENTIST), ref endingRow, 0.0f, pOrigin);
+        this._addCutsceneButton(CUTSCENE_ID.CUTSCENE_PLAYER_END_BRAWLER, this._playerEnd(PLAYER_TYPE.BRAWLER), ref endingRow, 0.0f, pOrigin);
+        this._addCutsceneButton(CUTSCENE_ID.CUTSCENE_PLAYER_END_STARCREEP, this._playerEnd(PLAYER_TYPE.STARCREEP), ref endingRow, 0.0f, pOrigin);
+        this._addCutsceneButton(CUTSCENE_ID.CUTSCENE_PLAYER_END_PRIEST, this._playerEnd(PLAYER_TYPE.PRIEST), ref endingRow, 0.0f, pOrigin);
+        this._addCutsceneButton(CUTSCENE_ID.CUTSCENE_PLAYER_END_EMBALMER, this._playerEnd(PLAYER_TYPE.EMBALMER), ref endingRow, 0.0f, pOrigin);
+        this._addCutsceneButton(CUTSCENE_ID.CUTSCENE_PLAYER_END_EYE, this._playerEnd(PLAYER_TYPE.EYE), ref endingRow, 0.0f, pOrigin);
+        this._addCutsceneButton(CUTSCENE_ID.CUTSCENE_PLAYER_END_PUMPKIN, this._playerEnd(PLAYER_TYPE.PUMPKIN), ref endingRow, 0.0f, pOrigin);
+        this._addCutsceneButton(CUTSCENE_ID.CUTSCENE_PLAYER_END_SKELETON_KING, this._playerEnd(PLAYER_TYPE.SKELETON_KING), ref endingRow, 0.0f, pOrigin);
         this._cutoffCutscene2 = this._cursorMaxIndex;
-        ConstantsUI.addGameText(nineSliceBase, "char_info_select_char_title", TextAnchor.MiddleCenter).pos.to(180f, -nineSliceBase.height * 0.5f, 0.0f);
-        int pIndex3 = 0;
-        this._addPlayerButton(PLAYER_TYPE.SEEKER, UNLOCK.NONE, ref pIndex3, 170f, pOrigin);
-        this._addPlayerButton(PLAYER_TYPE.SCAR, UNLOCK.PLAYER_SCAR, ref pIndex3, 170f, pOrigin);
-        this._addPlayerButton(PLAYER_TYPE.SCIENTIST, UNLOCK.PLAYER_SCIENTIST, ref pIndex3, 170f, pOrigin);
-        this._addPlayerButton(PLAYER_TYPE.BRAWLER, UNLOCK.PLAYER_BRAWLER, ref pIndex3, 170f, pOrigin);
-        this._addPlayerButton(PLAYER_TYPE.STARCREEP, UNLOCK.PLAYER_STARCREEP, ref pIndex3, 170f, pOrigin);
-        this._addPlayerButton(PLAYER_TYPE.PRIEST, UNLOCK.PLAYER_PRIEST, ref pIndex3, 170f, pOrigin);
-        this._addPlayerButton(PLAYER_TYPE.EMBALMER, UNLOCK.PLAYER_EMBALMER, ref pIndex3, 170f, pOrigin);
-        this._addPlayerButton(PLAYER_TYPE.EYE, UNLOCK.PLAYER_EYE, ref pIndex3, 170f, pOrigin);
-        this._addPlayerButton(PLAYER_TYPE.PUMPKIN, UNLOCK.PLAYER_PUMPKIN, ref pIndex3, 170f, pOrigin);
-        this._addPlayerButton(PLAYER_TYPE.SKELETON_KING, UNLOCK.PLAYER_SKELETON_KING, ref pIndex3, 170f, pOrigin);
-        this._addCursorButton(ConstantsUI.buildNineSliceButton(nineSliceBase, this._tween, "misc_done", new WMEventDispatcher.EventDelegate(this._onButtonResumeClick), -10f, nineSliceBase.height * 0.5f - 5f, "CustomButton", 135), false, -80f);
+        ConstantsUI.addGameText(tray, "char_info_select_char_title", TextAnchor.MiddleCenter).pos.to(180f, -tray.height * 0.5f, 0.0f);
+        int playerRow = 0;
+        this._addPlayerButton(PLAYER_TYPE.SEEKER, UNLOCK.NONE, ref playerRow, 170f, pOrigin);
+        this._addPlayerButton(PLAYER_TYPE.SCAR, UNLOCK.PLAYER_SCAR, ref playerRow, 170f, pOrigin);
+        this._addPlayerButton(PLAYER_TYPE.SCIENTIST, UNLOCK.PLAYER_SCIENTIST, ref playerRow, 170f, pOrigin);
+        this._addPlayerButton(PLAYER_TYPE.BRAWLER, UNLOCK.PLAYER_BRAWLER, ref playerRow, 170f, pOrigin);
+        this._addPlayerButton(PLAYER_TYPE.STARCREEP, UNLOCK.PLAYER_STARCREEP, ref playerRow, 170f, pOrigin);
+        this._addPlayerButton(PLAYER_TYPE.PRIEST, UNLOCK.PLAYER_PRIEST, ref playerRow, 170f, pOrigin);
+        this._addPlayerButton(PLAYER_TYPE.EMBALMER, UNLOCK.PLAYER_EMBALMER, ref playerRow, 170f, pOrigin);
+        this._addPlayerButton(PLAYER_TYPE.EYE, UNLOCK.PLAYER_EYE, ref playerRow, 170f, pOrigin);
+        this._addPlayerButton(PLAYER_TYPE.PUMPKIN, UNLOCK.PLAYER_PUMPKIN, ref playerRow, 170f, pOrigin);
+        this._addPlayerButton(PLAYER_TYPE.SKELETON_KING, UNLOCK.PLAYER_SKELETON_KING, ref playerRow, 170f, pOrigin);
+        this._addCursorButton(ConstantsUI.buildNineSliceButton(tray, this._tween, "misc_done", new WMEventDispatcher.EventDelegate(this._onButtonResumeClick), -10f, tray.height * 0.5f - 5f, "CustomButton", 135), false, -80f);
     }
 
     private bool _playerEnd(PLAYER_TYPE pPlayer)
@@ -67,19 +67,19 @@ public class ScreenSelectCharInfo : ScreenBase
         if (playerEndGameStat == null)
             return false;
         int totalWins = playerEndGameStat.totalWins;
-        playerEndGameStat = (DataPlayer)null;
+        playerEndGameStat = null;
         return totalWins > 0;
     }
 
     private void _addPlayerButton(PLAYER_TYPE pType, UNLOCK pUnlock, ref int pIndex, float pX, float pOrigin)
     {
-        bool flag = pUnlock == UNLOCK.NONE || ConstantsPlayer.instance.slotData.getUnlockStatus(pUnlock);
+        bool isUnlocked = pUnlock == UNLOCK.NONE || ConstantsPlayer.instance.slotData.getUnlockStatus(pUnlock);
         string pTextId = "player_name_" + pType.ToString();
-        if (!flag)
+        if (!isUnlocked)
             pTextId = "char_info_select_locked";
-        ButtonBase button = this._addCursorButton(ConstantsUI.buildNineSliceButton(this._tray, this._tween, pTextId, new WMEventDispatcher.EventDelegate(this._onPlayerButton), pX + 10f, pOrigin + (float)(32 * pIndex++), "CustomButton", 135), false, -80f, spreadZ: -5f);
-        if (flag)
-            button.addDispatchData("data", (object)pType);
+        ButtonBase button = this._addCursorButton(ConstantsUI.buildNineSliceButton(this._tray, this._tween, pTextId, new WMEventDispatcher.EventDelegate(this._onPlayerButton), pX + 10f, pOrigin + 32 * pIndex++, "CustomButton", 135), false, -80f, spreadZ: -5f);
+        if (isUnlocked)
+            button.addDispatchData("data", pType);
     }
 
     private void _onPlayerButton(WMEvent pEvent)
@@ -95,9 +95,9 @@ public class ScreenSelectCharInfo : ScreenBase
         string pTextId = "char_info_select_" + pId.ToString();
         if (!pAvail)
             pTextId = "char_info_select_locked";
-        ButtonBase button = this._addCursorButton(ConstantsUI.buildNineSliceButton(this._tray, this._tween, pTextId, new WMEventDispatcher.EventDelegate(this._onCutsceneButton), pX - 10f, pOrigin + (float)(32 * pIndex++), "CustomButton", 135), false, -80f, spreadZ: -5f);
+        ButtonBase button = this._addCursorButton(ConstantsUI.buildNineSliceButton(this._tray, this._tween, pTextId, new WMEventDispatcher.EventDelegate(this._onCutsceneButton), pX - 10f, pOrigin + 32 * pIndex++, "CustomButton", 135), false, -80f, spreadZ: -5f);
         if (pAvail)
-            button.addDispatchData("data", (object)pId);
+            button.addDispatchData("data", pId);
     }
 
     private void _onCutsceneButton(WMEvent pEvent)
@@ -176,7 +176,7 @@ public class ScreenSelectCharInfo : ScreenBase
                 break;
             case INPUT_TYPE.PLAYER_UI_DENY:
             case INPUT_TYPE.PLAYER_UI_MENU:
-                this._onButtonResumeClick((WMEvent)null);
+                this._onButtonResumeClick(null);
                 break;
         }
     }

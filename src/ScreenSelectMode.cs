@@ -13,7 +13,7 @@ public class ScreenSelectMode : ScreenBase
 
     public override void dispose()
     {
-        this._tray = (NineSliceBase)null;
+        this._tray = null;
         base.dispose();
     }
 
@@ -25,17 +25,17 @@ public class ScreenSelectMode : ScreenBase
             this._notifyInsanity = false;
         this._tray = this.addElement<NineSliceLarge>(new NineSliceLarge(170f, 33f, 0.0f, 0.0f, 0.0f, 0.0f, 0.0f, 0.0f, 1f, 0.0f, 0.0f, 0.0f, 8));
         SolterexCloud.instance.sound.playClip(SOUND.deathstate_sfx_UI_book_open, 0.5f, true);
-        int num1 = 85;
-        int num2 = -70;
-        this._addCursorButton(ConstantsUI.buildNineSliceButton(this._tray, this._tween, "game_mode_normal", new WMEventDispatcher.EventDelegate(this._onButtonNormal), size: num1), this._mode == ScreenSelectMode.MODE.NORMAL, (float)num2);
+        int buttonSize = 85;
+        int buttonSpreadX = -70;
+        this._addCursorButton(ConstantsUI.buildNineSliceButton(this._tray, this._tween, "game_mode_normal", new WMEventDispatcher.EventDelegate(this._onButtonNormal), size: buttonSize), this._mode == ScreenSelectMode.MODE.NORMAL, buttonSpreadX);
         if (ConstantsPlayer.instance.slotData.getUnlockStatus(UNLOCK.ENDLESS_MODE))
-            this._addCursorButton(ConstantsUI.buildNineSliceButton(this._tray, this._tween, "game_mode_endless", new WMEventDispatcher.EventDelegate(this._onButtonEndless), size: num1), this._mode == ScreenSelectMode.MODE.ENDLESS, (float)num2);
+            this._addCursorButton(ConstantsUI.buildNineSliceButton(this._tray, this._tween, "game_mode_endless", new WMEventDispatcher.EventDelegate(this._onButtonEndless), size: buttonSize), this._mode == ScreenSelectMode.MODE.ENDLESS, buttonSpreadX);
         if (ConstantsPlayer.instance.slotData.getUnlockStatus(UNLOCK.FIRST_DEATH))
-            this._addCursorButton(ConstantsUI.buildNineSliceButton(this._tray, this._tween, "game_mode_insanity", new WMEventDispatcher.EventDelegate(this._onButtonInsanity), size: num1), this._mode == ScreenSelectMode.MODE.INSANITY, (float)num2);
-        this._tray.height = (float)(33 * this._cursorButtons.Count);
+            this._addCursorButton(ConstantsUI.buildNineSliceButton(this._tray, this._tween, "game_mode_insanity", new WMEventDispatcher.EventDelegate(this._onButtonInsanity), size: buttonSize), this._mode == ScreenSelectMode.MODE.INSANITY, buttonSpreadX);
+        this._tray.height = 33 * this._cursorButtons.Count;
         ConstantsUI.addGameText(this._tray.addElement<NineSliceSmall>(new NineSliceSmall(150f, 20f, 0.0f, (float)(-(double)this._tray.height * 0.5 - 25.0), -3f, 0.0f, 0.0f, 0.0f, 1f, 0.0f, 0.0f, 0.0f, 8)), "game_mode_title", TextAnchor.MiddleCenter).setWordWrapWidth(150);
         for (int index = 0; index < this._cursorButtons.Count; ++index)
-            this._cursorButtons[index].pos.y = (float)(-(double)this._tray.height * 0.5) + 25f + (float)(32 * index);
+            this._cursorButtons[index].pos.y = (float)(-(double)this._tray.height * 0.5) + 25f + 32 * index;
     }
 
     private void _calculateMode()
@@ -96,23 +96,19 @@ public class ScreenSelectMode : ScreenBase
     private void _calculateNewGameMode(ScreenSelectMode.MODE pMode)
     {
         ConstantsPlayer.instance.gameData.desecration = 0;
-        int num1 = 0;
-        ConstantsPlayer.instance.slotData.setProgress(SAVE_PROGRESS.HARDMODE_ACTIVE, num1);
-        int num2 = 0;
-        ConstantsPlayer.instance.slotData.setProgress(SAVE_PROGRESS.ENDLESS_ACTIVE, num2);
+        ConstantsPlayer.instance.slotData.setProgress(SAVE_PROGRESS.HARDMODE_ACTIVE, 0);
+        ConstantsPlayer.instance.slotData.setProgress(SAVE_PROGRESS.ENDLESS_ACTIVE, 0);
         string pMessageId = string.Empty;
         switch (pMode)
         {
             case ScreenSelectMode.MODE.NORMAL:
                 break;
             case ScreenSelectMode.MODE.ENDLESS:
-                int num3 = 1;
-                ConstantsPlayer.instance.slotData.setProgress(SAVE_PROGRESS.ENDLESS_ACTIVE, num3);
+                ConstantsPlayer.instance.slotData.setProgress(SAVE_PROGRESS.ENDLESS_ACTIVE, 1);
                 break;
             case ScreenSelectMode.MODE.INSANITY:
                 ConstantsPlayer.instance.gameData.desecration = 3;
-                int num4 = 1;
-                ConstantsPlayer.instance.slotData.setProgress(SAVE_PROGRESS.HARDMODE_ACTIVE, num4);
+                ConstantsPlayer.instance.slotData.setProgress(SAVE_PROGRESS.HARDMODE_ACTIVE, 1);
                 break;
         }
         SolterexCloud.instance.sound.playClip(SOUND.deathstate_sfx_gameplay_specialevent_begin);
