@@ -461,24 +461,24 @@ public class EnemyW1MiniBoss : EnemyBossBase
         {
             _attackTime = _ATTACK_RESET_1;
 
-            BulletProp a = _tier > 0 ? ConstantsBullet.enemyGreenPulse : ConstantsBullet.enemyGreenBlack;
+            BulletProp bullet = _tier > 0 ? ConstantsBullet.enemyGreenPulse : ConstantsBullet.enemyGreenBlack;
             // Below half health, every ring uses pulse bullets on a 0.1 s cadence.
             if (_health < _halfHealth)
             {
                 _attackTime = _ATTACK_RESET_1_HALFHEALTH;
-                a = ConstantsBullet.enemyGreenPulse;
+                bullet = ConstantsBullet.enemyGreenPulse;
             }
 
-            int num = 6 + _tier;
+            int bulletCount = 6 + _tier;
             // This is integer division. 6 bullets give 60 degrees each; 7 give 51 degrees, so that
             // ring spans 357 degrees.
-            float increment = 360 / num;
+            float increment = 360 / bulletCount;
             float start = _angleOffset;
 
-            for (int i = 0; i < num; i++)
+            for (int i = 0; i < bulletCount; i++)
             {
                 start += increment;
-                _fireBulletAngle(a, start, 0f, -62f, TARGET_TYPE.PLAYER, 1f, -1f, null);
+                _fireBulletAngle(bullet, start, 0f, -62f, TARGET_TYPE.PLAYER, 1f, -1f, null);
             }
         }
     }
@@ -513,16 +513,16 @@ public class EnemyW1MiniBoss : EnemyBossBase
         _attackNum--;
 
         _attackTime = _ATTACK_RESET;
-        BulletProp a = _tier > 0 ? ConstantsBullet.enemyGreenPulse : ConstantsBullet.enemyGreenBlack;
+        BulletProp bullet = _tier > 0 ? ConstantsBullet.enemyGreenPulse : ConstantsBullet.enemyGreenBlack;
         if (_health < _halfHealth || _attackNum <= 0)
         {
             _attackNum = _ATTACK_NUM;
             _attackTime = _ATTACK_RESET_HALFHEALTH;
-            a = ConstantsBullet.enemyGreenPulse;
+            bullet = ConstantsBullet.enemyGreenPulse;
         }
 
         // Above tier 0 the centre shot is a missile, and its angle anchors the fan.
-        float angle = _fireBulletAtTarget(_tier > 0 ? ConstantsBullet.enemyMissile : a, _player, -12f * scaleX, -28f, TARGET_TYPE.PLAYER, 1f, -1f, 0f, null);
+        float angle = _fireBulletAtTarget(_tier > 0 ? ConstantsBullet.enemyMissile : bullet, _player, -12f * scaleX, -28f, TARGET_TYPE.PLAYER, 1f, -1f, 0f, null);
 
 
         for (int i = -2; i <= 2; i++)
@@ -535,7 +535,7 @@ public class EnemyW1MiniBoss : EnemyBossBase
             // instead of a fan.
             if (_tier < 2)
             {
-                _fireBulletAngle(_tier > 1 && Mathf.Abs(i) == 2 ? ConstantsBullet.enemyMissileSlow : a, angle + _angleOffset * i, -12f * scaleX, -28f, TARGET_TYPE.PLAYER, 1f, -1f, null);
+                _fireBulletAngle(_tier > 1 && Mathf.Abs(i) == 2 ? ConstantsBullet.enemyMissileSlow : bullet, angle + _angleOffset * i, -12f * scaleX, -28f, TARGET_TYPE.PLAYER, 1f, -1f, null);
             }
             else
             {

@@ -93,7 +93,7 @@ public class EnemyW4BlueImp : EnemyBase
         {
             // Desecration 0 gives 0.33 s, 1 gives 0.29, 2 gives 0.25 and 3 gives 0.21. From 4 on
             // it is clamped to 0.2.
-            return Mathf.Max(0.33f - (float)ConstantsPlayer.instance.gameData.desecration * 0.04f, 0.2f);
+            return Mathf.Max(0.33f - ConstantsPlayer.instance.gameData.desecration * 0.04f, 0.2f);
         }
     }
 
@@ -102,7 +102,7 @@ public class EnemyW4BlueImp : EnemyBase
         get
         {
             // Desecration 0 gives 1.2 s, 1 gives 0.9, 2 gives 0.6 and 3 or more gives 0.3.
-            return Mathf.Max(1.2f - (float)ConstantsPlayer.instance.gameData.desecration * 0.3f, 0.3f);
+            return Mathf.Max(1.2f - ConstantsPlayer.instance.gameData.desecration * 0.3f, 0.3f);
         }
     }
 
@@ -143,11 +143,11 @@ public class EnemyW4BlueImp : EnemyBase
                     },
                     {
                         "x",
-                        (float)(Mathf.FloorToInt(this._pos.x * 0.03125f) * 32 + 16)
+                        Mathf.FloorToInt(this._pos.x * 0.03125f) * 32 + 16
                     },
                     {
                         "y",
-                        (float)(Mathf.FloorToInt(this._pos.y * 0.03125f) * 32 + 16)
+                        Mathf.FloorToInt(this._pos.y * 0.03125f) * 32 + 16
                     }
                 }, true, EASE.EASE_OUT, 0f, string.Empty, 0f).onComplete(new Action(this._onSwoopDownComplete));
                 break;
@@ -267,7 +267,7 @@ public class EnemyW4BlueImp : EnemyBase
     private void _pickMoveTarget()
     {
         // The next wander point is up to ±100 on each axis, clamped to the map's pixel bounds.
-        this._moveTarget.to(Mathf.Clamp(this._pos.x + SolterexCloud.instance.random.getRandomFloat(-100f, 100f, string.Empty), 0f, (float)this._collisionMap.pixelWidth), Mathf.Clamp(this._pos.y + SolterexCloud.instance.random.getRandomFloat(-100f, 100f, string.Empty), 0f, (float)this._collisionMap.pixelHeight), 0f);
+        this._moveTarget.to(Mathf.Clamp(this._pos.x + SolterexCloud.instance.random.getRandomFloat(-EnemyW4BlueImp._MOVE_RANGE, EnemyW4BlueImp._MOVE_RANGE, string.Empty), 0f, this._collisionMap.pixelWidth), Mathf.Clamp(this._pos.y + SolterexCloud.instance.random.getRandomFloat(-EnemyW4BlueImp._MOVE_RANGE, EnemyW4BlueImp._MOVE_RANGE, string.Empty), 0f, this._collisionMap.pixelHeight), 0f);
     }
 
     protected override void _updateEnemy(float dt)
@@ -277,7 +277,7 @@ public class EnemyW4BlueImp : EnemyBase
         {
             case EnemyW4BlueImp.BLUEIMP_STATE.HOVER:
                 // 150 equals _INTEREST_RANGE.
-                if (this._quickIsPlayerInRange(150f))
+                if (this._quickIsPlayerInRange(EnemyW4BlueImp._INTEREST_RANGE))
                 {
                     this._setState(EnemyW4BlueImp.BLUEIMP_STATE.CLOSE_RANGE);
                 }
@@ -315,14 +315,14 @@ public class EnemyW4BlueImp : EnemyBase
                 this._moveTarget.to(this._player.pos.x + Mathf.Cos(this._sin) * this._circleRad, this._player.pos.y + Mathf.Sin(this._sin) * this._circleRad, 0f);
                 // Within one frame's travel at 150, it snaps onto the circle point instead of
                 // tracking.
-                if (this._quickIsPointInRange(this._moveTarget, 150f * dt))
+                if (this._quickIsPointInRange(this._moveTarget, EnemyW4BlueImp._MOVEMENT_TRACK * dt))
                 {
                     this._pos.toPoint(this._moveTarget);
                     this._velocity.to(0f, 0f, 0f);
                 }
                 else
                 {
-                    this._dumbTrackPoint(dt, this._moveTarget, 150f, 0f);
+                    this._dumbTrackPoint(dt, this._moveTarget, EnemyW4BlueImp._MOVEMENT_TRACK, 0f);
                 }
                 this._moveWait -= dt;
                 // A swoop needs three things: the wait has expired, it hovers over a tile with no
@@ -370,7 +370,7 @@ public class EnemyW4BlueImp : EnemyBase
                 this._dumbTrackPlayer(dt, EnemyW4BlueImp._MOVEMENT_MILLING, 0f);
                 this._facePlayer = true;
                 // Calls _doAttack on every update while within 10.
-                if (this._quickIsPlayerInRange(10f))
+                if (this._quickIsPlayerInRange(EnemyW4BlueImp._ATTACK_RANGE))
                 {
                     this._doAttack();
                 }
@@ -397,12 +397,12 @@ public class EnemyW4BlueImp : EnemyBase
         if (ConstantsPlayer.instance.gameData.desecration > 1)
         {
             this._workPoint.to(1f, 0f, 0f);
-            int num = 12;
-            for (int i = 0; i < num; i++)
+            int bulletCount = 12;
+            for (int i = 0; i < bulletCount; i++)
             {
-                // 360/num is integer division, giving 30. The bullets are spaced 30° apart around
+                // 360/bulletCount is integer division, giving 30. The bullets are spaced 30° apart around
                 // a full circle.
-                this._workPoint.rotateTo((float)i * (float)(360 / num));
+                this._workPoint.rotateTo(i * (float)(360 / bulletCount));
                 this._fireBulletAngle(ConstantsBullet.enemyGreenShort, this._workPoint.angle, this._pos.x, this._pos.y, TARGET_TYPE.PLAYER, 1f, -1f, null);
             }
         }
@@ -417,8 +417,7 @@ public class EnemyW4BlueImp : EnemyBase
 
     protected override void _onAnimationEvent()
     {
-        EnemyW4BlueImp.BLUEIMP_STATE state = this._state;
-        if (state == EnemyW4BlueImp.BLUEIMP_STATE.DEAD)
+        if (this._state == EnemyW4BlueImp.BLUEIMP_STATE.DEAD)
         {
             // Deletion waits for the animation event while dead, so the dead animation can play.
             this.doDelete = true;

@@ -54,7 +54,7 @@ public class EnemyW5Starchild : EnemyBase
 	{
 		this._pickRandomFacing();
 		this._volleyCount = 0;
-		this._volleyBullets = 5;
+		this._volleyBullets = EnemyW5Starchild._SHOTS_PER_VOLLY;
 		this._moveWait = this._getMoveWait();
 		this._moveTarget = this._pos.copy();
 		// -1 means ready to fire. The timer only counts down while it is non-negative.
@@ -134,8 +134,7 @@ public class EnemyW5Starchild : EnemyBase
 		{
 			this._attackTime -= dt;
 		}
-		EnemyW5Starchild.STARCHILD_STATE state = this._state;
-		switch (state)
+		switch (this._state)
 		{
 		case EnemyW5Starchild.STARCHILD_STATE.IDLE:
 			if (this._quickIsPlayerInRange(EnemyW5Starchild._INTEREST_RANGE) && this._checkTiledLineOfSight(this._pos.x, this._pos.y, this._player.pos, 0f, 0f))
@@ -147,10 +146,10 @@ public class EnemyW5Starchild : EnemyBase
 				this._moveWait -= dt;
 				if (this._moveWait < 0f)
 				{
-					this._moveTarget.to(this._pos.x + SolterexCloud.instance.random.getRandomFloat(50f, 100f, string.Empty) * (float)SolterexCloud.instance.random.getRandomInt(-1, 1, string.Empty), this._pos.y + SolterexCloud.instance.random.getRandomFloat(50f, 100f, string.Empty) * (float)SolterexCloud.instance.random.getRandomInt(-1, 1, string.Empty), 0f);
+					this._moveTarget.to(this._pos.x + SolterexCloud.instance.random.getRandomFloat(50f, 100f, string.Empty) * SolterexCloud.instance.random.getRandomInt(-1, 1, string.Empty), this._pos.y + SolterexCloud.instance.random.getRandomFloat(50f, 100f, string.Empty) * SolterexCloud.instance.random.getRandomInt(-1, 1, string.Empty), 0f);
 					this._moveWait = this._getMoveWait();
 				}
-				this._dumbTrackPoint(dt, this._moveTarget, 50f, 0f);
+				this._dumbTrackPoint(dt, this._moveTarget, EnemyW5Starchild._MOVE_SPEED, 0f);
 			}
 			break;
 		case EnemyW5Starchild.STARCHILD_STATE.ATTACK:
@@ -159,18 +158,18 @@ public class EnemyW5Starchild : EnemyBase
 			break;
 		case EnemyW5Starchild.STARCHILD_STATE.FOLLOW:
 			{
-				float num = this._quickGetPlayerRange();
-				if (num <= EnemyW5Starchild._ATTACK_RANGE)
+				float playerRange = this._quickGetPlayerRange();
+				if (playerRange <= EnemyW5Starchild._ATTACK_RANGE)
 				{
 					this._setState(EnemyW5Starchild.STARCHILD_STATE.ATTACK);
 				}
-				else if (num > EnemyW5Starchild._LOSE_INTEREST_RANGE)
+				else if (playerRange > EnemyW5Starchild._LOSE_INTEREST_RANGE)
 				{
 					this._setState(EnemyW5Starchild.STARCHILD_STATE.IDLE);
 				}
 				else
 				{
-					this._dumbTrackPlayer(dt, 60f, 0f);
+					this._dumbTrackPlayer(dt, EnemyW5Starchild._MOVE_SPEED_FAST, 0f);
 					this._facePlayer = true;
 				}
 				break;
@@ -187,12 +186,12 @@ public class EnemyW5Starchild : EnemyBase
 	{
 		if (this._attackTime < 0f)
 		{
-			this._attackTime = 0.2f;
-			float num = 0f;
-			float num2 = 90f;
+			this._attackTime = EnemyW5Starchild._ATTACK_RESET;
+			float angleOffset = 0f;
+			float spokeAngle = 90f;
 			if (this._volleyCount % 2 == 1)
 			{
-				num += num2 / 2f;
+				angleOffset += spokeAngle / 2f;
 			}
 			// The counter drops before firing, so a volley is 5 shots 0.2 s apart as it runs 4
 			// down to 0. The last shot still fires after the reset and uses the offset computed
@@ -201,17 +200,17 @@ public class EnemyW5Starchild : EnemyBase
 			{
 				// This pause keeps counting in FOLLOW, so an immediate return to ATTACK waits it
 				// out before the next volley.
-				this._attackTime = 1.5f;
+				this._attackTime = EnemyW5Starchild._VOLLEY_WAIT;
 				this._volleyCount = (this._volleyCount + 1) % 2;
-				this._volleyBullets = 5;
+				this._volleyBullets = EnemyW5Starchild._SHOTS_PER_VOLLY;
 				this._setState(EnemyW5Starchild.STARCHILD_STATE.FOLLOW);
 			}
 			float ang = -2f;
-			for (int i = 0; i < 4; i++)
+			for (int i = 0; i < EnemyW5Starchild._NUM_SPOKES; i++)
 			{
-				for (int j = 0; j < 3; j++)
+				for (int j = 0; j < EnemyW5Starchild._BULLETS_PER_SPOKE; j++)
 				{
-					this._fireBulletAngle(ConstantsBullet.enemyGreenPulseSlow, num + num2 * (float)i + ang + (float)j * 2f, -5f * this.scaleX, -12f, TARGET_TYPE.PLAYER, 1f, -1f, null);
+					this._fireBulletAngle(ConstantsBullet.enemyGreenPulseSlow, angleOffset + spokeAngle * i + ang + j * EnemyW5Starchild._SPOKE_SPREAD, -5f * this.scaleX, -12f, TARGET_TYPE.PLAYER, 1f, -1f, null);
 				}
 			}
 		}

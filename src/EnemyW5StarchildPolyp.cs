@@ -52,7 +52,7 @@ public class EnemyW5StarchildPolyp : EnemyBase
 		this._pickRandomFacing();
 		this._moveTarget = this._pos.copy();
 		this._attackTime = -1f;
-		this._volleyBullets = 3;
+		this._volleyBullets = EnemyW5StarchildPolyp._SHOTS_PER_VOLLY;
 		ModsAttackInfo modsAttackInfo = new ModsAttackInfo(1, 1f, 1f, 0, 1, 1f, 1f, 1f, false);
 		modsAttackInfo.bulletsPerShot = 1;
 		modsAttackInfo.shotsPerVolley = 1;
@@ -141,18 +141,18 @@ public class EnemyW5StarchildPolyp : EnemyBase
 	{
 		if (this._attackTime < 0f)
 		{
-			this._attackTime = 0.2f;
+			this._attackTime = EnemyW5StarchildPolyp._ATTACK_RESET;
 			// Three shots go out 0.2 s apart. The third sets a 200 s hold that only a reopening
 			// eye clears early.
 			if (--this._volleyBullets < 1)
 			{
 				this._attackTime = 200f;
-				this._volleyBullets = 3;
+				this._volleyBullets = EnemyW5StarchildPolyp._SHOTS_PER_VOLLY;
 			}
 			float ang = -2f;
-			for (int i = 0; i < 3; i++)
+			for (int i = 0; i < EnemyW5StarchildPolyp._BULLETS_PER_SPOKE; i++)
 			{
-				this._fireBulletAngle(ConstantsBullet.enemyGreenLarge, this._calcPlayerAngle() + ang + (float)i * 2f, -5f * this.scaleX, -12f, TARGET_TYPE.PLAYER, 1f, -1f, null);
+				this._fireBulletAngle(ConstantsBullet.enemyGreenLarge, this._calcPlayerAngle() + ang + i * EnemyW5StarchildPolyp._SPOKE_SPREAD, -5f * this.scaleX, -12f, TARGET_TYPE.PLAYER, 1f, -1f, null);
 			}
 		}
 	}
@@ -184,8 +184,7 @@ public class EnemyW5StarchildPolyp : EnemyBase
 		{
 			this._attackTime -= dt;
 		}
-		EnemyW5StarchildPolyp.STARCHILD_POLYP_STATE state = this._state;
-		switch (state)
+		switch (this._state)
 		{
 		case EnemyW5StarchildPolyp.STARCHILD_POLYP_STATE.IDLE:
 		{
@@ -201,12 +200,12 @@ public class EnemyW5StarchildPolyp : EnemyBase
 				this._moveWait -= dt;
 				if (this._moveWait < 0f)
 				{
-					this._moveTarget.to(this._pos.x + SolterexCloud.instance.random.getRandomFloat(-100f, 100f, string.Empty), this._pos.y + SolterexCloud.instance.random.getRandomFloat(-100f, 100f, string.Empty), 0f);
+					this._moveTarget.to(this._pos.x + SolterexCloud.instance.random.getRandomFloat(-EnemyW5StarchildPolyp._MOVE_RANGE, EnemyW5StarchildPolyp._MOVE_RANGE, string.Empty), this._pos.y + SolterexCloud.instance.random.getRandomFloat(-EnemyW5StarchildPolyp._MOVE_RANGE, EnemyW5StarchildPolyp._MOVE_RANGE, string.Empty), 0f);
 				}
 			}
-			if (this._quickIsPointInRange(this._moveTarget, this._getModifiedSpeed(35f) * dt))
+			if (this._quickIsPointInRange(this._moveTarget, this._getModifiedSpeed(EnemyW5StarchildPolyp._MOVE_SPEED) * dt))
 			{
-				this._dumbTrackPoint(dt, this._moveTarget, 35f, 0f);
+				this._dumbTrackPoint(dt, this._moveTarget, EnemyW5StarchildPolyp._MOVE_SPEED, 0f);
 			}
 			else
 			{
@@ -220,8 +219,8 @@ public class EnemyW5StarchildPolyp : EnemyBase
 		}
 		case EnemyW5StarchildPolyp.STARCHILD_POLYP_STATE.FOLLOW:
 		{
-			float num = this._quickGetPlayerRange();
-			if (num > EnemyW5StarchildPolyp._LOSE_INTEREST_RANGE)
+			float playerRange = this._quickGetPlayerRange();
+			if (playerRange > EnemyW5StarchildPolyp._LOSE_INTEREST_RANGE)
 			{
 				this._setState(EnemyW5StarchildPolyp.STARCHILD_POLYP_STATE.IDLE);
 			}
@@ -229,13 +228,13 @@ public class EnemyW5StarchildPolyp : EnemyBase
 			{
 				this._facePlayer = true;
 				// It fires while still moving. It closes in until 80 away, then holds position.
-				if (num <= EnemyW5StarchildPolyp._ATTACK_RANGE)
+				if (playerRange <= EnemyW5StarchildPolyp._ATTACK_RANGE)
 				{
 					this._runAttack(dt);
 				}
-				if (num > EnemyW5StarchildPolyp._CLOSE_RANGE)
+				if (playerRange > EnemyW5StarchildPolyp._CLOSE_RANGE)
 				{
-					this._dumbTrackPlayer(dt, 35f, 0f);
+					this._dumbTrackPlayer(dt, EnemyW5StarchildPolyp._MOVE_SPEED, 0f);
 				}
 				else
 				{
@@ -267,8 +266,7 @@ public class EnemyW5StarchildPolyp : EnemyBase
 
 	protected override void _onAnimationEvent()
 	{
-		EnemyW5StarchildPolyp.STARCHILD_POLYP_STATE state = this._state;
-		if (state != EnemyW5StarchildPolyp.STARCHILD_POLYP_STATE.DEAD)
+		if (this._state != EnemyW5StarchildPolyp.STARCHILD_POLYP_STATE.DEAD)
 		{
 			EnemyW5StarchildPolyp.STARCHILD_EYE_STATE eyeState = this._eyeState;
 			if (eyeState != EnemyW5StarchildPolyp.STARCHILD_EYE_STATE.BLINK)

@@ -138,8 +138,8 @@ public class EnemyW6BossTheId : EnemyBossBase
 
     public override BestiaryData bestiaryData()
     {
-        bool b = this._isBoss();
-        return new BestiaryData(enemyType(), ANIM.Bestiary_w6_boss, 1, 5, false, false, 2f, b);
+        bool isBoss = this._isBoss();
+        return new BestiaryData(enemyType(), ANIM.Bestiary_w6_boss, 1, 5, false, false, 2f, isBoss);
     }
 
     protected override DROP_TABLE _dropTable()
@@ -477,8 +477,8 @@ public class EnemyW6BossTheId : EnemyBossBase
 
     private void _refreshLaserAngles()
     {
-        this._setLaserAngle(null, -35f, 0f, this._laserAngle1);
-        this._setLaser2Angle(null, 35f, 0f, this._laserAngle2);
+        this._setLaserAngle(null, -EnemyW6BossTheId._LASER_OFFSET_X, EnemyW6BossTheId._LASER_OFFSET_Y, this._laserAngle1);
+        this._setLaser2Angle(null, EnemyW6BossTheId._LASER_OFFSET_X, EnemyW6BossTheId._LASER_OFFSET_Y, this._laserAngle2);
     }
 
     protected void _doPhaseTransitionAnimation()
@@ -515,7 +515,7 @@ public class EnemyW6BossTheId : EnemyBossBase
                 this._doRoar();
                 // Health is refilled for the second bar as initial health times difficulty plus a
                 // desecration bonus. For example, 420 * 1 + 3 * 60 = 600.
-                this._health = ((ConstantsPlayer.instance.gameData.desecration >= 3) ? this._getInitialHealth() : this._getInitialHealth()) * ConstantsPlayer.instance.gameData.difficulty + (float)ConstantsPlayer.instance.gameData.desecration * this._desecrationHealthMultiplier;
+                this._health = ((ConstantsPlayer.instance.gameData.desecration >= 3) ? this._getInitialHealth() : this._getInitialHealth()) * ConstantsPlayer.instance.gameData.difficulty + ConstantsPlayer.instance.gameData.desecration * this._desecrationHealthMultiplier;
                 this.animate(ANIM.EnemyWorld6BossPrimalId_idle_p2);
                 ConstantsEvent.instance.registerBoss(this, true, 32f);
                 this._setState(BOSS6ID_STATE.AGGRO);
@@ -594,13 +594,13 @@ public class EnemyW6BossTheId : EnemyBossBase
 
     private void _doDeathSparkEffect()
     {
-        OverlayManager instance = OverlayManager.instance;
-        float pR = SolterexCloud.instance.random.getRandomFloat(0f, 1f, string.Empty);
-        float pG = SolterexCloud.instance.random.getRandomFloat(0f, 1f, string.Empty);
-        float pB = SolterexCloud.instance.random.getRandomFloat(0f, 1f, string.Empty);
+        OverlayManager overlayManager = OverlayManager.instance;
+        float red = SolterexCloud.instance.random.getRandomFloat(0f, 1f, string.Empty);
+        float green = SolterexCloud.instance.random.getRandomFloat(0f, 1f, string.Empty);
+        float blue = SolterexCloud.instance.random.getRandomFloat(0f, 1f, string.Empty);
         // Spark strength falls between 0.12 and 0.22.
-        float pOVERRIDEstr = 0.12f + SolterexCloud.instance.random.getRandomFloat(0f, _AGGRO_BULLET_TIME, string.Empty);
-        instance.addParams(new OverlayParams(2.5f, -999f, 10f, -999f, -999f, -999f, -999f, -999f, -999f, -999f, -999f, pR, pG, pB, TINT_TYPE.IGNORE, TINT_TYPE.IGNORE, -999f, -999f, -999f, -999f, PARAM_BOOL.IGNORE, PARAM_BOOL.IGNORE, -999f, -999f, -999f, pOVERRIDEstr, -999f, string.Empty, PARAM_BOOL.IGNORE, PARAM_BOOL.IGNORE, PARAM_BOOL.IGNORE, -999f, -999f, -999f, -999f, -999f, -999f, -999f, -999f, -999f, -999f, -999f, PARAM_BOOL.IGNORE, PARAM_BOOL.IGNORE, -999f, -999f, OVERLAY_TYPE.NONE, -999f, -999f, -999f), "world_zone", true);
+        float sparkStrength = 0.12f + SolterexCloud.instance.random.getRandomFloat(0f, _AGGRO_BULLET_TIME, string.Empty);
+        overlayManager.addParams(new OverlayParams(2.5f, -999f, 10f, -999f, -999f, -999f, -999f, -999f, -999f, -999f, -999f, red, green, blue, TINT_TYPE.IGNORE, TINT_TYPE.IGNORE, -999f, -999f, -999f, -999f, PARAM_BOOL.IGNORE, PARAM_BOOL.IGNORE, -999f, -999f, -999f, sparkStrength, -999f, string.Empty, PARAM_BOOL.IGNORE, PARAM_BOOL.IGNORE, PARAM_BOOL.IGNORE, -999f, -999f, -999f, -999f, -999f, -999f, -999f, -999f, -999f, -999f, -999f, PARAM_BOOL.IGNORE, PARAM_BOOL.IGNORE, -999f, -999f, OVERLAY_TYPE.NONE, -999f, -999f, -999f), "world_zone", true);
     }
 
     protected override void _updateSpecialDeathAnimation(float dt)
@@ -737,11 +737,11 @@ public class EnemyW6BossTheId : EnemyBossBase
                         // The horizontal offset of each shot is the player's distance minus 10,
                         // never under 50. A distance of 200 gives ±190; a distance of 30 gives
                         // ±50.
-                        float num2 = Mathf.Max(Mathf.Abs(this._player.pos.x - this._pos.x) - 10f, 50f);
+                        float offsetX = Mathf.Max(Mathf.Abs(this._player.pos.x - this._pos.x) - 10f, 50f);
 
-                        this._fireBulletAtTarget(ConstantsBullet.enemyGreenPulse, this._player, num2, -5f, TARGET_TYPE.PLAYER, 1f, 3f, 0f);
+                        this._fireBulletAtTarget(ConstantsBullet.enemyGreenPulse, this._player, offsetX, -5f, TARGET_TYPE.PLAYER, 1f, 3f, 0f);
                         
-                        this._fireBulletAtTarget(ConstantsBullet.enemyGreenPulse, this._player, -num2, -5f, TARGET_TYPE.PLAYER, 1f, 3f, 0f);
+                        this._fireBulletAtTarget(ConstantsBullet.enemyGreenPulse, this._player, -offsetX, -5f, TARGET_TYPE.PLAYER, 1f, 3f, 0f);
                     }
                 }
 
@@ -809,8 +809,7 @@ public class EnemyW6BossTheId : EnemyBossBase
                     return;
                 }
                 this._runAttack(dt);
-                BOSS_ATTACK attack = this._attack;
-                if (attack != BOSS_ATTACK.NONE)
+                if (this._attack != BOSS_ATTACK.NONE)
                 {
                     this._velocity.to(0f, 0f, 0f);
                 }
@@ -856,10 +855,10 @@ public class EnemyW6BossTheId : EnemyBossBase
             return;
         }
         this._attackCooldown = this._ATTACK_COOLDOWN;
-        float num;
-        int num2;
-        float num3;
-        float num4 = 90f;
+        float arc;
+        int divisions;
+        float spacing;
+        float angleCenter = 90f;
         switch (this._attack)
         {
             case BOSS_ATTACK.NONE:
@@ -877,21 +876,21 @@ public class EnemyW6BossTheId : EnemyBossBase
                 }
                 return;
             case BOSS_ATTACK.PATTERN_A:
-                // The arc is 360 degrees, or 400 on alternate attacks. Its streams are num3 apart:
+                // The arc is 360 degrees, or 400 on alternate attacks. Its streams are spacing apart:
                 // 360 / 3 = 120 in PHASE_2 and PHASE_3, 180 with 2 streams otherwise.
-                num = 360f + this._attackPatternToggle * 40f;
-                num2 = ((this._phase == BOSS_PHASE.PHASE_2 || this._phase == BOSS_PHASE.PHASE_3) ? 3 : 2);
-                num3 = num / (float)num2;
-                for (int i = 0; i < Mathf.FloorToInt((float)num2); i++)
+                arc = 360f + this._attackPatternToggle * 40f;
+                divisions = ((this._phase == BOSS_PHASE.PHASE_2 || this._phase == BOSS_PHASE.PHASE_3) ? 3 : 2);
+                spacing = arc / divisions;
+                for (int i = 0; i < Mathf.FloorToInt(divisions); i++)
                 {
-                    this._fireBulletAngle(ConstantsBullet.enemyGreenLarge, 45f, -num / 2f + this._attackPatternIncrement + (float)i * num3 - this._attackPatternToggle * EnemyW6BossTheId._LASER_OFFSET_X, 0f, TARGET_TYPE.PLAYER, 1f, -1f, null);
-                    this._fireBulletAngle(ConstantsBullet.enemyGreenLarge, 135f, -num / 2f + num3 + this._attackPatternIncrement + (float)i * num3 - this._attackPatternToggle * EnemyW6BossTheId._LASER_OFFSET_X, 0f, TARGET_TYPE.PLAYER, 1f, -1f, null);
+                    this._fireBulletAngle(ConstantsBullet.enemyGreenLarge, 45f, -arc / 2f + this._attackPatternIncrement + i * spacing - this._attackPatternToggle * EnemyW6BossTheId._LASER_OFFSET_X, 0f, TARGET_TYPE.PLAYER, 1f, -1f, null);
+                    this._fireBulletAngle(ConstantsBullet.enemyGreenLarge, 135f, -arc / 2f + spacing + this._attackPatternIncrement + i * spacing - this._attackPatternToggle * EnemyW6BossTheId._LASER_OFFSET_X, 0f, TARGET_TYPE.PLAYER, 1f, -1f, null);
                 }
                 // The offset steps by half a spacing and wraps at one spacing, so volleys
                 // alternate between two rotations. With 3 streams: spacing 120, offsets 0, 60, 0,
                 // 60 and so on.
-                this._attackPatternIncrement += num3 / 2f;
-                if (this._attackPatternIncrement >= num3)
+                this._attackPatternIncrement += spacing / 2f;
+                if (this._attackPatternIncrement >= spacing)
                 {
                     this._attackPatternIncrement = 0f;
                 }
@@ -905,16 +904,16 @@ public class EnemyW6BossTheId : EnemyBossBase
                 }
                 // Alternate attacks are centred straight at 90 degrees or on the stored player
                 // angle.
-                num4 = ((this._attackPatternToggle == 0) ? 90f : this._attackPatternAngleStorage);
-                num = ((float)((this._phase == BOSS_PHASE.PHASE_3) ? 190 : ((this._phase == BOSS_PHASE.PHASE_2) ? 180 : 150)));
-                num2 = ((this._phase == BOSS_PHASE.PHASE_3) ? 12 : ((this._phase == BOSS_PHASE.PHASE_2) ? 10 : 9));
-                num3 = num / (float)num2;
-                // The loop bound is inclusive, so num2 + 1 bullets cover both arc edges. In
+                angleCenter = ((this._attackPatternToggle == 0) ? 90f : this._attackPatternAngleStorage);
+                arc = ((this._phase == BOSS_PHASE.PHASE_3) ? 190 : ((this._phase == BOSS_PHASE.PHASE_2) ? 180 : 150));
+                divisions = ((this._phase == BOSS_PHASE.PHASE_3) ? 12 : ((this._phase == BOSS_PHASE.PHASE_2) ? 10 : 9));
+                spacing = arc / divisions;
+                // The loop bound is inclusive, so divisions + 1 bullets cover both arc edges. In
                 // PHASE_2: 180 / 10 = 18 degrees apart, 11 bullets from -90 to +90 around the
                 // centre.
-                for (int j = 0; j <= Mathf.FloorToInt((float)num2); j++)
+                for (int j = 0; j <= Mathf.FloorToInt(divisions); j++)
                 {
-                    this._fireBulletAngle(ConstantsBullet.enemyGreenLarge, num4 + (-(num / 2f) + num3 * (float)j), (-(num / 2f) + num3 * (float)j) * 0.87f, 0f, TARGET_TYPE.PLAYER, 1f, -1f, null);
+                    this._fireBulletAngle(ConstantsBullet.enemyGreenLarge, angleCenter + (-(arc / 2f) + spacing * j), (-(arc / 2f) + spacing * j) * 0.87f, 0f, TARGET_TYPE.PLAYER, 1f, -1f, null);
                 }
                 this._attackPatternIncrement += 1f;
                 break;
@@ -923,16 +922,16 @@ public class EnemyW6BossTheId : EnemyBossBase
                 {
                     this._attackPatternAngleStorage = 90 + ((SolterexCloud.instance.random.getRandomFloat(0f, 1f, string.Empty) < 0.5) ? 25 : -25);
                 }
-                num4 = ((this._attackPatternToggle == 0) ? 90f : this._attackPatternAngleStorage);
-                num = ((float)((this._phase == BOSS_PHASE.PHASE_2 || this._phase == BOSS_PHASE.PHASE_3) ? 180 : 150));
-                num2 = ((this._phase == BOSS_PHASE.PHASE_2 || this._phase == BOSS_PHASE.PHASE_3) ? 8 : 6);
-                num3 = num / (float)num2;
+                angleCenter = ((this._attackPatternToggle == 0) ? 90f : this._attackPatternAngleStorage);
+                arc = ((this._phase == BOSS_PHASE.PHASE_2 || this._phase == BOSS_PHASE.PHASE_3) ? 180 : 150);
+                divisions = ((this._phase == BOSS_PHASE.PHASE_2 || this._phase == BOSS_PHASE.PHASE_3) ? 8 : 6);
+                spacing = arc / divisions;
                 int k = 0;
-                while (k <= Mathf.FloorToInt((float)num2))
+                while (k <= Mathf.FloorToInt(divisions))
                 {
-                    // Fans from 90 + num/2 down to 90 - num/2. In PHASE_1 that is 150 / 6 = 25
+                    // Fans from 90 + arc/2 down to 90 - arc/2. In PHASE_1 that is 150 / 6 = 25
                     // degrees apart, 7 bullets from 165 to 15.
-                    this._fireBulletAngle(ConstantsBullet.enemyGreenLarge, 90f + num / 2f - num3 * (float)k, -(num / 2f) + num3 * (float)k, 0f, TARGET_TYPE.PLAYER, 1f, -1f, null);
+                    this._fireBulletAngle(ConstantsBullet.enemyGreenLarge, 90f + arc / 2f - spacing * k, -(arc / 2f) + spacing * k, 0f, TARGET_TYPE.PLAYER, 1f, -1f, null);
                     k++;
                 }
                 this._attackPatternIncrement += 1f;

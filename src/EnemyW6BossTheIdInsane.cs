@@ -870,13 +870,13 @@ public class EnemyW6BossTheIdInsane : EnemyBossBase
                     _attackResetFast = 0.5f;
 
                     int NUM = 3;
-                    float ANGLE_DIST = 360f / (float)NUM;
+                    float ANGLE_DIST = 360f / NUM;
 
                     for (int i = 0; i < NUM; i++)
                     {
-                            _fireBulletSpreadFromTransform(ConstantsBullet.enemyVerySlowShort, _leftEye, _angle + (((float) i) * ANGLE_DIST), 3, 6f);
-                            _fireBulletSpreadFromTransform(ConstantsBullet.enemyVerySlowShort, _mouth, _angle + (((float) i) * ANGLE_DIST), 3, 6f);
-                            _fireBulletSpreadFromTransform(ConstantsBullet.enemyVerySlowShort, _rightEye, _angle + (((float) i) * ANGLE_DIST), 3, 6f);
+                            _fireBulletSpreadFromTransform(ConstantsBullet.enemyVerySlowShort, _leftEye, _angle + (i * ANGLE_DIST), 3, 6f);
+                            _fireBulletSpreadFromTransform(ConstantsBullet.enemyVerySlowShort, _mouth, _angle + (i * ANGLE_DIST), 3, 6f);
+                            _fireBulletSpreadFromTransform(ConstantsBullet.enemyVerySlowShort, _rightEye, _angle + (i * ANGLE_DIST), 3, 6f);
                     }
                 }
                 break;

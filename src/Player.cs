@@ -1211,7 +1211,7 @@ public class Player: TileEntity {
     private CompAttackBase _createAttackComponent(int pId, ModsAttackInfo pMod = null, BulletProp pBulletProp = null, float pCustomTimeBetweenShots = -1, float pCustomTimeBetweenVolleys = -1, int pCustomBulletsPerShot = -1, int pCustomShotsPerVolley = -1, float pCustomDamageMod = -1, int pTargetIndex = 0, bool pRejectProcs = false, bool pForceNoSpread = false, List<FIRE_STYLE> pFireStyles = null) {
         float pDamageMod = pCustomDamageMod == -1 ? 1f : pCustomDamageMod;
         COMPONENTS_ATTACK pType = COMPONENTS_ATTACK.COMP_ATTACK_AIMED;
-        CompAttackBase c;
+        CompAttackBase component;
         float velocityMod = 1;
         if (pFireStyles == null) {
             pFireStyles = new List<FIRE_STYLE>();
@@ -1344,7 +1344,7 @@ public class Player: TileEntity {
                 // Only the component with the main id plays firing sound, so layered components do
                 // not stack shot sounds.
                 pSound = pId == _COMP_ID_MAIN;
-                c = addComponentAttack(COMPONENTS_ATTACK.COMP_ATTACK_LASER, pMod, null, -1, -1, -1, -1, 0, 0, 0, false, pTarget, pLaserProp, pBullets, pDamage, 1f, 0, pSound);
+                component = addComponentAttack(COMPONENTS_ATTACK.COMP_ATTACK_LASER, pMod, null, -1, -1, -1, -1, 0, 0, 0, false, pTarget, pLaserProp, pBullets, pDamage, 1f, 0, pSound);
                 for (i = 0; i < _spreadShot; i++) {
                     pBullets = laserId;
                     pLaserProp = laserCount > 1 ? ConstantsBullet.playerLaserBig : ConstantsBullet.playerLaserSmall;
@@ -1363,7 +1363,7 @@ public class Player: TileEntity {
                 pBullets = pTargetIndex;
                 pDamage = pDamageMod;
                 pSound = pId == _COMP_ID_MAIN;
-                c = addComponentAttack(COMPONENTS_ATTACK.COMP_ATTACK_LASER, pMod, null, -1, -1, -1, -1, 0, 0, 0, false, pTarget, pLaserProp, pBullets, pDamage, 1f, 0, pSound);
+                component = addComponentAttack(COMPONENTS_ATTACK.COMP_ATTACK_LASER, pMod, null, -1, -1, -1, -1, 0, 0, 0, false, pTarget, pLaserProp, pBullets, pDamage, 1f, 0, pSound);
             }
         } else {
             // Without a laser, a spread shot or a custom bullet count turns a plain aimed
@@ -1376,9 +1376,8 @@ public class Player: TileEntity {
             pTarget = pId;
             pBullets = pTargetIndex;
             pDamage = pDamageMod;
-            float vMod = velocityMod;
             pSound = pId == _COMP_ID_MAIN;
-            c = addComponentAttack(pType, pMod, pBulletProp, pCustomTimeBetweenShots, pCustomTimeBetweenVolleys, pCustomBulletsPerShot, pCustomShotsPerVolley, 0, 0, 0, false, pTarget, null, pBullets, pDamage, vMod, pPen, pSound);
+            component = addComponentAttack(pType, pMod, pBulletProp, pCustomTimeBetweenShots, pCustomTimeBetweenVolleys, pCustomBulletsPerShot, pCustomShotsPerVolley, 0, 0, 0, false, pTarget, null, pBullets, pDamage, velocityMod, pPen, pSound);
         }
         // A component listed here takes no procs. Later bullets given this id get their own
         // component instead of riding on it.
@@ -1387,7 +1386,7 @@ public class Player: TileEntity {
         }
         
         // In the laser spread case this returns only the main laser, not the extra ones.
-        return c;
+        return component;
     }
     
     /// <summary>
@@ -1415,12 +1414,11 @@ public class Player: TileEntity {
 
         int compIdMax = compId + 1;
         if (ConstantsPlayer.instance.gameData.hasAbility<AbilityDataPassivePlayerFlameThrower>()) {
-            int counter = ((AbilityDataPassivePlayerFlameThrower)ConstantsPlayer.instance.gameData.getAbilitiesOfType<AbilityDataPassivePlayerFlameThrower>()[0]).num + _spreadShot * 6;
-            int mg = counter;
+            int bulletsPerShot = ((AbilityDataPassivePlayerFlameThrower)ConstantsPlayer.instance.gameData.getAbilitiesOfType<AbilityDataPassivePlayerFlameThrower>()[0]).num + _spreadShot * 6;
             // The flame thrower fires num + 6 per spread shot bullets per shot. With any spread
             // shot it also gets a fixed shot timing and 1.8 damage. It never becomes a proc and
             // never spreads.
-            _addBulletToComponent(ConstantsBullet.playerFlameThrower, compId, false, mods, _spreadShot > 0 ? 0.16f - _modsAttack.fireRate * 0.005f: -1, -1, mg, -1, _spreadShot > 0 ? 1.8f: -1, 0, true, true, _getMainBulletFireStyles());
+            _addBulletToComponent(ConstantsBullet.playerFlameThrower, compId, false, mods, _spreadShot > 0 ? 0.16f - _modsAttack.fireRate * 0.005f: -1, -1, bulletsPerShot, -1, _spreadShot > 0 ? 1.8f: -1, 0, true, true, _getMainBulletFireStyles());
         }
 
         // Each bullet ability below targets the same id. The first one creates the component and
@@ -1470,18 +1468,14 @@ public class Player: TileEntity {
         }
         if (ConstantsPlayer.instance.gameData.hasAbility<AbilityDataPassivePlayerMissile>()) {
             int glyphTotal = ((AbilityDataPassivePlayerMissile)ConstantsPlayer.instance.gameData.getAbilitiesOfType<AbilityDataPassivePlayerMissile>()[0]).num;
-            int mg = glyphTotal;
-            int r = compIdMax++;
-            addComponentAttack(COMPONENTS_ATTACK.COMP_ATTACK_AIMED, _modsAttack, ConstantsBullet.playerMissile, -1, 1.4f - _modsAttack.fireRate * 0.02f, mg, 1, 0, 0, 0, false, r, null, 0, 0.9f, 1f, 0, false);
+            addComponentAttack(COMPONENTS_ATTACK.COMP_ATTACK_AIMED, _modsAttack, ConstantsBullet.playerMissile, -1, 1.4f - _modsAttack.fireRate * 0.02f, glyphTotal, 1, 0, 0, 0, false, compIdMax++, null, 0, 0.9f, 1f, 0, false);
         }
         if (ConstantsPlayer.instance.gameData.hasAbility<AbilityDataPassivePlayerMortar>()) {
             int glyphCount = ConstantsPlayer.instance.gameData.getAbilitiesOfType<AbilityDataPassivePlayerMortar>().Count;
             if (ConstantsPlayer.instance.gameData.hasAbility<AbilityDataPassivePlayerEmpoweredMortars>()) {
-                int tempSpread = 3 + (glyphCount > 1 ? 2 : 0);
-                addComponentAttack(COMPONENTS_ATTACK.COMP_ATTACK_SPREAD, _modsAttack, ConstantsBullet.mortarMeteorBounce, -1, 1.5f - _modsAttack.fireRate * 0.03f, tempSpread, 2 + (glyphCount > 1 ? 1 : 0), 0, 0, 0, false, compIdMax++, null, 0, 0.8f, 1f, 0, false);
+                addComponentAttack(COMPONENTS_ATTACK.COMP_ATTACK_SPREAD, _modsAttack, ConstantsBullet.mortarMeteorBounce, -1, 1.5f - _modsAttack.fireRate * 0.03f, 3 + (glyphCount > 1 ? 2 : 0), 2 + (glyphCount > 1 ? 1 : 0), 0, 0, 0, false, compIdMax++, null, 0, 0.8f, 1f, 0, false);
             } else {
-                int tempSpread = 3 + (glyphCount > 1 ? 2 : 0);
-                addComponentAttack(COMPONENTS_ATTACK.COMP_ATTACK_SPREAD, _modsAttack, ConstantsBullet.playerMortar, -1, 1.3f - _modsAttack.fireRate * 0.042f, tempSpread, 2 + (glyphCount > 1 ? 1 : 0), 0, 0, 0, false, compIdMax++, null, 0, 1.5f, 1f, 0, false);
+                addComponentAttack(COMPONENTS_ATTACK.COMP_ATTACK_SPREAD, _modsAttack, ConstantsBullet.playerMortar, -1, 1.3f - _modsAttack.fireRate * 0.042f, 3 + (glyphCount > 1 ? 2 : 0), 2 + (glyphCount > 1 ? 1 : 0), 0, 0, 0, false, compIdMax++, null, 0, 1.5f, 1f, 0, false);
             }
         }
         if (ConstantsPlayer.instance.gameData.hasAbility<AbilityDataPassivePlayerAoEPulse>()) {
@@ -1493,8 +1487,7 @@ public class Player: TileEntity {
                 // rather than a bullet spiral.
                 doLaserSpin(4 + _spreadShot, 3, 2, false);
             } else {
-                int tempSpread = 4 + _spreadShot;
-                addComponentAttack(COMPONENTS_ATTACK.COMP_ATTACK_SPIRAL, _modsAttack, _bulletPropMain, -1, 0.1f, tempSpread, 6, 0, 0, 0, false, compIdMax++, null, 0, 1f, 1f, 0, false);
+                addComponentAttack(COMPONENTS_ATTACK.COMP_ATTACK_SPIRAL, _modsAttack, _bulletPropMain, -1, 0.1f, 4 + _spreadShot, 6, 0, 0, 0, false, compIdMax++, null, 0, 1f, 1f, 0, false);
             }
         }
         if (hasBuff(BUFF.FIRE_CRASHER)) {
@@ -1598,9 +1591,9 @@ public class Player: TileEntity {
     private void _onHealthChange() {
         if (ConstantsPlayer.instance.gameData.hasAbility<AbilityDataPassiveLowHealthPowerUp>()) {
             _modsAttack.damagePerBullet = ConstantsPlayer.instance.gameData.getStatValue(CHARACTER_STAT.DAMAGE) * _allDamageMod * _calculateLowHealthPowerMod();
-            float num = _calculateLowHealthPowerMod();
+            float powerMod = _calculateLowHealthPowerMod();
             // Green and blue are 2 - mod. Example: mod 1 is white, mod 1.5 is (1, 0.5, 0.5).
-            _setTintBase(new Color(1, 1f * (1-(num-1)), 1f * (1-(num-1))));
+            _setTintBase(new Color(1, 1f * (1-(powerMod-1)), 1f * (1-(powerMod-1))));
         }
     }
 
@@ -1631,7 +1624,6 @@ public class Player: TileEntity {
             }
             return;
         }
-        int max = -1;
         
         // The enemy list refreshes when a component is ready to fire, when a melee hit is due, or
         // at least every 0.32 s. So area abilities that read it may use a list up to that old.
@@ -1659,7 +1651,7 @@ public class Player: TileEntity {
             _setState(PLAYER_STATE.IDLE);
         }
         // -1 removes every multi-laser.
-        _cleanLaserMax(max);
+        _cleanLaserMax(-1);
         _updateLaserSpin(dt, false, firingOffsetY);
         if (showFireBurst && _flagHasFireBurst) {
             _effectFireBurst.onPlayerFire();
@@ -1708,11 +1700,11 @@ public class Player: TileEntity {
                 if (entity == null || entity.doDelete || !entity.targetable || !entity.isVisible) {
                     continue;
                 }
-                WMPoint p = entity.targetPoint;
-                float dist = WMMath.distBetweenPoints(_pos, p);
+                WMPoint targetPoint = entity.targetPoint;
+                float dist = WMMath.distBetweenPoints(_pos, targetPoint);
                 dist -= entity.radius();
                 if (dist < _ENEMY_ATTACK_RANGE) {
-                    if (_checkTiledLineOfSight(_pos.x, _pos.y, p) || _checkTiledLineOfSight(_pos.x + firingOffsetX, _pos.y + _firingOffsetY, p)) {
+                    if (_checkTiledLineOfSight(_pos.x, _pos.y, targetPoint) || _checkTiledLineOfSight(_pos.x + firingOffsetX, _pos.y + _firingOffsetY, targetPoint)) {
                         entity.rangeFromPlayer = dist;
                         _enemiesInRange.Add(entity);
                     }
@@ -2023,17 +2015,17 @@ public class Player: TileEntity {
         if (_enemiesInRange.Count <= 0) {
             return;
         }
-        List<TileEntity> temp = _getRandomEntitiesInRange(pNumTargets);
+        List<TileEntity> targets = _getRandomEntitiesInRange(pNumTargets);
         // Example: pDamage 2, DAMAGE 1, damage mod 1.5, low-health mod 1 gives 3 per target.
         float dmg = pDamage * ConstantsPlayer.instance.gameData.getStatValue(CHARACTER_STAT.DAMAGE) * _allDamageMod * _calculateLowHealthPowerMod();
-        for (int i = 0; i < temp.Count; i++) {
-            _dealDamageToEntity(temp[i], dmg, float.PositiveInfinity, false);
-            ConstantsEvent.instance.spawnParticle(temp[i].pos, PARTICLE_TYPE.SMITE_STRIKE, float.NegativeInfinity, 1, 0, offsetY + SolterexCloud.instance.random.getRandomFloat(0, 0), SolterexCloud.instance.random.getRandomFloat(0, 0), 6);
+        for (int i = 0; i < targets.Count; i++) {
+            _dealDamageToEntity(targets[i], dmg, float.PositiveInfinity, false);
+            ConstantsEvent.instance.spawnParticle(targets[i].pos, PARTICLE_TYPE.SMITE_STRIKE, float.NegativeInfinity, 1, 0, offsetY + SolterexCloud.instance.random.getRandomFloat(0, 0), SolterexCloud.instance.random.getRandomFloat(0, 0), 6);
         }
         if (pScreenshake) {
             ConstantsEvent.instance.screenShake(90, 0.75f, 15, 70, true);
         }
-        temp = null;	
+        targets = null;	
     }
 
     public void doCurse(int pNumTargets, int pNumAfflictions, bool pGlyph, bool pRandomTarget, float pBoostDamage, bool pSelfHarm) {
@@ -2045,16 +2037,16 @@ public class Player: TileEntity {
             return;
         }
         SolterexCloud.instance.sound.playClip(SOUND.deathstate_sfx_gameplay_curse, 0.7f, true);
-        List<TileEntity> temp = _getRandomEntitiesInRange(pNumTargets);
+        List<TileEntity> targets = _getRandomEntitiesInRange(pNumTargets);
         float dmg = 1 * ConstantsPlayer.instance.gameData.getStatValue(CHARACTER_STAT.DAMAGE) * _allDamageMod * _calculateLowHealthPowerMod() * pBoostDamage;
-        for (int i = 0; i < temp.Count; i++) {
-            ConstantsEvent.instance.spawnParticle(null, PARTICLE_TYPE.GIB_SKULL, float.NegativeInfinity, 10, temp[i].pos.x, temp[i].pos.y, 0, 0, -45f);
+        for (int i = 0; i < targets.Count; i++) {
+            ConstantsEvent.instance.spawnParticle(null, PARTICLE_TYPE.GIB_SKULL, float.NegativeInfinity, 10, targets[i].pos.x, targets[i].pos.y, 0, 0, -45f);
             // The three statuses are applied before the damage, so the hit lands on an
             // already-afflicted enemy.
-            temp[i].takeInteraction(InteractionPacket.pass(INTERACTION.STATUS, new object[]{"status", new StatusBase(STATUS_TYPE.SLOW_ICE, 3, 3, DEATH_PROC.NONE, 1, 0, 0.5f)}));
-            temp[i].takeInteraction(InteractionPacket.pass(INTERACTION.STATUS, new object[]{"status", new StatusBase(STATUS_TYPE.DOT_ENTROPY, 4, 18, DEATH_PROC.NONE, 1, 0, 0.5f)}));
-            temp[i].takeInteraction(InteractionPacket.pass(INTERACTION.STATUS, new object[]{"status", new StatusBase(STATUS_TYPE.DOT_PLAGUE, 6, 3, DEATH_PROC.NONE, 1, 0, 0.5f)}));
-            _dealDamageToEntity(temp[i], dmg, float.PositiveInfinity, false);
+            targets[i].takeInteraction(InteractionPacket.pass(INTERACTION.STATUS, new object[]{"status", new StatusBase(STATUS_TYPE.SLOW_ICE, 3, 3, DEATH_PROC.NONE, 1, 0, 0.5f)}));
+            targets[i].takeInteraction(InteractionPacket.pass(INTERACTION.STATUS, new object[]{"status", new StatusBase(STATUS_TYPE.DOT_ENTROPY, 4, 18, DEATH_PROC.NONE, 1, 0, 0.5f)}));
+            targets[i].takeInteraction(InteractionPacket.pass(INTERACTION.STATUS, new object[]{"status", new StatusBase(STATUS_TYPE.DOT_PLAGUE, 6, 3, DEATH_PROC.NONE, 1, 0, 0.5f)}));
+            _dealDamageToEntity(targets[i], dmg, float.PositiveInfinity, false);
         }
         if (pSelfHarm) {
             // The self-harm costs 1 health and cannot be avoided.
@@ -2062,7 +2054,7 @@ public class Player: TileEntity {
             ConstantsEvent.instance.spawnParticle(_pos, PARTICLE_TYPE.BLOOD_SPLAT, float.NegativeInfinity, 3, 0, offsetY + SolterexCloud.instance.random.getRandomFloat(-10, _TOUCH_DEAD), SolterexCloud.instance.random.getRandomFloat(-10, _TOUCH_DEAD), 6);
             ConstantsEvent.instance.spawnParticle(_pos, PARTICLE_TYPE.BLOOD_FLY, float.NegativeInfinity, 1, 0, offsetY + SolterexCloud.instance.random.getRandomFloat(-10, _TOUCH_DEAD), SolterexCloud.instance.random.getRandomFloat(-10, _TOUCH_DEAD), 6);
         }
-        temp = null;
+        targets = null;
     }
 
     public void doFlashFreeze(bool pGlyph) {
@@ -2122,13 +2114,13 @@ public class Player: TileEntity {
     /// </summary>
     public void fireBulletRing(BulletProp pProp, int pNumRing, float pDamage = -1, SOUND pSound = SOUND.NONE, bool pRandomOffset = false, bool pScreenShake = true, OverlayParams pParams = null) {
         float increment = 360f / pNumRing;
-        float num = 0f;
+        float angle = 0f;
         for (int i = 0; i < pNumRing; i ++) {
-            num += increment;
+            angle += increment;
             if (pRandomOffset) {
-                num += SolterexCloud.instance.random.getRandomFloat(-2.5f, 2.5f);
+                angle += SolterexCloud.instance.random.getRandomFloat(-2.5f, 2.5f);
             }
-            _fireBulletAngle(pProp, num, 0, -36, TARGET_TYPE.ENEMY, _allDamageMod, pDamage);
+            _fireBulletAngle(pProp, angle, 0, -36, TARGET_TYPE.ENEMY, _allDamageMod, pDamage);
         }
         if (pScreenShake) {
             ConstantsEvent.instance.screenShake(90f, 0.5f, 12f, 70f, true);
@@ -2159,9 +2151,9 @@ public class Player: TileEntity {
         int[] indexes = new int[pNum];
         int rand = 0;
         int superCount = 0;
-        bool flag = false;
+        bool isDuplicate = false;
         for (int i = 0; i < pNum; i ++) {
-            flag = false;
+            isDuplicate = false;
             if (superCount > 100) {
                 i = pNum + 1;
                 continue;
@@ -2172,10 +2164,10 @@ public class Player: TileEntity {
                     i--;
                     k = i;
                     superCount ++;
-                    flag = true;
+                    isDuplicate = true;
                 }
             }
-            if (!flag) {
+            if (!isDuplicate) {
                 indexes[i] = rand;
             }
         }
