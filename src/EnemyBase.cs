@@ -1042,7 +1042,7 @@ public class EnemyBase : TileEntity
 					return;	
 				_movementSpeedMod = 0f;
 				_addParticle(PARTICLE_TYPE.ICE_ROOT);
-				_setTintTemporary(_TIMER_IMMUNITY_BULLET, _TIMER_IMMUNITY_BULLET, 1f, 1f);
+				_setTintTemporary(0.3f, 0.3f, 1f, 1f);
 				if(ConstantsPlayer.instance.gameData.hasAbility<AbilityDataPassivePlayerEmpoweredIce>())
 				{
 					pStatus.durationTotal = pStatus.durationOriginal;
@@ -1337,9 +1337,9 @@ public class EnemyBase : TileEntity
 	{
 		// The hit flash darkens the current tint to 25%; for example, white becomes 0.25 grey.
 		if(_flagHasTemporaryTint)
-			setColor(_tintTemporary.r * _DOT_REFRESH, _tintTemporary.g * _DOT_REFRESH, _tintTemporary.b * _DOT_REFRESH, alpha);
+			setColor(_tintTemporary.r * 0.25f, _tintTemporary.g * 0.25f, _tintTemporary.b * 0.25f, alpha);
 		else
-			setColor(_tintBase.r * _DOT_REFRESH, _tintBase.g * _DOT_REFRESH, _tintBase.b * _DOT_REFRESH, alpha);
+			setColor(_tintBase.r * 0.25f, _tintBase.g * 0.25f, _tintBase.b * 0.25f, alpha);
 		
 		_flashTimer = 0.08f;
 	}

@@ -147,9 +147,8 @@ public class EnemyW1BossCrystalCouncilBase : EnemyBase
 		else if(_pathStage == 2)
 		{
 			_workPoint.to(0, _TRAVEL_RANGE, 0);
-			// _TRAVEL_RANGE is both the distance and the angle offset here; changing it moves
-			// both.
-			_workPoint.rotateTo(_angleBase + _TRAVEL_RANGE);
+			// The angle offset of 180 puts this point opposite _angleBase.
+			_workPoint.rotateTo(_angleBase + 180f);
 			_workPoint.addPoint(_originPos);
 			_dest.to(_workPoint.x, _workPoint.y, 0f);
 		}

@@ -68,14 +68,13 @@ public class EnemyW1BossCthulu : EnemyBossBase
     {
         get
         {
-            // Half health fires 10 aimed shots and quarter health fires 12, reusing the circle
-            // bullet and burst angle constants.
+            // Half health fires 10 aimed shots and quarter health fires 12.
             switch (_phase)
             {
                 case BOSS_PHASE.PHASE_HALF_HEALTH:
-                    return _CIRCLE_NUM_BULLETS;
+                    return 10;
                 case BOSS_PHASE.PHASE_1_4_HEALTH:
-                    return _BURST_NUM_ANGLES;
+                    return 12;
             }
             return 6;
         }
@@ -193,7 +192,7 @@ public class EnemyW1BossCthulu : EnemyBossBase
     public override BestiaryData bestiaryData()
     {
         bool isBoss = _isBoss();
-        return new BestiaryData(enemyType(), ANIM.Bestiary_w6_boss_cthulu, 1, _CIRCLE_NUM_BULLETS, false, false, 2f, isBoss);
+        return new BestiaryData(enemyType(), ANIM.Bestiary_w6_boss_cthulu, 1, 10, false, false, 2f, isBoss);
     }
 
     public override string textTitle()

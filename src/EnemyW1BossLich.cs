@@ -136,13 +136,13 @@ public class EnemyW1BossLich : EnemyBossBase {
     }
 
     /// <summary>
-    /// Number of kamikaze skeletons per stream. Phase 2 reuses the ten from _CIRCLE_NUM_BULLETS.
+    /// Number of kamikaze skeletons per stream. Phase 2 uses ten.
     /// </summary>
     private int _TARGET_NUM_SUMMONS{
         get{
             switch(_phase){
                 case BOSS_PHASE.PHASE_2:
-                    return _CIRCLE_NUM_BULLETS;
+                    return 10;
                 default:
                     return 6;
             }
@@ -157,7 +157,7 @@ public class EnemyW1BossLich : EnemyBossBase {
         get{
             switch(_phase){
                 case BOSS_PHASE.PHASE_2:
-                    return _BURST_NUM_ANGLES;
+                    return 12;
                 default:
                     return 8;
             }
@@ -223,7 +223,7 @@ public class EnemyW1BossLich : EnemyBossBase {
                 animate("attack3");
                 // The telegraphs stay up for this delay before _spawnSkeletonCircle runs. A count
                 // of 1 means one spawn, then back to NONE.
-                _attackCooldown = 1.75f - ConstantsPlayer.instance.gameData.desecration * (_TIMER_IMMUNITY_BULLET);
+                _attackCooldown = 1.75f - ConstantsPlayer.instance.gameData.desecration * (0.3f);
                 _spawnSkeletonCircleTelegraphs();
                 _limitRepeatStreamsCounter = 0;
                 _attackCount = 1;
@@ -389,7 +389,7 @@ public class EnemyW1BossLich : EnemyBossBase {
         _workPoint.to(160, 0, 0);
         // With the flag set and desecration on, one random index becomes elite. Otherwise the
         // index is set past the loop range (count + 10), so no skeleton is elite.
-        int _eliteCount =_flagNextSkeletonCircleIncludeElite && ConstantsPlayer.instance.gameData.desecration > 0 ? SolterexCloud.instance.random.getRandomInt(0, _CIRCLE_SUMMON_COUNT - 1) : _CIRCLE_SUMMON_COUNT + _CIRCLE_NUM_BULLETS;
+        int _eliteCount =_flagNextSkeletonCircleIncludeElite && ConstantsPlayer.instance.gameData.desecration > 0 ? SolterexCloud.instance.random.getRandomInt(0, _CIRCLE_SUMMON_COUNT - 1) : _CIRCLE_SUMMON_COUNT + 10;
         for(int i = 0; i < _CIRCLE_SUMMON_COUNT; i ++){
             _summonSkeletonBasic(_pos.x + _workPoint.x, _pos.y + _workPoint.y, i == _eliteCount ? true : false);
             _workPoint.rotate(360 / _CIRCLE_SUMMON_COUNT);

@@ -142,8 +142,8 @@ public class EnemyW1MindFlayer : EnemyBase {
                     if(_moveWait < 0){
                         // Each axis moves a random 50 to 100 units, multiplied by getRandomInt(-1,
                         // 1) for direction.
-                        _moveTarget.to(_pos.x + SolterexCloud.instance.random.getRandomFloat(_MOVE_SPEED_BASE, _MOVE_RANGE) * SolterexCloud.instance.random.getRandomInt(-1, 1),
-                            _pos.y + SolterexCloud.instance.random.getRandomFloat(_MOVE_SPEED_BASE, _MOVE_RANGE) * SolterexCloud.instance.random.getRandomInt(-1, 1), 0);
+                        _moveTarget.to(_pos.x + SolterexCloud.instance.random.getRandomFloat(50f, _MOVE_RANGE) * SolterexCloud.instance.random.getRandomInt(-1, 1),
+                            _pos.y + SolterexCloud.instance.random.getRandomFloat(50f, _MOVE_RANGE) * SolterexCloud.instance.random.getRandomInt(-1, 1), 0);
                         _moveWait = _getMoveWait();
                     }
                     _dumbTrackPoint(dt, _moveTarget, _MOVE_SPEED_BASE, 0);

@@ -177,7 +177,7 @@ public class EnemyW2BossDagon : EnemyBossBase {
 					_counterDig = 0;
 					_setBossAttack(BOSS_ATTACK.EMERGE);
 				} else {
-					_timerDig = _TIMER_IMMUNITY_BULLET;
+					_timerDig = 0.3f;
 					_setBossAttack(BOSS_ATTACK.EMERGE);
 				}
 				
@@ -209,7 +209,7 @@ public class EnemyW2BossDagon : EnemyBossBase {
 							// do position calculation selection
 						} else {
 							_workPoint.rotateTo(_previousDigAngle);
-							_previousDigAngle += SolterexCloud.instance.random.getRandomFloat(_TRAP_SPAWN_RANGE,230);
+							_previousDigAngle += SolterexCloud.instance.random.getRandomFloat(120f,230);
 							_workPoint.rotateTo(_previousDigAngle);
 						}
 						// Phase 1 targets stay within 80 to 140 units of the spawn origin.

@@ -96,7 +96,7 @@ public class EnemyW2BossFleshBlob : EnemyBossBase {
 			new ComponentAttackInfo(COMPONENTS_ATTACK.COMP_ATTACK_SPREAD, modsAttackPhase3, ConstantsBullet.enemyGreenLarge, pTimerOff:10, pTimerOn:0), 
 			new ComponentAttackInfo(COMPONENTS_ATTACK.COMP_ATTACK_AIMED, modsAttackPhase3, ConstantsBullet.enemyGreenLarge, pTimerOff:50, pTimerOn:0));
 		addPhase(2, PHASE_TRIGGER_TYPE.PHASE_TRIGGER_HEALTH_THIRD_TOP,
-			new ComponentAttackInfo(COMPONENTS_ATTACK.COMP_ATTACK_CIRCLE, modsPhase1Desec, ConstantsBullet.playerMortarChaotic, pCustomTimeBetweenVolleys:3f - ((float)ConstantsPlayer.instance.gameData.desecration * _TIMER_IMMUNITY_BULLET)),
+			new ComponentAttackInfo(COMPONENTS_ATTACK.COMP_ATTACK_CIRCLE, modsPhase1Desec, ConstantsBullet.playerMortarChaotic, pCustomTimeBetweenVolleys:3f - ((float)ConstantsPlayer.instance.gameData.desecration * 0.3f)),
 			new ComponentAttackInfo(COMPONENTS_ATTACK.COMP_ATTACK_SPREAD, modsPhase2, ConstantsBullet.enemyGreenLarge, pTimerOff:20 + (ConstantsPlayer.instance.gameData.desecration * 15), pTimerOn:0), 
 			new ComponentAttackInfo(COMPONENTS_ATTACK.COMP_ATTACK_AIMED, modsPhase2, ConstantsBullet.enemyGreenLarge, pTimerOff:40, pTimerOn:0));
 		addPhase(3, PHASE_TRIGGER_TYPE.PHASE_TRIGGER_HEALTH_THIRD_BOTTOM,

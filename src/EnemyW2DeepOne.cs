@@ -53,8 +53,8 @@ public class EnemyW2DeepOne : EnemyBase {
 			animate("dead");
 		break;
 		case DEEP_ONE_STATE.ATTACK:
-			// The wind-up before firing reuses _TIMER_IMMUNITY_BULLET.
-			_attackTimer = _TIMER_IMMUNITY_BULLET;
+			// The wind-up before firing lasts 0.3 s.
+			_attackTimer = 0.3f;
 			animate("attack");
 			_velocity.to(0f,0f,0f);
 		break;
@@ -111,7 +111,7 @@ public class EnemyW2DeepOne : EnemyBase {
 	}
 
 	protected virtual void _doAttack() {
-		SolterexCloud.instance.sound.playClip(SOUND.DS_SFX_EnemyAttackFishmanBubble, _TIMER_IMMUNITY_BULLET, false, false);
+		SolterexCloud.instance.sound.playClip(SOUND.DS_SFX_EnemyAttackFishmanBubble, 0.3f, false, false);
 		if(ConstantsPlayer.instance.gameData.desecration > 0) {
 			// With desecration, the single aimed bubble becomes a spread. Desecration 2 gives 3
 			// bubbles.

@@ -34,7 +34,7 @@ public class EnemyW3Pharaoh : EnemyBase
         this._attackTime = -1f;
         // In FOLLOW, this is the grace period. The player must stay out of sight or out of range
         // for more than 0.25 s before a warp starts.
-        this._warpTime = _ATTACK_RESET;
+        this._warpTime = 0.25f;
         // _state already defaults to IDLE (0), so this call returns early and the IDLE entry
         // actions do not run here.
         this._setState(EnemyW3Pharaoh.PHARAOH_STATE.IDLE);
@@ -168,7 +168,7 @@ public class EnemyW3Pharaoh : EnemyBase
                 {
                     // While the player is visible and within 200, the grace timer stays full.
                     // Shots fire only inside 125.
-                    this._warpTime = _ATTACK_RESET;
+                    this._warpTime = 0.25f;
                     if (this._quickIsPlayerInRange(_ATTACK_RANGE))
                     {
                         this._runAttack(dt);

@@ -162,7 +162,7 @@ public class EnemyW4BossMinotaur : EnemyBossBase
   }
 
   /// <summary>
-  /// Gap between mortar shots in _runAttack. Phase 3 takes its value from _TIMER_IMMUNITY_BULLET.
+  /// Gap between mortar shots in _runAttack. Phase 3 uses 0.3 s.
   /// </summary>
   private float _BIG_BULLET_DELAY
   {
@@ -173,7 +173,7 @@ public class EnemyW4BossMinotaur : EnemyBossBase
         case EnemyW4BossMinotaur.BOSS_PHASE.PHASE_2:
           return 0.2f;
         case EnemyW4BossMinotaur.BOSS_PHASE.PHASE_3:
-          return this._TIMER_IMMUNITY_BULLET;
+          return 0.3f;
         default:
           return 1f;
       }

@@ -41,7 +41,7 @@ public class EnemyW4BossQueen : EnemyBossBase {
 		get {
 			switch (_attack) {
 				case BOSS_QUEEN_ATTACK.BULLET_PATTERN:
-					return _TIMER_IMMUNITY_BULLET;
+					return 0.3f;
 				case BOSS_QUEEN_ATTACK.KISS:
 					return 0.75f;
 
@@ -55,7 +55,7 @@ public class EnemyW4BossQueen : EnemyBossBase {
 		get {
 			switch (_phase) {
 				case BOSS_QUEEN_PHASE.PHASE_2: return 0.2f;
-				case BOSS_QUEEN_PHASE.PHASE_3: return _TIMER_IMMUNITY_BULLET;
+				case BOSS_QUEEN_PHASE.PHASE_3: return 0.3f;
 				default: return 1f;
 			}
 		}
@@ -430,14 +430,14 @@ public class EnemyW4BossQueen : EnemyBossBase {
 				}
 				break;
 			case BOSS_QUEEN_ATTACK.KISS:
-				// Above desecration 2, the last of the five kisses becomes a three-way spread. It
-				// reuses _MOVEMENT_SPEED, so the side shots sit 30° either side of the player.
+				// Above desecration 2, the last of the five kisses becomes a three-way spread. The
+				// side shots sit 30° either side of the player.
 				if (ConstantsPlayer.instance.gameData.desecration > 2) {
 					if (_attackCount == 1) {
 						float jaja = _calcPlayerAngle();
-						_fireBulletAngle(ConstantsBullet.enemyConfusion, jaja - _MOVEMENT_SPEED, projectileSpawnOffsetX, projectileSpawnOffsetY, TARGET_TYPE.PLAYER);
+						_fireBulletAngle(ConstantsBullet.enemyConfusion, jaja - 30f, projectileSpawnOffsetX, projectileSpawnOffsetY, TARGET_TYPE.PLAYER);
 						_fireBulletAngle(ConstantsBullet.enemyConfusion, jaja, projectileSpawnOffsetX, projectileSpawnOffsetY, TARGET_TYPE.PLAYER);
-						_fireBulletAngle(ConstantsBullet.enemyConfusion, jaja + _MOVEMENT_SPEED, projectileSpawnOffsetX, projectileSpawnOffsetY, TARGET_TYPE.PLAYER);
+						_fireBulletAngle(ConstantsBullet.enemyConfusion, jaja + 30f, projectileSpawnOffsetX, projectileSpawnOffsetY, TARGET_TYPE.PLAYER);
 					}
 					else {
 						_fireBulletAtTarget(ConstantsBullet.enemyConfusionTrackQueen, _player, 0, projectileSpawnOffsetY, TARGET_TYPE.PLAYER);

@@ -599,7 +599,7 @@ public class EnemyW6BossTheId : EnemyBossBase
         float green = SolterexCloud.instance.random.getRandomFloat(0f, 1f, string.Empty);
         float blue = SolterexCloud.instance.random.getRandomFloat(0f, 1f, string.Empty);
         // Spark strength falls between 0.12 and 0.22.
-        float sparkStrength = 0.12f + SolterexCloud.instance.random.getRandomFloat(0f, _AGGRO_BULLET_TIME, string.Empty);
+        float sparkStrength = 0.12f + SolterexCloud.instance.random.getRandomFloat(0f, 0.1f, string.Empty);
         overlayManager.addParams(new OverlayParams(2.5f, -999f, 10f, -999f, -999f, -999f, -999f, -999f, -999f, -999f, -999f, red, green, blue, TINT_TYPE.IGNORE, TINT_TYPE.IGNORE, -999f, -999f, -999f, -999f, PARAM_BOOL.IGNORE, PARAM_BOOL.IGNORE, -999f, -999f, -999f, sparkStrength, -999f, string.Empty, PARAM_BOOL.IGNORE, PARAM_BOOL.IGNORE, PARAM_BOOL.IGNORE, -999f, -999f, -999f, -999f, -999f, -999f, -999f, -999f, -999f, -999f, -999f, PARAM_BOOL.IGNORE, PARAM_BOOL.IGNORE, -999f, -999f, OVERLAY_TYPE.NONE, -999f, -999f, -999f), "world_zone", true);
     }
 

@@ -607,7 +607,7 @@ public class EnemyW6BossTheIdInsane : EnemyBossBase
                 _attackResetFast -= dt;
                 if (_attackResetFast < 0f)
                 {
-                    _attackResetFast = _TIMER_IMMUNITY_BULLET;
+                    _attackResetFast = 0.3f;
                     float angle = 120f;
                     // _offset cycles 0, 1, 2, so baseAngle steps -60, 0 and +60. The three
                     // emitters are 120 degrees apart: the mouth at 90, the right eye at 210 and
@@ -746,7 +746,7 @@ public class EnemyW6BossTheIdInsane : EnemyBossBase
                 _attackResetSlow -= dt;
                 if (_attackResetSlow < 0f)
                 {
-                    _attackResetSlow = _TIMER_IMMUNITY_BULLET;
+                    _attackResetSlow = 0.3f;
                     _attackResetFast = 0.2f;
                     _fireBulletFromTransform(ConstantsBullet.enemyGreenOblong, _leftEye, _angle);
                     _fireBulletFromTransform(ConstantsBullet.enemyGreenOblong, _rightEye, _angle + 180f);
@@ -795,7 +795,7 @@ public class EnemyW6BossTheIdInsane : EnemyBossBase
                 _attackResetFast -= dt;
                 if (_attackResetFast < 0f)
                 {
-                    _attackResetFast = _TIMER_IMMUNITY_BULLET;
+                    _attackResetFast = 0.3f;
                     _fireBulletFromTransformAtPlayer(ConstantsBullet.bubbleHugePlayer, _mouth, SolterexCloud.instance.random.getRandomFloat(-40f, 40f));
                 }
 

@@ -111,9 +111,9 @@ public class EnemyW7Chitnor : EnemyBase {
 				// wait for the tween to complete, not for the state change.
 				this._tween.tween(this, 0.1f, new Dictionary<string, float>() { { "scaleY", 1 } }, true, EASE.EASE_OUT, 0).onComplete(this._onUnearthComplete);
 
-				// Reuses the attack reset as the surfacing delay: it waits 0.5 s before it starts
+				// Surfacing delay: it waits 0.5 s before it starts
 				// following.
-				this._stateTimer = _ATTACK_RESET;
+				this._stateTimer = 0.5f;
 
 				// spawn burst/emerge particle
 				ConstantsEvent.instance.spawnParticle(null, PARTICLE_TYPE.GROUND_SAND_EMERGE_W7, 0, 1, this.pos.x, this.pos.y, 0, 3f);

@@ -35,8 +35,8 @@ public class EnemyW7FaceMelter : EnemyBase {
 		// Shots between re-aims: 9 at desecration 0, one fewer per level.
 		_BULLETS_UNTIL_ADJUST = 9 - ConstantsPlayer.instance.gameData.desecration;
 
-		// The shot interval shrinks by _TIMER_PARTICLE_MAX for each desecration level.
-		_ATTACK_RESET = 0.55f - (ConstantsPlayer.instance.gameData.desecration * _TIMER_PARTICLE_MAX);
+		// The shot interval shrinks by 0.1 s for each desecration level.
+		_ATTACK_RESET = 0.55f - (ConstantsPlayer.instance.gameData.desecration * 0.1f);
 
 		this._setState(FACEM_STATE.IDLE);
 

@@ -114,7 +114,7 @@ public sealed class PickupPotionBase:PickupBase, ICacheableElement
 	override protected void _runIdleTween()
 	{
 		// The period is random per cycle so potions do not sway in step.
-		float _tweenTimeMod = SolterexCloud.instance.random.getRandomFloat(_TIMER_IMMUNITY_BULLET, 0.5f, string.Empty);
+		float _tweenTimeMod = SolterexCloud.instance.random.getRandomFloat(0.3f, 0.5f, string.Empty);
 		float offSet = 8f;
         
 		// One sway cycle of -8, +8, -8, then 0 takes 3.25 times the period: 0.75 + 1 + 1 + 0.5.

@@ -1083,7 +1083,7 @@ public class Player: TileEntity {
 
             case ITEM.COSMETIC_EMBALMER:
                 pDistMod = 0.6f;
-                pDodgeSpeed = _TIMER_IMMUNITY_BULLET;
+                pDodgeSpeed = 0.3f;
                 break;
         }
         // A caller-given distance mod replaces the character values and uses a fixed 0.21 s.
@@ -1259,7 +1259,7 @@ public class Player: TileEntity {
             pCustomShotsPerVolley = 4 + pMod.shotsPerVolley * 2;
             pCustomTimeBetweenVolleys = 0.68f - pMod.fireRate * 0.04f + (pCustomShotsPerVolley > 0 ? pCustomShotsPerVolley * 0.04f : 0);
             if (pCustomTimeBetweenShots == -1) {
-                pCustomTimeBetweenShots = pMod.fireRate < 0 ? (Mathf.Abs(pMod.fireRate * _TIMER_IMMUNITY_BULLET)) : -1;
+                pCustomTimeBetweenShots = pMod.fireRate < 0 ? (Mathf.Abs(pMod.fireRate * 0.3f)) : -1;
             }
         }
 
@@ -1898,7 +1898,7 @@ public class Player: TileEntity {
                 switch (_character) {
                     case ITEM.COSMETIC_STARCREEP:
                         _hitTimer = 1f;
-                        OverlayManager.instance.addParams(new OverlayParams(-999, -999, -999, -999, -999, -999, -999, -999, -999, -999, -999, -999, -999, -999, TINT_TYPE.IGNORE, TINT_TYPE.IGNORE, -999, -999, -999, -999, PARAM_BOOL.IGNORE, PARAM_BOOL.IGNORE, -999, -999, -999, 0.1f, -999, string.Empty, PARAM_BOOL.IGNORE, PARAM_BOOL.IGNORE, PARAM_BOOL.IGNORE, _TOUCH_DEAD, -999, -999, -999, -999, -999, -999, -999, -999, -999, -999, PARAM_BOOL.IGNORE, PARAM_BOOL.IGNORE, -999, -999, OVERLAY_TYPE.NONE, -999, -999, -999), "world_zone", true);
+                        OverlayManager.instance.addParams(new OverlayParams(-999, -999, -999, -999, -999, -999, -999, -999, -999, -999, -999, -999, -999, -999, TINT_TYPE.IGNORE, TINT_TYPE.IGNORE, -999, -999, -999, -999, PARAM_BOOL.IGNORE, PARAM_BOOL.IGNORE, -999, -999, -999, 0.1f, -999, string.Empty, PARAM_BOOL.IGNORE, PARAM_BOOL.IGNORE, PARAM_BOOL.IGNORE, 10f, -999, -999, -999, -999, -999, -999, -999, -999, -999, -999, PARAM_BOOL.IGNORE, PARAM_BOOL.IGNORE, -999, -999, OVERLAY_TYPE.NONE, -999, -999, -999), "world_zone", true);
                         _doDodge(true);
                         break;
                 }
@@ -1926,11 +1926,11 @@ public class Player: TileEntity {
     public void doBlink(bool pRandomDirection = true, float pDistanceMod = -1) {
         if (pRandomDirection) {
             _hitTimer = 1;
-            OverlayManager.instance.addParams(new OverlayParams(-999, -999, -999, -999, -999, -999, -999, -999, -999, -999, -999, -999, -999, -999, TINT_TYPE.IGNORE, TINT_TYPE.IGNORE, -999, -999, -999, -999, PARAM_BOOL.IGNORE, PARAM_BOOL.IGNORE, -999, -999, -999, 0.1f, -999, string.Empty, PARAM_BOOL.IGNORE, PARAM_BOOL.IGNORE, PARAM_BOOL.IGNORE, _TOUCH_DEAD, -999, -999, -999, -999, -999, -999, -999, -999, -999, -999, PARAM_BOOL.IGNORE, PARAM_BOOL.IGNORE, -999, -999, OVERLAY_TYPE.NONE, -999, -999, -999), "world_zone", true);
+            OverlayManager.instance.addParams(new OverlayParams(-999, -999, -999, -999, -999, -999, -999, -999, -999, -999, -999, -999, -999, -999, TINT_TYPE.IGNORE, TINT_TYPE.IGNORE, -999, -999, -999, -999, PARAM_BOOL.IGNORE, PARAM_BOOL.IGNORE, -999, -999, -999, 0.1f, -999, string.Empty, PARAM_BOOL.IGNORE, PARAM_BOOL.IGNORE, PARAM_BOOL.IGNORE, 10f, -999, -999, -999, -999, -999, -999, -999, -999, -999, -999, PARAM_BOOL.IGNORE, PARAM_BOOL.IGNORE, -999, -999, OVERLAY_TYPE.NONE, -999, -999, -999), "world_zone", true);
             _doDodge(true, pDistanceMod);
         } else {
             _hitTimer = 0.5f;
-            OverlayManager.instance.addParams(new OverlayParams(-999, -999, -999, -999, -999, -999, -999, -999, -999, -999, -999, -999, -999, -999, TINT_TYPE.IGNORE, TINT_TYPE.IGNORE, -999, -999, -999, -999, PARAM_BOOL.IGNORE, PARAM_BOOL.IGNORE, -999, -999, -999, 0.1f, -999, string.Empty, PARAM_BOOL.IGNORE, PARAM_BOOL.IGNORE, PARAM_BOOL.IGNORE, _TOUCH_DEAD, -999, -999, -999, -999, -999, -999, -999, -999, -999, -999, PARAM_BOOL.IGNORE, PARAM_BOOL.IGNORE, -999, -999, OVERLAY_TYPE.NONE, -999, -999, -999), "world_zone", true);
+            OverlayManager.instance.addParams(new OverlayParams(-999, -999, -999, -999, -999, -999, -999, -999, -999, -999, -999, -999, -999, -999, TINT_TYPE.IGNORE, TINT_TYPE.IGNORE, -999, -999, -999, -999, PARAM_BOOL.IGNORE, PARAM_BOOL.IGNORE, -999, -999, -999, 0.1f, -999, string.Empty, PARAM_BOOL.IGNORE, PARAM_BOOL.IGNORE, PARAM_BOOL.IGNORE, 10f, -999, -999, -999, -999, -999, -999, -999, -999, -999, -999, PARAM_BOOL.IGNORE, PARAM_BOOL.IGNORE, -999, -999, OVERLAY_TYPE.NONE, -999, -999, -999), "world_zone", true);
             _rightVector.toPoint(_velocity);
             _doDodge(false, pDistanceMod);
         }
@@ -1949,7 +1949,7 @@ public class Player: TileEntity {
         bool alreadyEquipped = ConstantsPlayer.instance.gameData.hasEquippedItem(pDropId);
         if (!alreadyEquipped) {
             ConstantsEvent.instance.spawnParticle(_pos, PARTICLE_TYPE.ITEM_PICKUP_GLOW, 0f, 1, 0f, -5f, 0f, offsetY, 0f);
-            ConstantsEvent.instance.setZoom(0.9f, _TIMER_IMMUNITY_BULLET, 1.25f);
+            ConstantsEvent.instance.setZoom(0.9f, 0.3f, 1.25f);
             ConstantsUI.instance.showHudMessage("gameplay_message_find_item", def.id(), SPRITE.NONE, SolterexCloud.instance.localization.getLocalizationString(def.name()));
         }
         switch (def.slot()) {
@@ -2011,7 +2011,7 @@ public class Player: TileEntity {
         }
         // The overlay plays even when no enemy is in range. The damage goes only to enemies from
         // the last range refresh.
-        OverlayManager.instance.addParams(new OverlayParams(-999, -999, -999, -999, -999, -999, -999f, _TOUCH_DEAD, -999, -999, -999, -999, -999, -999, TINT_TYPE.IGNORE, TINT_TYPE.IGNORE, -999, -999, -999, -999, PARAM_BOOL.IGNORE, PARAM_BOOL.IGNORE, -999, -999, -999, 0.1f, -999, string.Empty, PARAM_BOOL.IGNORE, PARAM_BOOL.IGNORE, PARAM_BOOL.IGNORE, -999, -999, -999, -999, -999, -999, -999, -999, -999, -999, -999, PARAM_BOOL.IGNORE, PARAM_BOOL.IGNORE, -999, -999, OVERLAY_TYPE.NONE, -999, -999, -999), "world_zone", true);
+        OverlayManager.instance.addParams(new OverlayParams(-999, -999, -999, -999, -999, -999, -999f, 10f, -999, -999, -999, -999, -999, -999, TINT_TYPE.IGNORE, TINT_TYPE.IGNORE, -999, -999, -999, -999, PARAM_BOOL.IGNORE, PARAM_BOOL.IGNORE, -999, -999, -999, 0.1f, -999, string.Empty, PARAM_BOOL.IGNORE, PARAM_BOOL.IGNORE, PARAM_BOOL.IGNORE, -999, -999, -999, -999, -999, -999, -999, -999, -999, -999, -999, PARAM_BOOL.IGNORE, PARAM_BOOL.IGNORE, -999, -999, OVERLAY_TYPE.NONE, -999, -999, -999), "world_zone", true);
         if (_enemiesInRange.Count <= 0) {
             return;
         }
@@ -2051,8 +2051,8 @@ public class Player: TileEntity {
         if (pSelfHarm) {
             // The self-harm costs 1 health and cannot be avoided.
             takeInteraction(InteractionPacket.pass(INTERACTION.DAMAGE, new object[]{"dmg", 1, "unavoidable", 1}));
-            ConstantsEvent.instance.spawnParticle(_pos, PARTICLE_TYPE.BLOOD_SPLAT, float.NegativeInfinity, 3, 0, offsetY + SolterexCloud.instance.random.getRandomFloat(-10, _TOUCH_DEAD), SolterexCloud.instance.random.getRandomFloat(-10, _TOUCH_DEAD), 6);
-            ConstantsEvent.instance.spawnParticle(_pos, PARTICLE_TYPE.BLOOD_FLY, float.NegativeInfinity, 1, 0, offsetY + SolterexCloud.instance.random.getRandomFloat(-10, _TOUCH_DEAD), SolterexCloud.instance.random.getRandomFloat(-10, _TOUCH_DEAD), 6);
+            ConstantsEvent.instance.spawnParticle(_pos, PARTICLE_TYPE.BLOOD_SPLAT, float.NegativeInfinity, 3, 0, offsetY + SolterexCloud.instance.random.getRandomFloat(-10, 10f), SolterexCloud.instance.random.getRandomFloat(-10, 10f), 6);
+            ConstantsEvent.instance.spawnParticle(_pos, PARTICLE_TYPE.BLOOD_FLY, float.NegativeInfinity, 1, 0, offsetY + SolterexCloud.instance.random.getRandomFloat(-10, 10f), SolterexCloud.instance.random.getRandomFloat(-10, 10f), 6);
         }
         targets = null;
     }
@@ -2193,8 +2193,8 @@ public class Player: TileEntity {
             _movementSpeed = 20f;
             addBuffDamageBoost(2.5f, false);
             _setTintBase(new Color(1, 0.2f, 0.2f));
-            ConstantsEvent.instance.spawnParticle(_pos, PARTICLE_TYPE.BLOOD_SPLAT, float.NegativeInfinity, 3, 0f, offsetY + SolterexCloud.instance.random.getRandomFloat(-10, _TOUCH_DEAD), SolterexCloud.instance.random.getRandomFloat(-10, _TOUCH_DEAD), 6);
-            ConstantsEvent.instance.spawnParticle(_pos, PARTICLE_TYPE.BLOOD_FLY, float.NegativeInfinity, 1, 0f, offsetY + SolterexCloud.instance.random.getRandomFloat(-10, _TOUCH_DEAD), SolterexCloud.instance.random.getRandomFloat(-10, _TOUCH_DEAD), 6);
+            ConstantsEvent.instance.spawnParticle(_pos, PARTICLE_TYPE.BLOOD_SPLAT, float.NegativeInfinity, 3, 0f, offsetY + SolterexCloud.instance.random.getRandomFloat(-10, 10f), SolterexCloud.instance.random.getRandomFloat(-10, 10f), 6);
+            ConstantsEvent.instance.spawnParticle(_pos, PARTICLE_TYPE.BLOOD_FLY, float.NegativeInfinity, 1, 0f, offsetY + SolterexCloud.instance.random.getRandomFloat(-10, 10f), SolterexCloud.instance.random.getRandomFloat(-10, 10f), 6);
         } else { 
             _clearTintBase();
             _movementSpeed = baseMovementSpeed();

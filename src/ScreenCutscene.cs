@@ -194,7 +194,7 @@ public class ScreenCutscene : ScreenBase
 		_skip.setColor(0.5f,0.5f,0.5f,1f);
 		_skip.visible = false;
 
-		_input = _tray.addElement<DisplayInput>(new DisplayInput(INPUT_TYPE.PLAYER_INTERACT, ConstantsApp.STAGE_CENTER_X - _D3_END_SCROLL_TIME, ConstantsApp.STAGE_CENTER_Y - 20, -15f, 8, _TEXT_FADE_TIME, 0.6f, true));
+		_input = _tray.addElement<DisplayInput>(new DisplayInput(INPUT_TYPE.PLAYER_INTERACT, ConstantsApp.STAGE_CENTER_X - 10f, ConstantsApp.STAGE_CENTER_Y - 20, -15f, 8, 0.25f, 0.6f, true));
 		_input.setTextColor(0.5f,0.5f,0.5f,1f);
 		_input.visible = false;
 		
@@ -531,9 +531,8 @@ public class ScreenCutscene : ScreenBase
         }
 
         _tween.tween(_scene3Horizon, _SCENE_1_GLOW_RATE, new Dictionary<string, float> { { "alpha", 1f } }, true, EASE.LINEAR, _SCENE_1_GLOW_WAIT_BETWEEN);
-        // The glow timing reuses the scene 1 constants. Its dim level is _SCENE_2_LIGHTNING_OUT
-        // (0.4), so changing that constant also changes how far the horizon dims.
-        _tween.tween(_scene3Horizon, _SCENE_1_GLOW_RATE, new Dictionary<string, float> { { "alpha", _SCENE_2_LIGHTNING_OUT } }, false, EASE.LINEAR, _SCENE_1_GLOW_WAIT_ON).onComplete(_startHorizonGlow);
+        // The glow timing reuses the scene 1 constants. The horizon dims to 0.4.
+        _tween.tween(_scene3Horizon, _SCENE_1_GLOW_RATE, new Dictionary<string, float> { { "alpha", 0.4f } }, false, EASE.LINEAR, _SCENE_1_GLOW_WAIT_ON).onComplete(_startHorizonGlow);
 
     }
 

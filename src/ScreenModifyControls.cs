@@ -136,7 +136,7 @@ public class ScreenModifyControls: ScreenBase
 		for (int i = 0; i < _BUTTONS_PER_ROW; i++)
         {
             pfield = ConstantsUI.addGameText(_rootTray, "controls_remap_keyboard", TextAnchor.MiddleLeft);
-            pfield.pos.to(_ORIGIN_X + (i * _SPREAD_X) + _KEY_OFFSET, -_KEY_OFFSET, 0f);
+            pfield.pos.to(_ORIGIN_X + (i * _SPREAD_X) + _KEY_OFFSET, -75, 0f);
             pfield = ConstantsUI.addGameText(_rootTray, "controls_remap_controller", TextAnchor.MiddleLeft);
 			pfield.pos.to(_ORIGIN_X + (i * _SPREAD_X) + _KEY_OFFSET, -65, 0f);
 		}

@@ -199,7 +199,7 @@ public class ScreenOptions : ScreenBase
 		if(SolterexCloud.instance.sound.musicVolume >= 1f)
 			SolterexCloud.instance.sound.musicVolume = 0f;
 		else
-			SolterexCloud.instance.sound.musicVolume += _BUTTON_NEXT;
+			SolterexCloud.instance.sound.musicVolume += 0.1f;
 		
 		_texts[0].setText("options_percent", _cleanNumber(SolterexCloud.instance.sound.musicVolume));
 	}
@@ -215,7 +215,7 @@ public class ScreenOptions : ScreenBase
 		if(SolterexCloud.instance.sound.soundVolume >= 1f)
 			SolterexCloud.instance.sound.soundVolume = 0f;
 		else
-			SolterexCloud.instance.sound.soundVolume += _BUTTON_NEXT;
+			SolterexCloud.instance.sound.soundVolume += 0.1f;
 
 		_texts[1].setText("options_percent", _cleanNumber(SolterexCloud.instance.sound.soundVolume));
 	}
@@ -358,7 +358,7 @@ public class ScreenOptions : ScreenBase
 			}
 
 			// Holding a direction acts once at once, then again after 0.3 s, then every 0.1 s.
-			// _BUTTON_NEXT sets both this repeat interval and the volume step.
+			// _BUTTON_NEXT sets this repeat interval.
 			_buttonTimer -= dt;
 			if(_buttonTimer < 0f)
 			{
@@ -378,12 +378,12 @@ public class ScreenOptions : ScreenBase
 		switch(_currentCursorIndex)
 		{
 			case 0:
-				SolterexCloud.instance.sound.musicVolume += _BUTTON_NEXT * pDir;
+				SolterexCloud.instance.sound.musicVolume += 0.1f * pDir;
 				_texts[0].setText("options_percent", _cleanNumber(SolterexCloud.instance.sound.musicVolume));
 				break;
 
 			case 1:
-				SolterexCloud.instance.sound.soundVolume += _BUTTON_NEXT * pDir;
+				SolterexCloud.instance.sound.soundVolume += 0.1f * pDir;
 				_texts[1].setText("options_percent", _cleanNumber(SolterexCloud.instance.sound.soundVolume));
 				break;
 		}

@@ -555,9 +555,9 @@ public class ScreenTransition : ScreenBase {
 			_interstitialContinue.visible = false;
             break;
         case UNLOCK_STATE.WAIT:
-            SolterexCloud.instance.sound.playClip(SOUND.deathstate_sfx_enemies_fire_explosion, _INPUT_TIMEOUT, true, false, false, 1.0f);
+            SolterexCloud.instance.sound.playClip(SOUND.deathstate_sfx_enemies_fire_explosion, 0.4f, true, false, false, 1.0f);
 			_interstitialContinue.visible = true;
-            OverlayManager.instance.addParams(new OverlayParams(10.0f, -999.0f, -999.0f, -999.0f, -999.0f, -999.0f, -999.0f, -999.0f, -999.0f, -999.0f, -999.0f, -999.0f, -999.0f, -999.0f, TINT_TYPE.IGNORE, TINT_TYPE.IGNORE, -999.0f, -999.0f, -999.0f, -999.0f, PARAM_BOOL.IGNORE, PARAM_BOOL.IGNORE, -999.0f, -999.0f, -999.0f, _INPUT_TIMEOUT, -999.0f, string.Empty, PARAM_BOOL.IGNORE, PARAM_BOOL.IGNORE, PARAM_BOOL.IGNORE, -999.0f, -999.0f, -999.0f, -999.0f, -999.0f, -999.0f, -999.0f, -999.0f, -999.0f, -999.0f, -999.0f, PARAM_BOOL.IGNORE, PARAM_BOOL.IGNORE, -999.0f, -999.0f, OVERLAY_TYPE.NONE, -999.0f, -999.0f, -999.0f), _ZONE, true);
+            OverlayManager.instance.addParams(new OverlayParams(10.0f, -999.0f, -999.0f, -999.0f, -999.0f, -999.0f, -999.0f, -999.0f, -999.0f, -999.0f, -999.0f, -999.0f, -999.0f, -999.0f, TINT_TYPE.IGNORE, TINT_TYPE.IGNORE, -999.0f, -999.0f, -999.0f, -999.0f, PARAM_BOOL.IGNORE, PARAM_BOOL.IGNORE, -999.0f, -999.0f, -999.0f, 0.4f, -999.0f, string.Empty, PARAM_BOOL.IGNORE, PARAM_BOOL.IGNORE, PARAM_BOOL.IGNORE, -999.0f, -999.0f, -999.0f, -999.0f, -999.0f, -999.0f, -999.0f, -999.0f, -999.0f, -999.0f, -999.0f, PARAM_BOOL.IGNORE, PARAM_BOOL.IGNORE, -999.0f, -999.0f, OVERLAY_TYPE.NONE, -999.0f, -999.0f, -999.0f), _ZONE, true);
             _inputTimer = _INPUT_TIMEOUT;
             break;
         }

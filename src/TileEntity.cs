@@ -141,8 +141,6 @@ public class TileEntity : GameElement
 		}
 	}
 
-	/// <summary>A short beat (0.3 s) used for hit immunity and other brief timings.</summary>
-	protected float _TIMER_IMMUNITY_BULLET	{ get { return 0.3f; } }
 	public bool targetable				{ get { return _targetable; } }
 	public bool isVisible				{ get { return _sprite != null && _sprite.isVisible; } }
 	public virtual bool hasShadow		{ get { return false; } }

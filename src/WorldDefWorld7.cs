@@ -128,10 +128,10 @@ public class WorldDefWorld7 : WorldDefinition
 	{
 		OverlayParams builder = base._buildBlackLightOverlayParam();
 		
-		// One shared constant goes to all three channels, so the tint stays grey.
-		builder.maskWorldTintR = _DIFFICULTY_BASIC;
-		builder.maskWorldTintG = _DIFFICULTY_BASIC;
-		builder.maskWorldTintB = _DIFFICULTY_BASIC;
+		// The same value goes to all three channels, so the tint stays grey.
+		builder.maskWorldTintR = 0.25f;
+		builder.maskWorldTintG = 0.25f;
+		builder.maskWorldTintB = 0.25f;
 		return builder;
 	}
 	
