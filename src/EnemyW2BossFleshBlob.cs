@@ -305,7 +305,7 @@ public class EnemyW2BossFleshBlob : EnemyBossBase {
 			if(_timerTransition < 0f) {
 				SolterexCloud.instance.sound.playClip(SOUND.deathstate_VO_boss_fleshboss_flesh_explode, 1f, true, false, false, 1f);
 				ConstantsEvent.instance.spawnParticle(_pos, PARTICLE_TYPE.BLOOD_SPLAT, float.NegativeInfinity, 10);
-				ConstantsEvent.instance.spawnParticle((WMPoint)null, PARTICLE_TYPE.GIB_MEAT, float.NegativeInfinity, 10, _pos.x, _pos.y, 0f, 0f, -45f);
+				ConstantsEvent.instance.spawnParticle(null, PARTICLE_TYPE.GIB_MEAT, float.NegativeInfinity, 10, _pos.x, _pos.y, 0f, 0f, -45f);
 				_animateToPhase();
 				ConstantsEvent.instance.screenShake(90f, 2f, 10f, 50f, true);
 				_setState(BOSSFLESHBLOB_STATE.AGGRO);

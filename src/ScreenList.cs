@@ -153,8 +153,8 @@ public class ScreenList<T> : ScreenBase
       textLocalized.setText("misc_truncate", pTitleString.Substring(0, _TRUNCATE_LENGTH));
     else
       textLocalized.setText("misc_list_header", pTitleString);
-    button.addDispatchData("list", (object) pData);
-    button.addDispatchData("index", (object) pIndex);
+    button.addDispatchData("list", pData);
+    button.addDispatchData("index", pIndex);
   }
 
   protected virtual FLOW _closeFlowEvent()
