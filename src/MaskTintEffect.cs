@@ -166,15 +166,10 @@ public class MaskTintEffect : MonoBehaviour
         __material.SetFloat("_Contrast", mainContrast);
 
 
-        RenderTexture __resultTexture = RenderTexture.GetTemporary(source.width, source.height);
-        Graphics.Blit(source, __resultTexture, __material); //blit com a mascara
-        
+        Graphics.Blit(source, destination, __material); //blit com a mascara
 
-        Graphics.Blit(__resultTexture, destination);
-
-        // Returns the temporaries to the pool so new ones are not kept allocated every frame.
+        // Returns the temporary to the pool so a new one is not kept allocated every frame.
         RenderTexture.ReleaseTemporary(__outlineTexture);
-        RenderTexture.ReleaseTemporary(__resultTexture);
 
     }
 }
