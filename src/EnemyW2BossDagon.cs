@@ -208,7 +208,6 @@ public class EnemyW2BossDagon : EnemyBossBase {
 							_workPoint.rotate(_previousDigAngle);
 							// do position calculation selection
 						} else {
-							_workPoint.rotateTo(_previousDigAngle);
 							_previousDigAngle += SolterexCloud.instance.random.getRandomFloat(120f,230);
 							_workPoint.rotateTo(_previousDigAngle);
 						}
