@@ -1,6 +1,7 @@
 /// <summary>
 /// Spawns untargetable and drifts along a random angle. It then rushes the player for 3 s, then
-/// stops, shakes and fades for 1 to 2 s, and dies in a burst of shots.
+/// stops, shakes and fades for 1 to 2 s, and dies in a burst of shots. Reaching the player in the
+/// rush hurts it and kills the kamikaze without the shots.
 /// </summary>
 public class EnemyW7ChitnorBabyKamikaze : EnemyBase {
 
@@ -169,6 +170,11 @@ public class EnemyW7ChitnorBabyKamikaze : EnemyBase {
 				break;
 			case CHITNOR_STATE.RUSHING:
 				this._dumbTrackPlayer(dt, this._initMoveSpeed);
+
+				if (this._quickIsPlayerInRange(this._getAttackRange())) {
+					this._onBeginAttack();
+					break;
+				}
 				
 				this._lifespan -= dt;
 				if (this._lifespan <= 0) {
