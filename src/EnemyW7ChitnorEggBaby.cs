@@ -142,9 +142,9 @@ public class EnemyW7ChitnorEggBaby : EnemyBase {
 						false,
 						false,
 						new ParticleParams(float.NegativeInfinity, SolterexCloud.instance.random.getRandomInt(1, 3), 0, 0, 0, 0));
-
-					this._setState(_ENEMY_STATE.DEAD);
 				}
+
+				this._setState(_ENEMY_STATE.DEAD);
 
 				break;
 			case _ENEMY_STATE.DEAD:
