@@ -25,5 +25,5 @@ public class ParticlePropSkullWhite : ParticleProp
 
 	public override PARTICLE_TYPE type(){ return PARTICLE_TYPE.SKULL_WHITE; }
 
-	public override ANIM defaultAnimation(){ return ANIM.Effects_particle_block_blue_5x5; }
+	public override ANIM defaultAnimation(){ return ANIM.Effects_particle_bone_skull; }
 }
