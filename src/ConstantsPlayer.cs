@@ -173,6 +173,9 @@ public class ConstantsPlayer
 		if (_gameData != null)
 		{
 			_gameData.dispose();
+			// Equipment re-added while the run loads tests achievements, which read gameData; they
+			// must find no run rather than the disposed one.
+			_gameData = null;
 		}
 		_gameData = new DataGame(_slotData, save);
 	}
