@@ -159,13 +159,6 @@ public class DataGame
 
             _playTime = pSave.playTime;
 
-            for (int i = 0; i < pSave.playerEquipment.Count; i++)
-            {
-                // Saved equipment is re-added through the normal pickup path with analytics off,
-                // so slots, unlocks and stats are rebuilt the same way as during play.
-                addDropToInventory(ConstantsItems.instance.getItemDef(pSave.playerEquipment[i]), false, false);
-            }
-
             for (int i = 0; i < pSave.droppedItems.Count; i++)
             {
                 _droppedItems.Add(pSave.droppedItems[i]);
@@ -174,6 +167,14 @@ public class DataGame
             for (int i = 0; i < pSave.equippedItems.Count; i++)
             {
                 _equippedItems.Add(pSave.equippedItems[i]);
+            }
+
+            for (int i = 0; i < pSave.playerEquipment.Count; i++)
+            {
+                // Saved equipment is re-added through the normal pickup path with analytics off,
+                // so slots, unlocks and stats are rebuilt the same way as during play. The
+                // histories go first, so it neither counts these items again nor lists them twice.
+                addDropToInventory(ConstantsItems.instance.getItemDef(pSave.playerEquipment[i]), false, false);
             }
 
             SolterexCloud.instance.setInt(CLOUD.INT_GAME_PLAYER_MONEY, pSave.playerMoney);

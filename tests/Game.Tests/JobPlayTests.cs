@@ -145,6 +145,10 @@ public class JobPlayTests
 	{
 		// A saved run with a cyan eye (one point of damage percent, 10 a point) in the brain socket.
 		string tPath = HostRun.saveTestRoomRun(pGame => pGame.addDropToInventory(ConstantsItems.instance.getItemDef(ITEM.ORGAN_BRAIN_CYAN_EYE), false, false));
+		// Loading the run puts the eye back without counting or listing it a second time.
+		ConstantsPlayer.instance.buildOrLoadGameState();
+		Assert.Equal(1, ConstantsPlayer.instance.gameData.getFlag(FLAG.BRAIN_EQUIP_TOTAL));
+		Assert.Single(ConstantsPlayer.instance.gameData.serializeableData().equippedItems);
 
 		// Continue, open the inventory and click the brain socket (UI (-313, 53)).
 		List<string> tLines = _toNewGame();
